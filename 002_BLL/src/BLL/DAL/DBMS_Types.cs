@@ -1,0 +1,15 @@
+using BLL.DAL.DM;
+using BLL.DBStuff;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
+
+namespace BLL.DAL
+{
+    /// <summary>
+    /// Database backends the data layer distinguishes; Generic covers any other than Firebird.
+    /// </summary>
+    public enum DBMS_Types {
+        Generic,
+        Firebird
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+
+using System.IO;
+using EmailModule.EmailDB.BLL;
+using Trace = BLL.Trace;
+
+namespace EmailModule.EmailDB.Import
+{
+   /// <summary>
+   /// Imports .eml files from a folder tree below the mail temp folder into the store, then copies
+   /// each file into the local import folder.
+   /// </summary>
+   public class ImportEmlFiles
+    {        
+        
+
+        /// <summary>
+        /// Liest die ganzen Ordner durch und importiert die darin enthaltenen Emails
+        /// </summary>
+        /// <param name="folderPath">Ordner aus dem zu importierende Mails genommen werden</param>
+        internal static void importCompleteFolder(string folderPath, int importedFolderId, int targetAccountId)
+        {
+            walkThroughFolders(folderPath, importedFolderId, targetAccountId);
+        }
+
+        /// <summary>
+        /// Durchgeht die Ordnerstruktur
+        /// </summary>
+        /// <param name="folderPath">Ordner aus dem zu importierende Mails genommen werden</param>
+        private static void walkThroughFolders(string folderPath, int importedFolderId, int accountId)
+        {
+            //pathLenth bestimmt die Länge des zu löschenden Pfades zum korrekten Erstellen des Pfades
+            int pathLength = (folderPath.IndexOf(EmailApp.Instance.MailTemp) + EmailApp.Instance.MailTemp.Length + 1);
+            //crop path
+            string pathRelative = folderPath.Substring(pathLength);
+
+            
+            readMailsOfFolder(accountId, importedFolderId, pathRelative);
+
+            //prüfen, ob der Order noch weitere Unterordner hat
+            string[] folderDirectory = Directory.GetDirectories(folderPath);
+
+            if (folderDirectory.Length > 0)
+            {
+                //Wenn ja dann in diese gehen und dort Mails der enthaltenen Ordner wieder einlesen, wobei das der Unterordner ist
+                for (int i = 0; i < folderDirectory.Length; i++)
+                {
+                    // Recursion is depth first: a folder's own files are read before any of its
+                    // subfolders are visited.
+                    walkThroughFolders(folderDirectory[i], importedFolderId, accountId);
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Any exception is only traced, so a failing file ends the import of the rest of this
+        /// folder, while sibling and later folders still run.
+        /// </summary>
+        private static void readMailsOfFolder(int accountId, int importedfolderId, string pathRelative)
+        {
+            try
+            {
+                String eml_filename;
+                //path of the import folder
+                String filename;
+
+                //get folder path and the eml-files in there
+                string folderPath = Path.Combine(EmailApp.Instance.MailTemp, pathRelative);
+                // Only files directly in this folder are listed; subfolders are handled by the
+                // caller's recursion.
+                string[] emlFileNames = Directory.GetFiles(folderPath);
+
+                //Loop of imported eml files and store them in import foldr
+                for (int i = 0; i < emlFileNames.Length; i++)
+                {
+                    //check fileformat
+                    if (emlFileNames[i].EndsWith(".eml"))
+                    {
+                        //Filename of .eml file
+                        eml_filename = Path.GetFileName(emlFileNames[i]);
+
+                        //create email from smlfile and save in file system and db
+                        Email email = new Email();
+                        email.ReadFromfile(emlFileNames[i], eml_filename, accountId, importedfolderId);
+                        email.Unread = false;
+                        // The database record is created before the file copy, so a failed copy
+                        // leaves a record without its file in the import folder.
+                        email.Create(EmailApp.Instance.DataAccess, false);
+
+                        //Where to put
+                        filename = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
+                        // The target keeps the source file name, so two source folders holding the
+                        // same name make File.Copy throw, because it does not overwrite.
+                        filename = Path.Combine(filename, eml_filename);
+
+                        //copy file
+                        File.Copy(emlFileNames[i], filename);
+
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                //wenn Fehler auftreten, dass angeben
+                Trace.Tracer.WriteLine("EmailModule::ImportEmlFiles::ReadMailsOfFolder::EX: " + ex.ToString(), Trace.Tracer.MessageTypes.Info);
+            }
+        }
+    }
+}

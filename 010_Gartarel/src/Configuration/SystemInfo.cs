@@ -1,0 +1,9 @@
+namespace Gartarel.Configuration
+{
+	internal class SystemInfo
+	{
+		public SystemInfo()
+		{
+		}
+	}
+}

@@ -1,0 +1,5 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using EvbeBex.ModelClasses;
+
+namespace EvbeBex.ModelClasses {
+}

@@ -1,0 +1,4 @@
+namespace EvbeBex.ModelClasses {
+	#region TimeProposals
+	#endregion
+}

@@ -1,0 +1,10 @@
+namespace NorvaTro.Classes
+{
+    /// <summary>
+    /// Version string of this service's protocol.
+    /// </summary>
+    public class Constants
+    {
+        public const string version = "1";
+    }
+}
