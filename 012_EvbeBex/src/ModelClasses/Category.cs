@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
-using LateralCalendar;
 
 namespace EvbeBex.ModelClasses
 {

@@ -1030,7 +1030,7 @@ namespace EvbeBex.ModelClasses
                                 outContact.Email2Address = mfc.Email2Address;
                                 outContact.Email3Address = mfc.Email3Address;
                                 outContact.FirstName = mfc.FirstName;
-                                outContact.Gender = mfc.Gender;
+                                outContact.Gender = mfc.Gender == OlGender.olMale ? Contact.GenderBender.Male : mfc.Gender == OlGender.olFemale ? Contact.GenderBender.Female : Contact.GenderBender.Unknown;
                                 outContact.Hobby = mfc.Hobby;
                                 outContact.IsPrivate = false;
                                 outContact.JobTitle = mfc.JobTitle;

@@ -12,7 +12,7 @@ namespace EvbeBex.ModelClasses
 	{
 		public enum InfoItemTypes
 		{
-			Appointmnet,
+			Appointment,
 			Contact,
 			Todo
 		}

@@ -1095,7 +1095,7 @@ namespace EvbeBex.ModelClasses
 				foreach (User value in this.users.Values)
 				{
 					InfoItem contactForId = null;
-					contactForId = (!searchInAppos ? value.GetTodoForId(itemId, findDeleted) : value.GetAppointmentForId(itemId, findDeleted));
+					contactForId = (!searchInAppos ? (InfoItem)value.GetTodoForId(itemId, findDeleted) : value.GetAppointmentForId(itemId, findDeleted));
 					if (contactForId == null)
 					{
 						continue;

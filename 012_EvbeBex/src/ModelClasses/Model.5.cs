@@ -388,6 +388,15 @@ namespace EvbeBex.ModelClasses
             }
         }
 
+        /// <summary>
+        /// Reads the whole archive file into the archive field; a missing or unreadable file gives
+        /// an empty archive (ModelContent.ReadFromFile).
+        /// </summary>
+        private void LoadArchiveFull(string archivePath, string netPassword)
+        {
+            archive = ModelContent.ReadFromFile(archivePath, netPassword);
+        }
+
         public void IntegrateArchiveData(string archivePath, string netPassword)
         {
             try

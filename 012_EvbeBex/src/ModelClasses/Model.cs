@@ -13,10 +13,6 @@ namespace EvbeBex.ModelClasses
    using EvbeBex;
    using EvbeBex.Resources;
 
-   using devBiz.Groupware.Notifier.Client;
-   using devBiz.Groupware.Notifier.Utils;
-   using devBiz.Groupware.Notifier.Services;
-   using devBiz.Groupware.Notifier.ProtocolObjects;
 
    /// <summary>
    /// This is the application model for the GARTAREL. It contains all data objects 
@@ -57,7 +53,6 @@ namespace EvbeBex.ModelClasses
       private ArchiveCollection archive;
       private bool archiveIntegratedWithData;
 
-      private static readonly Model instance;
       private OrderedDictionary
          appointmentCategories,
          contactCategories;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Text;
 
-using EvbeBex.Utilities;
 
 namespace EvbeBex.ModelClasses
 {

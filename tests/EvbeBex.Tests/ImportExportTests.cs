@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using EvbeBex.ModelClasses;
+using Xunit;
+
+namespace EvbeBex.Tests
+{
+    public class ImportExportTests
+    {
+        private static string NewFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "EvbeBexTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            EvbeBex.Debug.dataBaseDir = dir;
+            return Path.Combine(dir, name);
+        }
+
+        [Fact]
+        public void AContactExportedAsVCardIsImportedWithItsFields()
+        {
+            string file = NewFile("anna.vcf");
+            Contact contact = new Contact("c1");
+            contact.FirstName = "Anna";
+            contact.LastName = "Berg";
+            contact.CompanyName = "Berg, Sohn; Partner";
+            contact.Email1Address = "anna@example.org";
+            contact.BusinessAddressCity = "Bremen";
+            contact.BusinessTelephoneNumber = "+49 421 123";
+            contact.Birthday = new DateTime(1980, 5, 17);
+
+            contact.ToVcf(file);
+            Contact read = Contact.FromVcfFile(file, null);
+
+            Assert.Equal("Anna", read.FirstName);
+            Assert.Equal("Berg", read.LastName);
+            Assert.Equal("Berg, Sohn; Partner", read.CompanyName);
+            Assert.Equal("anna@example.org", read.Email1Address);
+            Assert.Equal("Bremen", read.BusinessAddressCity);
+            Assert.Equal("+49 421 123", read.BusinessTelephoneNumber);
+            Assert.Equal(new DateTime(1980, 5, 17), read.Birthday);
+        }
+
+        [Fact]
+        public void AnICalendarEventIsImportedWithRecurrenceAndReminder()
+        {
+            string file = NewFile("meeting.ics");
+            File.WriteAllText(file, "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nBEGIN:VEVENT\r\nDTSTART:20240304T090000\r\n"
+                + "DTEND:20240304T100000\r\nSUMMARY:Team meeting\\, weekly\r\nLOCATION:Room 2\r\n"
+                + "RRULE:FREQ=WEEKLY;COUNT=10;BYDAY=MO,WE\r\nBEGIN:VALARM\r\nTRIGGER:-PT15M\r\nACTION:DISPLAY\r\n"
+                + "END:VALARM\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+
+            Appointment appo = Appointment.FromVCFFile(file, null);
+
+            Assert.Equal("Team meeting, weekly", appo.RawSubject);
+            Assert.Equal("Room 2", appo.RawLocation);
+            Assert.Equal(new DateTime(2024, 3, 4, 9, 0, 0), appo.Start);
+            Assert.Equal(new DateTime(2024, 3, 4, 10, 0, 0), appo.End);
+            Assert.True(appo.DoRemind);
+            Assert.Equal(new DateTime(2024, 3, 4, 8, 45, 0), appo.RemindTime);
+            Assert.Equal(IntervallType.SomeWeekdays, appo.Recurrance.Type);
+            Assert.Equal(new[] { DayOfWeek.Monday, DayOfWeek.Wednesday }, appo.Recurrance.ActiveDaysOfWeek);
+            Assert.Equal(10, appo.Recurrance.Occurrences);
+        }
+    }
+}
