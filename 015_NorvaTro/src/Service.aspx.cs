@@ -60,7 +60,8 @@ namespace NorvaTro
                 string compDatDir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
                 String VeltaVia_Path = System.IO.Path.Combine(compDatDir, @"talbelio\Gartarel\" + ApplicationConfig.GartarelVersion);
                 String SrvFileName = String.Format("{0}PIMEROSERVER_{1}.FDB", psp, shortVersion);
-                String ServerFile = VeltaVia_Path + @"\" + SrvFileName;
+                // The server opens this path itself, so it takes this machine's directory separator.
+                String ServerFile = (VeltaVia_Path + @"\" + SrvFileName).Replace('\\', System.IO.Path.DirectorySeparatorChar);
                 string serverConnectionString = String.Format(
                     "Port={3};User={0};Password={1};Database={2};DataSource=127.0.0.1;Role=PIMEROROLE;ServerType=0;Charset=UTF8",
                     "SYSDBA",

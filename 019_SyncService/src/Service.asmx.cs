@@ -152,13 +152,14 @@ namespace SyncService
                 string commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
                 string gartarelDir = Path.Combine(commonAppData, @"talbelio\Gartarel\9.2");
                 string gartarelDbPath = string.Format("{0}PIMEROSERVER_{1}.FDB", unc, dbVersion);
-                string fullGartarelDbPath = gartarelDir + @"\" + gartarelDbPath;
+                // The server opens this path itself, so it takes this machine's directory separator.
+                string fullGartarelDbPath = (gartarelDir + @"\" + gartarelDbPath).Replace('\\', Path.DirectorySeparatorChar);
 
                 // Format arguments fill in this order: 0 is the user, 1 the password, 2 the
                 // database path, 3 the port.
                 string format = "Port={3};User={0};Password={1};Database={2};DataSource=127.0.0.1;Role=PIMEROROLE;ServerType=0;Charset=UTF8";
 
-                string connectionString = string.Format(format, "SYSDBA", "<db-password>", fullGartarelDbPath, ApplicationConfig.DbServerPort);
+                string connectionString = string.Format(format, "SYSDBA", "masterkey", fullGartarelDbPath, ApplicationConfig.DbServerPort);
 
                 Application["ConnectionString"] = connectionString;
                 return connectionString;

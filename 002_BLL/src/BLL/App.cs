@@ -2001,6 +2001,18 @@ namespace BLL
 
 
         /// <summary>
+        /// The data folder of the given mode, created when missing; the current mode stays.
+        /// </summary>
+        public static string GetCreateDataDir(DataDirModes mode)
+        {
+            DataDirModes currentMode = DataDirMode;
+            DataDirMode = mode;
+            string result = DataDir;
+            DataDirMode = currentMode;
+            return result;
+        }
+
+        /// <summary>
         /// Closes all open connections in connection pool. This is nessessary to ensure the
         /// database is not locked anymore when someone wants to access it. Call before delete
         /// the database file or adopt connection settings.

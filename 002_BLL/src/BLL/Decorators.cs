@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using DevExpress.Xpo.Metadata;
 
 namespace BLL
 {

@@ -440,7 +440,7 @@ namespace BLL
 				if (user == this.Owner)
 					return true;
 
-				var list = App.Instance.GetFolderAccessMatrix()[(int)FolderPermission.Create];
+				var list = App.Instance.GetFolderAccessMatrix()[(int)App.AccessRightTypes.Create];
 				return list.Contains(this.OidString);
 			}
 		}
@@ -458,7 +458,7 @@ namespace BLL
 				if (user == this.Owner)
 					return true;
 
-				var list = App.Instance.GetFolderAccessMatrix()[(int)FolderPermission.Read];
+				var list = App.Instance.GetFolderAccessMatrix()[(int)App.AccessRightTypes.Read];
 				return list.Contains(this.OidString);
 			}
 		}
@@ -476,7 +476,7 @@ namespace BLL
 				if (user == this.Owner)
 					return true;
 
-				var list = App.Instance.GetFolderAccessMatrix()[(int)FolderPermission.Write];
+				var list = App.Instance.GetFolderAccessMatrix()[(int)App.AccessRightTypes.Write];
 				return list.Contains(this.OidString);
 			}
 		}
@@ -494,7 +494,7 @@ namespace BLL
 				if (user == this.Owner)
 					return true;
 
-				var list = App.Instance.GetFolderAccessMatrix()[(int)FolderPermission.Remove];
+				var list = App.Instance.GetFolderAccessMatrix()[(int)App.AccessRightTypes.Delete];
 				return list.Contains(this.OidString);
 			}
 		}

@@ -1337,7 +1337,7 @@ namespace BLL
                         while (a2f1.Read())
                         {
                             var new2F = new Tuple<Guid, Guid>(new Guid(a2f1["Items"].ToString()), new Guid(a2f1["Folders"].ToString()));
-                            if (!this.appts2folders.Exists(t => t.Item1 == new2F.Item1 && t.Item2 == new2F.Item2))
+                            if (!this.appts2folders.Exists(x => x.Item1 == new2F.Item1 && x.Item2 == new2F.Item2))
                                 this.appts2folders.Add(new2F);
                         }
                     }
@@ -1351,7 +1351,7 @@ namespace BLL
                         while (a2c1.Read())
                         {
                             var new2C = new Tuple<Guid, Guid>(new Guid(a2c1["FolderItems"].ToString()), new Guid(a2c1["Categories"].ToString()));
-                            if (!this.appts2cats.Exists(t => t.Item1 == new2C.Item1 && t.Item2 == new2C.Item2))
+                            if (!this.appts2cats.Exists(x => x.Item1 == new2C.Item1 && x.Item2 == new2C.Item2))
                                 this.appts2cats.Add(new2C);
                         }
                     }
@@ -1387,7 +1387,7 @@ namespace BLL
                         while (a2f2.Read())
                         {
                             var new2F = new Tuple<Guid, Guid>(new Guid(a2f2["Items"].ToString()), new Guid(a2f2["Folders"].ToString()));
-                            if (!this.appts2folders.Exists(t => t.Item1 == new2F.Item1 && t.Item2 == new2F.Item2))
+                            if (!this.appts2folders.Exists(x => x.Item1 == new2F.Item1 && x.Item2 == new2F.Item2))
                                 this.appts2folders.Add(new2F);
                         }
                     }
@@ -1401,7 +1401,7 @@ namespace BLL
                         while (a2c2.Read())
                         {
                             var new2C = new Tuple<Guid, Guid>(new Guid(a2c2["FolderItems"].ToString()), new Guid(a2c2["Categories"].ToString()));
-                            if (!this.appts2cats.Exists(t => t.Item1 == new2C.Item1 && t.Item2 == new2C.Item2))
+                            if (!this.appts2cats.Exists(x => x.Item1 == new2C.Item1 && x.Item2 == new2C.Item2))
                                 this.appts2cats.Add(new2C);
                         }
                     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
-using CalendarIntegration;
 using BLL.Resources;
 
 namespace BLL

@@ -3,7 +3,6 @@ using System.Threading;
 using BLL.Trace;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
-using DevExpress.Xpo.DB;
 
 namespace BLL {
     /// <summary>

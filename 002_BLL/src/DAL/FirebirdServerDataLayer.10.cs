@@ -8,12 +8,9 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BLL;
-using BLL.Events;
-using BLL.Exceptions;
-using BLL.App;
+using static BLL.App;
 using System.Security.Cryptography;
 using BLL.Trace;
-using BLL.Translation;
 using FirebirdSql.Data.FirebirdClient;
 
 namespace DAL
@@ -547,14 +544,10 @@ namespace DAL
                         rowFolder["IsDefaultFolder"] = Net2DB(folder.IsDefaultFolder);
                         rowFolder["Name"] = folder.Name;
                         rowFolder["ColorOle"] = folder.ColorOle;
+                        // When no picture was requested, the row keeps the stored picture it was
+                        // read with, so the save writes it back unchanged.
                         if (folder.pictureRequested)
                             rowFolder["Picture"] = folder.PictureByteArray;
-                        else
-                        {
-                            // When no picture was requested, the Picture column is removed from
-                            // the DataSet. The row then carries no picture value for this save.
-                            dsFolder.Tables[0].Columns.Remove("Picture");
-                        }
                         rowFolder["Parent"] = folder.Parent != null ? folder.Parent.OID.ToString() : null;
                         rowFolder["ORDERCOL"] = folder.ORDERCOL;
                         rowFolder["DesiredParentId"] = folder.Parent != null ? folder.Parent.OID.ToString() : null;

@@ -132,7 +132,7 @@ namespace DAL
                             rowCategory["Picture"] = cat.PictureByteArray;                            
                         }
                         rowCategory["ColorOle"] = cat.ColorOle;
-                        rowCategory["FolderType"] = (int)(cat.IsAppointmentCategory ? FolderType.Appointment : FolderType.Contact);
+                        rowCategory["FolderType"] = (int)(cat.IsAppointmentCategory ? FolderTypes.Appointment : FolderTypes.Contact);
 
                         if (cat.Parent != null)
                         {
@@ -371,13 +371,10 @@ namespace DAL
                         rowUser["MobilePhone"] = user.MobilePhone;                        
                         rowUser["Password"] = user.Password;
 
+                        // Without a loaded picture the row keeps the stored one it was read with.
                         if (user.pictureRequested)
                         {
                             rowUser["Picture"] = user.PictureByteArray;
-                        }
-                        else // Without a loaded picture, drop the column so the stored one is not overwritten with nulls
-                        {
-                            dsUser.Tables[0].Columns.Remove("Picture");
                         }
                         
                         rowUser["XConfigGoogle"] = user.XConfigGoogle;

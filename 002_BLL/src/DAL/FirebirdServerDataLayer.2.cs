@@ -4,18 +4,14 @@ using System.Data;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using BLL.Settings;
 using BLL;
 using FirebirdSql.Data.FirebirdClient;
-using DAL.Reporting;
-using BLL.DTO;
 
 // EWSoftware
 using EWSoftware.PDI.Objects;
 
 // Trace
 using BLL.Trace;
-using DAL.DataRelation;
 
 namespace DAL
 {

@@ -346,6 +346,22 @@ namespace DAL
       
 
         /// <summary>
+        /// True when logging is switched on (SwitchLogging): ALLOWLOCKING of MAXCOUNT is 1.
+        /// </summary>
+        public bool GetLogIsLoggingEnabled()
+        {
+            using (FbConnection conn = new FbConnection(GetUserConnectionString_UTF8()))
+            {
+                conn.Open();
+                using (FbCommand command = new FbCommand("SELECT ALLOWLOCKING FROM MAXCOUNT", conn))
+                {
+                    object value = command.ExecuteScalar();
+                    return value != null && value != DBNull.Value && Convert.ToInt32(value) == 1;
+                }
+            }
+        }
+
+        /// <summary>
         /// Sets ALLOWLOCKING on every row of MAXCOUNT: 1 when loggingEnable is true, 0 otherwise.
         /// </summary>
         public override void SwitchLogging(bool loggingEnable)

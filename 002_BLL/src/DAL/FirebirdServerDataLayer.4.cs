@@ -8,13 +8,8 @@ using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BLL;
-using BLL.Data;
 using BLL.LowLevelTools;
-using BLL.Service;
-using BLL.Service.Required;
-using BLL.Sync;
 using BLL.Trace;
-using BLL.Views;
 using DevExpress.Utils;
 using DevExpress.XtraScheduler;
 using FirebirdSql.Data.FirebirdClient;
@@ -233,6 +228,9 @@ namespace DAL
             }
             return false;
         }
+        private EventHandler<ProgressEventArgs> mi;
+        private EventHandler<ProgressEventArgs> mj;
+
         /// <summary>
         /// Raised once per imported table, with the table count as the maximum.
         /// </summary>

@@ -801,10 +801,7 @@ namespace DAL
                     //then we execute it
                     FbBatchExecution fbe = new FbBatchExecution(cnx);
 
-                    foreach (string sql in orginalScript.Results)
-                    {
-                        fbe.SqlStatements.Add(sql);
-                    }
+                    fbe.AppendSqlStatements(orginalScript);
 
                     // No transaction wraps the batch here, so statements that ran before a failing
                     // one stay applied.

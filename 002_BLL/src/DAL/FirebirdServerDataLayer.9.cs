@@ -81,7 +81,7 @@ namespace DAL
                                                                 dr_fi["LocalOutlookEntryId"] = (string)appt.LocalOutlookEntryId;
                                                                 dr_fi["Subject"] = (string)appt.Subject;
                                                                 dr_fi["Description"] = (string)appt.Description;
-                                                                dr_fi["Label"] = (string)appt.Label;
+                                                                dr_fi["Label"] = appt.Label;
                                                                 dr_fi["IsPrivate"] = Net2DB(appt.IsPrivate);
                                                                 dr_fi["UPDATE_ORIGINATOR_ID"] = 0;
                                                                 ds_fi.Tables[0].Rows.Add(dr_fi);
@@ -91,7 +91,7 @@ namespace DAL
                                                                 dr_fri["OID"] = (Guid)appt.OID;
                                                                 dr_fri["Start"] = (DateTime)appt.Start;
                                                                 dr_fri["End"] = (DateTime)appt.End;
-                                                                dr_fri["RecurPattern"] = (byte[])appt.RecurPattern;
+                                                                dr_fri["RecurPattern"] = appt.RecurPattern;
                                                                 dr_fri["IsRecurrening"] = Net2DB(appt.IsRecurrening);
                                                                 dr_fri["AllDay"] = Net2DB(appt.AllDay);
                                                                 dr_fri["Location"] = (string)appt.Location;
@@ -250,7 +250,7 @@ namespace DAL
                                                         dr_fi["LocalOutlookEntryId"] = (string)appt.LocalOutlookEntryId;
                                                         dr_fi["Subject"] = (string)appt.Subject;
                                                         dr_fi["Description"] = (string)appt.Description;
-                                                        dr_fi["Label"] = (string)appt.Label;
+                                                        dr_fi["Label"] = appt.Label;
                                                         dr_fi["IsPrivate"] = Net2DB(appt.IsPrivate);
 
 
@@ -263,7 +263,7 @@ namespace DAL
                                                         }
                                                         dr_fri["Start"] = (DateTime)appt.Start;
                                                         dr_fri["End"] = (DateTime)appt.End;
-                                                        dr_fri["RecurPattern"] = (byte[])appt.RecurPattern;
+                                                        dr_fri["RecurPattern"] = appt.RecurPattern;
                                                         dr_fri["IsRecurrening"] = Net2DB(appt.IsRecurrening);
                                                         dr_fri["AllDay"] = Net2DB(appt.AllDay);
                                                         dr_fri["Location"] = (string)appt.Location;
@@ -424,7 +424,7 @@ namespace DAL
                                                                         dr_ur["OID"] = r.OID;
                                                                         // The UserReminder row and its UserTaskReminder row
                                                                         // share the reminder's OID.
-                                                                        dr_ur["Reminder"] = (DateTime)r.Reminder;
+                                                                        dr_ur["Reminder"] = r.Reminder;
                                                                         dr_ur["UserId"] = r.UserId;
                                                                         dr_ur["ObjectType"] = 18;//UserTaskReminder
                                                                         dr_ur["UPDATE_ORIGINATOR_ID"] = 0;
@@ -610,7 +610,7 @@ namespace DAL
                                                                 dr_fi["LocalOutlookEntryId"] = (string)contact.LocalOutlookEntryId;
                                                                 dr_fi["Subject"] = (string)contact.Subject;
                                                                 dr_fi["Description"] = (string)contact.Description;
-                                                                dr_fi["Label"] = (string)contact.Label;
+                                                                dr_fi["Label"] = contact.Label;
                                                                 dr_fi["IsPrivate"] = Net2DB(contact.IsPrivate);
                                                                 dr_fi["UPDATE_ORIGINATOR_ID"] = 0;
                                                                 ds_fi.Tables[0].Rows.Add(dr_fi);

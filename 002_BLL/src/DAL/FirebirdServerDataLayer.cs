@@ -15,7 +15,6 @@ using FirebirdSql.Data.Isql;
 using EWSoftware.PDI;
 using SFConvert;
 
-using NATUPNPLib;
 
 using BLL.Trace;
 using BLL.Utilities;
@@ -69,9 +68,11 @@ namespace DAL
                 return serverPath;
             }
         }
-        public static string GsecPath { get { return Path.Combine(ServerPath, @"bin\gsec.exe"); } }    // Path to the administration tool gsec
-        public static string GbakPath { get { return Path.Combine(ServerPath, @"bin\gbak.exe"); } }    // Path to the backup tool gbak
-        public static string SecurityFdbPath { get { return Path.Combine(ServerPath, "security2.fdb"); } }
+        // Under Linux the tools and the security database are those of the system's Firebird server (Debian: /usr/bin, alias security.db).
+        private static bool IsUnix { get { return Path.DirectorySeparatorChar == '/'; } }
+        public static string GsecPath { get { return IsUnix ? "/usr/bin/gsec" : Path.Combine(ServerPath, @"bin\gsec.exe"); } }    // Path to the administration tool gsec
+        public static string GbakPath { get { return IsUnix ? "/usr/bin/gbak" : Path.Combine(ServerPath, @"bin\gbak.exe"); } }    // Path to the backup tool gbak
+        public static string SecurityFdbPath { get { return IsUnix ? "security.db" : Path.Combine(ServerPath, "security2.fdb"); } }
         public static string AliasesPath { get { return Path.Combine(ServerPath, "aliases.conf"); } }
 
         /// <summary>Return Firebird instance name.</summary>
@@ -292,6 +293,8 @@ namespace DAL
             /// </summary>
             public static bool WaitForDatabaseServer()
             {
+                // No Windows service here (the server runs as a system daemon), so go on as when the service is missing.
+                if (IsUnix) return true;
                 try
                 {
                     ServiceController serviceController = new ServiceController(ServiceName);
@@ -402,10 +405,7 @@ namespace DAL
                     {
                         FbBatchExecution fbe = new FbBatchExecution(c);
 
-                        foreach (String sqlStatement in script.Results)
-                        {
-                            fbe.SqlStatements.Add(sqlStatement);
-                        }
+                        fbe.AppendSqlStatements(script);
 
                         // All statements run on one connection. Any failure returns false, but the
                         // database file created above remains on disk.

@@ -68,8 +68,9 @@ namespace NorvaTro.Classes
                         else
                         {
                             // Two GetParent calls are needed because BaseDirectory ends with a
-                            // separator, so the first call only strips it.
-                            string parentPath = Directory.GetParent(Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).FullName).FullName; // Dir above GartarelIPhoneServer
+                            // separator, so the first call only strips it (Mono leaves the
+                            // separator off, so it is put back here).
+                            string parentPath = Directory.GetParent(Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).FullName).FullName; // Dir above GartarelIPhoneServer
                             string fbServerPath = Path.Combine(parentPath, "fbserver");
                             string firebirdPath = Path.Combine(fbServerPath,"firebird.conf");
                             if (File.Exists(firebirdPath))

@@ -37,7 +37,8 @@ namespace SyncService.Classes
                     try
                     {
                         // try to get the port from the host config file ...
-                        string parent = System.IO.Directory.GetParent(System.IO.Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).FullName).FullName;
+                        // (the base directory is taken with its closing separator, which Mono leaves off)
+                        string parent = System.IO.Directory.GetParent(System.IO.Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar).FullName).FullName;
                         string fbserver = System.IO.Path.Combine(parent, "fbserver");
                         string configFile = System.IO.Path.Combine(fbserver, "firebird.conf");
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using FirebirdSql.Data.FirebirdClient;
-using EWSoftware.PDI.IO;
 using EWSoftware.PDI;
 using System.Globalization;
 

@@ -9,7 +9,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using SyncService.NG;
+using NorvaTro.Classes;
+using NorvaTro.NG;
 
 namespace SyncService.Classes
 {
@@ -420,8 +421,8 @@ namespace SyncService.Classes
 					AppendActionNodes(ruth.OwnerDocument, row_entry, action, x.RID,
 						x.GartarelAppt.Subject.GetSyncValue() + "",
 						x.GartarelAppt.Description.GetSyncValue() + "",
-						SyncService.NG.IOSDateValue.FromSyncValue("sd", null, x.GartarelAppt.Start.SyncValue).GetDeviceValue() + "",
-						SyncService.NG.IOSDateValue.FromSyncValue("ed", null, x.GartarelAppt.End.SyncValue).GetDeviceValue() + "");
+						NorvaTro.NG.IOSDateValue.FromSyncValue("sd", null, x.GartarelAppt.Start.SyncValue).GetDeviceValue() + "",
+						NorvaTro.NG.IOSDateValue.FromSyncValue("ed", null, x.GartarelAppt.End.SyncValue).GetDeviceValue() + "");
 
 					#endregion
 				}
@@ -511,7 +512,7 @@ namespace SyncService.Classes
 					}
 					else
 					{
-						oldStartDateDeviceValue = (int)SyncService.NG.IOSDateValue.FromSyncValue("sd", null, appt.GartarelAppt.Start.SyncValue).GetDeviceValue();
+						oldStartDateDeviceValue = (int)NorvaTro.NG.IOSDateValue.FromSyncValue("sd", null, appt.GartarelAppt.Start.SyncValue).GetDeviceValue();
 						appt.AcceptGartarelValues();
 					}
 

@@ -1,5 +1,4 @@
 using System;
-using BLL.Folder;
 namespace BLL.Config
 {
     //为文件夹事件，传递文件夹的OID、文件夹类型

@@ -1,7 +1,4 @@
-using BLL.DAL.DM;
-using BLL.DBStuff;
 using DevExpress.Xpo;
-using DevExpress.Xpo.DB;
 
 namespace BLL.DAL
 {

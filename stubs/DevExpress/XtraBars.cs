@@ -1,0 +1,657 @@
+// Stands in for DevExpress (namespace DevExpress.XtraBars): holds only the members this project calls.
+// Bar items are Components that raise ItemClick; a bar shows its item links as a WinForms ToolStrip in the
+// BarDockControl of its side, a popup menu shows them as a ContextMenuStrip.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraBars
+{
+    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+    public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
+    public enum BarItemPaintStyle { Standard, Caption, CaptionGlyph, CaptionInMenu }
+    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+    public enum BarLinkUserDefines { None = 0, Caption = 1, Glyph = 2, PaintStyle = 4, Width = 8 }
+    [Flags] public enum BarCanDockStyle { None = 0, Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+
+    public class ItemClickEventArgs : EventArgs
+    {
+        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
+        public BarItem Item { get; private set; }
+        public BarItemLink Link { get; private set; }
+    }
+
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public abstract class BarItem : Component
+    {
+        private string caption = "";
+        private bool enabled = true;
+        private BarItemVisibility visibility;
+        private Image glyph, largeGlyph;
+
+        protected BarItem() { }
+
+        protected BarItem(BarManager manager, string caption)
+        {
+            this.caption = caption ?? "";
+            if (manager != null) manager.Items.Add(this);
+        }
+
+        public event ItemClickEventHandler ItemClick;
+        public event ItemClickEventHandler ItemPress;
+        internal event EventHandler Changed;
+
+        public BarManager Manager { get; internal set; }
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public object Tag { get; set; }
+        public string Hint { get; set; }
+        public string Description { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public BarItemPaintStyle PaintStyle { get; set; }
+        public int Width { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public int LargeImageIndex { get; set; } = -1;
+        public string AccessibleName { get; set; }
+        public string AccessibleDescription { get; set; }
+        public BarShortcut ItemShortcut { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        public string Caption { get { return caption; } set { caption = value ?? ""; OnChanged(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
+        public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; OnChanged(); } }
+        public Image Glyph { get { return glyph; } set { glyph = value; OnChanged(); } }
+        public Image LargeGlyph { get { return largeGlyph; } set { largeGlyph = value; OnChanged(); } }
+        public bool Visible { get { return visibility != BarItemVisibility.Never; } }
+
+        protected void OnChanged()
+        {
+            if (Changed != null) Changed(this, EventArgs.Empty);
+        }
+
+        /// <summary>Clicks the item as a user would.</summary>
+        public virtual void PerformClick() { PerformClick(null); }
+
+        internal virtual void PerformClick(BarItemLink link)
+        {
+            if (!enabled) return;
+            ItemClickEventArgs e = new ItemClickEventArgs(this, link);
+            if (Manager != null) Manager.SetPressedLink(link);
+            try
+            {
+                // The item's handlers get the manager as sender (the callers read its PressedLink).
+                object sender = (object)Manager ?? this;
+                if (ItemPress != null) ItemPress(sender, e);
+                if (ItemClick != null) ItemClick(sender, e);
+                if (Manager != null) Manager.RaiseItemClick(e);
+            }
+            finally
+            {
+                if (Manager != null) Manager.SetPressedLink(null);
+            }
+        }
+
+        /// <summary>The WinForms item that shows this item in a tool strip or menu.</summary>
+        internal virtual ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
+        {
+            ToolStripItem item = inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
+            Bind(item, link, inMenu);
+            item.Click += (s, e) => PerformClick(link);
+            return item;
+        }
+
+        protected void Bind(ToolStripItem item, BarItemLink link, bool inMenu)
+        {
+            EventHandler update = null;
+            update = (s, e) =>
+            {
+                item.Text = caption;
+                item.Image = glyph ?? largeGlyph;
+                item.Enabled = enabled;
+                item.Visible = visibility != BarItemVisibility.Never;
+                item.ToolTipText = SuperTip != null ? SuperTip.ToString() : Hint;
+                item.DisplayStyle = inMenu || PaintStyle == BarItemPaintStyle.CaptionGlyph || item.Image == null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+                UpdateToolStripItem(item);
+            };
+            update(null, EventArgs.Empty);
+            Changed += update;
+            item.Disposed += (s, e) => Changed -= update;
+        }
+
+        protected virtual void UpdateToolStripItem(ToolStripItem item) { }
+    }
+
+    public class BarShortcut
+    {
+        public BarShortcut(Keys key) { Key = key; }
+        public Keys Key { get; private set; }
+    }
+
+    public class BarButtonItem : BarItem
+    {
+        private bool down;
+
+        public BarButtonItem() { }
+        public BarButtonItem(BarManager manager, string caption) : base(manager, caption) { }
+        public BarButtonItem(BarManager manager, string caption, int imageIndex) : base(manager, caption) { ImageIndex = imageIndex; }
+
+        public BarButtonStyle ButtonStyle { get; set; }
+        public Component DropDownControl { get; set; }
+        public bool ActAsDropDown { get; set; }
+        public bool AllowAllUp { get; set; }
+        public int GroupIndex { get; set; }
+        public bool DropDownEnabled { get; set; } = true;
+
+        /// <summary>Whether a check-style button is pressed.</summary>
+        public bool Down { get { return down; } set { down = value; OnChanged(); } }
+
+        internal override void PerformClick(BarItemLink link)
+        {
+            if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown)
+                Down = AllowAllUp || GroupIndex == 0 ? !Down : true;
+            base.PerformClick(link);
+        }
+
+        internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
+        {
+            PopupMenu menu = DropDownControl as PopupMenu;
+            if (menu == null || inMenu) return base.CreateToolStripItem(link, inMenu);
+            ToolStripSplitButton split = new ToolStripSplitButton();
+            Bind(split, link, false);
+            split.ButtonClick += (s, e) => { if (ActAsDropDown) menu.ShowPopup(Cursor.Position); else PerformClick(link); };
+            split.DropDownOpening += (s, e) =>
+            {
+                split.DropDownItems.Clear();
+                menu.AddTo(split.DropDownItems);
+            };
+            split.DropDownItems.Add(new ToolStripMenuItem());
+            return split;
+        }
+
+        protected override void UpdateToolStripItem(ToolStripItem item)
+        {
+            ToolStripButton b = item as ToolStripButton;
+            if (b != null) b.Checked = down;
+            ToolStripMenuItem m = item as ToolStripMenuItem;
+            if (m != null) m.Checked = down;
+        }
+    }
+
+    public class BarCheckItem : BarItem
+    {
+        private bool isChecked;
+
+        public BarCheckItem() { }
+        public BarCheckItem(BarManager manager) : base(manager, "") { }
+        public BarCheckItem(BarManager manager, bool check) : base(manager, "") { isChecked = check; }
+        public BarCheckItem(BarManager manager, string caption) : base(manager, caption) { }
+
+        public event ItemClickEventHandler CheckedChanged;
+
+        public int GroupIndex { get; set; }
+        public BarCheckStyles CheckStyle { get; set; }
+
+        public bool Checked
+        {
+            get { return isChecked; }
+            set
+            {
+                if (isChecked == value) return;
+                isChecked = value;
+                OnChanged();
+                if (CheckedChanged != null) CheckedChanged(this, new ItemClickEventArgs(this, null));
+            }
+        }
+
+        internal override void PerformClick(BarItemLink link)
+        {
+            if (!Enabled) return;
+            Checked = GroupIndex == 0 ? !Checked : true;
+            base.PerformClick(link);
+        }
+
+        protected override void UpdateToolStripItem(ToolStripItem item)
+        {
+            ToolStripButton b = item as ToolStripButton;
+            if (b != null) b.Checked = isChecked;
+            ToolStripMenuItem m = item as ToolStripMenuItem;
+            if (m != null) m.Checked = isChecked;
+        }
+    }
+
+    public enum BarCheckStyles { Standard, Radio }
+
+    public class BarStaticItem : BarItem
+    {
+        public StringAlignment TextAlignment { get; set; }
+        public BarStaticItemSize AutoSize { get; set; }
+
+        internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
+        {
+            ToolStripLabel label = new ToolStripLabel();
+            Bind(label, link, inMenu);
+            return label;
+        }
+    }
+
+    public enum BarStaticItemSize { None, Content, Spring }
+
+    /// <summary>An editor on a bar; EditValue is the value of an editor made from Edit.</summary>
+    public class BarEditItem : BarItem
+    {
+        private object editValue;
+
+        public event EventHandler EditValueChanged;
+
+        public RepositoryItem Edit { get; set; }
+
+        public object EditValue
+        {
+            get { return editValue; }
+            set
+            {
+                if (Equals(editValue, value)) return;
+                editValue = value;
+                OnChanged();
+                if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty);
+            }
+        }
+
+        internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
+        {
+            XtraEditors.BaseEdit editor = Edit != null ? Edit.CreateEditor() : new XtraEditors.TextEdit();
+            editor.EditValue = editValue;
+            editor.Width = Width > 0 ? Width : 120;
+            editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
+            Changed += (s, e) => editor.EditValue = editValue;
+            return new ToolStripControlHost(editor) { Text = Caption, AutoSize = false, Width = editor.Width };
+        }
+    }
+
+    /// <summary>An item holding item links of its own.</summary>
+    public abstract class BarLinkContainerItem : BarItem
+    {
+        protected BarLinkContainerItem() { ItemLinks = new BarItemLinkCollection(); }
+
+        public BarItemLinkCollection ItemLinks { get; private set; }
+
+        public void AddItem(BarItem item) { ItemLinks.Add(item); }
+        public void AddItems(BarItem[] items) { foreach (BarItem i in items) ItemLinks.Add(i); }
+
+        public LinksInfo LinksPersistInfo { get { return new LinksInfo(ItemLinks); } }
+
+        internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
+        {
+            ToolStripDropDownItem item = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
+            Bind(item, link, inMenu);
+            item.DropDownOpening += (s, e) =>
+            {
+                item.DropDownItems.Clear();
+                ItemLinks.AddTo(item.DropDownItems, true);
+            };
+            item.DropDownItems.Add(new ToolStripMenuItem());
+            return item;
+        }
+    }
+
+    public class BarSubItem : BarLinkContainerItem
+    {
+        public BarSubItem() { }
+        public BarSubItem(BarManager manager, string caption) { Caption = caption; if (manager != null) manager.Items.Add(this); }
+    }
+
+    public class BarButtonGroup : BarLinkContainerItem
+    {
+    }
+
+    public class BarItemLink
+    {
+        internal BarItemLink(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
+
+        public BarItem Item { get; private set; }
+        public bool BeginGroup { get; set; }
+        public string Caption { get { return Item.Caption; } }
+        public BarItemPaintStyle UserPaintStyle { get; set; }
+        public int Width { get; set; }
+    }
+
+    public class BarButtonItemLink : BarItemLink
+    {
+        internal BarButtonItemLink(BarButtonItem item, bool beginGroup) : base(item, beginGroup) { }
+
+        /// <summary>Shows the item's drop-down menu at the mouse position.</summary>
+        public void ShowPopup()
+        {
+            PopupMenu menu = ((BarButtonItem)Item).DropDownControl as PopupMenu;
+            if (menu != null) menu.ShowPopup(Cursor.Position);
+        }
+    }
+
+    /// <summary>Item links of a bar, menu, group or container item.</summary>
+    public class BarItemLinkCollection : IEnumerable
+    {
+        private readonly List<BarItemLink> links = new List<BarItemLink>();
+
+        internal event EventHandler Changed;
+
+        public int Count { get { return links.Count; } }
+        public BarItemLink this[int index] { get { return links[index]; } }
+
+        public BarItemLink Add(BarItem item) { return Add(item, false); }
+
+        public BarItemLink Add(BarItem item, bool beginGroup)
+        {
+            BarItemLink link = Create(item, beginGroup);
+            links.Add(link);
+            OnChanged();
+            return link;
+        }
+
+        public BarItemLink Insert(int index, BarItem item)
+        {
+            BarItemLink link = Create(item, false);
+            links.Insert(index, link);
+            OnChanged();
+            return link;
+        }
+
+        private static BarItemLink Create(BarItem item, bool beginGroup)
+        {
+            BarButtonItem button = item as BarButtonItem;
+            return button != null ? new BarButtonItemLink(button, beginGroup) : new BarItemLink(item, beginGroup);
+        }
+
+        public void Remove(BarItemLink link) { links.Remove(link); OnChanged(); }
+        public void RemoveAt(int index) { links.RemoveAt(index); OnChanged(); }
+        public void Clear() { links.Clear(); OnChanged(); }
+        public IEnumerator GetEnumerator() { return links.GetEnumerator(); }
+
+        private void OnChanged()
+        {
+            if (Changed != null) Changed(this, EventArgs.Empty);
+        }
+
+        /// <summary>Adds a WinForms item for every visible link, with separators where a group begins.</summary>
+        internal void AddTo(ToolStripItemCollection target, bool inMenu)
+        {
+            foreach (BarItemLink link in links)
+            {
+                if (link.Item.Visibility == BarItemVisibility.Never) continue;
+                if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
+                target.Add(link.Item.CreateToolStripItem(link, inMenu));
+            }
+        }
+    }
+
+    public class LinkPersistInfo
+    {
+        public LinkPersistInfo(BarItem item) : this(item, false) { }
+        public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle) : this(item, false) { PaintStyle = paintStyle; }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool enabled, int width)
+            : this(item, beginGroup) { Width = width; }
+
+        public BarItem Item { get; private set; }
+        public bool BeginGroup { get; private set; }
+        public BarItemPaintStyle PaintStyle { get; private set; }
+        public int Width { get; private set; }
+    }
+
+    /// <summary>The LinksPersistInfo of a bar or container: AddRange adds item links.</summary>
+    public class LinksInfo
+    {
+        private readonly BarItemLinkCollection links;
+
+        internal LinksInfo(BarItemLinkCollection links) { this.links = links; }
+
+        public void AddRange(LinkPersistInfo[] infos)
+        {
+            foreach (LinkPersistInfo i in infos)
+            {
+                BarItemLink link = links.Add(i.Item, i.BeginGroup);
+                link.Width = i.Width;
+                link.UserPaintStyle = i.PaintStyle;
+            }
+        }
+    }
+
+    public class BarItems : IEnumerable
+    {
+        private readonly BarManager manager;
+        private readonly List<BarItem> items = new List<BarItem>();
+
+        internal BarItems(BarManager manager) { this.manager = manager; }
+
+        public int Count { get { return items.Count; } }
+        public BarItem this[int index] { get { return items[index]; } }
+
+        public void Add(BarItem item)
+        {
+            if (items.Contains(item)) return;
+            items.Add(item);
+            item.Manager = manager;
+            if (item.Id == 0) item.Id = manager.MaxItemId++;
+        }
+
+        public void AddRange(BarItem[] list) { foreach (BarItem i in list) Add(i); }
+        public void Insert(int index, BarItem item) { Add(item); items.Remove(item); items.Insert(index, item); }
+        public void Remove(BarItem item) { items.Remove(item); }
+        public bool Contains(BarItem item) { return items.Contains(item); }
+        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+    }
+
+    public class OptionsBar
+    {
+        public bool UseWholeRow { get; set; }
+        public bool MultiLine { get; set; }
+        public bool DrawDragBorder { get; set; } = true;
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool Hidden { get; set; }
+        public bool DisableCustomization { get; set; }
+        public bool DisableClose { get; set; }
+    }
+
+    /// <summary>A tool bar: its links are shown as a ToolStrip in the BarDockControl of its DockStyle.</summary>
+    public class Bar
+    {
+        public Bar() { ItemLinks = new BarItemLinkCollection(); Visible = true; OptionsBar = new OptionsBar(); }
+
+        public BarManager Manager { get; internal set; }
+        public string BarName { get; set; }
+        public string Text { get; set; }
+        public int DockCol { get; set; }
+        public int DockRow { get; set; }
+        public BarDockStyle DockStyle { get; set; }
+        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public Point FloatLocation { get; set; }
+        public int Offset { get; set; }
+        public bool Visible { get; set; }
+        public int BarItemVertIndent { get; set; }
+        public OptionsBar OptionsBar { get; private set; }
+        public BarItemLinkCollection ItemLinks { get; private set; }
+        public LinksInfo LinksPersistInfo { get { return new LinksInfo(ItemLinks); } }
+
+        public void AddItem(BarItem item) { ItemLinks.Add(item); }
+        public void AddItems(BarItem[] items) { foreach (BarItem i in items) ItemLinks.Add(i); }
+    }
+
+    public class Bars : List<Bar>
+    {
+        private readonly BarManager manager;
+
+        internal Bars(BarManager manager) { this.manager = manager; }
+
+        public new void Add(Bar bar) { bar.Manager = manager; base.Add(bar); }
+        public void AddRange(Bar[] bars) { foreach (Bar b in bars) Add(b); }
+        public Bar this[string name] { get { return Find(b => b.BarName == name); } }
+    }
+
+    /// <summary>The strip at one side of a form where the bars of that side are shown.</summary>
+    public class BarDockControl : Control
+    {
+        public BarDockControl() { CausesValidation = false; }
+        public BarManager Manager { get; set; }
+
+        internal void Show(IEnumerable<Bar> bars)
+        {
+            Controls.Clear();
+            int size = 0;
+            foreach (Bar bar in bars)
+            {
+                ToolStrip strip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Text = bar.Text, Tag = bar };
+                if (Dock == DockStyle.Left || Dock == DockStyle.Right) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
+                bar.ItemLinks.AddTo(strip.Items, false);
+                Controls.Add(strip);
+                size += Dock == DockStyle.Left || Dock == DockStyle.Right ? strip.PreferredSize.Width : strip.PreferredSize.Height;
+            }
+            if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = size;
+            else Height = size;
+        }
+    }
+
+    public class BarDockControls : List<BarDockControl>
+    {
+    }
+
+    /// <summary>Holds the bar items and bars of a form; shows the bars when initialisation ends.</summary>
+    public class BarManager : Component, ISupportInitialize
+    {
+        public BarManager() { Items = new BarItems(this); Bars = new Bars(this); DockControls = new BarDockControls(); RepositoryItems = new RepositoryItemCollection(); }
+        public BarManager(IContainer container) : this() { if (container != null) container.Add(this); }
+
+        public event ItemClickEventHandler ItemClick;
+
+        public BarItems Items { get; private set; }
+        public Bars Bars { get; private set; }
+        public BarDockControls DockControls { get; private set; }
+        public RepositoryItemCollection RepositoryItems { get; private set; }
+        public Control Form { get; set; }
+        public int MaxItemId { get; set; }
+        public Bar MainMenu { get; set; }
+        public Bar StatusBar { get; set; }
+        public object Images { get; set; }
+        public object LargeImages { get; set; }
+        public bool AllowCustomization { get; set; } = true;
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool AllowMoveBarOnToolbar { get; set; } = true;
+        public bool AllowShowToolbarsPopup { get; set; } = true;
+        public bool TransparentEditors { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        /// <summary>The link last clicked (until the click is handled).</summary>
+        public BarItemLink PressedLink { get; private set; }
+
+        internal void RaiseItemClick(ItemClickEventArgs e)
+        {
+            if (ItemClick != null) ItemClick(this, e);
+        }
+
+        internal void SetPressedLink(BarItemLink link) { PressedLink = link; }
+
+        public void BeginInit() { }
+
+        public void EndInit()
+        {
+            foreach (BarDockControl dock in DockControls)
+            {
+                BarDockStyle side = dock.Dock == DockStyle.Top ? BarDockStyle.Top : dock.Dock == DockStyle.Bottom ? BarDockStyle.Bottom : dock.Dock == DockStyle.Left ? BarDockStyle.Left : BarDockStyle.Right;
+                dock.Manager = this;
+                dock.Show(Bars.FindAll(b => b.DockStyle == side && b.Visible));
+            }
+        }
+    }
+
+    public class RepositoryItemCollection : List<RepositoryItem>
+    {
+        public void AddRange(RepositoryItem[] items) { base.AddRange(items); }
+    }
+
+    /// <summary>A context menu of item links.</summary>
+    public class PopupMenu : Component
+    {
+        public PopupMenu() { ItemLinks = new BarItemLinkCollection(); }
+        public PopupMenu(IContainer container) : this() { if (container != null) container.Add(this); }
+        public PopupMenu(BarManager manager) : this() { Manager = manager; }
+
+        public event CancelEventHandler BeforePopup;
+        public event EventHandler CloseUp;
+        public event EventHandler Popup;
+
+        public BarManager Manager { get; set; }
+        public Ribbon.RibbonControl Ribbon { get; set; }
+        public BarItemLinkCollection ItemLinks { get; private set; }
+        public string MenuCaption { get; set; }
+        public string Name { get; set; }
+        public bool ShowCaption { get; set; }
+        public bool Visible { get { return strip != null && strip.Visible; } }
+        public LinksInfo LinksPersistInfo { get { return new LinksInfo(ItemLinks); } }
+
+        private ContextMenuStrip strip;
+
+        public void AddItem(BarItem item) { ItemLinks.Add(item); }
+        public void AddItems(BarItem[] items) { foreach (BarItem i in items) ItemLinks.Add(i); }
+
+        internal void AddTo(ToolStripItemCollection target) { ItemLinks.AddTo(target, true); }
+
+        /// <summary>Shows the menu at a screen point.</summary>
+        public void ShowPopup(Point screenPoint)
+        {
+            CancelEventArgs e = new CancelEventArgs();
+            if (BeforePopup != null) BeforePopup(this, e);
+            if (e.Cancel) return;
+            HidePopup();
+            strip = new ContextMenuStrip();
+            if (ShowCaption && !string.IsNullOrEmpty(MenuCaption)) strip.Items.Add(new ToolStripLabel(MenuCaption));
+            AddTo(strip.Items);
+            strip.Closed += (s, a) => { if (CloseUp != null) CloseUp(this, EventArgs.Empty); };
+            if (Popup != null) Popup(this, EventArgs.Empty);
+            strip.Show(screenPoint);
+        }
+
+        public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }
+
+        public void HidePopup()
+        {
+            if (strip != null && strip.Visible) strip.Close();
+        }
+    }
+
+    /// <summary>A panel shown as a drop-down at a screen point.</summary>
+    public class PopupControlContainer : XtraEditors.PanelControl
+    {
+        private ToolStripDropDown dropDown;
+
+        public PopupControlContainer() { Visible = false; }
+        public PopupControlContainer(IContainer container) : this() { if (container != null) container.Add(this); }
+
+        public event EventHandler CloseUp;
+
+        public BarManager Manager { get; set; }
+        public Ribbon.RibbonControl Ribbon { get; set; }
+        public bool ShowCloseButton { get; set; }
+        public bool ShowSizeGrip { get; set; }
+
+        public void ShowPopup(Point screenPoint)
+        {
+            if (Parent != null) Parent.Controls.Remove(this);
+            Visible = true;
+            dropDown = new ToolStripDropDown { Padding = Padding.Empty };
+            dropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size, Margin = Padding.Empty });
+            dropDown.Closed += (s, e) => { if (CloseUp != null) CloseUp(this, EventArgs.Empty); };
+            dropDown.Show(screenPoint);
+        }
+
+        public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }
+
+        public void HidePopup()
+        {
+            if (dropDown != null && dropDown.Visible) dropDown.Close();
+        }
+    }
+}

@@ -1,0 +1,1095 @@
+// Stand-in for DevExpress.XtraScheduler (+ .Drawing, .Native, .UI, .Services, .Printing, .Xml):
+// holds only the members this project calls. A SchedulerStorage holds appointments (its own or
+// read from a bound data source through the mappings) and raises their add/change/delete events;
+// the SchedulerControl lists the appointments of its visible interval plainly.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraScheduler
+{
+    public enum AppointmentType { Normal, Pattern, Occurrence, ChangedOccurrence, DeletedOccurrence }
+    public enum RecurrenceType { Daily, Weekly, Monthly, Yearly, Minutely, Hourly }
+    public enum RecurrenceRange { NoEndDate, OccurrenceCount, EndByDate }
+    [Flags]
+    public enum WeekDays
+    {
+        Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64,
+        WeekendDays = 65, WorkDays = 62, EveryDay = 127
+    }
+    public enum WeekOfMonth { None, First, Second, Third, Fourth, Last }
+    public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek, Gantt }
+    public enum SchedulerGroupType { None, Date, Resource }
+
+    /// <summary>A span of time.</summary>
+    public class TimeInterval
+    {
+        public TimeInterval() { }
+        public TimeInterval(DateTime start, DateTime end) { Start = start; End = end; }
+        public TimeInterval(DateTime start, TimeSpan duration) : this(start, start + duration) { }
+
+        public DateTime Start { get; set; }
+        public DateTime End { get; set; }
+        public TimeSpan Duration { get { return End - Start; } }
+        public bool LongerThanADay { get { return Duration > TimeSpan.FromDays(1); } }
+        public bool AllDay { get { return Start == Start.Date && End == End.Date && End > Start; } }
+
+        public bool IntersectsWith(TimeInterval other)
+        {
+            return Start < other.End && other.Start < End || Start == other.Start;
+        }
+
+        public override string ToString() { return Start + " - " + End; }
+    }
+
+    /// <summary>The recurrence rule of a pattern appointment.</summary>
+    public class RecurrenceInfo
+    {
+        public RecurrenceInfo() { Id = Guid.NewGuid(); Periodicity = 1; Start = DateTime.Today; End = Start; }
+        public RecurrenceInfo(DateTime start) : this() { Start = start; End = start; }
+        public RecurrenceInfo(DateTime start, int occurrenceCount) : this(start)
+        {
+            OccurrenceCount = occurrenceCount;
+            Range = RecurrenceRange.OccurrenceCount;
+        }
+
+        public Guid Id { get; set; }
+        public RecurrenceType Type { get; set; }
+        public DateTime Start { get; set; }
+        public DateTime End { get; set; }
+        public RecurrenceRange Range { get; set; }
+        public int OccurrenceCount { get; set; }
+        public int Periodicity { get; set; }
+        public WeekDays WeekDays { get; set; }
+        public WeekOfMonth WeekOfMonth { get; set; }
+        public int DayNumber { get; set; }
+        public int Month { get; set; }
+    }
+
+    public class Resource
+    {
+        public Resource() { }
+        public Resource(object id, string caption) { Id = id; Caption = caption; }
+        public object Id { get; set; }
+        public string Caption { get; set; }
+        public Color Color { get; set; }
+        public Image Image { get; set; }
+        public bool Visible { get; set; } = true;
+        internal object Row { get; set; }
+        public object GetRow(ISchedulerStorageBase storage) { return Row; }
+    }
+
+    public class AppointmentCustomFieldMapping
+    {
+        public AppointmentCustomFieldMapping(string name, string member) { Name = name; Member = member; }
+        public string Name { get; set; }
+        public string Member { get; set; }
+    }
+
+    public class AppointmentCustomFieldMappingCollection : List<AppointmentCustomFieldMapping> { }
+
+    /// <summary>Names of the data source members that give an appointment's fields.</summary>
+    public class AppointmentMappingInfo
+    {
+        public string AllDay { get; set; }
+        public string Description { get; set; }
+        public string End { get; set; }
+        public string Label { get; set; }
+        public string Location { get; set; }
+        public string RecurrenceInfo { get; set; }
+        public string ReminderInfo { get; set; }
+        public string ResourceId { get; set; }
+        public string Start { get; set; }
+        public string Status { get; set; }
+        public string Subject { get; set; }
+        public string Type { get; set; }
+    }
+
+    public class ResourceMappingInfo
+    {
+        public string Caption { get; set; }
+        public string Color { get; set; }
+        public string Id { get; set; }
+        public string Image { get; set; }
+    }
+
+    public class CustomFieldCollection
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        internal Appointment Owner;
+
+        public object this[string name]
+        {
+            get { object v; return values.TryGetValue(name, out v) ? v : null; }
+            set
+            {
+                values[name] = value;
+                if (Owner != null) Owner.Changed(name, value);
+            }
+        }
+
+        internal void Load(string name, object value) { values[name] = value; }
+    }
+
+    /// <summary>One appointment, held by a storage.</summary>
+    public class Appointment
+    {
+        private DateTime start, end;
+        private string subject, location, description;
+        private bool allDay;
+        private int label, statusId;
+        private object resourceId;
+        internal SchedulerStorageBase Storage;
+        internal object Row;
+        internal bool Loading;
+
+        public Appointment() : this(AppointmentType.Normal) { }
+        public Appointment(AppointmentType type)
+        {
+            Type = type;
+            Id = Guid.NewGuid();
+            CustomFields = new CustomFieldCollection { Owner = this };
+            ResourceIds = new AppointmentResourceIdCollection(this);
+            start = DateTime.Now.Date; end = start;
+            if (type == AppointmentType.Pattern) RecurrenceInfo = new RecurrenceInfo(start);
+        }
+        public Appointment(DateTime start, DateTime end) : this() { this.start = start; this.end = end; }
+        public Appointment(DateTime start, DateTime end, string subject) : this(start, end) { this.subject = subject; }
+
+        public object Id { get; internal set; }
+        public AppointmentType Type { get; internal set; }
+        public DateTime Start { get { return start; } set { start = value; Changed("Start", value); } }
+        public DateTime End { get { return end; } set { end = value; Changed("End", value); } }
+        public TimeSpan Duration { get { return end - start; } set { End = start + value; } }
+        public string Subject { get { return subject; } set { subject = value; Changed("Subject", value); } }
+        public string Location { get { return location; } set { location = value; Changed("Location", value); } }
+        public string Description { get { return description; } set { description = value; Changed("Description", value); } }
+        public bool AllDay { get { return allDay; } set { allDay = value; Changed("AllDay", value); } }
+        public int LabelId { get { return label; } set { label = value; Changed("Label", value); } }
+        public int StatusId { get { return statusId; } set { statusId = value; Changed("Status", value); } }
+        public object ResourceId { get { return resourceId; } set { resourceId = value; Changed("ResourceId", value); } }
+        public AppointmentResourceIdCollection ResourceIds { get; private set; }
+        public RecurrenceInfo RecurrenceInfo { get; set; }
+        public CustomFieldCollection CustomFields { get; private set; }
+        public int RecurrenceIndex { get; internal set; }
+        public Appointment RecurrencePattern { get; internal set; }
+        public bool IsRecurring { get { return Type != AppointmentType.Normal; } }
+        public bool IsOccurrence { get { return Type == AppointmentType.Occurrence || Type == AppointmentType.ChangedOccurrence; } }
+        public bool IsException { get { return Type == AppointmentType.ChangedOccurrence || Type == AppointmentType.DeletedOccurrence; } }
+        public bool LongerThanADay { get { return Duration > TimeSpan.FromDays(1); } }
+
+        /// <summary>The data source row this appointment was read from (null when it has none).</summary>
+        public object GetRow(ISchedulerStorageBase storage) { return Row; }
+
+        public void Delete()
+        {
+            if (Storage != null) Storage.AppointmentStorage.Remove(this);
+        }
+
+        public Appointment Copy()
+        {
+            Appointment copy = new Appointment(Type);
+            copy.Loading = true;
+            copy.Start = start; copy.End = end; copy.Subject = subject; copy.Location = location;
+            copy.Description = description; copy.AllDay = allDay; copy.LabelId = label; copy.StatusId = statusId;
+            copy.ResourceId = resourceId;
+            foreach (object id in ResourceIds) copy.ResourceIds.Add(id);
+            copy.RecurrenceInfo = RecurrenceInfo;
+            copy.Loading = false;
+            return copy;
+        }
+
+        /// <summary>Writes a changed field back to the bound row and tells the storage.</summary>
+        internal void Changed(string field, object value)
+        {
+            if (Loading) return;
+            if (Storage != null) Storage.AppointmentStorage.OnChanged(this, field, value);
+        }
+    }
+
+    public class AppointmentResourceIdCollection : List<object>
+    {
+        private readonly Appointment owner;
+        internal AppointmentResourceIdCollection(Appointment owner) { this.owner = owner; }
+        public new void Add(object id)
+        {
+            base.Add(id);
+            if (Count == 1) owner.ResourceId = id; else owner.Changed("ResourceIds", this);
+        }
+    }
+
+    public class AppointmentBaseCollection : List<Appointment>
+    {
+        public AppointmentBaseCollection() { }
+        public AppointmentBaseCollection(IEnumerable<Appointment> items) : base(items) { }
+
+        /// <summary>The appointments of this collection that meet the interval.</summary>
+        public AppointmentBaseCollection GetAppointments(TimeInterval interval)
+        {
+            return new AppointmentBaseCollection(this.Where(a => new TimeInterval(a.Start, a.End).IntersectsWith(interval)));
+        }
+
+        public static AppointmentBaseCollection GetAppointmentsFromSortedCollection(AppointmentBaseCollection appointments, TimeInterval interval)
+        {
+            return appointments.GetAppointments(interval);
+        }
+    }
+
+    public class AppointmentStartDateComparer : IComparer<Appointment>
+    {
+        public int Compare(Appointment x, Appointment y) { return x.Start.CompareTo(y.Start); }
+    }
+
+    public class AppointmentCollection : AppointmentBaseCollection { }
+
+    public class ResourceBaseCollection : List<Resource> { }
+    public class ResourceCollection : ResourceBaseCollection { }
+
+    public class PersistentObjectsEventArgs : EventArgs
+    {
+        public PersistentObjectsEventArgs(IList objects) { Objects = objects; }
+        public IList Objects { get; private set; }
+    }
+    public delegate void PersistentObjectsEventHandler(object sender, PersistentObjectsEventArgs e);
+
+    public class PersistentObjectCancelEventArgs : CancelEventArgs
+    {
+        public PersistentObjectCancelEventArgs(object obj) { Object = obj; }
+        public object Object { get; private set; }
+    }
+    public delegate void PersistentObjectCancelEventHandler(object sender, PersistentObjectCancelEventArgs e);
+
+    /// <summary>The appointments of a storage: its own, or read from DataSource through Mappings.</summary>
+    public class AppointmentStorage
+    {
+        private readonly SchedulerStorageBase storage;
+        private readonly AppointmentCollection items = new AppointmentCollection();
+        private object dataSource;
+
+        internal AppointmentStorage(SchedulerStorageBase storage)
+        {
+            this.storage = storage;
+            Mappings = new AppointmentMappingInfo();
+            CustomFieldMappings = new AppointmentCustomFieldMappingCollection();
+        }
+
+        public AppointmentMappingInfo Mappings { get; private set; }
+        public AppointmentCustomFieldMappingCollection CustomFieldMappings { get; private set; }
+        public bool ResourceSharing { get; set; }
+        public AppointmentCollection Items { get { return items; } }
+        public int Count { get { return items.Count; } }
+        public Appointment this[int index] { get { return items[index]; } }
+
+        public object DataSource
+        {
+            get { return dataSource; }
+            set { dataSource = value; Reload(); }
+        }
+
+        public Appointment CreateAppointment(AppointmentType type) { return new Appointment(type); }
+
+        public int Add(Appointment appointment)
+        {
+            var cancel = new PersistentObjectCancelEventArgs(appointment);
+            storage.RaiseInserting(cancel);
+            if (cancel.Cancel) return -1;
+            appointment.Storage = storage;
+            items.Add(appointment);
+            storage.RaiseInserted(new PersistentObjectsEventArgs(new[] { appointment }));
+            return items.Count - 1;
+        }
+
+        public void Remove(Appointment appointment)
+        {
+            var cancel = new PersistentObjectCancelEventArgs(appointment);
+            storage.RaiseDeleting(cancel);
+            if (cancel.Cancel || !items.Remove(appointment)) return;
+            storage.RaiseDeleted(new PersistentObjectsEventArgs(new[] { appointment }));
+            appointment.Storage = null;
+        }
+
+        public void Clear() { items.Clear(); }
+
+        internal void OnChanged(Appointment appointment, string field, object value)
+        {
+            if (appointment.Row != null)
+            {
+                string member = MemberFor(field);
+                if (member != null) DataMember.Set(appointment.Row, member, value);
+            }
+            storage.RaiseChanged(new PersistentObjectsEventArgs(new[] { appointment }));
+        }
+
+        private string MemberFor(string field)
+        {
+            switch (field)
+            {
+                case "Start": return Mappings.Start;
+                case "End": return Mappings.End;
+                case "Subject": return Mappings.Subject;
+                case "Location": return Mappings.Location;
+                case "Description": return Mappings.Description;
+                case "AllDay": return Mappings.AllDay;
+                case "Label": return Mappings.Label;
+                case "Status": return Mappings.Status;
+                default:
+                    var cf = CustomFieldMappings.FirstOrDefault(m => m.Name == field);
+                    return cf != null ? cf.Member : null;
+            }
+        }
+
+        /// <summary>Reads the appointments anew from the data source.</summary>
+        internal void Reload()
+        {
+            if (dataSource == null) return;
+            items.Clear();
+            IEnumerable rows = dataSource as IEnumerable;
+            if (dataSource is IListSource) rows = ((IListSource)dataSource).GetList();
+            if (rows == null) return;
+            foreach (object row in rows)
+            {
+                Appointment a = new Appointment();
+                a.Loading = true;
+                a.Row = row;
+                a.Storage = storage;
+                object v;
+                if ((v = DataMember.Get(row, Mappings.Type)) != null) a.Type = (AppointmentType)Convert.ToInt32(v);
+                if ((v = DataMember.Get(row, Mappings.Start)) is DateTime) a.Start = (DateTime)v;
+                if ((v = DataMember.Get(row, Mappings.End)) is DateTime) a.End = (DateTime)v;
+                a.Subject = Convert.ToString(DataMember.Get(row, Mappings.Subject));
+                a.Location = Convert.ToString(DataMember.Get(row, Mappings.Location));
+                a.Description = Convert.ToString(DataMember.Get(row, Mappings.Description));
+                if ((v = DataMember.Get(row, Mappings.AllDay)) != null) a.AllDay = Convert.ToBoolean(v);
+                if ((v = DataMember.Get(row, Mappings.Label)) != null) a.LabelId = Convert.ToInt32(v);
+                if ((v = DataMember.Get(row, Mappings.Status)) != null) a.StatusId = Convert.ToInt32(v);
+                v = DataMember.Get(row, Mappings.ResourceId);
+                if (v is IEnumerable && !(v is string))
+                    foreach (object id in (IEnumerable)v) a.ResourceIds.Add(id);
+                else if (v != null) a.ResourceIds.Add(v);
+                string pattern = DataMember.Get(row, Mappings.RecurrenceInfo) as string;
+                if (!string.IsNullOrEmpty(pattern)) a.RecurrenceInfo = Xml.RecurrenceInfoXmlPersistenceHelper.ObjectFromXml(pattern);
+                foreach (var cf in CustomFieldMappings) a.CustomFields.Load(cf.Name, DataMember.Get(row, cf.Member));
+                a.Loading = false;
+                items.Add(a);
+            }
+        }
+    }
+
+    public class ResourceStorage
+    {
+        private object dataSource;
+        internal ResourceStorage() { Mappings = new ResourceMappingInfo(); Items = new ResourceCollection(); }
+
+        public ResourceMappingInfo Mappings { get; private set; }
+        public ResourceCollection Items { get; private set; }
+        public int Count { get { return Items.Count; } }
+        public Resource this[int index] { get { return Items[index]; } }
+        public void Add(Resource resource) { Items.Add(resource); }
+
+        public object DataSource
+        {
+            get { return dataSource; }
+            set
+            {
+                dataSource = value;
+                Items.Clear();
+                IEnumerable rows = value as IEnumerable;
+                if (rows == null) return;
+                foreach (object row in rows)
+                {
+                    Resource r = new Resource(DataMember.Get(row, Mappings.Id), Convert.ToString(DataMember.Get(row, Mappings.Caption)));
+                    r.Row = row;
+                    r.Image = DataMember.Get(row, Mappings.Image) as Image;
+                    object color = DataMember.Get(row, Mappings.Color);
+                    if (color is Color) r.Color = (Color)color;
+                    else if (color is int) r.Color = ColorTranslator.FromOle((int)color);
+                    Items.Add(r);
+                }
+            }
+        }
+    }
+
+    public interface ISchedulerStorageBase { }
+
+    public partial class SchedulerStorageBase : Component, ISchedulerStorageBase
+    {
+        public SchedulerStorageBase()
+        {
+            AppointmentStorage = new AppointmentStorage(this);
+            Resources = new ResourceStorage();
+        }
+
+        internal AppointmentStorage AppointmentStorage;
+        public AppointmentStorage Appointments { get { return AppointmentStorage; } }
+        public ResourceStorage Resources { get; private set; }
+        public bool EnableReminders { get; set; }
+
+        public event PersistentObjectCancelEventHandler AppointmentInserting;
+        public event PersistentObjectsEventHandler AppointmentsInserted;
+        public event PersistentObjectsEventHandler AppointmentsChanged;
+        public event PersistentObjectCancelEventHandler AppointmentDeleting;
+        public event PersistentObjectsEventHandler AppointmentsDeleted;
+
+        internal void RaiseInserting(PersistentObjectCancelEventArgs e) { if (AppointmentInserting != null) AppointmentInserting(this, e); }
+        internal void RaiseInserted(PersistentObjectsEventArgs e) { if (AppointmentsInserted != null) AppointmentsInserted(this, e); }
+        internal void RaiseChanged(PersistentObjectsEventArgs e) { if (AppointmentsChanged != null) AppointmentsChanged(this, e); }
+        internal void RaiseDeleting(PersistentObjectCancelEventArgs e) { if (AppointmentDeleting != null) AppointmentDeleting(this, e); }
+        internal void RaiseDeleted(PersistentObjectsEventArgs e) { if (AppointmentsDeleted != null) AppointmentsDeleted(this, e); }
+
+        public void RefreshData() { AppointmentStorage.Reload(); }
+
+        /// <summary>The appointments (occurrences of patterns included) that meet the interval.</summary>
+        public AppointmentBaseCollection GetAppointments(TimeInterval interval)
+        {
+            var result = new AppointmentBaseCollection();
+            foreach (Appointment a in AppointmentStorage.Items)
+                if (new TimeInterval(a.Start, a.End).IntersectsWith(interval)) result.Add(a);
+            return result;
+        }
+
+        public AppointmentBaseCollection GetAppointments(TimeInterval interval, bool useLazyLoading)
+        {
+            return GetAppointments(interval);
+        }
+
+        public AppointmentBaseCollection GetAppointments(DateTime start, DateTime end)
+        {
+            return GetAppointments(new TimeInterval(start, end));
+        }
+    }
+
+    public class SchedulerStorage : SchedulerStorageBase
+    {
+        public SchedulerStorage() { }
+        public SchedulerStorage(IContainer container) { container.Add(this); }
+    }
+
+    /// <summary>Reads and writes a named member of a data row (object property or DataRowView column).</summary>
+    internal static class DataMember
+    {
+        public static object Get(object row, string member)
+        {
+            if (row == null || string.IsNullOrEmpty(member)) return null;
+            DataRowViewLike(ref row);
+            PropertyDescriptor p = TypeDescriptor.GetProperties(row).Find(member, true);
+            if (p == null) return null;
+            object v = p.GetValue(row);
+            return v is DBNull ? null : v;
+        }
+
+        public static void Set(object row, string member, object value)
+        {
+            if (row == null || string.IsNullOrEmpty(member)) return;
+            DataRowViewLike(ref row);
+            PropertyDescriptor p = TypeDescriptor.GetProperties(row).Find(member, true);
+            if (p == null || p.IsReadOnly) return;
+            try { p.SetValue(row, value ?? (object)DBNull.Value); }
+            catch (ArgumentException) { }
+            catch (InvalidCastException) { }
+        }
+
+        private static void DataRowViewLike(ref object row)
+        {
+            System.Data.DataRow dr = row as System.Data.DataRow;
+            if (dr != null && dr.Table != null)
+            {
+                int i = dr.Table.Rows.IndexOf(dr);
+                if (i >= 0) row = dr.Table.DefaultView[i];
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraScheduler.Xml
+{
+    /// <summary>Writes a RecurrenceInfo as the one-element XML that the RecurPattern column holds, and reads it back.</summary>
+    public class RecurrenceInfoXmlPersistenceHelper
+    {
+        private const string DateFormat = "MM/dd/yyyy HH:mm:ss";
+        private readonly RecurrenceInfo info;
+
+        public RecurrenceInfoXmlPersistenceHelper(RecurrenceInfo info) { this.info = info; }
+
+        public string ToXml()
+        {
+            var el = new System.Xml.Linq.XElement("RecurrenceInfo",
+                new System.Xml.Linq.XAttribute("Start", info.Start.ToString(DateFormat, CultureInfo.InvariantCulture)),
+                new System.Xml.Linq.XAttribute("End", info.End.ToString(DateFormat, CultureInfo.InvariantCulture)),
+                new System.Xml.Linq.XAttribute("WeekDays", (int)info.WeekDays),
+                new System.Xml.Linq.XAttribute("Id", info.Id),
+                new System.Xml.Linq.XAttribute("OccurrenceCount", info.OccurrenceCount),
+                new System.Xml.Linq.XAttribute("Periodicity", info.Periodicity),
+                new System.Xml.Linq.XAttribute("Range", (int)info.Range),
+                new System.Xml.Linq.XAttribute("Type", (int)info.Type),
+                new System.Xml.Linq.XAttribute("DayNumber", info.DayNumber),
+                new System.Xml.Linq.XAttribute("Month", info.Month),
+                new System.Xml.Linq.XAttribute("WeekOfMonth", (int)info.WeekOfMonth));
+            return el.ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
+        }
+
+        public static RecurrenceInfo ObjectFromXml(string xml)
+        {
+            var el = System.Xml.Linq.XElement.Parse(xml);
+            Func<string, string> a = n => { var x = el.Attribute(n); return x == null ? null : x.Value; };
+            Func<string, int> i = n => { int v; return int.TryParse(a(n), out v) ? v : 0; };
+            var info = new RecurrenceInfo();
+            DateTime d;
+            if (DateTime.TryParseExact(a("Start"), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) info.Start = d;
+            if (DateTime.TryParseExact(a("End"), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) info.End = d;
+            Guid id;
+            if (Guid.TryParse(a("Id"), out id)) info.Id = id;
+            info.WeekDays = (WeekDays)i("WeekDays");
+            info.OccurrenceCount = i("OccurrenceCount");
+            info.Periodicity = Math.Max(1, i("Periodicity"));
+            info.Range = (RecurrenceRange)i("Range");
+            info.Type = (RecurrenceType)i("Type");
+            info.DayNumber = i("DayNumber");
+            info.Month = i("Month");
+            info.WeekOfMonth = (WeekOfMonth)i("WeekOfMonth");
+            return info;
+        }
+    }
+}
+
+namespace DevExpress.XtraScheduler
+{
+    public enum SchedulerMenuItemId
+    {
+        DefaultMenu, AppointmentMenu, NewAppointment, NewAllDayEvent, NewRecurringAppointment, OpenAppointment,
+        EditSeries, DeleteAppointment, StatusSubMenu, LabelSubMenu, GotoToday, SwitchViewMenu
+    }
+
+    public class SchedulerMenuItem : DevExpress.Utils.Menu.DXMenuItem
+    {
+        public SchedulerMenuItem(string caption, SchedulerMenuItemId id) : base(caption) { Id = id; }
+        internal SchedulerMenuItem(string caption, SchedulerMenuItemId id, Action click) : base(caption, (s, e) => click()) { Id = id; }
+        public SchedulerMenuItemId Id { get; private set; }
+    }
+
+    public class SchedulerSubMenuItem : DevExpress.Utils.Menu.DXSubMenuItem
+    {
+        public SchedulerSubMenuItem(string caption, SchedulerMenuItemId id) : base(caption) { Id = id; }
+        public SchedulerMenuItemId Id { get; private set; }
+    }
+
+    public class SchedulerPopupMenu : DevExpress.Utils.Menu.DXPopupMenu
+    {
+        public SchedulerPopupMenu(SchedulerMenuItemId id) { Id = id; }
+        public SchedulerMenuItemId Id { get; private set; }
+        public Color Background { get; set; }
+
+        private static SchedulerMenuItemId? IdOf(DevExpress.Utils.Menu.DXMenuItem item)
+        {
+            if (item is SchedulerMenuItem) return ((SchedulerMenuItem)item).Id;
+            if (item is SchedulerSubMenuItem) return ((SchedulerSubMenuItem)item).Id;
+            return null;
+        }
+
+        public DevExpress.Utils.Menu.DXMenuItem GetMenuItemById(SchedulerMenuItemId id)
+        {
+            return Items.FirstOrDefault(i => IdOf(i) == id);
+        }
+
+        public void RemoveMenuItem(SchedulerMenuItemId id) { Items.RemoveAll(i => IdOf(i) == id); }
+    }
+
+    public class PreparePopupMenuEventArgs : EventArgs
+    {
+        public PreparePopupMenuEventArgs(SchedulerPopupMenu menu) { Menu = menu; }
+        public SchedulerPopupMenu Menu { get; private set; }
+    }
+    public delegate void PreparePopupMenuEventHandler(object sender, PreparePopupMenuEventArgs e);
+
+    public class AppointmentEventArgs : EventArgs
+    {
+        public AppointmentEventArgs(Appointment appointment) { Appointment = appointment; }
+        public Appointment Appointment { get; private set; }
+    }
+    public delegate void AppointmentEventHandler(object sender, AppointmentEventArgs e);
+
+    public class AppointmentDisplayTextEventArgs : AppointmentEventArgs
+    {
+        public AppointmentDisplayTextEventArgs(Appointment appointment, string text, string description) : base(appointment)
+        {
+            Text = text; Description = description;
+        }
+        public string Text { get; set; }
+        public string Description { get; set; }
+    }
+    public delegate void AppointmentDisplayTextEventHandler(object sender, AppointmentDisplayTextEventArgs e);
+
+    public class AppointmentViewInfoOptions
+    {
+        public bool ShowStartTime { get; set; }
+        public bool ShowEndTime { get; set; }
+    }
+
+    public class AppointmentViewInfoCustomizingEventArgs : EventArgs
+    {
+        public AppointmentViewInfoCustomizingEventArgs(Drawing.AppointmentViewInfo viewInfo) { ViewInfo = viewInfo; }
+        public Drawing.AppointmentViewInfo ViewInfo { get; private set; }
+    }
+    public delegate void AppointmentViewInfoCustomizingEventHandler(object sender, AppointmentViewInfoCustomizingEventArgs e);
+
+    public class CustomDrawObjectEventArgs : EventArgs
+    {
+        private readonly Action drawDefault;
+        public CustomDrawObjectEventArgs(object objectInfo, Graphics graphics, Rectangle bounds, Action drawDefault)
+        {
+            ObjectInfo = objectInfo; Graphics = graphics; Bounds = bounds; this.drawDefault = drawDefault;
+        }
+        public object ObjectInfo { get; private set; }
+        public Graphics Graphics { get; private set; }
+        public Rectangle Bounds { get; private set; }
+        public bool Handled { get; set; }
+        public void DrawDefault() { if (drawDefault != null) drawDefault(); }
+    }
+    public delegate void CustomDrawObjectEventHandler(object sender, CustomDrawObjectEventArgs e);
+
+    public class TimeIntervalCollection : List<TimeInterval>
+    {
+        public DateTime Start { get { return Count == 0 ? DateTime.MinValue : this.Min(i => i.Start); } }
+        public DateTime End { get { return Count == 0 ? DateTime.MinValue : this.Max(i => i.End); } }
+    }
+
+    public class TimeScale
+    {
+        public TimeScale(string displayName) { DisplayName = displayName; Enabled = true; Visible = true; }
+        public string DisplayName { get; private set; }
+        public bool Enabled { get; set; }
+        public bool Visible { get; set; }
+    }
+
+    public class TimeScaleCollection : List<TimeScale> { }
+
+    public class SchedulerHitInfo
+    {
+        public Point HitPoint { get; internal set; }
+        public Appointment Appointment { get; internal set; }
+        public TimeInterval Interval { get; internal set; }
+    }
+
+    public class SchedulerViewInfoBase
+    {
+        private readonly SchedulerViewBase view;
+        internal SchedulerViewInfoBase(SchedulerViewBase view) { this.view = view; }
+
+        /// <summary>The appointment under the point of the control's list (null: none).</summary>
+        public SchedulerHitInfo CalcHitInfo(Point pt, bool layoutOnly)
+        {
+            var info = new SchedulerHitInfo { HitPoint = pt, Interval = view.SelectedInterval };
+            SchedulerControl control = view.Control;
+            if (control != null)
+            {
+                ListViewItem item = control.List.GetItemAt(pt.X, pt.Y);
+                if (item != null) info.Appointment = item.Tag as Appointment;
+            }
+            return info;
+        }
+    }
+
+    public class SchedulerViewAppearance
+    {
+        public SchedulerViewAppearance() { Appointment = new DevExpress.Utils.AppearanceObject(); Header = new DevExpress.Utils.AppearanceObject(); }
+        public DevExpress.Utils.AppearanceObject Appointment { get; private set; }
+        public DevExpress.Utils.AppearanceObject Header { get; private set; }
+    }
+
+    /// <summary>One of the control's views: the days it shows and the selected interval.</summary>
+    public class SchedulerViewBase : ISupportInitialize
+    {
+        internal SchedulerControl Control;
+
+        internal SchedulerViewBase(SchedulerControl control, SchedulerViewType type, int days)
+        {
+            Control = control;
+            Type = type;
+            Days = days;
+            ViewInfo = new SchedulerViewInfoBase(this);
+            Appearance = new SchedulerViewAppearance();
+            Enabled = true;
+        }
+
+        public SchedulerViewType Type { get; private set; }
+        internal int Days;
+        public string Caption { get; set; }
+        public bool Enabled { get; set; }
+        public SchedulerGroupType GroupType { get; set; }
+        public SchedulerViewInfoBase ViewInfo { get; private set; }
+        public SchedulerViewAppearance Appearance { get; private set; }
+        public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
+        public int VisibleResourceCount { get; set; }
+        public TimeInterval SelectedInterval { get { return Control.SelectedInterval; } }
+
+        public TimeIntervalCollection GetVisibleIntervals()
+        {
+            return new TimeIntervalCollection { new TimeInterval(Control.Start, Control.Start.AddDays(Days)) };
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class DayView : SchedulerViewBase
+    {
+        internal DayView(SchedulerControl c) : base(c, SchedulerViewType.Day, 1) { }
+        public int VisibleDayCount { get { return Days; } set { Days = Math.Max(1, value); } }
+        public int VisibleDayColumnCount { get; set; }
+        public int ColumnArrangement { get; set; }
+    }
+
+    public class WorkWeekView : DayView
+    {
+        internal WorkWeekView(SchedulerControl c) : base(c) { Days = 5; }
+    }
+
+    public class WeekView : SchedulerViewBase
+    {
+        internal WeekView(SchedulerControl c) : base(c, SchedulerViewType.Week, 7) { }
+        public int VisibleWeekCount { get { return Days / 7; } set { Days = Math.Max(1, value) * 7; } }
+        public int VisibleWeekDayColumnCount { get; set; }
+        public int ColumnArrangement { get; set; }
+    }
+
+    public class MonthView : WeekView
+    {
+        internal MonthView(SchedulerControl c) : base(c) { Days = 35; }
+    }
+
+    public class TimelineView : SchedulerViewBase
+    {
+        internal TimelineView(SchedulerControl c) : base(c, SchedulerViewType.Timeline, 10)
+        {
+            Scales = new TimeScaleCollection();
+            foreach (string name in new[] { "Year", "Quarter", "Month", "Week", "Day", "Hour", "Minutes" }) Scales.Add(new TimeScale(name));
+        }
+        public TimeScaleCollection Scales { get; private set; }
+    }
+
+    /// <summary>Lists the storage's appointments that meet the visible interval.</summary>
+    public class SchedulerControl : UserControl, ISupportInitialize
+    {
+        private SchedulerStorage storage;
+        private DateTime start = DateTime.Today;
+        private SchedulerViewType activeViewType;
+        private TimeInterval selectedInterval;
+        internal readonly ListView List;
+
+        public SchedulerControl()
+        {
+            List = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
+            List.Columns.Add("Start", 120);
+            List.Columns.Add("End", 120);
+            List.Columns.Add("Subject", 250);
+            List.Columns.Add("Location", 150);
+            Controls.Add(List);
+            DayView = new DayView(this);
+            WorkWeekView = new WorkWeekView(this);
+            WeekView = new WeekView(this);
+            MonthView = new MonthView(this);
+            TimelineView = new TimelineView(this);
+            selectedInterval = new TimeInterval(start, start.AddDays(1));
+            List.MouseDown += (s, e) => OnMouseDown(e);
+            List.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ShowMenu(e.Location); };
+            List.DoubleClick += (s, e) => { if (SelectedAppointments.Count > 0) ShowEditAppointmentForm(SelectedAppointments[0]); };
+        }
+
+        public event PreparePopupMenuEventHandler PreparePopupMenu;
+        public event AppointmentViewInfoCustomizingEventHandler AppointmentViewInfoCustomizing;
+        public event CustomDrawObjectEventHandler CustomDrawAppointmentBackground;
+        public event CustomDrawObjectEventHandler CustomDrawAppointment;
+        public event AppointmentDisplayTextEventHandler InitAppointmentDisplayText;
+        public event AppointmentEventHandler InitNewAppointment;
+        public event EventHandler VisibleIntervalChanged;
+        public event EventHandler ActiveViewChanged;
+        public event EventHandler SelectionChanged;
+
+        public DayView DayView { get; private set; }
+        public WorkWeekView WorkWeekView { get; private set; }
+        public WeekView WeekView { get; private set; }
+        public MonthView MonthView { get; private set; }
+        public TimelineView TimelineView { get; private set; }
+        public SchedulerGroupType GroupType { get; set; }
+
+        public void BeginInit() { }
+        public void EndInit() { RefreshData(); }
+
+        public SchedulerStorage Storage
+        {
+            get { return storage; }
+            set
+            {
+                if (storage != null)
+                {
+                    storage.AppointmentsInserted -= OnStorageChanged;
+                    storage.AppointmentsChanged -= OnStorageChanged;
+                    storage.AppointmentsDeleted -= OnStorageChanged;
+                }
+                storage = value;
+                if (storage != null)
+                {
+                    storage.AppointmentsInserted += OnStorageChanged;
+                    storage.AppointmentsChanged += OnStorageChanged;
+                    storage.AppointmentsDeleted += OnStorageChanged;
+                }
+                RefreshData();
+            }
+        }
+
+        private void OnStorageChanged(object sender, PersistentObjectsEventArgs e) { RefreshData(); }
+
+        public DateTime Start
+        {
+            get { return start; }
+            set
+            {
+                if (start == value) return;
+                start = value;
+                selectedInterval = new TimeInterval(value, value.AddDays(1));
+                RefreshData();
+                if (VisibleIntervalChanged != null) VisibleIntervalChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public SchedulerViewType ActiveViewType
+        {
+            get { return activeViewType; }
+            set
+            {
+                if (activeViewType == value) return;
+                activeViewType = value;
+                RefreshData();
+                if (ActiveViewChanged != null) ActiveViewChanged(this, EventArgs.Empty);
+                if (VisibleIntervalChanged != null) VisibleIntervalChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public SchedulerViewBase ActiveView
+        {
+            get
+            {
+                switch (activeViewType)
+                {
+                    case SchedulerViewType.WorkWeek: return WorkWeekView;
+                    case SchedulerViewType.Week: return WeekView;
+                    case SchedulerViewType.Month: return MonthView;
+                    case SchedulerViewType.Timeline: return TimelineView;
+                    default: return DayView;
+                }
+            }
+        }
+
+        public TimeInterval SelectedInterval { get { return selectedInterval; } }
+
+        public AppointmentBaseCollection SelectedAppointments
+        {
+            get { return new AppointmentBaseCollection(List.SelectedItems.Cast<ListViewItem>().Select(i => (Appointment)i.Tag)); }
+        }
+
+        /// <summary>Lists the appointments of the visible interval anew.</summary>
+        public void RefreshData()
+        {
+            List.BeginUpdate();
+            try
+            {
+                List.Items.Clear();
+                if (storage == null) return;
+                TimeInterval visible = new TimeInterval(ActiveView.GetVisibleIntervals().Start, ActiveView.GetVisibleIntervals().End);
+                foreach (Appointment a in storage.GetAppointments(visible).OrderBy(a => a.Start))
+                {
+                    var text = new AppointmentDisplayTextEventArgs(a, a.Subject, a.Description);
+                    if (InitAppointmentDisplayText != null) InitAppointmentDisplayText(this, text);
+                    var viewInfo = new Drawing.AppointmentViewInfo(a);
+                    if (AppointmentViewInfoCustomizing != null) AppointmentViewInfoCustomizing(this, new AppointmentViewInfoCustomizingEventArgs(viewInfo));
+                    var item = new ListViewItem(new[]
+                    {
+                        a.AllDay ? a.Start.ToShortDateString() : a.Start.ToString("g"),
+                        a.AllDay ? a.End.ToShortDateString() : a.End.ToString("g"),
+                        text.Text ?? "",
+                        a.Location ?? ""
+                    }) { Tag = a };
+                    if (!viewInfo.Appearance.BackColor.IsEmpty) item.BackColor = viewInfo.Appearance.BackColor;
+                    List.Items.Add(item);
+                }
+            }
+            finally { List.EndUpdate(); }
+        }
+
+        /// <summary>Creates an appointment for the selected interval and adds it to the storage.</summary>
+        public Appointment CreateAppointment()
+        {
+            Appointment a = new Appointment(selectedInterval.Start, selectedInterval.End);
+            if (InitNewAppointment != null) InitNewAppointment(this, new AppointmentEventArgs(a));
+            if (storage != null) storage.Appointments.Add(a);
+            return a;
+        }
+
+        /// <summary>Edits the appointment's subject, location, times and description in a small form.</summary>
+        public void ShowEditAppointmentForm(Appointment appointment)
+        {
+            if (appointment == null) return;
+            using (var form = new UI.AppointmentForm(this, appointment)) form.ShowDialog(this);
+        }
+
+        private void ShowMenu(Point pt)
+        {
+            bool onAppointment = List.GetItemAt(pt.X, pt.Y) != null;
+            var menu = new SchedulerPopupMenu(onAppointment ? SchedulerMenuItemId.AppointmentMenu : SchedulerMenuItemId.DefaultMenu);
+            if (onAppointment)
+            {
+                menu.Items.Add(new SchedulerMenuItem("Open", SchedulerMenuItemId.OpenAppointment, () => ShowEditAppointmentForm(SelectedAppointments.FirstOrDefault())));
+                menu.Items.Add(new SchedulerMenuItem("Edit Series", SchedulerMenuItemId.EditSeries, () => ShowEditAppointmentForm(SelectedAppointments.FirstOrDefault())));
+                menu.Items.Add(new SchedulerMenuItem("Delete", SchedulerMenuItemId.DeleteAppointment, () => { foreach (Appointment a in SelectedAppointments) a.Delete(); }));
+            }
+            else
+            {
+                menu.Items.Add(new SchedulerMenuItem("New Appointment", SchedulerMenuItemId.NewAppointment, () => ShowEditAppointmentForm(CreateAppointment())));
+                menu.Items.Add(new SchedulerMenuItem("Go to Today", SchedulerMenuItemId.GotoToday, () => Start = DateTime.Today));
+            }
+            menu.Items.Add(new SchedulerSubMenuItem("Show Time As", SchedulerMenuItemId.StatusSubMenu));
+            if (PreparePopupMenu != null) PreparePopupMenu(this, new PreparePopupMenuEventArgs(menu));
+            menu.ShowPopup(List, pt);
+        }
+    }
+}
+
+namespace DevExpress.XtraScheduler.Drawing
+{
+    public class AppointmentViewInfo
+    {
+        public AppointmentViewInfo(Appointment appointment)
+        {
+            Appointment = appointment;
+            Appearance = new DevExpress.Utils.AppearanceObject();
+            Options = new AppointmentViewInfoOptions();
+        }
+        public Appointment Appointment { get; private set; }
+        public DevExpress.Utils.AppearanceObject Appearance { get; private set; }
+        public AppointmentViewInfoOptions Options { get; private set; }
+        public Rectangle Bounds { get; set; }
+        public Rectangle InnerBounds { get; set; }
+    }
+}
+
+namespace DevExpress.XtraScheduler.UI
+{
+    /// <summary>Holds a copy of an appointment while it is edited and applies it back.</summary>
+    public class AppointmentFormController
+    {
+        public AppointmentFormController(SchedulerControl control, Appointment apt)
+        {
+            Control = control;
+            SourceAppointment = apt;
+            EditedAppointmentCopy = apt.Copy();
+            foreach (var m in (control != null && control.Storage != null ? control.Storage.Appointments.CustomFieldMappings : new AppointmentCustomFieldMappingCollection()))
+                EditedAppointmentCopy.CustomFields.Load(m.Name, apt.CustomFields[m.Name]);
+        }
+
+        public SchedulerControl Control { get; private set; }
+        public Appointment SourceAppointment { get; private set; }
+        public Appointment EditedAppointmentCopy { get; private set; }
+
+        public string Subject { get { return EditedAppointmentCopy.Subject; } set { EditedAppointmentCopy.Subject = value; } }
+        public string Location { get { return EditedAppointmentCopy.Location; } set { EditedAppointmentCopy.Location = value; } }
+        public string Description { get { return EditedAppointmentCopy.Description; } set { EditedAppointmentCopy.Description = value; } }
+        public DateTime Start { get { return EditedAppointmentCopy.Start; } set { EditedAppointmentCopy.Start = value; } }
+        public DateTime End { get { return EditedAppointmentCopy.End; } set { EditedAppointmentCopy.End = value; } }
+        public bool AllDay { get { return EditedAppointmentCopy.AllDay; } set { EditedAppointmentCopy.AllDay = value; } }
+
+        public virtual bool IsAppointmentChanged()
+        {
+            Appointment a = SourceAppointment, b = EditedAppointmentCopy;
+            return a.Subject != b.Subject || a.Location != b.Location || a.Description != b.Description
+                || a.Start != b.Start || a.End != b.End || a.AllDay != b.AllDay;
+        }
+
+        protected virtual void ApplyCustomFieldsValues() { }
+
+        public void ApplyChanges()
+        {
+            Appointment a = SourceAppointment, b = EditedAppointmentCopy;
+            a.Subject = b.Subject; a.Location = b.Location; a.Description = b.Description;
+            a.Start = b.Start; a.End = b.End; a.AllDay = b.AllDay;
+            ApplyCustomFieldsValues();
+        }
+    }
+
+    /// <summary>A plain form to edit an appointment's subject, location, times and description.</summary>
+    internal class AppointmentForm : Form
+    {
+        public AppointmentForm(SchedulerControl control, Appointment appointment)
+        {
+            var controller = new AppointmentFormController(control, appointment);
+            Text = appointment.Subject;
+            Size = new Size(420, 330);
+            var subject = new TextBox { Text = appointment.Subject, Left = 100, Top = 10, Width = 290 };
+            var location = new TextBox { Text = appointment.Location, Left = 100, Top = 40, Width = 290 };
+            var start = new DateTimePicker { Value = appointment.Start, Left = 100, Top = 70, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = "g" };
+            var end = new DateTimePicker { Value = appointment.End, Left = 100, Top = 100, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = "g" };
+            var description = new TextBox { Text = appointment.Description, Left = 100, Top = 130, Width = 290, Height = 100, Multiline = true };
+            var ok = new Button { Text = "OK", Left = 230, Top = 245, DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", Left = 315, Top = 245, DialogResult = DialogResult.Cancel };
+            string[] labels = { "Subject", "Location", "Start", "End", "Description" };
+            for (int i = 0; i < labels.Length; i++) Controls.Add(new Label { Text = labels[i], Left = 10, Top = 13 + 30 * i, Width = 85 });
+            Controls.AddRange(new Control[] { subject, location, start, end, description, ok, cancel });
+            AcceptButton = ok;
+            CancelButton = cancel;
+            ok.Click += (s, e) =>
+            {
+                controller.Subject = subject.Text; controller.Location = location.Text; controller.Description = description.Text;
+                controller.Start = start.Value; controller.End = end.Value;
+                if (controller.IsAppointmentChanged()) controller.ApplyChanges();
+            };
+        }
+    }
+}
+
+namespace DevExpress.XtraScheduler.Reporting
+{
+    public class ResourcesValidationEventArgs : EventArgs
+    {
+        public ResourcesValidationEventArgs(ResourceBaseCollection resources) { Resources = resources; }
+        public ResourceBaseCollection Resources { get; private set; }
+    }
+    public delegate void ResourcesValidationEventHandler(object sender, ResourcesValidationEventArgs e);
+
+    /// <summary>Gives a scheduler report its time interval and resources.</summary>
+    public class SchedulerPrintAdapter : Component
+    {
+        public SchedulerPrintAdapter() { TimeInterval = new TimeInterval(DateTime.Today, DateTime.Today.AddDays(1)); }
+        public TimeInterval TimeInterval { get; set; }
+        public event ResourcesValidationEventHandler ValidateResources;
+        protected virtual ResourceBaseCollection AllResources() { return new ResourceBaseCollection(); }
+
+        /// <summary>The resources to print, as the ValidateResources handlers leave them.</summary>
+        public ResourceBaseCollection GetResources()
+        {
+            var e = new ResourcesValidationEventArgs(AllResources());
+            if (ValidateResources != null) ValidateResources(this, e);
+            return e.Resources;
+        }
+    }
+
+    public class SchedulerControlPrintAdapter : SchedulerPrintAdapter
+    {
+        public SchedulerControlPrintAdapter(SchedulerControl control) { SchedulerControl = control; }
+        public SchedulerControl SchedulerControl { get; set; }
+
+        protected override ResourceBaseCollection AllResources()
+        {
+            var list = new ResourceBaseCollection();
+            if (SchedulerControl != null && SchedulerControl.Storage != null) list.AddRange(SchedulerControl.Storage.Resources.Items);
+            return list;
+        }
+    }
+
+    public class XtraSchedulerReport : DevExpress.XtraReports.UI.XtraReport
+    {
+        public SchedulerPrintAdapter SchedulerAdapter { get; set; }
+    }
+}

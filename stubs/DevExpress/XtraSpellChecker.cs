@@ -1,0 +1,96 @@
+// Stand-in for DevExpress.XtraSpellChecker: holds only the members this project calls.
+// Dictionaries read the word lists of their files; the checker lists the words of a control's
+// text that no dictionary of its culture holds.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraSpellChecker
+{
+    public enum SpellCheckMode { OnDemand, AsYouType }
+    public enum SpellingFormType { Outlook, Word }
+
+    public abstract class SpellCheckerDictionaryBase
+    {
+        private readonly HashSet<string> words = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        public CultureInfo Culture { get; set; }
+        public string DictionaryPath { get; set; }
+        public bool Loaded { get; private set; }
+        public int WordCount { get { return words.Count; } }
+
+        /// <summary>Reads the word list of the dictionary file.</summary>
+        public void Load()
+        {
+            words.Clear();
+            if (!string.IsNullOrEmpty(DictionaryPath) && File.Exists(DictionaryPath))
+                foreach (string line in File.ReadAllLines(DictionaryPath, Encoding.UTF8).Skip(SkipLines))
+                {
+                    string word = line.Split('/')[0].Trim();
+                    if (word.Length > 0) words.Add(word);
+                }
+            Loaded = true;
+        }
+
+        /// <summary>Lines before the words (an OpenOffice .dic starts with the word count).</summary>
+        protected virtual int SkipLines { get { return 0; } }
+
+        public bool HasWord(string word) { return words.Contains(word); }
+        public void AddWord(string word) { words.Add(word); }
+    }
+
+    public class SpellCheckerISpellDictionary : SpellCheckerDictionaryBase
+    {
+        public string AlphabetPath { get; set; }
+        public string GrammarPath { get; set; }
+    }
+
+    public class SpellCheckerOpenOfficeDictionary : SpellCheckerDictionaryBase
+    {
+        public string GrammarPath { get; set; }
+        protected override int SkipLines { get { return 1; } }
+    }
+
+    public class SpellCheckerCustomDictionary : SpellCheckerDictionaryBase
+    {
+        public string AlphabetPath { get; set; }
+    }
+
+    public class SpellCheckerDictionaryCollection : List<SpellCheckerDictionaryBase> { }
+
+    public class SpellChecker : Component
+    {
+        public SpellChecker() { Dictionaries = new SpellCheckerDictionaryCollection(); Culture = CultureInfo.CurrentCulture; }
+        public SpellChecker(IContainer container) : this() { container.Add(this); }
+
+        public SpellCheckerDictionaryCollection Dictionaries { get; private set; }
+        public CultureInfo Culture { get; set; }
+        public Control ParentContainer { get; set; }
+        public bool UseSharedDictionaries { get; set; }
+        public SpellCheckMode SpellCheckMode { get; set; }
+        public SpellingFormType SpellingFormType { get; set; }
+
+        /// <summary>The words of the text that no loaded dictionary of the checker's culture holds.</summary>
+        public List<string> GetMisspelledWords(string text)
+        {
+            var dicts = Dictionaries.Where(d => d.Loaded && (Culture == null || Culture.Equals(CultureInfo.InvariantCulture) || Equals(d.Culture, Culture))).ToList();
+            if (dicts.Count == 0) return new List<string>();
+            return Regex.Matches(text ?? "", @"\b[^\W\d_]+\b").Cast<Match>().Select(m => m.Value)
+                .Where(w => !dicts.Any(d => d.HasWord(w))).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+        }
+
+        /// <summary>Checks the control's text and tells the unknown words.</summary>
+        public void Check(Control control)
+        {
+            List<string> wrong = GetMisspelledWords(control.Text);
+            MessageBox.Show(wrong.Count == 0 ? "The spelling check is complete." : "Not in the dictionary:\n" + string.Join(", ", wrong.ToArray()),
+                "Spelling", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+    }
+}
