@@ -22,8 +22,9 @@ namespace SyncService.Classes
                     {
                         // Install root is two levels above the base directory. Directory.GetParent
                         // on a path ending in a separator yields that same folder, so this lands
-                        // one level up from the app folder.
-                        String installPath = Directory.GetParent(Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory).FullName).FullName;
+                        // one level up from the app folder (the base directory is taken with its
+                        // closing separator, which Mono leaves off).
+                        String installPath = Directory.GetParent(Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).FullName).FullName;
                         //uzskatām, ka firebird ir 1+y formātā, ielasām firebird.conf un atrodam RemoteServicePort parametru
                         String firebirdServerPath = Path.Combine(installPath, "fbserver");
                         String firebirdConfigFile = Path.Combine(firebirdServerPath, "firebird.conf");

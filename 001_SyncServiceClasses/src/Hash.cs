@@ -136,7 +136,7 @@ namespace SyncService.Classes
             return GetMd5Sum(buff.ToString());
         }
 
-        private object GetPlainString(object p)
+        protected object GetPlainString(object p)
         {
             // DBNull passes through unchanged and appends as empty text, the same as an empty
             // string.
@@ -146,7 +146,7 @@ namespace SyncService.Classes
             return text;
 
         }
-        private object GetPlainNumbers(object p)
+        protected object GetPlainNumbers(object p)
         {
             if (p == System.DBNull.Value) return System.DBNull.Value;
             
@@ -198,7 +198,7 @@ namespace SyncService.Classes
         }
 
 
-        private string GetMd5Sum(string str)
+        protected string GetMd5Sum(string str)
         {
             Encoder enc = System.Text.Encoding.Unicode.GetEncoder();
             // UTF-16 uses two bytes per char, so Length*2 always fits. Surrogate pairs are still

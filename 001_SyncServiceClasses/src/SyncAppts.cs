@@ -5,6 +5,8 @@ using System.Web;
 using System.Xml;
 using System.IO;
 
+using GoogleSyncService;
+
 namespace SyncService.Classes
 {
     public class SyncAppts

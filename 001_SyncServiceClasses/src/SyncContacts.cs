@@ -6,6 +6,8 @@ using System.Xml;
 using System.Data;
 using System.IO;
 
+using GoogleSyncService;
+
 namespace SyncService.Classes
 {
 	public class SyncContacts

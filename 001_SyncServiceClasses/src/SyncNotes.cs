@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 
+using GoogleSyncService;
+
 namespace SyncService.Classes
 {
     public class SyncNotes

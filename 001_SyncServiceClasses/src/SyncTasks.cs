@@ -6,6 +6,8 @@ using System.Data;
 using System.Web;
 using System.Net;
 
+using GoogleSyncService;
+
 namespace SyncService.Classes
 {
     /// <summary>
@@ -127,7 +129,7 @@ namespace SyncService.Classes
             dtObjectTypes = localDB.GetObjectTypesTable();
         }
 
-        Classes.XmlLogger logger;
+        XmlLogger logger;
 
         /// <summary>
         /// Converts the tasks posted by the remote client into sync-internal format (columns RID, [RSUBJECT,RNOTE,] LID, [LSUBJECT,LNOTE,] RHOST, HASH) 

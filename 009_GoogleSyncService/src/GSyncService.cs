@@ -8,6 +8,7 @@ using Google.Contacts;
 using Google.GData.Client;
 using Google.GData.Contacts;
 using GoogleSyncService.Classes;
+using SyncService.Classes;
 using System;
 using System.Data;
 using System.IO;
@@ -152,7 +153,7 @@ namespace GoogleSyncService
             string localAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             string installPath = Path.Combine(localAppDataPath, "talbelio\\Gartarel\\9.2");
             string cfile = string.Format(@"{0}PIMEROSERVER_{1}.FDB", spath, strVers);
-            string fnDB = installPath + "\\" + cfile;
+            string fnDB = (installPath + "\\" + cfile).Replace('\\', Path.DirectorySeparatorChar); // the server opens it: this machine's separators
 
             string sConectionString = string.Format(ConnectionString,
                                     "SYSDBA", "masterkey", fnDB, ApplicationConfig.DbServerPort);

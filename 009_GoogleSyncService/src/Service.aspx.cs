@@ -10,6 +10,7 @@ using Google.Contacts;
 
 
 using System.IO;
+using SyncService.Classes;
 
 namespace GoogleSyncService
 {
@@ -350,11 +351,11 @@ namespace GoogleSyncService
             String commonapp = Path.Combine(commonAppIn, "talbelio\\Gartarel\\9.2");
 
             String serverDbName = string.Format("{0}PIMEROSERVER_{1}.FDB", localServerPath, firebirdinstVersion);
-            String serverDbFile = commonapp + @"\" + serverDbName;
+            String serverDbFile = (commonapp + @"\" + serverDbName).Replace('\\', Path.DirectorySeparatorChar); // the server opens it: this machine's separators
             
             connectionString = string.Format(connectionString,
                                               "SYSDBA",
-                                              "YOUR_DB_PASSWORD",
+                                              "masterkey",
                                               serverDbFile, ApplicationConfig.DbServerPort);
             
             try
