@@ -12,7 +12,7 @@ namespace WelsaTec
     [Serializable]
     public class ChatMessage
     {
-        public enum StatusTypes { Connected, Disconnected };
+        public enum StatusTypes { Connected, Disconnected, LOGGED_IN = Connected, LOGGED_OFF = Disconnected };
         public StatusTypes Status { get; set; }
         public string TextMessage { get; set; }
         public string Sender { get; set; }
@@ -24,12 +24,19 @@ namespace WelsaTec
 
         public DataTable dtMsgs { get; set; }
 
+        /// <summary>
+        /// Writes the message to the stream in one write, so that messages written by several
+        /// threads to one connection do not interleave.
+        /// </summary>
         public byte[] WriteBytes(Stream stream)
         {
             IFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(stream, this);
+            MemoryStream buffer = new MemoryStream();
+            formatter.Serialize(buffer, this);
+            byte[] bytes = buffer.ToArray();
+            stream.Write(bytes, 0, bytes.Length);
             stream.Flush();
-            return null;
+            return bytes;
         }
 
         /// <summary>

@@ -170,7 +170,7 @@ namespace JalreRo
             string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             // The file name is built from the version with its dots removed, so "9.2" gives
             // PIMEROSERVER_92.FDB.
-            path = Path.Combine(path, @"talbelio\Gartarel\" + addvalue + "9.2\\" + addvalue + "PIMEROSERVER_" + ("9.2".Replace(".", "") + ".FDB"));
+            path = Path.Combine(path, "talbelio", "Gartarel", addvalue + "9.2", addvalue + "PIMEROSERVER_" + ("9.2".Replace(".", "") + ".FDB"));
             // The port is looked up only while it is still 0.
             if (dbServerPort == 0)
             {
