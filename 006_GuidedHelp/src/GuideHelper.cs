@@ -6,7 +6,6 @@ using System.Windows;
 using System.ComponentModel;
 using System.Diagnostics;
 using BLL;
-using BLL.Exceptions;
 
 namespace GuidedHelp
 {
@@ -80,8 +79,8 @@ namespace GuidedHelp
             try
             {
                 
-                BLL.App.DataDirMode = BLL.App.DataDirModes.Direct;
-                BLL.App.DatabaseMode = BLL.App.DatabaseModes.Direct;
+                BLL.App.DataDirMode = BLL.App.DataDirModes.WindowsUser;
+                BLL.App.DatabaseMode = BLL.App.DatabaseModes.FirebirdServerDB;
 
                 string path = Path.Combine(BLL.App.DataDir, @"Local settings\localConfig");
                 if (!File.Exists(path))

@@ -197,7 +197,7 @@ namespace GartarelUpdater
             {
                 //Data dirs
                 string oldDataDir = sourceDirInfo.Directory;
-                string newDataDir = App.GetCreateDataDir(App.DataDirModes.ServerData);
+                string newDataDir = App.GetCreateDataDir(App.DataDirModes.CommonUser);
 
                 // Database
                 string oldDbFile = sourceDirInfo.DatabaseFile;

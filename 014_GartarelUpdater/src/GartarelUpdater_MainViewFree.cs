@@ -30,8 +30,8 @@ namespace GartarelUpdater
                 BLL.Trace.Tracer.Instance.WriteLine("Starting GartarelUpdater for Free Edition", BLL.Trace.Tracer.MessageTypes.Info);
 
                 App.DisconnectDatabase();
-                App.DatabaseMode = App.DatabaseModes.Local;
-                App.DataDirMode = App.DataDirModes.Prod;
+                App.DatabaseMode = App.DatabaseModes.FirebirdServerDB;
+                App.DataDirMode = App.DataDirModes.WindowsUser;
 
                 string userDb = FirebirdServerDataLayer.MakeSafeUserName(SystemInformation.UserName);
                 string dbName = FirebirdServerDataLayer.MakeSafeDatabaseName("PIMUSER" + userDb);
@@ -63,16 +63,16 @@ namespace GartarelUpdater
                 App.DisconnectDatabase();
                 // App.DataDir is read after each mode switch: first under Srv for the server
                 // database, then back under Prod for the client database.
-                App.DatabaseMode = App.DatabaseModes.Local;
-                App.DataDirMode = App.DataDirModes.Srv;
+                App.DatabaseMode = App.DatabaseModes.FirebirdServerDB;
+                App.DataDirMode = App.DataDirModes.CommonUser;
                 dbName = "PIMEROSERVER.FDB";
                 dbName = BLL.Utilities.Install.VersionateDbName(dbName);
                 var newServerDbPath = Path.Combine(App.DataDir, dbName);
                 bool exists_new_server_bd = File.Exists(newServerDbPath);
 
                 App.DisconnectDatabase();
-                App.DatabaseMode = App.DatabaseModes.Local;
-                App.DataDirMode = App.DataDirModes.Prod;
+                App.DatabaseMode = App.DatabaseModes.FirebirdServerDB;
+                App.DataDirMode = App.DataDirModes.WindowsUser;
                 userDb = FirebirdServerDataLayer.MakeSafeUserName(SystemInformation.UserName);
                 dbName = FirebirdServerDataLayer.MakeSafeDatabaseName("PIMUSER" + userDb);
                 dbName = BLL.Utilities.Install.VersionateDbName(dbName);
@@ -119,8 +119,8 @@ namespace GartarelUpdater
                     return;
                 }
 
-                App.DatabaseMode = App.DatabaseModes.Local;
-                App.DataDirMode = App.DataDirModes.Srv;
+                App.DatabaseMode = App.DatabaseModes.FirebirdServerDB;
+                App.DataDirMode = App.DataDirModes.CommonUser;
                 // These settings come from the server data folder, and their ports feed both the
                 // client installation and the sync below.
                 var config = BLL.Config.LocalConfig.Load(
@@ -204,8 +204,8 @@ namespace GartarelUpdater
                 App.DisconnectDatabase();
                 // Switches back to Prod so that the sync uses the client station's connection
                 // string.
-                App.DatabaseMode = App.DatabaseModes.Local;
-                App.DataDirMode = App.DataDirModes.Prod;
+                App.DatabaseMode = App.DatabaseModes.FirebirdServerDB;
+                App.DataDirMode = App.DataDirModes.WindowsUser;
                 var cs = App.GetSfConnectionString();
 
                 done = new SFClient.Client("localhost" /* Server */, config.ServerPort /* Srvport */,

@@ -7,6 +7,7 @@ using BLL;
 using BLL.Config;
 using BLL.Trace;
 using BLL.Utilities;
+using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
 // The business layer keeps its data folder in static state (App.DataDir), so its tests run one at a time.
@@ -108,6 +109,58 @@ namespace BLL.Tests
             Assert.Equal(640, loaded.WindowStates["MailDetailReadOnly"].Width);
             Assert.Equal(new[] { folder.OidString }, loaded.GetOpenFolderIds(typeof(ContactFolder).Name).ToArray());
             Assert.Equal(config.CurrentCulture.Name, loaded.CurrentCulture.Name);
+        }
+        [Fact]
+        public void SyncFramework_conversion_selects_changes_that_did_not_come_from_the_client()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "bll-sf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // The server process (user firebird) writes the database file into this folder.
+            System.Diagnostics.Process.Start("chmod", "777 " + dir).WaitForExit();
+            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
+            string connectionString = new FbConnectionStringBuilder
+            {
+                DataSource = "127.0.0.1", Port = int.Parse(conf.Split('=')[1].Trim()), Database = Path.Combine(dir, "SF.FDB"), Charset = "UTF8",
+                UserID = global::DAL.FirebirdServerDataLayer.DefaulRootLogin, Password = global::DAL.FirebirdServerDataLayer.DefaulRootPass
+            }.ToString();
+            FbConnection.CreateDatabase(connectionString, 4096, true, true);
+            using (FbConnection connection = new FbConnection(connectionString))
+            {
+                connection.Open();
+                new FbCommand("CREATE TABLE \"Folder\" (OID CHAR(36) NOT NULL PRIMARY KEY, \"Name\" VARCHAR(100))", connection).ExecuteNonQuery();
+            }
+
+            var converter = new SFConvert.FirebirdToSyncFramework(false);
+            converter.OpenDatabase(connectionString);
+            converter.AddServerGuid();
+            converter.AddNewTrigger("Folder", 1);
+            converter.AddProcedures("Folder", true, null);
+            converter.AddNewAnchor();
+            converter.CloseDatabase();
+
+            DateTime before = DateTime.Now.AddHours(-1);
+            using (FbConnection connection = new FbConnection(connectionString))
+            {
+                connection.Open();
+                FbCommand insert = new FbCommand("EXECUTE PROCEDURE SP_INSERT_Folder(@name, @oid, NULL, NULL, 7)", connection);
+                insert.Parameters.AddWithValue("@name", "from client 7");
+                insert.Parameters.AddWithValue("@oid", "11111111-1111-1111-1111-111111111111");
+                insert.ExecuteNonQuery();
+                new FbCommand("INSERT INTO \"Folder\" (OID, \"Name\") VALUES ('22222222-2222-2222-2222-222222222222', 'local')", connection).ExecuteNonQuery();
+
+                FbCommand anchor = new FbCommand("SELECT SYNC_NEW_RECEIVED_ANCHOR FROM SP_GETNEWBATCHANCHOR(NULL, 0, 7)", connection);
+                DateTime now = (DateTime)anchor.ExecuteScalar();
+                FbCommand inserts = new FbCommand("SELECT \"OOID\" FROM SP_INCINS_Folder(@last, @new, 7)", connection);
+                inserts.Parameters.AddWithValue("@last", before);
+                inserts.Parameters.AddWithValue("@new", now.AddSeconds(1));
+                Assert.Equal("22222222-2222-2222-2222-222222222222", inserts.ExecuteScalar());
+
+                new FbCommand("DELETE FROM \"Folder\" WHERE OID = '22222222-2222-2222-2222-222222222222'", connection).ExecuteNonQuery();
+                FbCommand deletes = new FbCommand("SELECT \"OOID\" FROM SP_INCDEL_Folder(@last, @new, 7)", connection);
+                deletes.Parameters.AddWithValue("@last", before);
+                deletes.Parameters.AddWithValue("@new", DateTime.Now.AddMinutes(1));
+                Assert.Equal("22222222-2222-2222-2222-222222222222", deletes.ExecuteScalar());
+            }
         }
     }
 }

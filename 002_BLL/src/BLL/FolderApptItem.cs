@@ -25,11 +25,6 @@ namespace BLL
         {
         }
 
-        public override FolderTypes FolderType
-        {
-            get { return FolderTypes.Appointment; }
-        }
-
         /// <summary>
         /// The folder OIDs the item is to be stored in, separated by ";" (column DesiredFolderIds).
         /// </summary>
@@ -99,18 +94,40 @@ namespace BLL
                     return;
                 }
                 User user = App.Instance.GetActingUser();
-                if (user == null || CurrentUserReminder == value)
+                if (user == null || (!UpdateAllUserReminders && CurrentUserReminder == value))
                     return;
-                foreach (UserApptReminder old in GetUserReminders().Where(r => r.UserId == user.OID).ToList())
+                List<Guid> userIds = new List<Guid> { user.OID };
+                if (UpdateAllUserReminders)
+                    userIds.AddRange(GetUserReminders().Select(r => r.UserId));
+                foreach (UserApptReminder old in GetUserReminders().Where(r => userIds.Contains(r.UserId)).ToList())
                     WaitFor(App.Instance.DeleteApptReminder(old));
                 if (!string.IsNullOrEmpty(value))
                 {
-                    UserApptReminder reminder = ObjectFactory.CreateUserApptReminder(user.OID, OID);
-                    reminder.Reminder = value;
-                    WaitFor(App.Instance.AddApptReminder(reminder));
+                    foreach (Guid userId in userIds.Distinct())
+                    {
+                        UserApptReminder reminder = ObjectFactory.CreateUserApptReminder(userId, OID);
+                        reminder.Reminder = value;
+                        WaitFor(App.Instance.AddApptReminder(reminder));
+                    }
                 }
                 OnPropertyChanged("CurrentUserReminder");
             }
+        }
+
+        /// <summary>
+        /// While true, setting CurrentUserReminder sets the reminder of every user who has one
+        /// for this appointment, not only the acting user's.
+        /// </summary>
+        [XmlIgnore]
+        public bool UpdateAllUserReminders { get; set; }
+
+        /// <summary>
+        /// True when one of the appointment's folders lets the acting user change its content.
+        /// </summary>
+        [XmlIgnore]
+        public bool CanWriteContent
+        {
+            get { return GetFolders().Any(f => f.CanWriteContent); }
         }
 
         public override void Reload(SyncronizableItem reloadedItem)

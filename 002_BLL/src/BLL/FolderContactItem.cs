@@ -89,11 +89,6 @@ namespace BLL
         {
         }
 
-        public override FolderTypes FolderType
-        {
-            get { return FolderTypes.Contact; }
-        }
-
         public string Firstname
         {
             get { return firstname; }

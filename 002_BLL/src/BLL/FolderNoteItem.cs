@@ -20,11 +20,6 @@ namespace BLL
         {
         }
 
-        public override FolderTypes FolderType
-        {
-            get { return FolderTypes.Note; }
-        }
-
         /// <summary>
         /// The folder OIDs the item is to be stored in, separated by ";" (column DesiredFolderIds).
         /// </summary>

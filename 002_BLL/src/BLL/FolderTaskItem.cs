@@ -47,11 +47,6 @@ namespace BLL
         {
         }
 
-        public override FolderTypes FolderType
-        {
-            get { return FolderTypes.Task; }
-        }
-
         public DateTime Start
         {
             get { return start; }

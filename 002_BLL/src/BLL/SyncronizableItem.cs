@@ -78,7 +78,7 @@ namespace BLL
         /// </summary>
         public bool IsStoreItem { get; set; }
 
-        public bool IsLoading
+        private bool IsLoading
         {
             get { return loadLevel > 0; }
         }

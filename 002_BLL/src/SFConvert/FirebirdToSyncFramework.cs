@@ -198,7 +198,8 @@ END");
 
         /// <summary>
         /// Creates the adapter procedures of the table. Their parameters are the columns with the
-        /// prefix "O" (OOID, OSFLASTMODIFIED, ...); columns in excludedColumns are not
+        /// prefix "O" (OOID, OSFLASTMODIFIED, ...) in name order, as the sync adapters pass them
+        /// (by position); columns in excludedColumns are not
         /// synchronized. isFolderTable is kept for the callers' table list; folders sync like
         /// every other table.
         /// </summary>
@@ -206,6 +207,7 @@ END");
         {
             List<Column> columns = GetColumns(table)
                 .Where(c => c.Name != "SFCREATIONDATE" && (excludedColumns == null || !excludedColumns.Contains(c.Name)))
+                .OrderBy(c => c.Name, StringComparer.Ordinal)
                 .ToList();
             string q = "\"" + table + "\"";
             string names = string.Join(", ", columns.Select(c => "\"" + c.Name + "\""));
@@ -234,8 +236,8 @@ END");
                     "  UPDATE " + q + " SET " + sets + " WHERE OID = :\"OOID\" AND " + canWrite + ";\n  SYNC_ROW_COUNT = ROW_COUNT;\n  SUSPEND;\nEND");
             Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_DELETE_", table) + " (\"OOID\" CHAR(36), SYNC_FORCE_WRITE BOOLEAN, SYNC_LAST_RECEIVED_ANCHOR TIMESTAMP, SYNC_CLIENT_ID_HASH INTEGER) RETURNS (SYNC_ROW_COUNT INTEGER)\nAS\nBEGIN\n" + setSource +
                     "  DELETE FROM " + q + " WHERE OID = :\"OOID\" AND " + canWrite + ";\n  SYNC_ROW_COUNT = ROW_COUNT;\n  SUSPEND;\nEND");
-            Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_CONUPD_", table) + " (\"OOID\" CHAR(36)) RETURNS (" + outs + ")\nAS\nBEGIN\n  FOR SELECT " + names + " FROM " + q +
-                    " WHERE OID = :\"OOID\" INTO " + into + " DO SUSPEND;\nEND");
+            Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_CONUPD_", table) + " (KEYOID CHAR(36)) RETURNS (" + outs + ")\nAS\nBEGIN\n  FOR SELECT " + names + " FROM " + q +
+                    " WHERE OID = :KEYOID INTO " + into + " DO SUSPEND;\nEND");
             Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_CONDEL_", table) + " (\"OOID\" CHAR(36), \"OSFLASTMODIFIED\" TIMESTAMP) RETURNS (\"ROID\" CHAR(36), \"RSFLASTMODIFIED\" TIMESTAMP)\nAS\nBEGIN\n  FOR SELECT OID, SFLASTMODIFIED FROM \"" + TombstoneName(table) +
                     "\" WHERE OID = :\"OOID\" INTO :\"ROID\", :\"RSFLASTMODIFIED\" DO SUSPEND;\nEND");
         }
