@@ -1,5 +1,5 @@
-// Stands in for DevExpress (namespace DevExpress.Utils and its sub-namespaces Drawing, Menu): holds only the
-// members this project calls. Appearances, formats and super tool tips are plain data that the WinForms
+// Stands in for DevExpress (namespaces DevExpress.Utils and DevExpress.Utils.Drawing): holds only the members this
+// project calls. Appearances, formats and super tool tips are plain data that the WinForms
 // stand-in controls apply where a WinForms control has the matching property.
 using System;
 using System.Collections.Generic;
@@ -65,7 +65,6 @@ namespace DevExpress.Utils
         public TextOptions TextOptions { get; private set; }
         public Color BorderColor { get; set; }
         public Color BackColor2 { get; set; }
-        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
         public Image Image { get; set; }
 
         public Font Font
@@ -141,13 +140,6 @@ namespace DevExpress.Utils
 
     public class SerializableAppearanceObject : AppearanceObject
     {
-    }
-
-    public class AppearanceDefault
-    {
-        public AppearanceDefault(Color foreColor, Color backColor) { ForeColor = foreColor; BackColor = backColor; }
-        public Color ForeColor { get; set; }
-        public Color BackColor { get; set; }
     }
 
     public class KeyShortcut
@@ -237,18 +229,13 @@ namespace DevExpress.Utils
         public object ActiveObject { get; private set; }
 
         public bool Active { get { return toolTip.Active; } set { toolTip.Active = value; } }
-        public int InitialDelay { get { return toolTip.InitialDelay; } set { toolTip.InitialDelay = value; } }
         public int AutoPopDelay { get { return toolTip.AutoPopDelay; } set { toolTip.AutoPopDelay = value; } }
 
-        public void SetToolTip(Control control, string text) { toolTip.SetToolTip(control, text); }
-        public void SetSuperTip(Control control, SuperToolTip tip) { toolTip.SetToolTip(control, tip != null ? tip.ToString() : null); }
-        public void HideHint() { ActiveObject = null; }
-
-        /// <summary>Shows a tool tip about an object at a control's point, after BeforeShow may fill it.</summary>
-        public void ShowHint(Control control, object activeObject, Point point)
+        /// <summary>For the stand-in controls: shows a tool tip about an object at a control's point, after BeforeShow may fill it.</summary>
+        internal void ShowHint(Control control, object activeObject, Point point)
         {
             ActiveObject = activeObject;
-            ToolTipControllerShowEventArgs e = new ToolTipControllerShowEventArgs { SelectedControl = control, SelectedObject = activeObject };
+            ToolTipControllerShowEventArgs e = new ToolTipControllerShowEventArgs();
             if (BeforeShow != null) BeforeShow(this, e);
             string text = e.SuperTip != null ? e.SuperTip.ToString() : e.ToolTip;
             if (!string.IsNullOrEmpty(text)) toolTip.Show(text, control, point, AutoPopDelay);
@@ -257,8 +244,6 @@ namespace DevExpress.Utils
 
     public class ToolTipControllerShowEventArgs : EventArgs
     {
-        public Control SelectedControl { get; set; }
-        public object SelectedObject { get; set; }
         public ToolTipType ToolTipType { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public string ToolTip { get; set; }

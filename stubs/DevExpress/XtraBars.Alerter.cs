@@ -109,9 +109,6 @@ namespace DevExpress.XtraBars.Alerter
         public AlertButtonCollection Buttons { get; private set; }
         public List<AlertForm> AlertFormList { get; private set; }
         public AlertFormDisplaySpeed FormDisplaySpeed { get; set; }
-        public int AutoFormDelay { get; set; } = 7000;
-        public bool ShowPinButton { get; set; } = true;
-        public bool ShowCloseButton { get; set; } = true;
         public bool AutoHeight { get; set; }
         public bool AllowHtmlText { get; set; }
 
@@ -132,9 +129,9 @@ namespace DevExpress.XtraBars.Alerter
                 if (FormClosing != null) FormClosing(this, new AlertFormEventArgs(form));
             };
             AlertFormList.Add(form);
-            if (AutoFormDelay > 0)
             {
-                Timer timer = new Timer { Interval = AutoFormDelay };
+                // The alert closes itself after a few seconds.
+                Timer timer = new Timer { Interval = 7000 };
                 timer.Tick += (s, a) => { timer.Dispose(); if (!form.IsDisposed) form.Close(); };
                 timer.Start();
             }

@@ -25,9 +25,6 @@ namespace DevExpress.XtraBars.Docking
 
         public Guid ID { get; set; }
         public ControlContainer ControlContainer { get; set; }
-        public DockingStyle DockedAs { get; set; }
-        public DockPanel ParentPanel { get; set; }
-        public System.Drawing.Size OriginalSize { get; set; }
 
         public DockVisibility Visibility
         {
@@ -44,13 +41,11 @@ namespace DevExpress.XtraBars.Docking
 
     public class DockManager : Component, ISupportInitialize
     {
-        public DockManager() { Panels = new DockPanelCollection(); RootPanels = new DockPanelCollection(); }
+        public DockManager() { Panels = new DockPanelCollection(); }
         public DockManager(IContainer container) : this() { if (container != null) container.Add(this); }
 
         public DockPanelCollection Panels { get; private set; }
-        public DockPanelCollection RootPanels { get; private set; }
         public ContainerControl Form { get; set; }
-        public string[] TopZIndexControls { get; set; }
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -66,14 +61,12 @@ namespace DevExpress.XtraBars.Docking
         public void RemovePanel(DockPanel panel)
         {
             Panels.Remove(panel);
-            RootPanels.Remove(panel);
             if (panel.Parent != null) panel.Parent.Controls.Remove(panel);
         }
 
         public void SaveLayoutToStream(Stream stream) { Layout().Save(stream); }
         public void SaveLayoutToXml(string path) { Layout().Save(path); }
 
-        public void RestoreLayoutFromStream(Stream stream) { Apply(XDocument.Load(stream)); }
         public void RestoreLayoutFromXml(string path) { Apply(XDocument.Load(path)); }
 
         private XDocument Layout()

@@ -36,7 +36,6 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get; set; }
         public string Name { get; set; }
         public bool Visible { get; set; }
-        public bool ShowCaptionButton { get; set; } = true;
         public Image Glyph { get; set; }
         public object Tag { get; set; }
         public RibbonPage Page { get; internal set; }
@@ -85,7 +84,6 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Visible { get; set; }
         public object Tag { get; set; }
         public Image Image { get; set; }
-        public string KeyTip { get; set; }
         public RibbonPageGroupCollection Groups { get; private set; }
         public RibbonControl Ribbon { get; internal set; }
 
@@ -177,9 +175,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonStatusBar StatusBar { get; set; }
         public Component ApplicationButtonDropDownControl { get; set; }
         public Image ApplicationIcon { get; set; }
-        public string ApplicationButtonText { get; set; }
         public object Images { get; set; }
-        public object LargeImages { get; set; }
         public bool Minimized { get; set; }
 
         public RibbonPage SelectedPage
@@ -308,8 +304,6 @@ namespace DevExpress.XtraBars.Ribbon
 
         public PopupControlContainer RightPaneControlContainer { get; set; }
         public PopupControlContainer BottomPaneControlContainer { get; set; }
-        public bool ShowRightPane { get; set; }
-        public int RightPaneWidth { get; set; }
         public string Name { get; set; }
     }
 
@@ -324,7 +318,6 @@ namespace DevExpress.XtraBars.Ribbon
         }
 
         public RibbonStatusBar StatusBar { get; set; }
-        public bool AllowFormGlass { get; set; }
 
         /// <summary>Hidden hides the ribbon control.</summary>
         public RibbonVisibility RibbonVisibility
@@ -343,6 +336,5 @@ namespace DevExpress.XtraBars.Ribbon.ViewInfo
     {
         public RibbonHitTest HitTest { get; set; }
         public RibbonPage Page { get; set; }
-        public bool InPage { get { return HitTest == RibbonHitTest.PageHeader; } }
     }
 }

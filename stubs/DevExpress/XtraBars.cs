@@ -57,10 +57,8 @@ namespace DevExpress.XtraBars
         public BarItemPaintStyle PaintStyle { get; set; }
         public int Width { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public int LargeImageIndex { get; set; } = -1;
         public string AccessibleName { get; set; }
         public string AccessibleDescription { get; set; }
-        public BarShortcut ItemShortcut { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
         public string Caption { get { return caption; } set { caption = value ?? ""; OnChanged(); } }
@@ -127,12 +125,6 @@ namespace DevExpress.XtraBars
         protected virtual void UpdateToolStripItem(ToolStripItem item) { }
     }
 
-    public class BarShortcut
-    {
-        public BarShortcut(Keys key) { Key = key; }
-        public Keys Key { get; private set; }
-    }
-
     public class BarButtonItem : BarItem
     {
         private bool down;
@@ -143,10 +135,7 @@ namespace DevExpress.XtraBars
 
         public BarButtonStyle ButtonStyle { get; set; }
         public Component DropDownControl { get; set; }
-        public bool ActAsDropDown { get; set; }
-        public bool AllowAllUp { get; set; }
         public int GroupIndex { get; set; }
-        public bool DropDownEnabled { get; set; } = true;
 
         /// <summary>Whether a check-style button is pressed.</summary>
         public bool Down { get { return down; } set { down = value; OnChanged(); } }
@@ -154,7 +143,7 @@ namespace DevExpress.XtraBars
         internal override void PerformClick(BarItemLink link)
         {
             if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown)
-                Down = AllowAllUp || GroupIndex == 0 ? !Down : true;
+                Down = GroupIndex == 0 ? !Down : true;
             base.PerformClick(link);
         }
 
@@ -164,7 +153,7 @@ namespace DevExpress.XtraBars
             if (menu == null || inMenu) return base.CreateToolStripItem(link, inMenu);
             ToolStripSplitButton split = new ToolStripSplitButton();
             Bind(split, link, false);
-            split.ButtonClick += (s, e) => { if (ActAsDropDown) menu.ShowPopup(Cursor.Position); else PerformClick(link); };
+            split.ButtonClick += (s, e) => PerformClick(link);
             split.DropDownOpening += (s, e) =>
             {
                 split.DropDownItems.Clear();
@@ -317,7 +306,6 @@ namespace DevExpress.XtraBars
         public BarItem Item { get; private set; }
         public bool BeginGroup { get; set; }
         public string Caption { get { return Item.Caption; } }
-        public BarItemPaintStyle UserPaintStyle { get; set; }
         public int Width { get; set; }
     }
 
@@ -416,7 +404,6 @@ namespace DevExpress.XtraBars
             {
                 BarItemLink link = links.Add(i.Item, i.BeginGroup);
                 link.Width = i.Width;
-                link.UserPaintStyle = i.PaintStyle;
             }
         }
     }
@@ -469,7 +456,6 @@ namespace DevExpress.XtraBars
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get; set; }
         public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
-        public Point FloatLocation { get; set; }
         public int Offset { get; set; }
         public bool Visible { get; set; }
         public int BarItemVertIndent { get; set; }
@@ -536,11 +522,9 @@ namespace DevExpress.XtraBars
         public Bar MainMenu { get; set; }
         public Bar StatusBar { get; set; }
         public object Images { get; set; }
-        public object LargeImages { get; set; }
         public bool AllowCustomization { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
         public bool AllowMoveBarOnToolbar { get; set; } = true;
-        public bool AllowShowToolbarsPopup { get; set; } = true;
         public bool TransparentEditors { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
@@ -556,13 +540,17 @@ namespace DevExpress.XtraBars
 
         public void BeginInit() { }
 
+        /// <summary>Shows the bars in the dock controls; dock controls without a side take Top, Bottom, Left, Right in order.</summary>
         public void EndInit()
         {
+            DockStyle[] sides = { DockStyle.Top, DockStyle.Bottom, DockStyle.Left, DockStyle.Right };
+            for (int i = 0; i < DockControls.Count && i < sides.Length; i++)
+                if (DockControls[i].Dock == DockStyle.None) DockControls[i].Dock = sides[i];
             foreach (BarDockControl dock in DockControls)
             {
                 BarDockStyle side = dock.Dock == DockStyle.Top ? BarDockStyle.Top : dock.Dock == DockStyle.Bottom ? BarDockStyle.Bottom : dock.Dock == DockStyle.Left ? BarDockStyle.Left : BarDockStyle.Right;
                 dock.Manager = this;
-                dock.Show(Bars.FindAll(b => b.DockStyle == side && b.Visible));
+                dock.Show(Bars.FindAll(b => (b.DockStyle == BarDockStyle.None ? BarDockStyle.Top : b.DockStyle) == side && b.Visible));
             }
         }
     }
@@ -580,7 +568,6 @@ namespace DevExpress.XtraBars
         public PopupMenu(BarManager manager) : this() { Manager = manager; }
 
         public event CancelEventHandler BeforePopup;
-        public event EventHandler CloseUp;
         public event EventHandler Popup;
 
         public BarManager Manager { get; set; }
@@ -609,14 +596,13 @@ namespace DevExpress.XtraBars
             strip = new ContextMenuStrip();
             if (ShowCaption && !string.IsNullOrEmpty(MenuCaption)) strip.Items.Add(new ToolStripLabel(MenuCaption));
             AddTo(strip.Items);
-            strip.Closed += (s, a) => { if (CloseUp != null) CloseUp(this, EventArgs.Empty); };
             if (Popup != null) Popup(this, EventArgs.Empty);
             strip.Show(screenPoint);
         }
 
         public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }
 
-        public void HidePopup()
+        private void HidePopup()
         {
             if (strip != null && strip.Visible) strip.Close();
         }
@@ -630,12 +616,8 @@ namespace DevExpress.XtraBars
         public PopupControlContainer() { Visible = false; }
         public PopupControlContainer(IContainer container) : this() { if (container != null) container.Add(this); }
 
-        public event EventHandler CloseUp;
-
         public BarManager Manager { get; set; }
         public Ribbon.RibbonControl Ribbon { get; set; }
-        public bool ShowCloseButton { get; set; }
-        public bool ShowSizeGrip { get; set; }
 
         public void ShowPopup(Point screenPoint)
         {
@@ -643,15 +625,9 @@ namespace DevExpress.XtraBars
             Visible = true;
             dropDown = new ToolStripDropDown { Padding = Padding.Empty };
             dropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size, Margin = Padding.Empty });
-            dropDown.Closed += (s, e) => { if (CloseUp != null) CloseUp(this, EventArgs.Empty); };
             dropDown.Show(screenPoint);
         }
 
         public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }
-
-        public void HidePopup()
-        {
-            if (dropDown != null && dropDown.Visible) dropDown.Close();
-        }
     }
 }

@@ -18,7 +18,6 @@ namespace DevExpress.XtraEditors.Controls
     public enum StyleIndeterminate { Unchecked, Checked, Grayed, Inactive, InactiveChecked }
     public enum PictureSizeMode { Clip, Stretch, Zoom, Squeeze, StretchHorizontal, StretchVertical }
     public enum BestFitMode { None, BestFit, BestFitResizePopup }
-    public enum SearchMode { OnlyInPopup, AutoComplete, AutoFilter }
     public enum PopupCloseMode { Normal, Cancel, Immediate, CloseUpKey }
 
     /// <summary>A button shown at the side of a ButtonEdit.</summary>
@@ -150,22 +149,6 @@ namespace DevExpress.XtraEditors.Controls
 
     public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);
 
-    public class CloseUpEventArgs : EventArgs
-    {
-        public CloseUpEventArgs(object value, bool acceptValue, PopupCloseMode closeMode)
-        {
-            Value = value;
-            AcceptValue = acceptValue;
-            CloseMode = closeMode;
-        }
-
-        public object Value { get; set; }
-        public bool AcceptValue { get; set; }
-        public PopupCloseMode CloseMode { get; private set; }
-    }
-
-    public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
-
     public class CustomDisplayTextEventArgs : EventArgs
     {
         public CustomDisplayTextEventArgs(object value, string displayText) { Value = value; DisplayText = displayText; }
@@ -213,7 +196,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public BeforeShowMenuEventArgs(Utils.Menu.DXPopupMenu menu) { Menu = menu; }
         public Utils.Menu.DXPopupMenu Menu { get; private set; }
-        public bool RestoreMenu { get; set; }
     }
 
     public delegate void BeforeShowMenuEventHandler(object sender, BeforeShowMenuEventArgs e);

@@ -72,7 +72,11 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public void SetValidationRule(Control control, ValidationRule rule)
         {
             if (rule == null) rules.Remove(control);
-            else rules[control] = rule;
+            else
+            {
+                if (!rules.ContainsKey(control)) control.Validated += (s, e) => { if (ValidationMode == ValidationMode.Auto) Validate(control); };
+                rules[control] = rule;
+            }
         }
 
         public ValidationRule GetValidationRule(Control control)

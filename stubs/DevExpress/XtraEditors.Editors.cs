@@ -29,12 +29,12 @@ namespace DevExpress.XtraEditors
             properties.OwnerEdit = this;
             Inner = CreateInner();
             Inner.Dock = DockStyle.Fill;
-            Inner.KeyDown += (s, e) => { OnKeyDown(e); properties.RaiseKeyDown(this, e); };
+            Inner.KeyDown += (s, e) => OnKeyDown(e);
             Inner.KeyUp += (s, e) => OnKeyUp(e);
-            Inner.KeyPress += (s, e) => { OnKeyPress(e); properties.RaiseKeyPress(this, e); };
+            Inner.KeyPress += (s, e) => OnKeyPress(e);
             Inner.Click += (s, e) => { OnClick(e); properties.RaiseClick(this, e); };
-            Inner.DoubleClick += (s, e) => { OnDoubleClick(e); properties.RaiseDoubleClick(this, e); };
-            Inner.MouseDown += (s, e) => { OnMouseDown(e); properties.RaiseMouseDown(this, e); };
+            Inner.DoubleClick += (s, e) => OnDoubleClick(e);
+            Inner.MouseDown += (s, e) => OnMouseDown(e);
             Inner.MouseUp += (s, e) => { OnMouseUp(e); properties.RaiseMouseUp(this, e); };
             Inner.MouseMove += (s, e) => OnMouseMove(e);
             Inner.MouseEnter += (s, e) => OnMouseEnter(e);
@@ -47,7 +47,6 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
-        public event EventHandler Modified;
 
         /// <summary>The WinForms control that shows the value.</summary>
         protected Control Inner { get; private set; }
@@ -66,8 +65,6 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public bool IsModified { get; set; }
-        public bool InplaceType { get; set; }
         public BorderStyles BorderStyle { get { return properties.BorderStyle; } set { properties.BorderStyle = value; ApplyProperties(); } }
         public string ErrorText { get; set; }
         public SuperToolTip SuperTip { get; set; }
@@ -132,9 +129,7 @@ namespace DevExpress.XtraEditors
         protected void SetValueFromInner(object value)
         {
             if (showing) return;
-            IsModified = true;
             EditValue = value;
-            if (Modified != null) Modified(this, EventArgs.Empty);
         }
 
         protected void ShowValue()
@@ -165,15 +160,6 @@ namespace DevExpress.XtraEditors
             finally { showing = false; }
         }
 
-        public virtual void SelectAll() { TextBoxBase box = Inner as TextBoxBase; if (box != null) box.SelectAll(); }
-        public virtual bool DoValidate()
-        {
-            CancelEventArgs e = new CancelEventArgs();
-            OnValidating(e);
-            if (!e.Cancel) OnValidated(EventArgs.Empty);
-            return !e.Cancel;
-        }
-        public void Reset() { EditValue = null; }
 
         protected override void OnGotFocus(EventArgs e)
         {
@@ -231,7 +217,6 @@ namespace DevExpress.XtraEditors
             box.ReadOnly = p.ReadOnly;
             box.PasswordChar = p.PasswordChar;
             if (p.MaxLength > 0) box.MaxLength = p.MaxLength;
-            box.CharacterCasing = p.CharacterCasing;
             box.BorderStyle = p.BorderStyle == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D;
             RepositoryItemButtonEdit b = p as RepositoryItemButtonEdit;
             if (b != null)
@@ -251,13 +236,10 @@ namespace DevExpress.XtraEditors
         public int SelectionLength { get { return Box.SelectionLength; } set { Box.SelectionLength = value; } }
         public string SelectedText { get { return Box.SelectedText; } set { Box.SelectedText = value; } }
         public void Select(int start, int length) { Box.Select(start, length); }
-        public void DeselectAll() { Box.DeselectAll(); }
         public void ScrollToCaret() { Box.ScrollToCaret(); }
         public void Copy() { Box.Copy(); }
         public void Cut() { Box.Cut(); }
         public void Paste() { Box.Paste(); }
-        public void Undo() { Box.Undo(); }
-        public bool IsEditorActive { get { return Box.Focused; } }
 
         private TextBoxBase Box { get { return MaskBox ?? new TextBox(); } }
     }
@@ -400,7 +382,6 @@ namespace DevExpress.XtraEditors
             if (IsPopupOpen) popup.Close();
         }
 
-        public void CancelPopup() { ClosePopup(); }
 
         protected virtual void OnPopupClosed(PopupCloseMode mode)
         {
@@ -623,12 +604,7 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public object GetSelectedDataRow() { return Properties.GetRowByKeyValue(EditValue); }
 
-        public object GetColumnValue(string fieldName)
-        {
-            return RepositoryItemLookUpEditBase.GetMember(GetSelectedDataRow(), fieldName);
-        }
 
         public override void ShowPopup() { if (Properties.RaiseQueryPopUp(this)) Combo.DroppedDown = true; }
     }
@@ -743,7 +719,6 @@ namespace DevExpress.XtraEditors
             base.ApplyProperties();
             RepositoryItemSpinEdit p = Properties;
             Spin.ReadOnly = p.ReadOnly;
-            Spin.Increment = p.Increment;
             bool limited = p.MinValue != 0 || p.MaxValue != 0;
             Spin.Minimum = limited ? p.MinValue : decimal.MinValue;
             Spin.Maximum = limited ? p.MaxValue : decimal.MaxValue;
@@ -763,7 +738,6 @@ namespace DevExpress.XtraEditors
         public CheckEdit() { EditValue = Properties.ValueUnchecked; }
 
         public event EventHandler CheckedChanged;
-        public event EventHandler CheckStateChanged;
 
         public new RepositoryItemCheckEdit Properties { get { return (RepositoryItemCheckEdit)base.Properties; } }
 
@@ -774,7 +748,9 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInner()
         {
             CheckBox box = new CheckBox();
-            box.CheckStateChanged += (s, e) => { if (!IsShowing) SetValueFromInner(ValueOf(box.CheckState)); };
+            EventHandler changed = (s, e) => { if (!IsShowing) SetValueFromInner(ValueOf(box.CheckState)); };
+            box.CheckStateChanged += changed;
+            box.CheckedChanged += changed;
             return box;
         }
 
@@ -823,7 +799,6 @@ namespace DevExpress.XtraEditors
         {
             base.OnEditValueChanged();
             if (CheckedChanged != null) CheckedChanged(this, EventArgs.Empty);
-            if (CheckStateChanged != null) CheckStateChanged(this, EventArgs.Empty);
             Properties.RaiseCheckedChanged(this);
         }
     }
@@ -931,8 +906,6 @@ namespace DevExpress.XtraEditors
             set { EditValue = Math.Max(Properties.Minimum, Math.Min(Properties.Maximum, value)); }
         }
 
-        public void PerformStep() { Position += Properties.Step; }
-        public void Increment(int value) { Position += value; }
 
         protected override void ApplyProperties()
         {
@@ -975,10 +948,8 @@ namespace DevExpress.XtraEditors
             base.ApplyProperties();
             Bar.Minimum = Properties.Minimum;
             Bar.Maximum = Math.Max(Properties.Minimum, Properties.Maximum);
-            Bar.TickFrequency = Properties.TickFrequency;
             Bar.SmallChange = Properties.SmallChange;
             Bar.LargeChange = Properties.LargeChange;
-            Bar.TickStyle = Properties.TickStyle;
         }
 
         protected override void UpdateInner() { Bar.Value = Math.Max(Bar.Minimum, Math.Min(Bar.Maximum, Value)); }

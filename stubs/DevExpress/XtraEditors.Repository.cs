@@ -30,17 +30,13 @@ namespace DevExpress.XtraEditors.Repository
             EditFormat = new FormatInfo();
             AutoHeight = true;
             AllowFocused = true;
+            Appearance.Changed += (s, e) => OnPropertiesChanged();
         }
 
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
-        public event EventHandler PropertiesChanged;
         public event EventHandler Click;
-        public event EventHandler DoubleClick;
-        public event KeyEventHandler KeyDown;
-        public event KeyPressEventHandler KeyPress;
         public event MouseEventHandler MouseUp;
-        public event MouseEventHandler MouseDown;
 
         /// <summary>The editor this item belongs to (null for an item used by a grid column).</summary>
         public BaseEdit OwnerEdit { get; internal set; }
@@ -74,7 +70,8 @@ namespace DevExpress.XtraEditors.Repository
 
         public virtual void EndUpdate()
         {
-            if (--lockUpdate == 0) OnPropertiesChanged();
+            if (lockUpdate > 0) lockUpdate--;
+            OnPropertiesChanged();
         }
 
         /// <summary>Tells the owning editor that settings changed, so it shows them.</summary>
@@ -82,7 +79,6 @@ namespace DevExpress.XtraEditors.Repository
         {
             if (lockUpdate > 0) return;
             if (OwnerEdit != null) OwnerEdit.OnPropertiesChanged();
-            if (PropertiesChanged != null) PropertiesChanged(this, EventArgs.Empty);
         }
 
         /// <summary>Called once, when the owning editor's control is created.</summary>
@@ -144,11 +140,7 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         internal void RaiseClick(object sender, EventArgs e) { if (Click != null) Click(sender, e); }
-        internal void RaiseDoubleClick(object sender, EventArgs e) { if (DoubleClick != null) DoubleClick(sender, e); }
-        internal void RaiseKeyDown(object sender, KeyEventArgs e) { if (KeyDown != null) KeyDown(sender, e); }
-        internal void RaiseKeyPress(object sender, KeyPressEventArgs e) { if (KeyPress != null) KeyPress(sender, e); }
         internal void RaiseMouseUp(object sender, MouseEventArgs e) { if (MouseUp != null) MouseUp(sender, e); }
-        internal void RaiseMouseDown(object sender, MouseEventArgs e) { if (MouseDown != null) MouseDown(sender, e); }
     }
 
     public class RepositoryItemTextEdit : RepositoryItem
@@ -158,8 +150,6 @@ namespace DevExpress.XtraEditors.Repository
 
         public MaskProperties Mask { get; } = new MaskProperties();
         public string NullValuePrompt { get; set; }
-        public bool NullValuePromptShowForEmptyValue { get; set; }
-        public CharacterCasing CharacterCasing { get; set; }
         public DefaultBoolean AllowNullInput { get; set; }
         public bool HideSelection { get; set; } = true;
 
@@ -247,13 +237,9 @@ namespace DevExpress.XtraEditors.Repository
 
         public event CancelEventHandler QueryPopUp;
         public event ClosedEventHandler Closed;
-        public event CloseUpEventHandler CloseUp;
         public event EventHandler Popup;
 
         public bool PopupSizeable { get; set; } = true;
-        public bool ShowPopupShadow { get; set; } = true;
-        public Size PopupFormSize { get; set; }
-        public Size PopupFormMinSize { get; set; }
 
         internal bool RaiseQueryPopUp(object sender)
         {
@@ -266,7 +252,6 @@ namespace DevExpress.XtraEditors.Repository
 
         internal void RaiseClosed(object sender, PopupCloseMode mode)
         {
-            if (CloseUp != null) CloseUp(sender, new CloseUpEventArgs(null, true, mode));
             if (Closed != null) Closed(sender, new ClosedEventArgs(mode));
         }
     }
@@ -297,8 +282,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
-        public ImageList SmallImages { get; set; }
-        public ImageList LargeImages { get; set; }
 
         /// <summary>The item whose Value equals the given value.</summary>
         public ImageComboBoxItem GetItem(object value)
@@ -325,9 +308,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemColorEdit : RepositoryItemPopupBase
     {
         public HorzAlignment ColorAlignment { get; set; }
-        public bool StoreColorAsInteger { get; set; }
-        public bool ShowSystemColors { get; set; } = true;
-        public bool ShowWebColors { get; set; } = true;
     }
 
     public class RepositoryItemDateEdit : RepositoryItemPopupBase
@@ -344,13 +324,8 @@ namespace DevExpress.XtraEditors.Repository
 
         public RepositoryItemTimeEdit VistaTimeProperties { get; private set; }
         public RepositoryItemTimeEdit CalendarTimeProperties { get; private set; }
-        public DefaultBoolean VistaDisplayMode { get; set; }
-        public DefaultBoolean VistaEditTime { get; set; }
-        public bool ShowClear { get; set; } = true;
-        public bool ShowToday { get; set; } = true;
         public DateTime MinValue { get; set; } = DateTime.MinValue;
         public DateTime MaxValue { get; set; } = DateTime.MaxValue;
-        public DateTime NullDate { get; set; } = DateTime.MinValue;
     }
 
     public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
@@ -370,7 +345,6 @@ namespace DevExpress.XtraEditors.Repository
         private decimal minValue, maxValue;
 
         public bool IsFloatValue { get; set; } = true;
-        public decimal Increment { get; set; } = 1;
 
         public decimal MinValue
         {
@@ -397,7 +371,6 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public event EventHandler CheckedChanged;
-        public event EventHandler CheckStateChanged;
 
         public CheckStyles CheckStyle { get; set; }
         public StyleIndeterminate NullStyle { get; set; }
@@ -408,11 +381,6 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayValueChecked { get; set; }
         public string DisplayValueUnchecked { get; set; }
         public string DisplayValueGrayed { get; set; }
-        public HorzAlignment GlyphAlignment { get; set; }
-        public Image PictureChecked { get; set; }
-        public Image PictureUnchecked { get; set; }
-        public Image PictureGrayed { get; set; }
-        public int RadioGroupIndex { get; set; } = -1;
 
         public string Caption
         {
@@ -423,7 +391,6 @@ namespace DevExpress.XtraEditors.Repository
         internal void RaiseCheckedChanged(object sender)
         {
             if (CheckedChanged != null) CheckedChanged(sender, EventArgs.Empty);
-            if (CheckStateChanged != null) CheckStateChanged(sender, EventArgs.Empty);
         }
 
         public override void Assign(RepositoryItem item)
@@ -521,8 +488,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public BestFitMode BestFitMode { get; set; }
-        public SearchMode SearchMode { get; set; }
-        public int PopupWidth { get; set; }
     }
 
     /// <summary>A lookup editor whose drop-down list is a grid view of the data source.</summary>
@@ -549,9 +514,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         private PopupContainerControl popupControl;
 
-        public bool ShowPopupCloseButton { get; set; } = true;
         public new RepositoryItemPopupContainerEdit Properties { get { return this; } }
-        public bool CloseOnOuterMouseClick { get; set; } = true;
 
         public PopupContainerControl PopupControl
         {
@@ -574,10 +537,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowMenu { get; set; } = true;
         public int CustomHeight { get; set; }
         public bool UseParentBackground { get; set; }
-        public PictureStoreMode PictureStoreMode { get; set; }
     }
-
-    public enum PictureStoreMode { Default, Image, ByteArray }
 
     public class RepositoryItemProgressBar : RepositoryItem
     {
@@ -585,7 +545,6 @@ namespace DevExpress.XtraEditors.Repository
 
         public int Step { get; set; } = 10;
         public bool ShowTitle { get; set; }
-        public bool PercentView { get; set; } = true;
 
         public int Minimum
         {
@@ -604,10 +563,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         private int minimum, maximum = 10;
 
-        public int TickFrequency { get; set; } = 1;
         public int SmallChange { get; set; } = 1;
         public int LargeChange { get; set; } = 5;
-        public TickStyle TickStyle { get; set; } = TickStyle.BottomRight;
 
         public int Minimum
         {

@@ -67,10 +67,6 @@ namespace DevExpress.XtraEditors
         public BorderStyles BorderStyle { get; set; }
         public bool AllowHtmlString { get; set; }
         public SuperToolTip SuperTip { get; set; }
-        public ContentAlignment ImageAlignToText { get; set; }
-        public LineLocation LineLocation { get; set; }
-        public LineOrientation LineOrientation { get; set; }
-        public bool LineVisible { get; set; }
 
         public LabelAutoSizeMode AutoSizeMode
         {
@@ -93,9 +89,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public enum LineLocation { Default, Left, Right, Top, Bottom, Center }
-    public enum LineOrientation { Default, Horizontal, Vertical }
-
     public class BaseButton : Button
     {
         public BaseButton()
@@ -117,7 +110,6 @@ namespace DevExpress.XtraEditors
     public class SimpleButton : BaseButton
     {
         public ImageLocation ImageLocation { get; set; }
-        public bool AllowGlyphSkinning { get; set; }
     }
 
     public class CheckButton : SimpleButton
@@ -150,8 +142,6 @@ namespace DevExpress.XtraEditors
     public class DropDownButton : SimpleButton
     {
         public Component DropDownControl { get; set; }
-        public bool ShowArrowButton { get; set; } = true;
-        public bool ActAsDropDown { get; set; }
 
         protected override void OnClick(EventArgs e)
         {
@@ -176,10 +166,7 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; private set; }
         public BorderStyles BorderStyle { get; set; }
         public bool ShowCaption { get; set; } = true;
-        public Locations CaptionLocation { get; set; }
     }
-
-    public enum Locations { Default, Top, Bottom, Left, Right }
 
     public class PanelControl : Panel
     {
@@ -194,8 +181,6 @@ namespace DevExpress.XtraEditors
 
         public AppearanceObject Appearance { get; private set; }
         public UserLookAndFeel LookAndFeel { get; private set; }
-        public bool ContentImageAlignment { get; set; }
-        public Image ContentImage { get; set; }
 
         public new BorderStyles BorderStyle
         {
@@ -214,8 +199,6 @@ namespace DevExpress.XtraEditors
         public PopupContainerEdit OwnerEdit { get; internal set; }
     }
 
-    public enum SplitFixedPanel { None, Panel1, Panel2 }
-    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
     public class SplitGroupPanel : Panel
     {
@@ -229,7 +212,6 @@ namespace DevExpress.XtraEditors
     public class SplitContainerControl : Control
     {
         private readonly SplitContainer split = new SplitContainer();
-        private SplitPanelVisibility panelVisibility;
 
         public SplitContainerControl()
         {
@@ -249,7 +231,6 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get { return new UserLookAndFeel(this); } }
         public BorderStyles BorderStyle { get; set; }
-        public SplitFixedPanel FixedPanel { get; set; }
 
         public bool Horizontal
         {
@@ -263,26 +244,7 @@ namespace DevExpress.XtraEditors
             set { if (value > 0) try { split.SplitterDistance = value; } catch (InvalidOperationException) { } }
         }
 
-        public SplitPanelVisibility PanelVisibility
-        {
-            get { return panelVisibility; }
-            set
-            {
-                panelVisibility = value;
-                split.Panel1Collapsed = value == SplitPanelVisibility.Panel2;
-                split.Panel2Collapsed = value == SplitPanelVisibility.Panel1;
-            }
-        }
 
-        public bool Collapsed
-        {
-            get { return split.Panel1Collapsed || split.Panel2Collapsed; }
-            set
-            {
-                if (FixedPanel == SplitFixedPanel.Panel2) split.Panel2Collapsed = value;
-                else split.Panel1Collapsed = value;
-            }
-        }
     }
 
     /// <summary>A list box whose Items is a ListBoxItemCollection.</summary>
@@ -298,7 +260,6 @@ namespace DevExpress.XtraEditors
         public new ListBoxItemCollection Items { get; private set; }
         public AppearanceObject Appearance { get; private set; }
         public BorderStyles BorderStyle { get; set; }
-        public bool HotTrackItems { get; set; }
 
         public SortOrder SortOrder
         {
@@ -306,8 +267,6 @@ namespace DevExpress.XtraEditors
             set { Sorted = value != SortOrder.None; }
         }
 
-        public object GetItem(int index) { return base.Items[index]; }
-        public string GetItemText(int index) { return GetItemText(base.Items[index]); }
     }
 
     /// <summary>A list box with check boxes.</summary>
@@ -331,17 +290,8 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; private set; }
         public BorderStyles BorderStyle { get; set; }
 
-        public CheckState GetItemCheckState(int index, bool unused) { return GetItemCheckState(index); }
 
-        public void CheckAll()
-        {
-            for (int i = 0; i < base.Items.Count; i++) SetItemChecked(i, true);
-        }
 
-        public void UnCheckAll()
-        {
-            for (int i = 0; i < base.Items.Count; i++) SetItemChecked(i, false);
-        }
 
         private void BeginInvokeIfCreated(Action action)
         {

@@ -24,10 +24,8 @@ namespace DevExpress.XtraNavBar
         public bool Visible { get; set; }
         public bool Expanded { get; set; }
         public object Tag { get; set; }
-        public Image SmallImage { get; set; }
         public NavBarGroupStyle GroupStyle { get; set; }
         public NavBarGroupControlContainer ControlContainer { get; set; }
-        public int GroupClientHeight { get; set; }
         public NavBarControl NavBar { get; internal set; }
     }
 
@@ -114,7 +112,7 @@ namespace DevExpress.XtraNavBar
             {
                 if (!g.Visible) continue;
                 NavBarGroup current = g;
-                Button header = new Button { Text = g.Caption, Image = g.SmallImage, Bounds = new Rectangle(0, top, Width, headerHeight), Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top };
+                Button header = new Button { Text = g.Caption, Bounds = new Rectangle(0, top, Width, headerHeight), Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top };
                 header.Click += (s, e) => ActiveGroup = current;
                 Controls.Add(header);
                 top += headerHeight;

@@ -118,6 +118,9 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLabel : XRControl { }
 
+    /// <summary>Starts a new page where it stands (kept as a placed control).</summary>
+    public class XRPageBreak : XRControl { }
+
     public class XRPictureBox : XRControl
     {
         public Image Image { get; set; }

@@ -13,6 +13,16 @@ using DevExpress.XtraScheduler.Exchange;
 
 namespace DevExpress.XtraScheduler.Exchange
 {
+    public enum SynchronizeOperation { Create, Replace, Delete, Update }
+
+    public class AppointmentSynchronizingEventArgs : CancelEventArgs
+    {
+        public AppointmentSynchronizingEventArgs(Appointment appointment, SynchronizeOperation operation) { Appointment = appointment; Operation = operation; }
+        public Appointment Appointment { get; private set; }
+        public SynchronizeOperation Operation { get; private set; }
+    }
+    public delegate void AppointmentSynchronizingEventHandler(object sender, AppointmentSynchronizingEventArgs e);
+
     public interface ISupportCalendarFolders
     {
         string CalendarFolderName { get; set; }
@@ -124,16 +134,6 @@ namespace DevExpress.XtraScheduler
         public Appointment Appointment { get; private set; }
     }
     public delegate void AppointmentExportingEventHandler(object sender, AppointmentExportingEventArgs e);
-
-    public enum SynchronizeOperation { Create, Replace, Delete, Update }
-
-    public class AppointmentSynchronizingEventArgs : CancelEventArgs
-    {
-        public AppointmentSynchronizingEventArgs(Appointment appointment, SynchronizeOperation operation) { Appointment = appointment; Operation = operation; }
-        public Appointment Appointment { get; private set; }
-        public SynchronizeOperation Operation { get; private set; }
-    }
-    public delegate void AppointmentSynchronizingEventHandler(object sender, AppointmentSynchronizingEventArgs e);
 
     public partial class SchedulerStorageBase
     {

@@ -25,6 +25,14 @@ namespace DevExpress.XtraScheduler
     public enum WeekOfMonth { None, First, Second, Third, Fourth, Last }
     public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek, Gantt }
     public enum SchedulerGroupType { None, Date, Resource }
+    public enum AppointmentStatusDisplayType { Never, Time, Bounds }
+    public enum AppointmentTimeVisibility { Auto, Always, Never }
+    public enum AppointmentTimeDisplayType { Auto, Clock, Text }
+
+    public interface IAppointmentView
+    {
+        Appointment Appointment { get; }
+    }
 
     /// <summary>A span of time.</summary>
     public class TimeInterval
@@ -80,6 +88,9 @@ namespace DevExpress.XtraScheduler
         public Color Color { get; set; }
         public Image Image { get; set; }
         public bool Visible { get; set; } = true;
+        public CustomFieldCollection CustomFields { get; } = new CustomFieldCollection();
+        public Color GetColor() { return Color; }
+        public void SetColor(Color color) { Color = color; }
         internal object Row { get; set; }
         public object GetRow(ISchedulerStorageBase storage) { return Row; }
     }
@@ -416,8 +427,12 @@ namespace DevExpress.XtraScheduler
 
     public interface ISchedulerStorageBase { }
 
-    public partial class SchedulerStorageBase : Component, ISchedulerStorageBase
+    public partial class SchedulerStorageBase : Component, ISchedulerStorageBase, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+        public Resource CreateResource(object resourceId) { return new Resource(resourceId, ""); }
+
         public SchedulerStorageBase()
         {
             AppointmentStorage = new AppointmentStorage(this);
@@ -616,8 +631,9 @@ namespace DevExpress.XtraScheduler
     {
         public AppointmentDisplayTextEventArgs(Appointment appointment, string text, string description) : base(appointment)
         {
-            Text = text; Description = description;
+            Text = text; Description = description; ViewInfo = new Drawing.AppointmentViewInfo(appointment);
         }
+        public Drawing.AppointmentViewInfo ViewInfo { get; private set; }
         public string Text { get; set; }
         public string Description { get; set; }
     }
@@ -960,7 +976,7 @@ namespace DevExpress.XtraScheduler
 
 namespace DevExpress.XtraScheduler.Drawing
 {
-    public class AppointmentViewInfo
+    public class AppointmentViewInfo : IAppointmentView
     {
         public AppointmentViewInfo(Appointment appointment)
         {

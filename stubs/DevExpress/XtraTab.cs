@@ -38,7 +38,6 @@ namespace DevExpress.XtraTab
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public Image Image { get; set; }
-        public int TabPageWidth { get; set; }
         public bool PageEnabled { get { return Enabled; } set { Enabled = value; } }
         public SuperToolTip SuperTip { get; set; }
         public string Tooltip { get; set; }
@@ -113,7 +112,6 @@ namespace DevExpress.XtraTab
         public new XtraTabPageCollection TabPages { get; private set; }
         public UserLookAndFeel LookAndFeel { get; private set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public DefaultBoolean ShowTabHeader { get; set; }
 
         public XtraTabPage SelectedTabPage
         {

@@ -113,6 +113,7 @@ namespace DevExpress.XtraTreeList.Columns
         public bool ReadOnly { get; set; }
         public bool FixedWidth { get; set; }
         public bool ShowInCustomizationForm { get; set; }
+        public bool AllowMoveToCustomizationForm { get; set; } = true;
     }
 
     public class TreeListColumn : Component
@@ -326,6 +327,12 @@ namespace DevExpress.XtraTreeList
         public bool MultiSelect { get; set; }
     }
 
+    public class TreeListOptionsMenu
+    {
+        public bool EnableColumnMenu { get; set; } = true;
+        public bool EnableFooterMenu { get; set; } = true;
+    }
+
     public class TreeListAppearanceCollection
     {
         public TreeListAppearanceCollection()
@@ -366,6 +373,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsView OptionsView { get; private set; }
         public TreeListOptionsBehavior OptionsBehavior { get; private set; }
         public TreeListOptionsSelection OptionsSelection { get; private set; }
+        public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
         public TreeListAppearanceCollection Appearance { get; private set; }
         public LineStyle TreeLineStyle { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
@@ -377,6 +385,7 @@ namespace DevExpress.XtraTreeList
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public new event NodeEventHandler AfterExpand;
         public new event NodeEventHandler AfterCollapse;
+        public event NodeEventHandler AfterCheckNode;
         public event GetStateImageEventHandler GetStateImage;
         public event GetStateImageEventHandler GetSelectImage;
         public event GetNodeDisplayValueEventHandler GetNodeDisplayValue;
@@ -430,6 +439,12 @@ namespace DevExpress.XtraTreeList
         {
             base.OnAfterCollapse(e);
             if (AfterCollapse != null) AfterCollapse(this, new NodeEventArgs(e.Node as TreeListNode));
+        }
+
+        protected override void OnAfterCheck(TreeViewEventArgs e)
+        {
+            base.OnAfterCheck(e);
+            if (AfterCheckNode != null) AfterCheckNode(this, new NodeEventArgs(e.Node as TreeListNode));
         }
 
         protected override void OnItemDrag(ItemDragEventArgs e)

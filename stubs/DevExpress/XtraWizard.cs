@@ -17,10 +17,6 @@ namespace DevExpress.XtraWizard
         public BaseWizardPage() { Dock = DockStyle.Fill; Visible = false; }
 
         public bool AllowNext { get; set; } = true;
-        public bool AllowBack { get; set; } = true;
-        public bool AllowCancel { get; set; } = true;
-        public bool AllowFinish { get; set; } = true;
-        public string DescriptionText { get; set; }
 
         public event WizardPageValidatingEventHandler PageValidating;
         public event EventHandler PageCommit;
@@ -35,14 +31,10 @@ namespace DevExpress.XtraWizard
 
     public class WelcomeWizardPage : BaseWizardPage
     {
-        public string IntroductionText { get; set; }
-        public string ProceedText { get; set; }
     }
 
     public class CompletionWizardPage : BaseWizardPage
     {
-        public string FinishText { get; set; }
-        public string ProceedText { get; set; }
     }
 
     /// <summary>A command button of the wizard as the CustomizeCommandButtons handlers see it.</summary>
@@ -91,10 +83,7 @@ namespace DevExpress.XtraWizard
         public Direction Direction { get; private set; }
         public bool Valid { get; set; }
         public string ErrorText { get; set; }
-        public ErrorIconType ErrorIconType { get; set; }
     }
-
-    public enum ErrorIconType { Error, Warning, Information, Question, None }
 
     public delegate void WizardPageValidatingEventHandler(object sender, WizardPageValidatingEventArgs e);
 
@@ -125,8 +114,8 @@ namespace DevExpress.XtraWizard
         internal WizardPageCollection(WizardControl owner) { this.owner = owner; }
 
         public BaseWizardPage this[int index] { get { return (BaseWizardPage)List[index]; } }
-        public int Add(BaseWizardPage page) { return List.Add(page); }
-        public void AddRange(BaseWizardPage[] pages) { foreach (BaseWizardPage p in pages) List.Add(p); }
+        public int Add(BaseWizardPage page) { return Contains(page) ? IndexOf(page) : List.Add(page); }
+        public void AddRange(BaseWizardPage[] pages) { foreach (BaseWizardPage p in pages) Add(p); }
         public int IndexOf(BaseWizardPage page) { return List.IndexOf(page); }
         public bool Contains(BaseWizardPage page) { return List.Contains(page); }
 
@@ -135,6 +124,7 @@ namespace DevExpress.XtraWizard
             BaseWizardPage page = (BaseWizardPage)value;
             if (page.Parent != owner.PageArea) owner.PageArea.Controls.Add(page);
             if (owner.SelectedPage == null) owner.Show(page);
+            else owner.UpdateButtons();
         }
     }
 
@@ -175,7 +165,6 @@ namespace DevExpress.XtraWizard
         public event WizardPageChangingEventHandler SelectedPageChanging;
         public event WizardPageValidatingEventHandler PageValidating;
         public event WizardCommandButtonClickEventHandler NextClick;
-        public event WizardCommandButtonClickEventHandler PrevClick;
         public event CancelEventHandler FinishClick;
         public event CancelEventHandler CancelClick;
         public event WizardCustomizeCommandButtonsEventHandler CustomizeCommandButtons;
@@ -183,10 +172,6 @@ namespace DevExpress.XtraWizard
         public WizardPageCollection Pages { get; private set; }
         public WizardStyle WizardStyle { get; set; }
         public Image Image { get; set; }
-        public string CancelText { get { return CancelButton.Text; } set { CancelButton.Text = value; } }
-        public string FinishText { get { return FinishButton.Text; } set { FinishButton.Text = value; } }
-        public string NextText { get { return NextButton.Text; } set { NextButton.Text = value; } }
-        public string PreviousText { get { return BackButton.Text; } set { BackButton.Text = value; } }
 
         internal Panel PageArea { get; private set; }
         internal Button BackButton { get; private set; }
@@ -200,7 +185,6 @@ namespace DevExpress.XtraWizard
             set { if (value != null) Change(value, Pages.IndexOf(value) < Pages.IndexOf(selectedPage) ? Direction.Backward : Direction.Forward); }
         }
 
-        public int SelectedPageIndex { get { return Pages.IndexOf(selectedPage); } }
 
         /// <summary>Pages added by the designer as child controls are put in the page area.</summary>
         protected override void OnControlAdded(ControlEventArgs e)
@@ -226,8 +210,7 @@ namespace DevExpress.XtraWizard
                 return;
             }
             WizardCommandButtonClickEventArgs c = new WizardCommandButtonClickEventArgs(selectedPage);
-            if (direction == Direction.Forward) { if (NextClick != null) NextClick(this, c); }
-            else if (PrevClick != null) PrevClick(this, c);
+            if (direction == Direction.Forward && NextClick != null) NextClick(this, c);
             if (c.Handled) return;
             if (direction == Direction.Forward) selectedPage.RaisePageCommit();
             int index = Pages.IndexOf(selectedPage) + (direction == Direction.Forward ? 1 : -1);
@@ -257,12 +240,10 @@ namespace DevExpress.XtraWizard
         public void UpdateButtons()
         {
             int index = Pages.IndexOf(selectedPage);
-            BackButton.Enabled = index > 0 && selectedPage.AllowBack;
+            BackButton.Enabled = index > 0;
             NextButton.Visible = index < Pages.Count - 1;
             NextButton.Enabled = selectedPage.AllowNext;
             FinishButton.Visible = index == Pages.Count - 1 || selectedPage is CompletionWizardPage;
-            FinishButton.Enabled = selectedPage.AllowFinish;
-            CancelButton.Enabled = selectedPage.AllowCancel;
             if (CustomizeCommandButtons != null) CustomizeCommandButtons(this, new CustomizeCommandButtonsEventArgs(this));
         }
 
