@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using BLL.Compression;
+using Ionic.Zip;
 using BLL.Trace;
 using BLL.Views;
 using DevExpress.LookAndFeel;
@@ -65,7 +65,7 @@ namespace LogCreator
             System.IO.File.Copy(sourceFile, System.IO.Path.Combine(path, newFileName));
             // The renamed copy, not the source file itself, is what gets added. The copy is
             // deleted again once it has been added.
-            archive.Add(System.IO.Path.Combine(path, newFileName));
+            archive.AddFile(System.IO.Path.Combine(path, newFileName));
             if (System.IO.File.Exists(System.IO.Path.Combine(path, newFileName)))
                 System.IO.File.Delete(System.IO.Path.Combine(path, newFileName));
         }

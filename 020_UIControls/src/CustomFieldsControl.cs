@@ -8,11 +8,7 @@ using DevExpress.Data;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Drawing;
-using DevExpress.XtraGrid.Views.Base.Handler;
-using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Layout;
-using DevExpress.XtraGrid.Views.Layout.Handler;
-using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.XtraEditors;
 
 namespace UIControls

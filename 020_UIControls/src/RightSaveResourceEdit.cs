@@ -8,10 +8,7 @@ using System.Windows.Forms;
 using BLL;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.Skins;
-using DevExpress.UserSkins;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.LookAndFeel;
@@ -170,9 +167,46 @@ namespace UIControls
         }
 
 
+        /// <summary>
+        /// The folders shown in the tree. Each owner gets one of the standard agenda colours,
+        /// which marks the indent of that owner's folders.
+        /// </summary>
         public IEnumerable<Folder> Folders
         {
             get { return folders; }
+            set
+            {
+                folders = value;
+                ownerIdColors = new Dictionary<string, Color>();
+                if (folders != null)
+                    foreach (Folder folder in folders)
+                        if (!ownerIdColors.ContainsKey(folder.DesiredOwnerId.ToString()))
+                            ownerIdColors.Add(folder.DesiredOwnerId.ToString(), User.Colors[ownerIdColors.Count % User.Colors.Count]);
+                UpdateDataSource(false);
+            }
+        }
+
+        /// <summary>
+        /// Binds the folders anew; expandAll opens every node again afterwards.
+        /// </summary>
+        private void UpdateDataSource(bool expandAll)
+        {
+            this.DataSource = (folders == null) ? null : folders.ToList();
+            if (expandAll) this.ExpandAll();
+        }
+
+        /// <summary>
+        /// Fills the indent of a folder with its owner's colour.
+        /// </summary>
+        void tree_CustomDrawNodeIndent(object sender, CustomDrawNodeIndentEventArgs e)
+        {
+            Folder folder = this.GetDataRecordByNode(e.Node) as Folder;
+            Color color;
+            if (folder == null || ownerIdColors == null || !ownerIdColors.TryGetValue(folder.DesiredOwnerId.ToString(), out color)) return;
+
+            using (SolidBrush brush = new SolidBrush(color))
+                e.Graphics.FillRectangle(brush, e.Bounds);
+            e.Handled = true;
         }
 
 

@@ -4,14 +4,12 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.LookAndFeel;
-using DevExpress.Utils.Text;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Drawing;
-using DevExpress.XtraEditors.Popup;
 
 using BLL;
 using BLL.Trace;

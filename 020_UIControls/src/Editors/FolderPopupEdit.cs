@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Collections.Generic;
 using DevExpress.Utils;
 using DevExpress.LookAndFeel;
-using DevExpress.Utils.Text;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
@@ -17,7 +16,6 @@ using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 
@@ -217,9 +215,24 @@ namespace UIControls.Editors {
         }
 
 
+        /// <summary>
+        /// The folders shown in the popup tree. Each owner gets one of the standard agenda colours,
+        /// which marks the indent of that owner's folders.
+        /// </summary>
         public IEnumerable<Folder> Folders
         {
             get { return folders; }
+            set
+            {
+                folders = value;
+                ownerIdColors = new Dictionary<string, Color>();
+                if (folders != null)
+                    foreach (Folder folder in folders)
+                        if (!ownerIdColors.ContainsKey(folder.DesiredOwnerId.ToString()))
+                            ownerIdColors.Add(folder.DesiredOwnerId.ToString(), User.Colors[ownerIdColors.Count % User.Colors.Count]);
+                if (treeList != null)
+                    treeList.DataSource = (folders == null) ? null : new List<Folder>(folders);
+            }
         }
 
         public void LoadFolders()
@@ -318,6 +331,20 @@ namespace UIControls.Editors {
             {
                 Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.ERROR, "Error while displaying categories in ContactView.");
             }
+        }
+
+        /// <summary>
+        /// Fills the indent of a folder with its owner's colour.
+        /// </summary>
+        void tree_CustomDrawNodeIndent(object sender, CustomDrawNodeIndentEventArgs e)
+        {
+            Folder folder = this.treeList.GetDataRecordByNode(e.Node) as Folder;
+            Color color;
+            if (folder == null || ownerIdColors == null || !ownerIdColors.TryGetValue(folder.DesiredOwnerId.ToString(), out color)) return;
+
+            using (SolidBrush brush = new SolidBrush(color))
+                e.Graphics.FillRectangle(brush, e.Bounds);
+            e.Handled = true;
         }
 
         /// <summary>

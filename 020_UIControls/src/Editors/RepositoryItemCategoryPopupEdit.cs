@@ -305,6 +305,30 @@ namespace UIControls.Editors
                 Tracer.Instance.WriteLine(exc.ToString(), Tracer.MessageTypes.Error, "Error while retrieving category in ContactView.");
             }
         }
+
+        /// <summary>
+        /// Binds the categories of the chosen kind (contact or appointment categories) to the
+        /// tree, with their pictures as state images.
+        /// </summary>
+        private void LoadCategories()
+        {
+            // In design mode App.Instance is not consulted, so the designer can load the item.
+            if (this.DesignMode) return;
+            this.allCategories = App.Instance.GetCategories(this.useContactCats);
+            this.treeList.StateImageList = App.Instance.GetCategoryImages(out this.categoryIndices, this.useContactCats);
+            this.treeList.DataSource = new List<Category>(this.allCategories);
+        }
+
+        /// <summary>
+        /// Shows a category's picture; categories without one have no entry in categoryIndices
+        /// and show none.
+        /// </summary>
+        private void treeList_GetStateImage(object sender, GetStateImageEventArgs e)
+        {
+            Category cat = this.treeList.GetDataRecordByNode(e.Node) as Category;
+            int index;
+            e.NodeImageIndex = (cat != null && this.categoryIndices != null && this.categoryIndices.TryGetValue(cat.OID.ToString(), out index)) ? index : -1;
+        }
         #endregion
         #region private stuff
 
