@@ -26,7 +26,11 @@ namespace SFClient
             FailureInvalidCredentials,
             FailureInsufficientLicenses,
             FailureInvalidVersion,
-            FailureInvalidServer
+            FailureInvalidServer,
+            // The names the main window waits on while a sync runs.
+            starting = Initializing,
+            dirty = Connecting,
+            working = Synchronizing
         }
 
         #endregion
@@ -229,9 +233,12 @@ namespace SFClient
                 binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
                 binding.ReaderQuotas.MaxBytesPerRead = int.MaxValue;
                 binding.ReaderQuotas.MaxNameTableCharCount = int.MaxValue;
-                binding.ReliableSession.Enabled = true;
-                binding.ReliableSession.Ordered = true;
-                binding.ReliableSession.InactivityTimeout = new TimeSpan(24, 0, 0);
+                if (binding.ReliableSession != null) // null under Mono
+                {
+                    binding.ReliableSession.Enabled = true;
+                    binding.ReliableSession.Ordered = true;
+                    binding.ReliableSession.InactivityTimeout = new TimeSpan(24, 0, 0);
+                }
                 binding.Security.Mode = System.ServiceModel.SecurityMode.None;
                 binding.Security.Transport.ClientCredentialType = System.ServiceModel.TcpClientCredentialType.Windows;
                 binding.Security.Transport.ProtectionLevel = System.Net.Security.ProtectionLevel.EncryptAndSign;
@@ -242,6 +249,9 @@ namespace SFClient
                 wcfClient = new WCFTest.Service1Client(binding, endpoint);
 
                 wcfClient.Open();
+                // Under Mono, Open leaves an ambient transaction on this thread, in which every later
+                // database connection of the sync would enlist (and keep the tables it reads locked).
+                System.Transactions.Transaction.Current = null;
 
                 syncAgent = new GartarelSyncAgent(wcfClient, connStr);
                 syncAgent.SyncProgressChanged += new EventHandler<SyncProgressEventArgs>(syncAgent_SyncProgressChanged);

@@ -2,6 +2,7 @@ using BLL.Trace;
 using FirebirdSql.Data.FirebirdClient;
 using Microsoft.Synchronization.Data;
 using Microsoft.Synchronization.Data.Server;
+using SFService;
 using System;
 using System.Data;
 using System.Text;

@@ -141,7 +141,7 @@ namespace SFService {
                 connection.Open();
                 FbCommand selectCount = new FbCommand(sqlIsRegisteredClient, connection);
                 selectCount.Parameters.AddWithValue("@clientId", clientId);
-                if ((int) selectCount.ExecuteScalar() == 1) {
+                if (Convert.ToInt32(selectCount.ExecuteScalar()) == 1) {
                     selectCount = new FbCommand(sqlUpdateClient, connection);
                     selectCount.Parameters.AddWithValue("@lastLogin", lastLogin);
                     selectCount.Parameters.AddWithValue("@clientInformation", clientInformation);
@@ -151,7 +151,7 @@ namespace SFService {
                     return true;
                 }
                 selectCount = new FbCommand(sqlClientCount, connection);
-                if ((int) selectCount.ExecuteScalar() >= licenseCount) {
+                if (Convert.ToInt32(selectCount.ExecuteScalar()) >= licenseCount) {
                     connection.Close();
                     Tracer.Instance.WriteLine("CheckLicense, max licenseCount reached: " + userInformation);
                     return false;

@@ -1,0 +1,171 @@
+using Microsoft.Synchronization.Data.Server;
+
+namespace SFService {
+    public class FolderContactItemSyncAdapter : SyncAdapter {
+        
+        public FolderContactItemSyncAdapter() {
+            this.InitializeCommands();
+            this.InitializeAdapterProperties();
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        private void InitializeCommands() {
+            this.InsertCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.InsertCommand.CommandText = "SP_INSERT_FolderContactItem";
+            this.InsertCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OAnniversary", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OAssistantName", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBirthday", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressCity", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressCountry", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressPostOfficeBox", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressPostalCode", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressState", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressStreet", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OChildren", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OCompanyName", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OCustomerID", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@ODepartment", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OEmail1Address", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OEmail2Address", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OEmail3Address", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OFacebookId", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OFirstname", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OGender", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHobby", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressCity", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressCountry", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressPostOfficeBox", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressPostalCode", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressState", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressStreet", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OJobTitle", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OLanguage", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OLastname", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OLinkedinId", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OMiddlename", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Char));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOfficeLocation", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressCity", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressCountry", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressPostOfficeBox", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressPostalCode", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressState", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressStreet", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OPicture", global::FirebirdSql.Data.FirebirdClient.FbDbType.Binary));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSFLASTMODIFIED", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSYNC_SOURCE", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSalutation", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSpouse", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSuffix", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OTitle", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OTwitterId", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OUPDATE_ORIGINATOR_ID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OWebPage", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.InsertCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_client_id_hash", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            global::FirebirdSql.Data.FirebirdClient.FbParameter fbParameter = new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_row_count", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer);
+            fbParameter.Direction = global::System.Data.ParameterDirection.Output;
+            this.InsertCommand.Parameters.Add(fbParameter);
+            this.DeleteCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.DeleteCommand.CommandText = "SP_DELETE_FolderContactItem";
+            this.DeleteCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.DeleteCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Char));
+            this.DeleteCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_force_write", global::FirebirdSql.Data.FirebirdClient.FbDbType.Boolean));
+            this.DeleteCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_last_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.DeleteCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_client_id_hash", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            global::FirebirdSql.Data.FirebirdClient.FbParameter fbParameter2 = new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_row_count", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer);
+            fbParameter2.Direction = global::System.Data.ParameterDirection.Output;
+            this.DeleteCommand.Parameters.Add(fbParameter2);
+            this.UpdateCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.UpdateCommand.CommandText = "SP_UPDATE_FolderContactItem";
+            this.UpdateCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OAnniversary", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OAssistantName", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBirthday", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressCity", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressCountry", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressPostOfficeBox", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressPostalCode", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressState", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OBusinessAddressStreet", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OChildren", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OCompanyName", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OCustomerID", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@ODepartment", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OEmail1Address", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OEmail2Address", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OEmail3Address", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OFacebookId", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OFirstname", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OGender", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHobby", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressCity", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressCountry", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressPostOfficeBox", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressPostalCode", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressState", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OHomeAddressStreet", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OJobTitle", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OLanguage", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OLastname", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OLinkedinId", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OMiddlename", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Char));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOfficeLocation", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressCity", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressCountry", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressPostOfficeBox", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressPostalCode", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressState", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOtherAddressStreet", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OPicture", global::FirebirdSql.Data.FirebirdClient.FbDbType.Binary));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSFLASTMODIFIED", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSYNC_SOURCE", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSalutation", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSpouse", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSuffix", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OTitle", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OTwitterId", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OUPDATE_ORIGINATOR_ID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OWebPage", global::FirebirdSql.Data.FirebirdClient.FbDbType.VarChar));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_force_write", global::FirebirdSql.Data.FirebirdClient.FbDbType.Boolean));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_last_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.UpdateCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_client_id_hash", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            global::FirebirdSql.Data.FirebirdClient.FbParameter fbParameter3 = new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_row_count", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer);
+            fbParameter3.Direction = global::System.Data.ParameterDirection.Output;
+            this.UpdateCommand.Parameters.Add(fbParameter3);
+            this.SelectConflictUpdatedRowsCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.SelectConflictUpdatedRowsCommand.CommandText = "SP_CONUPD_FolderContactItem";
+            this.SelectConflictUpdatedRowsCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.SelectConflictUpdatedRowsCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Char));
+            this.SelectConflictDeletedRowsCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.SelectConflictDeletedRowsCommand.CommandText = "SP_CONDEL_FolderContactItem";
+            this.SelectConflictDeletedRowsCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.SelectConflictDeletedRowsCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OOID", global::FirebirdSql.Data.FirebirdClient.FbDbType.Char));
+            this.SelectConflictDeletedRowsCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@OSFLASTMODIFIED", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalInsertsCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.SelectIncrementalInsertsCommand.CommandText = "SP_INCINS_FolderContactItem";
+            this.SelectIncrementalInsertsCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.SelectIncrementalInsertsCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_last_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalInsertsCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_new_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalInsertsCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_client_id_hash", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.SelectIncrementalUpdatesCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.SelectIncrementalUpdatesCommand.CommandText = "SP_INCUPD_FolderContactItem";
+            this.SelectIncrementalUpdatesCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.SelectIncrementalUpdatesCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_last_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalUpdatesCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_new_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalUpdatesCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_client_id_hash", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+            this.SelectIncrementalDeletesCommand = new global::FirebirdSql.Data.FirebirdClient.FbCommand();
+            this.SelectIncrementalDeletesCommand.CommandText = "SP_INCDEL_FolderContactItem";
+            this.SelectIncrementalDeletesCommand.CommandType = global::System.Data.CommandType.StoredProcedure;
+            this.SelectIncrementalDeletesCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_last_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalDeletesCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_new_received_anchor", global::FirebirdSql.Data.FirebirdClient.FbDbType.TimeStamp));
+            this.SelectIncrementalDeletesCommand.Parameters.Add(new global::FirebirdSql.Data.FirebirdClient.FbParameter("@sync_client_id_hash", global::FirebirdSql.Data.FirebirdClient.FbDbType.Integer));
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        private void InitializeAdapterProperties() {
+            this.TableName = "FolderContactItem";
+        }
+    }
+}
