@@ -19,8 +19,6 @@ namespace Gartarel.Views
     using BLL.Management;
     using BLL.Trace;
     using DevExpress.Utils;
-    using DevExpress.Utils.Serializing;
-    using DevExpress.Utils.Serializing.Helpers;
     using DevExpress.XtraBars.Ribbon;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Repository;

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace Gartarel.Views
+{
+    /// <summary>
+    /// Lists the e-mail errors MainView collected since the list was last shown (iError).
+    /// </summary>
+    public class ErrorView : XtraForm
+    {
+        public ErrorView(List<string> errors)
+        {
+            ListBoxControl list = new ListBoxControl();
+            list.Dock = DockStyle.Fill;
+            list.Items.AddRange(errors.ToArray());
+            SimpleButton ok = new SimpleButton();
+            ok.Text = "OK";
+            ok.Dock = DockStyle.Bottom;
+            ok.DialogResult = DialogResult.OK;
+            Controls.Add(list);
+            Controls.Add(ok);
+            AcceptButton = ok;
+            Text = Resources.Strings.MAIL_ERROR;
+            Size = new System.Drawing.Size(500, 300);
+            StartPosition = FormStartPosition.CenterParent;
+        }
+    }
+}

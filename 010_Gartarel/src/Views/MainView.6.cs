@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BLL;
+using BLL.Config;
+using BLL.ModuleBase;
+using BLL.Trace;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraScheduler;
+using GartarelChatClient;
+using StandardModules;
+
+namespace Gartarel.Views
+{
+    /// <summary>
+    /// The main window's state, its constructor and the members its handlers call.
+    /// </summary>
+    public partial class MainView
+    {
+        private User actingUser;
+        private UserLocalConfig userLocalConfig;
+        private SFClient.Client sfClient;
+        private ChatClient chatclient;
+        private int MsgCount;
+        private List<string> errorList = new List<string>();
+        private Dictionary<string, string> dockLayouts = new Dictionary<string, string>();
+        private EmailModule.Progress.SendReceiveProgressView emailProgressView;
+        private GoogleSyncLiveView GLiveView;
+        private bool showGoogleSyncLiveView = true;
+        private bool itemUpdateViewIsActive;
+        private bool maxWindowStateAfterTrayClick;
+        private bool initializingScheduler;
+        private bool timelinecheck;
+        private bool bildIsOld;
+
+        private RibbonPage ribbonPageToday, ribbonPageTasks, ribbonPageContacts, ribbonPageEmail, ribbonPageNotes;
+        private ModuleTasks moduleTasks;
+        private ModuleContacts moduleContacts;
+        private ModuleNotes moduleNotes;
+        private IRibbonPage moduleEmail;
+        private Assembly standardModuleAssembly, emailModuleAssembly;
+
+        /// <summary>
+        /// Raised by the quick-view button.
+        /// </summary>
+        public event EventHandler SwitchView;
+
+        /// <summary>
+        /// The window of the user who logged in (App.Instance.Login): the calendar with the
+        /// appointments of the user's open folders, the module pages, chat and server sync.
+        /// </summary>
+        public MainView()
+        {
+            initializingScheduler = true;
+            InitializeComponent();
+            actingUser = App.Instance.GetActingUser();
+            userLocalConfig = actingUser.GetLocalConfig();
+            SetMainViewLanguage(Thread.CurrentThread.CurrentCulture);
+            FindModules();
+
+            LoadAllApptsIntoStorage();
+            FillStorage();
+            App.Instance.ObjectStoreChanged += App_ObjectStoreChanged;
+            ApplyUserLocalConfig();
+            initializingScheduler = false;
+            FormClosing += MainView_FormClosing;
+
+            LocalConfig localConfig = App.Instance.CurrentLocalConfig;
+            if (localConfig.SyncWithServer)
+            {
+                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerSyncServicePort, App.GetSfConnectionString(), actingUser.Login);
+                sfClient.StartBackgroundSync(localConfig.SyncIntervall * 60);
+            }
+            chatclient = new ChatClient(localConfig, userLocalConfig, actingUser.Login);
+            chatclient.MessageReceived += (s, e) =>
+            {
+                MsgCount++;
+                barButtonItemInstantMSG.Caption = string.Format("Instant Messenger ({0})", MsgCount);
+            };
+            if (localConfig.AllowRssRead)
+            {
+                rssTimer.Start();
+            }
+        }
+
+        /// <summary>
+        /// The calendar shows the appointments of the folders the user may read, as the store
+        /// holds them now.
+        /// </summary>
+        private void FillStorage()
+        {
+            schedulerStorage1.Appointments.DataSource = App.Instance.GetAppointmentsReadable().ToList();
+        }
+
+        private void App_ObjectStoreChanged(object sender, ObjectStoreChangedEventArgs e)
+        {
+            if (IsHandleCreated)
+            {
+                BeginInvoke(new MethodInvoker(FillStorage));
+            }
+        }
+
+        private void MainView_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            App.Instance.ObjectStoreChanged -= App_ObjectStoreChanged;
+            UnloadActiveModules(true);
+            SaveUserLocalSettings();
+            chatclient.Logoff();
+            if (sfClient != null)
+            {
+                sfClient.Close();
+            }
+        }
+
+        /// <summary>
+        /// Puts the user's settings into effect: the calendar view and the news feed.
+        /// </summary>
+        private void ApplyUserLocalConfig()
+        {
+            userLocalConfig = actingUser.GetLocalConfig();
+            schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
+            dockPanelRss.Visible = App.Instance.CurrentLocalConfig.AllowRssRead && !string.IsNullOrEmpty(userLocalConfig.RssUrl);
+        }
+
+        private void SaveUserLocalSettings()
+        {
+            actingUser.GetLocalConfig().Save();
+        }
+
+        private void UpdateActiveIntervallLabel()
+        {
+            TimeIntervalCollection visible = schedulerControl1.ActiveView.GetVisibleIntervals();
+            labelControlSelectedTimeIntervall.Text = visible.Start.ToShortDateString() + " - " + visible.End.AddDays(-1).ToShortDateString();
+        }
+
+        private Appointment FindAppointmentByRow(FolderApptItem item)
+        {
+            foreach (Appointment appointment in schedulerStorage1.Appointments.Items)
+            {
+                if (appointment.GetRow(schedulerStorage1) == item)
+                {
+                    return appointment;
+                }
+            }
+            return null;
+        }
+
+        private FolderContactItem FocusedContact
+        {
+            get { return moduleContacts == null ? null : moduleContacts.FocusedContact; }
+        }
+
+        private void ShowMe()
+        {
+            Show();
+            if (WindowState == FormWindowState.Minimized)
+            {
+                WindowState = FormWindowState.Normal;
+            }
+            Activate();
+        }
+
+        /// <summary>
+        /// Opens a file (an attachment, or the file another start passes on) with its program.
+        /// </summary>
+        private void OpenExtFile(string path)
+        {
+            try
+            {
+                Process.Start(path);
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
+            }
+        }
+
+        private void ItemUpdateView_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            itemUpdateViewIsActive = false;
+        }
+
+        // readRss shows the feed once Retrieve returns; the event needs no further step.
+        private void rssReader_FeedLoaded(object sender, EventArgs e)
+        {
+        }
+
+        #region Clipboard
+
+        /// <summary>
+        /// The items selected on the active page go to the clipboard as the list of strings that
+        /// the Paste methods read.
+        /// </summary>
+        private void HandleGlobalCopy()
+        {
+            List<string> strings = new List<string>();
+            foreach (FolderItem item in SelectedItems())
+            {
+                if (item is FolderNoteItem)
+                {
+                    FolderNoteItem note = (FolderNoteItem)item;
+                    strings.Add(new ModuleNotes.CopyNoteItem { Description = note.Description, DesiredFolderIds = note.GetFoldersCSV(), CategoryIdsCSV = note.CategoryIDsCSV }.ToDataString());
+                }
+                else
+                {
+                    SetDesiredFolderIds(item);
+                    strings.Add(item.ToMimeString("text/xml"));
+                }
+            }
+            if (strings.Count > 0)
+            {
+                DataObject data = new DataObject();
+                data.SetData(typeof(List<string>).FullName, strings);
+                Clipboard.SetDataObject(data, true);
+            }
+        }
+
+        private void HandleGlobalCut()
+        {
+            List<FolderItem> items = SelectedItems();
+            HandleGlobalCopy();
+            foreach (FolderItem item in items)
+            {
+                if (item is FolderApptItem) App.Instance.DeleteAppointment((FolderApptItem)item).Wait();
+                else if (item is FolderTaskItem) App.Instance.DeleteTask((FolderTaskItem)item).Wait();
+                else if (item is FolderContactItem) App.Instance.DeleteContact((FolderContactItem)item).Wait();
+                else if (item is FolderNoteItem) App.Instance.DeleteNote((FolderNoteItem)item).Wait();
+            }
+        }
+
+        private void HandleGlobalPaste()
+        {
+            RibbonPage page = ribbon.SelectedPage;
+            if (page == ribbonPageCalendar) PasteAppointments();
+            else if (page == ribbonPageTasks) PasteTasks();
+            else if (page == ribbonPageContacts) PasteContacts();
+            else if (page == ribbonPageNotes) PasteNotes();
+        }
+
+        private List<FolderItem> SelectedItems()
+        {
+            RibbonPage page = ribbon.SelectedPage;
+            if (page == ribbonPageCalendar)
+                return schedulerControl1.SelectedAppointments.Select(a => (FolderItem)GetFolderApptItem(a)).Where(i => i != null).ToList();
+            if (page == ribbonPageTasks && moduleTasks != null)
+                return moduleTasks.SelectedTasks.Cast<FolderItem>().ToList();
+            if (page == ribbonPageContacts && moduleContacts != null)
+                return moduleContacts.SelectedContacts.Cast<FolderItem>().ToList();
+            if (page == ribbonPageNotes && moduleNotes != null)
+                return moduleNotes.SelectedNotes.Cast<FolderItem>().ToList();
+            return new List<FolderItem>();
+        }
+
+        private static void SetDesiredFolderIds(FolderItem item)
+        {
+            if (item is FolderApptItem) ((FolderApptItem)item).DesiredFolderIds = item.GetFoldersCSV();
+            else if (item is FolderTaskItem) ((FolderTaskItem)item).DesiredFolderIds = item.GetFoldersCSV();
+            else if (item is FolderContactItem) ((FolderContactItem)item).DesiredFolderIds = item.GetFoldersCSV();
+        }
+
+        #endregion
+    }
+}
