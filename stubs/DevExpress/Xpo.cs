@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.Xpo (+ .DB, .Metadata): holds only the members this project calls.
+// Stand-in for DevExpress.Xpo (+ .Metadata): holds only the members this project calls.
 // Persistent objects keep their values in memory; a Session knows the objects created in it,
 // and an XPCollection is the objects of a type in a session that match a criteria.
 using System;

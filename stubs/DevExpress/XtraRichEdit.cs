@@ -13,6 +13,30 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraRichEdit.API.Native;
+using DevExpress.XtraRichEdit.Export;
+using DevExpress.XtraRichEdit.Import;
+
+namespace DevExpress.XtraRichEdit.Export
+{
+    public class DocumentExporterOptions
+    {
+        public Encoding Encoding { get; set; }
+    }
+
+    public class HtmlDocumentExporterOptions : DocumentExporterOptions { }
+    public class PlainTextDocumentExporterOptions : DocumentExporterOptions { }
+}
+
+namespace DevExpress.XtraRichEdit.Import
+{
+    public class DocumentImporterOptions
+    {
+        public Encoding Encoding { get; set; }
+    }
+
+    public class HtmlDocumentImporterOptions : DocumentImporterOptions { }
+    public class PlainTextDocumentImporterOptions : DocumentImporterOptions { }
+}
 
 namespace DevExpress.XtraRichEdit
 {
@@ -20,21 +44,6 @@ namespace DevExpress.XtraRichEdit
     public enum DocumentUnit { Document, Inch, Millimeter, Centimeter, Point }
     public enum RichEditViewType { Simple, Draft, PrintLayout }
     public enum RichEditScrollbarVisibility { Auto, Visible, Hidden }
-
-    public class DocumentExporterOptions
-    {
-        public Encoding Encoding { get; set; }
-    }
-
-    public class DocumentImporterOptions
-    {
-        public Encoding Encoding { get; set; }
-    }
-
-    public class HtmlDocumentExporterOptions : DocumentExporterOptions { }
-    public class HtmlDocumentImporterOptions : DocumentImporterOptions { }
-    public class PlainTextDocumentImporterOptions : DocumentImporterOptions { }
-    public class PlainTextDocumentExporterOptions : DocumentExporterOptions { }
 
     public class BeforeExportEventArgs : EventArgs
     {

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraScheduler (+ .Drawing, .Native, .UI, .Services, .Printing, .Xml):
+// Stand-in for DevExpress.XtraScheduler (+ .Drawing, .UI, .Xml, .Reporting):
 // holds only the members this project calls. A SchedulerStorage holds appointments (its own or
 // read from a bound data source through the mappings) and raises their add/change/delete events;
 // the SchedulerControl lists the appointments of its visible interval plainly.
@@ -77,6 +77,14 @@ namespace DevExpress.XtraScheduler
         public WeekOfMonth WeekOfMonth { get; set; }
         public int DayNumber { get; set; }
         public int Month { get; set; }
+    }
+
+    public class Reminder
+    {
+        public Reminder(Appointment appointment) { Appointment = appointment; }
+        public Appointment Appointment { get; private set; }
+        public DateTime AlertTime { get; set; }
+        public TimeSpan TimeBeforeStart { get { return Appointment.Start - AlertTime; } set { AlertTime = Appointment.Start - value; } }
     }
 
     public class Resource
@@ -186,6 +194,8 @@ namespace DevExpress.XtraScheduler
         public object ResourceId { get { return resourceId; } set { resourceId = value; Changed("ResourceId", value); } }
         public AppointmentResourceIdCollection ResourceIds { get; private set; }
         public RecurrenceInfo RecurrenceInfo { get; set; }
+        public Reminder Reminder { get; set; }
+        public bool HasReminder { get { return Reminder != null; } }
         public CustomFieldCollection CustomFields { get; private set; }
         public int RecurrenceIndex { get; internal set; }
         public Appointment RecurrencePattern { get; internal set; }
@@ -384,6 +394,9 @@ namespace DevExpress.XtraScheduler
                 else if (v != null) a.ResourceIds.Add(v);
                 string pattern = DataMember.Get(row, Mappings.RecurrenceInfo) as string;
                 if (!string.IsNullOrEmpty(pattern)) a.RecurrenceInfo = Xml.RecurrenceInfoXmlPersistenceHelper.ObjectFromXml(pattern);
+                object reminder = DataMember.Get(row, Mappings.ReminderInfo);
+                object alert = reminder is DateTime ? reminder : DataMember.Get(reminder, "AlertTime");
+                if (alert is DateTime) a.Reminder = new Reminder(a) { AlertTime = (DateTime)alert };
                 foreach (var cf in CustomFieldMappings) a.CustomFields.Load(cf.Name, DataMember.Get(row, cf.Member));
                 a.Loading = false;
                 items.Add(a);

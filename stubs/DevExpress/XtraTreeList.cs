@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraTreeList (+ .Nodes, .Columns, .Data, .ViewInfo): holds only the
+// Stand-in for DevExpress.XtraTreeList (+ .Nodes, .Columns, .Data): holds only the
 // members this project calls. A TreeList is a TreeView whose nodes carry the values of their
 // data record: bound (DataSource with KeyFieldName/ParentFieldName), virtual (the
 // VirtualTreeGet* events) or filled by AppendNode. Each node shows its first visible column.
