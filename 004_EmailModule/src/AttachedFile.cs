@@ -224,11 +224,11 @@ namespace EmailModule
                 // Hashtable lookups are case-sensitive. Unknown extensions get the generic world
                 // icon.
                 if (!icons.ContainsKey(fileType))
-                    return Images.world_16;
+                    return EmailModule.Res.Images.world_16;
 
                 string data = icons[fileType].ToString();
                 if (string.IsNullOrEmpty(data))
-                    return Images.world_16;
+                    return EmailModule.Res.Images.world_16;
 
                 string strFileName = "";
                 int iIndex = 0;

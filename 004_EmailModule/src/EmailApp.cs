@@ -6,11 +6,7 @@ using EmailModule.EmailDB.DAL;
 using System.Data;
 using System.Diagnostics;
 using System.Windows.Forms;
-using EmailModule.EmailDB.Logic;
 using BLL;
-using EmailModule.EmailDB.Export;
-using UIControls.NavBar;
-using EmailModule.Standard;
 using Rebex.Net;
 using EmailModule.Res;
 using EmailModule.Networking;
@@ -19,6 +15,7 @@ using System.Drawing;
 using EmailModule.Progress;
 using System.Linq;
 using UIControls;
+using Constants = EmailModule.EmailDB.BLL.Constants;
 
 
 namespace EmailModule
@@ -31,6 +28,20 @@ namespace EmailModule
 	{
 		public event EventHandler<BLL.ModuleBase.StringDataEventArgs> ErrorOccurred;
 		public event EventHandler ShowProgressRequested;
+
+		/// <summary>
+		/// While set, MailReceiver starts no new POP3 download.
+		/// </summary>
+		public bool ReceiverLocked { get; set; }
+
+		/// <summary>
+		/// Asks the host (who subscribed to ShowProgressRequested) to show the send/receive progress.
+		/// </summary>
+		internal void RequestShowProgress(object sender)
+		{
+			if (ShowProgressRequested != null)
+				ShowProgressRequested(sender, new EventArgs());
+		}
 		public event EventHandler AccountFinished;
         public event EventHandler OnNotifierClicked;
 		

@@ -11,7 +11,6 @@ using DevExpress.XtraSpellChecker;
 using System.Collections;
 using System.Data;
 using System.IO;
-using EmailModule.ContactControls;
 using DevExpress.XtraRichEdit.API.Native;
 using System.Text.RegularExpressions;
 using EmailModule;

@@ -10,6 +10,7 @@ using BLL;
 
 using Rebex.Mail;
 using StandardModules;
+using Trace = BLL.Trace;
 
 namespace EmailModule
 {
@@ -327,7 +328,7 @@ namespace EmailModule
                                                 //imap server due to our last fetch process
                                                 if (e1.Status != status || e1.Category != cat)
                                                 {
-                                                    DataHandling.setStatusAndCat(e1.EmailId, status, cat);
+                                                    EmailApp.Instance.DataAccess.setStatusAndCat(e1.EmailId, status, cat);
                                                     shallUpdateUnreadFolder = true;
                                                 }
                                             }
@@ -592,7 +593,7 @@ namespace EmailModule
                                             // from the dictionary, or the lookup throws.
                                             Email email = mailsInFolderInDb[receivedMail.UniqueId];
 
-                                            ImapHandler.AddPreview(email.EmailId, receivedMail);
+                                            ImapHandler.AddPreview(email.EmailId, receivedMail.HasBodyHtml, receivedMail.BodyHtml, receivedMail.BodyText);
 
                                             //update emailsReceived
                                             emailsReceived++;
@@ -666,10 +667,8 @@ namespace EmailModule
             BackgroundWorker worker = sender as BackgroundWorker;
 
             // setting culture of working thread to use of language/datesettings/etc.
-            System.Threading.Thread.CurrentThread.CurrentCulture = App.Instance.GetUserLocalConfig
-                (App.Instance.GetAppSession()).CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentUICulture = App.Instance.GetUserLocalConfig
-                (App.Instance.GetAppSession()).CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = App.Instance.GetUserLocalConfig().CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = App.Instance.GetUserLocalConfig().CurrentCulture;
 
             this.ReceiveAll(worker, e);
 

@@ -10,11 +10,7 @@ using EmailModule.EmailDB.BLL;
 using Rebex.IO.Mime;
 using Rebex.Net;
 using System.Data;
-using BLL.Log;
 using BLL;
-using BLL.Data;
-using Lorrira;
-using Lorrira.Util;
 using MessageSet = Rebex.Net.ImapMessageSet;
 using MessageInfo = Rebex.Net.ImapMessageInfo;
 

@@ -12,7 +12,6 @@ namespace EmailModule {
     using System.IO;
     using EmailModule.EmailDB.Utility;
     using Rebex.Net;
-    using DevExpress.XtraGrid.Views.BandedGrid;
     using DevExpress.XtraEditors.DXErrorProvider;
     using System.Diagnostics;
 

@@ -8,8 +8,6 @@ using System.Windows.Forms;
 
 using BLL;
 using BLL.Config;
-using BLL.Interfaces.ICommon;
-using BLL.Interfaces.IMail;
 using BLL.Trace;
 
 using DevExpress.XtraBars;

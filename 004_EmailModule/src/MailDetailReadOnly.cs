@@ -10,6 +10,7 @@ using DevExpress.XtraEditors;
 
 using BLL;
 using MailRes = EmailModule.Res.Images;
+using Trace = BLL.Trace;
 
 namespace EmailModule
 {

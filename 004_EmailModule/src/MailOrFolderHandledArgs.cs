@@ -7,7 +7,6 @@ using StandardModules;
 using Rebex.Net;
 
 using EmailModule.EmailDB.BLL;
-using EmailModule.EmailDB.xmlhandling.com.elvivex.xml;
 
 namespace EmailModule
 {

@@ -5,13 +5,13 @@ using System.Threading;
 using Rebex.Net;
 using Rebex.Mail;
 using System.IO;
-using BLL.Error_Processing;
 
 using EmailModule.EmailDB.BLL;
 using EmailModule.Res;
 using EmailModule.EmailDB.BLL.Rules;
 using EmailModule.Rules;
 using Trace = BLL.Trace;
+using ModuleBase = BLL.ModuleBase;
 
 namespace EmailModule
 {
@@ -395,7 +395,7 @@ namespace EmailModule
 
                     foreach (MailRuleAction action in rule.Actions)
                     {
-                        if (action.Action == MailRuleAction.Actions.MoveTo)
+                        if (action.Action == MailRuleAction.Actions.Move)
                         {
                             MailFolder folder = RulesHandling.getTargetFolder(action);
 

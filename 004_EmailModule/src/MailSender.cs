@@ -7,6 +7,7 @@ using EmailModule.EmailDB.BLL;
 using EmailModule.Networking;
 using BLL;
 using BLL.Trace;
+using ModuleBase = BLL.ModuleBase;
 
 namespace EmailModule
 {

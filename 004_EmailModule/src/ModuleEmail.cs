@@ -14,6 +14,7 @@ using BLL;
 using BLL.Config;
 using BLL.ModuleBase;
 using BLL.Trace;
+using EmailModule.Res;
 using TreeView = EmailModule.EmailDB.Views.TreeView;
 
 #endregion
@@ -1288,10 +1289,7 @@ namespace EmailModule
                 sendMails();
                 ReceiveAll();
 
-                if (EmailApp.Instance.ShowProgressRequested != null)
-                {
-                    EmailApp.Instance.ShowProgressRequested(this, new EventArgs());
-                }
+                EmailApp.Instance.RequestShowProgress(this);
             }
         }
 

@@ -10,8 +10,8 @@ using Rebex.Net;
 
 
 using EmailModule.Networking;
+using BLL.Trace;
 using EmailModule.EmailDB.BLL;
-using EmailModule.BLL.Trace;
 namespace EmailModule
 {
 	public class ValidationRuleHelper

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Data.SqlServerCe;
 using System.ServiceProcess;
 using System.Threading;
 using System.Diagnostics;

@@ -6,7 +6,7 @@ using Microsoft.Win32;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
-using EvbeBex.Shared;
+using BLL.Shared;
 
 namespace AlvaNix
 {
@@ -88,7 +88,7 @@ namespace AlvaNix
             process1.Close();
         }
 
-        private void SendMessage(EvbeBex.Shared.MessageTypes message, string sender)
+        private void SendMessage(BLL.Shared.MessageTypes message, string sender)
         {
             // Every failure, including the remote call, is logged and swallowed, so OnStop always
             // completes.
@@ -98,8 +98,8 @@ namespace AlvaNix
                 ChannelServices.RegisterChannel(ipcClientChannel);
                 // GetObject only builds a proxy, so an unreachable server shows up as an exception
                 // at the SendMessage call below.
-                EvbeBex.Shared.ISharedMessage message_server = (EvbeBex.Shared.ISharedMessage)
-                Activator.GetObject(typeof(EvbeBex.Shared.ISharedMessage), "ipc://MessageServer/MessageServer.rem");
+                BLL.Shared.ISharedMessage message_server = (BLL.Shared.ISharedMessage)
+                Activator.GetObject(typeof(BLL.Shared.ISharedMessage), "ipc://MessageServer/MessageServer.rem");
                 if (message_server == null)
                 {
                     EventLog.WriteEntry("Sending message to Gartarel failed: Proxy not found.");

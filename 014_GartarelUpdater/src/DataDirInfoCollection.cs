@@ -34,17 +34,17 @@ namespace GartarelUpdater
             this.IsServerCollection = loadServerData;
             if (loadServerData)
             {
-                this.BaseDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"talbelio\Gartarel");
+                this.BaseDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Path.Combine("talbelio", "Gartarel"));
             }
             else
             {
-                this.BaseDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"talbelio\Gartarel");
+                this.BaseDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Path.Combine("talbelio", "Gartarel"));
             }
 
             decimal versionNum;
             DataDirInfo dataDirInfo = new DataDirInfo()
             {
-                Directory = DataPresent("11.1", out versionNum),
+                Directory = DataPresent(Constants.ShortVersion, out versionNum),
                 VersionNum = versionNum
             };
 

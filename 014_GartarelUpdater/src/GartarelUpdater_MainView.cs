@@ -9,24 +9,11 @@ using System.Threading.Tasks;
 using System.Diagnostics;
 using BLL.Config;
 using System.IO;
-using BLL.Categories;
 using System.Data;
-using BLL.DataWizard;
-using BLL.Buildings;
-using BLL.UseTypes;
-using BLL.BuildingTypes;
-using BLL.Users;
-using BLL.UserMasterRecord;
-using BLL.Sync;
 using System.Text.RegularExpressions;
-using BLL.DataProfile;
-using BLL.Currencies;
 using BLL.Utilities;
-using BLL.Organizations;
-using BLL.Properties;
 using System.Globalization;
 using System.Threading;
-using BLL.Firebird;
 
 namespace GartarelUpdater
 {
@@ -160,9 +147,9 @@ namespace GartarelUpdater
                 }
 
                 // short direct update for equal version
-                if (latestServerVersion == decimal.Parse("11.1", new CultureInfo("en-US")))
+                if (latestServerVersion == decimal.Parse(Constants.ShortVersion, new CultureInfo("en-US")))
                 {
-                    // Data already at 11.1 is left in place; only the service step runs.
+                    // Data already at the current version is left in place; only the service step runs.
                     InstallService();
                     return true;
                 }
@@ -222,7 +209,7 @@ namespace GartarelUpdater
                 ServerConfig sc = ServerConfig.Load(oldServerConfigFile);
                 // Example: source 10.2 turns a backup dir "D:\Backup\Gartarel\10.2" into
                 // "D:\Backup\Gartarel\11.1"; every occurrence of the text is replaced.
-                sc.BackupDir = sc.BackupDir.Replace(latestServerVersion.ToString(new CultureInfo("en-US")), "11.1");
+                sc.BackupDir = sc.BackupDir.Replace(latestServerVersion.ToString(new CultureInfo("en-US")), Constants.ShortVersion);
                 sc.Save(newServerConfigFile);
 
                 // Local Config (used by server to talk to its local database)
@@ -265,10 +252,10 @@ namespace GartarelUpdater
 
         /// <summary>
         /// Rebuilds server data for sources up to 9.1. It reads the old session and configs first
-        /// and creates fresh data in the common 11.1 folder with network access on and all four
-        /// sync services enabled. It then imports the old database and carries over backup and sync
-        /// settings. Exceptions are not caught here; they reach MainView_Shown, which skips the
-        /// user phase.
+        /// and creates fresh data in the common folder of the current version with network access
+        /// on and all four sync services enabled. It then imports the old database and carries
+        /// over backup and sync settings. Exceptions are not caught here; they reach
+        /// MainView_Shown, which skips the user phase.
         /// </summary>
         private static void DoServerUpdate_SourceVersion_91_OrOlder(decimal latestServerVersion, string latestServerDataPath)
         {
@@ -276,7 +263,7 @@ namespace GartarelUpdater
             var ls = LoginSession.ReadSessionFromFile(Path.Combine(latestServerDataPath, "session"));
             var sc = ServerConfig.Load(Path.Combine(latestServerDataPath, "Server settings\\serverConfig"));
             var lc = LocalConfig.Load(Path.Combine(latestServerDataPath, "Local settings\\localConfig"));
-            string newServerDataPath = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "talbelio\\Gartarel"), "11.1");
+            string newServerDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "talbelio", "Gartarel", Constants.ShortVersion);
 
             Install.CreateNewData_V92(
                 Install.GartarelInstallationTypes.Server,
@@ -316,7 +303,7 @@ namespace GartarelUpdater
             // Loaded from the new data path, so it holds what CreateNewData_V92 wrote; only the
             // backup fields come from the old sc.
             ServerConfig serverConfigOld = ServerConfig.Load(Path.Combine(newServerDataPath, "Server settings\\serverConfig"));
-            serverConfigOld.BackupDir = sc.BackupDir.Replace(latestServerVersion.ToString(new CultureInfo("en-US")), "11.1");
+            serverConfigOld.BackupDir = sc.BackupDir.Replace(latestServerVersion.ToString(new CultureInfo("en-US")), Constants.ShortVersion);
             serverConfigOld.BackupCount = sc.BackupCount;
             serverConfigOld.BackupGenerations = sc.BackupGenerations;
             serverConfigOld.BackupInterval = sc.BackupInterval;
@@ -324,7 +311,7 @@ namespace GartarelUpdater
             serverConfigOld.Save(newServerDataPath + "\\Server settings\\serverConfig");
 
             LocalConfig localConfOld = LocalConfig.Load(Path.Combine(newServerDataPath, "Local settings\\localConfig"));
-            localConfOld.BackupDir = lc.BackupDir.Replace(latestServerVersion.ToString(new CultureInfo("en-US")), "11.1");
+            localConfOld.BackupDir = lc.BackupDir.Replace(latestServerVersion.ToString(new CultureInfo("en-US")), Constants.ShortVersion);
             localConfOld.BackupCount = lc.BackupCount;
             localConfOld.BackupGenerations = lc.BackupGenerations;
             localConfOld.BackupInterval = lc.BackupInterval;
@@ -483,7 +470,7 @@ namespace GartarelUpdater
                 }
 
                 // user data is already at the current version
-                if (latestUserVersion == decimal.Parse("11.1", new CultureInfo("en-US")))
+                if (latestUserVersion == decimal.Parse(Constants.ShortVersion, new CultureInfo("en-US")))
                     return true;
 
                 Tracer.Instance.WriteLine("Update User Data from version " + latestUserVersion, Tracer.MessageTypes.STATUS);
@@ -540,7 +527,7 @@ namespace GartarelUpdater
                         @"HKEY_LOCAL_MACHINE\Software\talbelio\Gartarel\" + latestUserVersion.ToString(new CultureInfo("en-US")) + @"\Gartarel", "Key", null);
                     if (v != null)
                         Microsoft.Win32.Registry.SetValue(
-                        @"HKEY_LOCAL_MACHINE\SOFTWARE\talbelio\Gartarel\11.1\Gartarel", "Key", v);
+                        @"HKEY_LOCAL_MACHINE\SOFTWARE\talbelio\Gartarel\" + Constants.ShortVersion + @"\Gartarel", "Key", v);
                 }
                 catch (Exception ex)
                 {
@@ -551,8 +538,8 @@ namespace GartarelUpdater
         }
 
         /// <summary>
-        /// Copies a 9.2-or-newer user folder to its 11.1 twin, renames the database, points config
-        /// and session at it, updates the schema and copies the licence key.
+        /// Copies a 9.2-or-newer user folder to its twin of the current version, renames the
+        /// database, points config and session at it, updates the schema and copies the licence key.
         /// </summary>
         private void DoClientUpdate_SourceVersion_92_OrNewer(string sourceDir, decimal oldVersion)
         {
@@ -561,7 +548,7 @@ namespace GartarelUpdater
             // Replace rewrites every occurrence of the version text in the path, e.g.
             // "...\talbelio\Gartarel\10.2" becomes "...\talbelio\Gartarel\11.1". en-US formatting keeps
             // '.' as the separator whatever the machine culture.
-            string targetDir = sourceDir.Replace(oldVersionStr, "11.1");
+            string targetDir = sourceDir.Replace(oldVersionStr, Constants.ShortVersion);
 
             Tracer.Instance.WriteLine("Update User Data from " + sourceDir + " to " + targetDir, Tracer.MessageTypes.STATUS);
 
@@ -581,7 +568,7 @@ namespace GartarelUpdater
                 Tracer.Instance.WriteLine("No database file for update found in directory " + targetDir, Tracer.MessageTypes.ERROR);
                 return;
             }
-            string newVersionStr = "11.1";
+            string newVersionStr = Constants.ShortVersion;
             // Example: oldVersion 10.2 gives "102" and "11.1" gives "111", so a file
             // "PIMUSER_102.FDB" becomes "PIMUSER_111.FDB". Only the first match is renamed.
             string oldFileVersionStr = oldVersion.ToString(CultureInfo.InvariantCulture).Replace(".", "");
@@ -620,7 +607,7 @@ namespace GartarelUpdater
                     string.Format(@"HKEY_CURRENT_USER\Software\talbelio\Gartarel\{0}\Gartarel", oldVersionStr), "Key", null);
                 if (v != null)
                     Microsoft.Win32.Registry.SetValue(
-                    string.Format(@"HKEY_CURRENT_USER\Software\talbelio\Gartarel\{0}\Gartarel", "11.1"), "Key", v);
+                    string.Format(@"HKEY_CURRENT_USER\Software\talbelio\Gartarel\{0}\Gartarel", Constants.ShortVersion), "Key", v);
             }
             catch (Exception ex)
             {
@@ -640,7 +627,7 @@ namespace GartarelUpdater
         {
             string oldVersionStr = oldVersion.ToString(new CultureInfo("en-US"));
 
-            string targetDir = sourceDir.Replace(oldVersionStr, "11.1");
+            string targetDir = sourceDir.Replace(oldVersionStr, Constants.ShortVersion);
 
             Tracer.Instance.WriteLine("Update User Data from " + sourceDir + " to " + targetDir, Tracer.MessageTypes.STATUS);
 
@@ -713,7 +700,7 @@ namespace GartarelUpdater
             App.Instance.CurrentLocalConfig.BackupCount = oldLocalConfig.BackupCount;
             // Unlike the 9.2 path, BackupDir is not checked first: an empty value stays empty, and
             // a null one throws.
-            App.Instance.CurrentLocalConfig.BackupDir = oldLocalConfig.BackupDir.Replace(oldVersionStr, "11.1");
+            App.Instance.CurrentLocalConfig.BackupDir = oldLocalConfig.BackupDir.Replace(oldVersionStr, Constants.ShortVersion);
             App.Instance.CurrentLocalConfig.BackupGenerations = oldLocalConfig.BackupGenerations;
             App.Instance.CurrentLocalConfig.BackupInterval = oldLocalConfig.BackupInterval;
             App.Instance.CurrentLocalConfig.DoBackups = oldLocalConfig.DoBackups;
@@ -727,7 +714,7 @@ namespace GartarelUpdater
                     string.Format(@"HKEY_CURRENT_USER\Software\talbelio\Gartarel\{0}\Gartarel", oldVersionStr), "Key", null);
                 if (v != null)
                     Microsoft.Win32.Registry.SetValue(
-                    string.Format(@"HKEY_CURRENT_USER\Software\talbelio\Gartarel\{0}\Gartarel", "11.1"), "Key", v);
+                    string.Format(@"HKEY_CURRENT_USER\Software\talbelio\Gartarel\{0}\Gartarel", Constants.ShortVersion), "Key", v);
             }
             catch (Exception ex)
             {
@@ -763,7 +750,7 @@ namespace GartarelUpdater
 
             LocalConfig newLocalConfig = LocalConfig.Load(targetDir + "\\Local settings\\localConfig");
             newLocalConfig.BackupCount = oldLocalConfig.BackupCount;
-            newLocalConfig.BackupDir = oldLocalConfig.BackupDir.Replace("4.6", "11.1");
+            newLocalConfig.BackupDir = oldLocalConfig.BackupDir.Replace("4.6", Constants.ShortVersion);
             newLocalConfig.BackupGenerations = oldLocalConfig.BackupGenerations;
             newLocalConfig.BackupInterval = oldLocalConfig.BackupInterval;
             newLocalConfig.DoBackups = oldLocalConfig.DoBackups;
@@ -787,7 +774,7 @@ namespace GartarelUpdater
 
             LocalConfig newLocalConfig = LocalConfig.Load(targetDir + "\\Local settings\\localConfig");
             newLocalConfig.BackupCount = oldLocalConfig.BackupCount;
-            newLocalConfig.BackupDir = oldLocalConfig.BackupDir.Replace("5.1", "11.1");
+            newLocalConfig.BackupDir = oldLocalConfig.BackupDir.Replace("5.1", Constants.ShortVersion);
             newLocalConfig.BackupGenerations = oldLocalConfig.BackupGenerations;
             newLocalConfig.BackupInterval = oldLocalConfig.BackupInterval;
             newLocalConfig.DoBackups = oldLocalConfig.DoBackups;
@@ -833,14 +820,14 @@ namespace GartarelUpdater
             List<string> gartarelUserDataDirs = new List<string>();
             try
             {
-                string curUserAppDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "talbelio\\Gartarel\\" + version);
+                string curUserAppDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Path.Combine("talbelio", "Gartarel", version));
                 string curUserName = Environment.UserName;
 
                 // IndexOf takes the first match, so the split happens wherever the user name first
                 // appears in the path. If the name is absent, Substring gets -1 and throws, which
                 // lands in the catch and falls back to the current user alone.
                 string pathToUsersRoot = curUserAppDataDir.Substring(0, curUserAppDataDir.IndexOf(curUserName));
-                // The +1 skips the backslash that follows the user name.
+                // The +1 skips the separator that follows the user name.
                 string suffix = curUserAppDataDir.Substring(curUserAppDataDir.IndexOf(curUserName) + curUserName.Length + 1);
 
                 foreach (string userDir in Directory.GetDirectories(pathToUsersRoot, "*"))
@@ -859,7 +846,7 @@ namespace GartarelUpdater
                 gartarelUserDataDirs.Clear();
 
                 //if all above does not yield anything, try the current user only, but there can also be several users...
-                string gartarelUserData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "talbelio\\Gartarel\\" + version);
+                string gartarelUserData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Path.Combine("talbelio", "Gartarel", version));
                 if (IsValidUserDataDir(gartarelUserData, version))
                 {
                     gartarelUserDataDirs.Add(gartarelUserData);
@@ -880,7 +867,7 @@ namespace GartarelUpdater
             try
             {
 
-                string serverAppData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "talbelio\\Gartarel\\" + version);
+                string serverAppData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Path.Combine("talbelio", "Gartarel", version));
 
                 // always exclude the server data
                 if (Directory.Exists(gartarelUserData))

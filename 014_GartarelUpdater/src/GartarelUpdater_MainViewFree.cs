@@ -38,13 +38,13 @@ namespace GartarelUpdater
                 dbName = BLL.Utilities.Install.VersionateDbName(dbName);
                 string prevDbPath = Path.Combine(App.DataDir, dbName);
 
-                string prevVersion = "11.1";
+                string prevVersion = Constants.ShortVersion;
                 string prevVersionNoDots = prevVersion.Replace(".", "");
                 string currentVersion = "6.3";
                 string currentVersionNoDots = "63";
-                // This rewrites the whole path, folders included: "11.1" becomes "6.3", then "111"
-                // becomes "63", so a path holding either spelling points at the database this code
-                // imports from.
+                // This rewrites the whole path, folders included: the current version (e.g. "9.2")
+                // becomes "6.3", then its digits ("92") become "63", so a path holding either
+                // spelling points at the database this code imports from.
                 prevDbPath = prevDbPath.Replace(prevVersion, currentVersion).Replace(prevVersionNoDots, currentVersionNoDots);
 
                 // With nothing to import, the handler returns quietly and the finally block closes

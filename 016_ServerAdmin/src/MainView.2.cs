@@ -13,7 +13,6 @@ using System.Data;
 using DevExpress.XtraGrid;
 using BLL.Trace;
 using ServerAdmin.IPC;
-using RemotingServer.Remoting;
 
 namespace ServerAdmin
 {
@@ -127,7 +126,7 @@ namespace ServerAdmin
                 {
                     // The mode is set before DataDir is read so the settings path resolves under
                     // the server data directory.
-                    BLL.App.DataDirMode = BLL.App.DataDirModes.Server;
+                    BLL.App.DataDirMode = BLL.App.DataDirModes.CommonUser;
 
                     string serverSettingsPath = Path.Combine(BLL.App.DataDir, "Server settings");
                     if (!Directory.Exists(serverSettingsPath))
@@ -358,7 +357,6 @@ namespace ServerAdmin
             }
         }
 
-        bool m_bSelfUpdateServerLogging = false;
 
         private void checkEditLogging_CheckedChanged(object sender, EventArgs e)
         {
@@ -551,9 +549,7 @@ namespace ServerAdmin
         }
 
 
-        string newDirectory;
         System.Data.DataTable dataTable;
-        BLL.Config.LoginSession session;
 
         private void simpleButtonRestore_Click(object sender, EventArgs e)
         {
@@ -624,6 +620,7 @@ namespace ServerAdmin
                         }
 
                         System.IO.File.Copy(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pimerotmp.fdb"), textEditDestinationDatabase.Text, true);
+                        OpenToDatabaseServer(textEditDestinationDatabase.Text);
 
                         //user hinzufüge, wenn nicht hinzugefügt wird, wird auch keine ou id gefunden
                         layer.CreateDatabaseUser(textEditDestinationDatabase.Text, session.DbUserLogin, session.DbUserPassword);
@@ -730,6 +727,7 @@ namespace ServerAdmin
 
                         // The .fdb file is copied straight from the backup location.
                         System.IO.File.Copy(FocusedBackup.FullName, textEditDestinationDatabase.Text, true);
+                        OpenToDatabaseServer(textEditDestinationDatabase.Text);
 
                         //user hinzufüge, wenn nicht hinzugefügt wird, wird auch keine ou id gefunden
                         layer.CreateDatabaseUser(textEditDestinationDatabase.Text, session.DbUserLogin, session.DbUserPassword);
@@ -786,6 +784,16 @@ namespace ServerAdmin
         }
 
 
+        /// <summary>
+        /// On Unix the Firebird server runs under its own user, so a database file this program
+        /// copied is opened to it (read and write), as the server on Windows opens any file.
+        /// </summary>
+        private static void OpenToDatabaseServer(string database)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("chmod", "666 \"" + database + "\"").WaitForExit();
+        }
+
         private bool PushAnchorsInServerDB()
         {
             return layer.UpdateAnchorsInServerDB(textEditDestinationDatabase.Text);
@@ -821,16 +829,16 @@ namespace ServerAdmin
                 this.labelControlImportProgress.Visible = false;
 
 
-                // The server session is read from the common application data folder, whatever the
-                // current data directory mode is.
-                BLL.Config.LoginSession serverSession = BLL.Config.LoginSession.ReadSessionFromFile(System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"talbelio\Gartarel\11.1"), "session"));
+                // The server session is read from the server data directory, like the restore
+                // writes it.
+                BLL.Config.LoginSession serverSession = BLL.Config.LoginSession.ReadSessionFromFile(System.IO.Path.Combine(BLL.App.DataDir, "session"));
                 textEditServerLocation.Text = serverSession.DbName;
 
                 // The open database is disconnected before the mode is switched, so later data
                 // layers connect in server mode.
                 BLL.App.DisconnectDatabase();
-                BLL.App.DataDirMode = BLL.App.DataDirModes.Server;
-                BLL.App.DatabaseMode = BLL.App.DatabaseModes.Server;
+                BLL.App.DataDirMode = BLL.App.DataDirModes.CommonUser;
+                BLL.App.DatabaseMode = BLL.App.DatabaseModes.FirebirdServerDB;
 
                 DAL.FirebirdServerDataLayer loadLayer = new DAL.FirebirdServerDataLayer();
                 int itemCount;

@@ -77,7 +77,7 @@ namespace EmailModule.Networking
 			{
 				NewMailsLoaded(
 					this,
-					new EmailModule.Networking.BLLEmailListEventArgs(Account, mails));
+					new EmailModule.BLLEmailListEventArgs(Account, mails));
 			}
 		}
 

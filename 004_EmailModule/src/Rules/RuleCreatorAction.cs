@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.BLL.Rules;
+using MailRes = EmailModule.Res.MailRes;
 
 namespace EmailModule.Rules
 {

@@ -80,7 +80,7 @@ namespace BLL.Utilities
                 }
 
                 string dbName = isServer ? DataLayer.DEFAULT_SERVER_DB_NAME
-                    : FirebirdServerDataLayer.MakeSafeDatabaseName(DataLayer.DEFAULT_USER_DB_PREFIX + FirebirdServerDataLayer.MakeSafeUserName(Environment.UserName)) + ".FDB";
+                    : FirebirdServerDataLayer.MakeSafeDatabaseName(DataLayer.DEFAULT_USER_DB_PREFIX + FirebirdServerDataLayer.MakeSafeUserName(Environment.UserName));
                 string dbFile = Path.Combine(dir, VersionateDbName(dbName));
                 if (!File.Exists(dbFile))
                 {
@@ -99,6 +99,7 @@ namespace BLL.Utilities
                 session.NetworkPassword = networkPassword;
                 session.AutoNetworkLogin = !string.IsNullOrEmpty(networkPassword);
                 session.WriteSessionNew(Path.Combine(dir, "session"));
+                App.ReloadLoginSession(dir);
                 return true;
             }
             catch (Exception ex)
@@ -180,6 +181,11 @@ namespace BLL.Utilities
             try
             {
                 return ServiceController.GetServices().Any(s => s.ServiceName == ServiceName);
+            }
+            catch (NotImplementedException)
+            {
+                // No service manager (Mono): no service is registered.
+                return false;
             }
             catch (Exception ex)
             {

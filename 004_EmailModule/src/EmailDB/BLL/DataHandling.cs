@@ -9,8 +9,6 @@ using EmailModule.EmailDB.BLL.Rules;
 using System.IO;
 using Rebex.Net;
 using EmailModule.Res;
-using EmailModule.Controls.Email;
-using EmailModule.EmailDB.BLL.RebexMail2007;
 
 
 

@@ -3,6 +3,8 @@ using System.Data;
 using BLL;
 namespace EmailModule.EmailDB.BLL
 {
+    using Utility = global::EmailModule.Utility;
+
 	/// <summary>
 	/// One stored message: built empty, from a database row, or from a mail file through
 	/// ReadFromfile, and written to the database through Create.
@@ -697,6 +699,17 @@ namespace EmailModule.EmailDB.BLL
         }
 
 		#endregion --- public methods ---
+
+        /// <summary>
+        /// Values of STATUSVAL, as the views draw them.
+        /// </summary>
+        public enum statuses
+        {
+            fresh = 0,
+            read = 1,
+            answered = 2,
+            resend = 3
+        }
 
         public enum DateGroups
         {

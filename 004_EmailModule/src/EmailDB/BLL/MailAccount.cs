@@ -586,7 +586,7 @@ namespace EmailModule.EmailDB.BLL
         private void createAccountFolder(string mailaddress)
         {
 
-            System.String accountDir = System.IO.Path.Combine(EmailModule.EmailDB.Utility.EmailApp.Instance.MailDataRoot, mailaddress);
+            System.String accountDir = System.IO.Path.Combine(EmailModule.EmailApp.Instance.MailDataRoot, mailaddress);
             if (System.IO.Directory.Exists(accountDir))
             {
                 // An existing directory is treated as an error rather than reused, so the account

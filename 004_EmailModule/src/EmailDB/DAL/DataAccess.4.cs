@@ -5,6 +5,8 @@ using EmailModule.EmailDB.BLL;
 
 namespace EmailModule.EmailDB.DAL
 {
+  using Utility = global::EmailModule.Utility;
+
   public partial class DataAccess
   {
 

@@ -10,6 +10,8 @@ using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.BLL.Rules;
 
 namespace EmailModule.EmailDB.DAL {
+  using Utility = global::EmailModule.Utility;
+
   /// <summary>
   /// Summary description for DataAccess.
   /// </summary>

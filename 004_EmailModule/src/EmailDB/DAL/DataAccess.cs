@@ -4,9 +4,7 @@ using FirebirdSql.Data.FirebirdClient;
 using System.IO;
 using EmailModule.EmailDB.ExceptionHandling;
 
-using ErrorHandling;
 using EmailModule.EmailDB.BLL;
-using BLL.Events;
 using BLL.Trace;
 using DAL;
 
@@ -51,7 +49,7 @@ namespace EmailModule.EmailDB.DAL
 		/// </summary>
 		/// <param name="dbFileFullPath">Volledig pad van de Firebird DB file</param>
 		/// <returns></returns>
-		private static string GetConnectionString(string dbFileFullPath)
+		public static string GetConnectionString(string dbFileFullPath)
 		{
             // The port is looked up at runtime and goes in as argument {3}. The database path is
             // argument {2}, and the server is always reached on the local loopback address.
@@ -128,7 +126,7 @@ namespace EmailModule.EmailDB.DAL
 
 			// DB aanmaken
 			// ===========
-			FbConnection.CreateDatabase(connectionString, false);
+			FbConnection.CreateDatabase(connectionString, overwrite: false);
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using BLL.ViewBase;
 using BLL.ModuleBase;
 using BLL.Config;
 using DevExpress.XtraBars.Ribbon;

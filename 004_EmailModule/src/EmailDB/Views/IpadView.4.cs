@@ -26,7 +26,7 @@ using System.Threading;
 
 namespace EmailModule.EmailDB.Views
 {
-	public partial class IpadView : DevExpress.XtraEditors.XtraUserControl, EmailDB.IEmailModuleView
+	public partial class IpadView : DevExpress.XtraEditors.XtraUserControl, IEmailModuleView
 	{
         private void saveMultipleMails_HTML()
         {
@@ -47,7 +47,7 @@ namespace EmailModule.EmailDB.Views
             {
                 var accMails = dicMailRows[accId];
                 var currentAccount = CommonViewFunctions.GetCurrentAccount(accId);
-                var accPath = EmailModule.EmailDB.Utility.EmailApp.Instance.getAccountPath(accId);
+                var accPath = EmailApp.Instance.getAccountPath(accId);
                 var emptyMail = new Rebex.Mail.MailMessage();
 
                     Dictionary<int, List<DataRowView>> dicRows = CommonViewFunctions.SortSelectedMailsByFolderRow(accMails);

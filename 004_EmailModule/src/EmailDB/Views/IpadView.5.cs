@@ -17,7 +17,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraReports.UI;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.DAL;
-using EmailModule.EmailUI.Controls;
 using EmailModule.Networking;
 using EmailModule.Reports;
 using EmailModule.Res;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using EmailModule.EmailDB.BLL;
+using MailRes = EmailModule.Res.MailRes;
 
 namespace EmailModule.EmailDB.Views
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using BLL;
 using BLL.Config;
-using BLL.DataAccess;
 using BLL.ModuleBase;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -19,18 +18,14 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraTreeList.Columns;
-using EmailModule.EmailAccounts;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.DAL;
-using EmailModule.EmailView;
-using EmailModule.Folders;
-using EmailModule.Kategorien;
-using EmailModule.Menu;
 using EmailModule.Properties;
 using EmailModule.Reports;
 using Rebex;
 using Rebex.Net;
 using DevExpress.XtraEditors.ViewInfo;
+using Constants = EmailModule.EmailDB.BLL.Constants;
 
 #endregion
 

@@ -9,7 +9,6 @@ using Rebex.Net;
 
 using BLL.Trace;
 using EmailModule.EmailDB.BLL;
-using EmailModule.EmailDB.Properties;
 using EmailModule.EmailDB.Utility;
 using EmailModule.EmailDB.Views;
 using EmailModule.Networking;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using BLL.Config;
-using BLL.Security;
 using BLL.Trace;
 
 using Res = EmailModule.Res.Strings;
@@ -21,13 +20,11 @@ using DevExpress.Utils;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 
 using UIControls;
 using Rebex.Net;
 
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrintingLinks;
 
 
 namespace EmailModule.EmailDB.Views

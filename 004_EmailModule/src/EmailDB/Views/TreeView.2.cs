@@ -5,20 +5,14 @@ using System.Windows.Forms;
 using FirebirdSql.Data.FirebirdClient;
 using DevExpress.XtraTreeList.Nodes;
 using EmailModule.EmailDB.BLL;
-using EmailModule.Commons;
-using EmailModule.EmailDB.Properties;
-using EmailModule.EmailDB.Views.Commons;
 using Rebex.Mail;
 using Rebex.Mime.Headers;
 using BLL.Trace;
 using DevExpress.XtraBars;
 using DevExpress.XtraRichEdit;
-using EmailModule.Commons.Dialogs;
 using BLL;
 using DevExpress.XtraEditors;
-using DevExpress.XtraPrinting.Localization;
 using MailRes = EmailModule.Res.MailRes;
-using Personalization;
 
 namespace EmailModule.EmailDB.Views
 {

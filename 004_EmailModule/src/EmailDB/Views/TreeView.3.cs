@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.Utility;
-using EmailModule.EmailDB.Utility.Events;
 using EmailModule.Reports;
 using EmailModule.Res;
 using DevExpress.XtraGrid.Views.Grid;

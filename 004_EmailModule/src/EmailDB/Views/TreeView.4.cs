@@ -8,7 +8,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraGrid;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraExport;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraGrid.Columns;
@@ -23,17 +22,13 @@ using Rebex.Mime;
 using Rebex.Net;
 using Rebex.Mime.Headers;
 using System.IO;
-using UILibrary.Events;
 
 using BLL;
 using BLL.Trace;
 using FirebirdSql.Data.FirebirdClient;
-using BLL.Search;
-using BLL.Outlook;
 using System.Xml.Serialization;
 using System.IO.Compression;
 using EmailModule.Networking;
-using Rebex.Net.Imap.Extensions;
 using Ionic.Zip;
 using EmailModule.EmailDB.Utility;
 

@@ -4,11 +4,9 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Data;
 using System.Windows.Forms;
-using BLL.Misc;
 using DevExpress.XtraEditors.Repository;
 using BLL;
 using BLL.Config;
-using BLL.MailConnect;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -21,15 +19,11 @@ using DevExpress.XtraEditors;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.DAL;
 using EmailModule.Reports;
-using EmailModule.Settings;
-using EmailModule.Settings.UserControls;
 using BLL.ModuleBase;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraBars.Ribbon;
-using EmailModule.MyGUI.Controls.Wizards;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraSpellChecker;
-using EmailModule.GUI;
 using DevExpress.XtraRichEdit.API.Native;
 
 namespace EmailModule.EmailDB.Views

@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using EmailModule.EmailDB.BLL;
+using EmailModule.EmailDB.DAL;
+using Xunit;
+
+namespace EmailModule.Tests
+{
+    public class MailStoreTests
+    {
+        /// <summary>
+        /// The mail store creates its database (schema and default folders) on the local Firebird
+        /// server, stores a mail and finds it again through the views' search.
+        /// </summary>
+        [Fact]
+        public void StoreCreatesDatabaseAndFindsStoredMail()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mailstore-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // The server process (user firebird) writes the database file into this folder.
+            Process.Start("chmod", "777 " + dir).WaitForExit();
+            // The code looks for fbserver/firebird.conf beside the program (here the test host);
+            // the port it falls back to is taken from the copy beside this assembly.
+            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
+            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
+
+            DataAccess store = new DataAccess("test", dir);
+            Assert.True(File.Exists(Path.Combine(dir, "PIMEROMAILDB.fdb")));
+
+            int inbox = store.GetIdOfStaticFolder("inbox");
+            MailAccount account = new MailAccount();
+            account.AccountName = "test";
+            account.MailAddress = "bob@example.org";
+            int accountId = account.Create(store, dir, false);
+
+            Email mail = new Email();
+            mail.AccountId = accountId;
+            mail.FolderId = inbox;
+            mail.From = new EmailAddressField("Alice <alice@example.org>");
+            mail.To = new EmailAddressField("bob@example.org");
+            mail.Subject = "Quarterly figures";
+            mail.Date = DateTime.Now;
+            mail.Filename = "mail1.eml";
+            mail.Preview = "see attachment";
+            mail.Unread = true;
+            mail.EmailIdServer = "uid-1";
+            mail.Create(store, false);
+
+            DataSet hit = store.GetMails(inbox, 50, new SearchOptions(false, false, true, false, "quarterly"), true, true);
+            Email read = new Email(hit.Tables["EMAIL"].Rows.Cast<DataRow>().Single());
+            Assert.Equal("Quarterly figures", read.Subject);
+            Assert.True(read.Unread);
+            Assert.Equal("Alice", hit.Tables["EMAIL"].Rows[0]["ADDRESS_SHORT"]);
+
+            DataSet miss = store.GetMails(inbox, 50, new SearchOptions(false, false, true, false, "holiday"), true, true);
+            Assert.Empty(miss.Tables["EMAIL"].Rows);
+        }
+    }
+}
