@@ -155,11 +155,12 @@ namespace Gartarel
                 NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
                 binding.MaxReceivedMessageSize = int.MaxValue;
                 binding.MaxBufferSize = int.MaxValue;
-                binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
                 syncHost.AddServiceEndpoint(typeof(SFService.IService1), binding,
                     string.Format("net.tcp://0.0.0.0:{0}/", App.Instance.CurrentLocalConfig.ServerSyncServicePort));
                 syncHost.Open();
+                // Under Mono, Open leaves an ambient transaction on this thread; later Firebird connections would enlist in it.
+                System.Transactions.Transaction.Current = null;
             }
             catch (Exception ex)
             {

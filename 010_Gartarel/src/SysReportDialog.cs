@@ -5,7 +5,6 @@ using System.Net;
 using System.Diagnostics;
 using System.Management;
 using EvbeBex.ModelClasses;
-using Word = Microsoft.Office.Interop.Word;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml.Serialization;

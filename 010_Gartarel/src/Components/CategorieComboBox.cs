@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Gartarel.ModelControls;
-using Gartarel.DAL;
 using EvbeBex.ModelClasses;
 using Gartarel.Resources;
 

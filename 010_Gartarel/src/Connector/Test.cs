@@ -6,9 +6,6 @@ using DotNetOpenAuth.OAuth.ChannelElements;
 using DotNetOpenAuth.Samples.OAuthConsumerWpf;
 using Newtonsoft.Json.Linq;
 using BLL;
-using DotNetOpenAuth.OpenId.RelyingParty;
-using DotNetOpenAuth.OpenId.Extensions.SimpleRegistration;
-using DotNetOpenAuth.OpenId.Extensions.AttributeExchange;
 using DotNetOpenAuth.Messaging;
 using BLL.Config;
 

@@ -1,5 +1,4 @@
 using BLL;
-using BLL.Clients.Xing;
 using BLL.Trace;
 using Newtonsoft.Json.Linq;
 using System;
@@ -87,7 +86,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
             }
         }
 
@@ -135,7 +134,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                 m_dialog.ShowError(ex.Message);
             }
         }
@@ -157,7 +156,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                 m_dialog.ShowError(ex.Message);
             }
         }
@@ -173,7 +172,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                 m_dialog.ShowError(ex.Message);
             }
         }
@@ -281,7 +280,7 @@ namespace Gartarel.Connector
 
                 if (loader.Result.Exception != null)
                 {
-                    Tracer.Instance.WriteLine(loader.Result.Exception, "Xing Exception", Tracer.MessageTypes.Error);
+                    Tracer.Instance.WriteLine(loader.Result.Exception.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                     m_dialog.ShowError(loader.Result.Exception.Message);
                     return;
                 }
@@ -347,7 +346,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                 m_dialog.ShowError(ex.Message);
             }
         }
@@ -363,7 +362,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                 m_dialog.ShowError(ex.Message);
             }
         }
@@ -380,7 +379,7 @@ namespace Gartarel.Connector
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine(ex, "Xing Exception", Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, "Xing Exception");
                 m_dialog.ShowError(ex.Message);
             }
         }
@@ -487,15 +486,15 @@ namespace Gartarel.Connector
             // Only the exact values "m" and "f" are recognised, and anything else becomes Unknown.
             if (contact["gender"].ToString().Equals("m"))
             {
-                nc.Gender = FolderContactItem.Genders.Male;
+                nc.Gender = FolderContactItem.Genders.MALE;
             }
             else if (contact["gender"].ToString().Equals("f"))
             {
-                nc.Gender = FolderContactItem.Genders.Female;
+                nc.Gender = FolderContactItem.Genders.FEMALE;
             }
             else
             {
-                nc.Gender = FolderContactItem.Genders.Unknown;
+                nc.Gender = FolderContactItem.Genders.UNKNOWN;
             }
             // A JSON null value gives "" from ToString, so a birthday is set only when year, month
             // and day are all filled. A non-numeric part or an impossible date such as month 13
@@ -573,7 +572,7 @@ namespace Gartarel.Connector
                 }
                 catch (Exception ex)
                 {
-                    Tracer.Instance.WriteLine(ex, ex.Message, Tracer.MessageTypes.Error);
+                    Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error, ex.Message);
                 }
                 Application.DoEvents();
             }

@@ -1,4 +1,5 @@
 using System;
+using StandardModules;
 using Gartarel.Connector;
 using System.Windows.Controls;
 using System.Windows;

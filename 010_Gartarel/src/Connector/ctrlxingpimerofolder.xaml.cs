@@ -57,8 +57,8 @@ namespace Gartarel.Connector
             try
             {
                 comboBoxGartarelFolders.DisplayMemberPath = "ResourceDisplayName";
-                // Lists only contact folders where the user holds Contribute or Write rights.
-                comboBoxGartarelFolders.ItemsSource = App.Instance.GetFoldersWithTypeAndRight(typeof(ContactFolder), App.AccessRightTypes.Contribute, App.AccessRightTypes.Write).ToList();
+                // Lists only contact folders where the user holds Create or Write rights.
+                comboBoxGartarelFolders.ItemsSource = App.Instance.GetFoldersWithTypeAndRight(typeof(ContactFolder), App.AccessRightTypes.Create, App.AccessRightTypes.Write).ToList();
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace Gartarel.Connector
             // Access rights are reloaded before the list is rebuilt so the new folder can appear
             // in it.
             App.Instance.LoadFolderAccessMatrix();
-            this.comboBoxGartarelFolders.ItemsSource = App.Instance.GetFoldersWithTypeAndRight(typeof(ContactFolder), App.AccessRightTypes.Contribute, App.AccessRightTypes.Write).ToList();
+            this.comboBoxGartarelFolders.ItemsSource = App.Instance.GetFoldersWithTypeAndRight(typeof(ContactFolder), App.AccessRightTypes.Create, App.AccessRightTypes.Write).ToList();
 
             App.Instance.UserLocalConfig.CheckFolder(Folder, Folder.GetType().Name, true);
 

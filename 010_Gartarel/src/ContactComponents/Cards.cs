@@ -8,7 +8,6 @@ using System.Drawing.Drawing2D;
 
 using DevComponents.DotNetBar;
 
-using Gartarel.Folders;
 using Gartarel.Components;
 using Gartarel.Configuration;
 using Gartarel.Resources;

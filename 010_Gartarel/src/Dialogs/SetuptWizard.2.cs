@@ -1,7 +1,6 @@
 #region Using directives
 
 using System;
-using EvbeBex.Db;
 using System.Net;
 using System.Threading;
 using DevComponents.DotNetBar;
@@ -12,14 +11,11 @@ using System.Security.Cryptography;
 using System.Resources;
 using System.Net.Sockets;
 using Gartarel.Configuration;
-using Gartarel.Misc;
 using Gartarel.Network;
 using Gartarel.Views;
 using EvbeBex;
 using EvbeBex.ModelClasses;
 using EvbeBex.Shared;
-using EvbeBex.Shared.MessageClasses;
-using DevComponents.DotNetBar.Security;
 using Gartarel.Properties;
 using System.Runtime.Remoting;
 

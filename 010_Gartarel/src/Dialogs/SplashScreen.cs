@@ -7,16 +7,12 @@ using System.Windows.Forms;
 
 using System.Security.Cryptography;
 using System.Management;
-using SkypeManager;
 
-using Gartarel.Core3.Controls;
 using Gartarel.Properties;
-using Gartarel.Core3.Helpers;
 
 using Microsoft.Win32;
 
 using DL = EvbeBex;
-using DevComponents.AdvTree;
 
 
 
@@ -25,7 +21,6 @@ using SKYPE4COMLib;
 using System.Diagnostics;
 using Gartarel;
 using System.Runtime.Serialization.Formatters.Binary;
-using Gartarel.Entities;
 using Gartarel.Dialogs;
 using Gartarel.Resources;
 

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using EvbeBex;
-using EvbeBex.Exceptions;
 using EvbeBex.ModelClasses;
 
 using Gartarel.Resources;

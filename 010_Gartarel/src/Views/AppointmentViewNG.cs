@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using Gartarel.Code;
 using Gartarel.Resources;
 using EvbeBex;
 

@@ -9,7 +9,6 @@ using EvbeBex;
 using EvbeBex.ModelClasses;
 using Gartarel.Resources;
 using System.ComponentModel;
-using Word = Microsoft.Office.Interop.Word;
 using Gartarel.ContactComponents;
 namespace Gartarel.Views
 {

@@ -4,16 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using Word = Microsoft.Office.Interop.Word;
 
 using Gartarel.Components;
-using Gartarel.Views.MailMerge;
 using EvbeBex;
-using EvbeBex.Reporting;
-using EvbeBex.CustomExceptions;
 using EvbeBex.ModelClasses;
-using EvbeBex.ModelClasses.AddressBook;
-using EvbeBex.Search;
 
 
 namespace Gartarel.Views

@@ -8,7 +8,6 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Serialization.Formatters;
 using EvbeBex.Shared;
-using EvbeBex.DAL;
 
 namespace Gartarel.IPC.Server
 {

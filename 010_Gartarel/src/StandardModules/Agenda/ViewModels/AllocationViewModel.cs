@@ -3,7 +3,6 @@ using BLL;
 using StandardModules;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
-using StandardModules.Agenda.Dialogs;
 using Gartarel.StandardModules.Agenda.Res;
 
 
