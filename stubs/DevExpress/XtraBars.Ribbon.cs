@@ -167,6 +167,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonBarManager Manager { get; private set; }
         public RibbonPageCollection Pages { get; private set; }
         public BarItems Items { get { return Manager.Items; } }
+        public RepositoryItemCollection RepositoryItems { get { return Manager.RepositoryItems; } }
         public int MaxItemId { get { return Manager.MaxItemId; } set { Manager.MaxItemId = value; } }
         public RibbonQuickAccessToolbar Toolbar { get; private set; }
         public RibbonQuickAccessToolbarLocation ToolbarLocation { get; set; }

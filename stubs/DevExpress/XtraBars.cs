@@ -45,6 +45,7 @@ namespace DevExpress.XtraBars
 
         public event ItemClickEventHandler ItemClick;
         public event ItemClickEventHandler ItemPress;
+        public event ItemClickEventHandler ItemDoubleClick;
         internal event EventHandler Changed;
 
         public BarManager Manager { get; internal set; }
@@ -106,6 +107,8 @@ namespace DevExpress.XtraBars
 
         protected void Bind(ToolStripItem item, BarItemLink link, bool inMenu)
         {
+            item.DoubleClickEnabled = true;
+            item.DoubleClick += (s, e) => { if (enabled && ItemDoubleClick != null) ItemDoubleClick((object)Manager ?? this, new ItemClickEventArgs(this, link)); };
             EventHandler update = null;
             update = (s, e) =>
             {
@@ -445,8 +448,11 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A tool bar: its links are shown as a ToolStrip in the BarDockControl of its DockStyle.</summary>
-    public class Bar
+    public class Bar : ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public Bar() { ItemLinks = new BarItemLinkCollection(); Visible = true; OptionsBar = new OptionsBar(); }
 
         public BarManager Manager { get; internal set; }
@@ -561,8 +567,11 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A context menu of item links.</summary>
-    public class PopupMenu : Component
+    public class PopupMenu : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public PopupMenu() { ItemLinks = new BarItemLinkCollection(); }
         public PopupMenu(IContainer container) : this() { if (container != null) container.Add(this); }
         public PopupMenu(BarManager manager) : this() { Manager = manager; }

@@ -151,8 +151,11 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class GroupControl : GroupBox
+    public class GroupControl : GroupBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public GroupControl()
         {
             AppearanceCaption = new AppearanceObject();
@@ -168,8 +171,11 @@ namespace DevExpress.XtraEditors
         public bool ShowCaption { get; set; } = true;
     }
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private BorderStyles borderStyle = BorderStyles.Default;
 
         public PanelControl()
@@ -209,8 +215,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Two panels with a movable splitter between them.</summary>
-    public class SplitContainerControl : Control
+    public class SplitContainerControl : Control, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private readonly SplitContainer split = new SplitContainer();
 
         public SplitContainerControl()
@@ -248,8 +257,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list box whose Items is a ListBoxItemCollection.</summary>
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public ListBoxControl()
         {
             Items = new ListBoxItemCollection(this);

@@ -801,7 +801,7 @@ namespace DevExpress.XtraScheduler
     }
 
     /// <summary>Lists the storage's appointments that meet the visible interval.</summary>
-    public class SchedulerControl : UserControl, ISupportInitialize
+    public class SchedulerControl : UserControl, ISupportInitialize, DevExpress.XtraPrinting.IPrintable, DevExpress.XtraPrinting.IPrintableRows
     {
         private SchedulerStorage storage;
         private DateTime start = DateTime.Today;
@@ -826,6 +826,20 @@ namespace DevExpress.XtraScheduler
             List.MouseDown += (s, e) => OnMouseDown(e);
             List.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ShowMenu(e.Location); };
             List.DoubleClick += (s, e) => { if (SelectedAppointments.Count > 0) ShowEditAppointmentForm(SelectedAppointments[0]); };
+            List.ItemMouseHover += (s, e) =>
+            {
+                if (ToolTipController != null) ToolTipController.ShowHint(List, new Drawing.AppointmentViewInfo((Appointment)e.Item.Tag), List.PointToClient(Cursor.Position));
+            };
+        }
+
+        public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+
+        /// <summary>The listed appointments as print rows (header first).</summary>
+        List<string[]> DevExpress.XtraPrinting.IPrintableRows.GetPrintRows()
+        {
+            var rows = new List<string[]> { List.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray() };
+            foreach (ListViewItem i in List.Items) rows.Add(i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray());
+            return rows;
         }
 
         public event PreparePopupMenuEventHandler PreparePopupMenu;
@@ -1007,6 +1021,16 @@ namespace DevExpress.XtraScheduler.Drawing
 
 namespace DevExpress.XtraScheduler.UI
 {
+    // The ribbon's navigator and view selector items and their groups (the main window places them).
+    public class ViewNavigatorBackwardItem : DevExpress.XtraBars.BarButtonItem { }
+    public class ViewNavigatorForwardItem : DevExpress.XtraBars.BarButtonItem { }
+    public class ViewNavigatorTodayItem : DevExpress.XtraBars.BarButtonItem { }
+    public class ViewNavigatorZoomInItem : DevExpress.XtraBars.BarButtonItem { }
+    public class ViewNavigatorZoomOutItem : DevExpress.XtraBars.BarButtonItem { }
+    public class ViewSelectorItem : DevExpress.XtraBars.BarCheckItem { }
+    public class ViewNavigatorRibbonPageGroup : DevExpress.XtraBars.Ribbon.RibbonPageGroup { }
+    public class ViewSelectorRibbonPageGroup : DevExpress.XtraBars.Ribbon.RibbonPageGroup { }
+
     /// <summary>Holds a copy of an appointment while it is edited and applies it back.</summary>
     public class AppointmentFormController
     {

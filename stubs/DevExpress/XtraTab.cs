@@ -95,8 +95,11 @@ namespace DevExpress.XtraTab
         public IEnumerator GetEnumerator() { return pages.GetEnumerator(); }
     }
 
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private bool updating;
         private XtraTabPage lastPage;
 

@@ -128,8 +128,11 @@ namespace DevExpress.XtraWizard
         }
     }
 
-    public class WizardControl : Control
+    public class WizardControl : Control, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private BaseWizardPage selectedPage;
 
         public WizardControl()

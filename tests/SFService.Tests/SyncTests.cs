@@ -9,7 +9,6 @@ using System.ServiceModel;
 using BLL;
 using BLL.Config;
 using FirebirdSql.Data.FirebirdClient;
-using Microsoft.Synchronization.Data.Server;
 using SFService;
 using Xunit;
 
@@ -55,22 +54,9 @@ namespace SFService.Tests
             // The users may remain on the server from an earlier run; App then creates them not again.
             layer.AddUserToGartarelRole(db, user);
             layer.AddUserToGartarelRole(db, user + "_sf");
-            SFConvert.FirebirdToSyncFramework converter = new SFConvert.FirebirdToSyncFramework(!isServer);
-            converter.OpenDatabase(layer.GetRootConnectionString_UTF8(db));
-            int number = 0;
-            foreach (Type adapter in typeof(Service1).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(SyncAdapter))))
-            {
-                string table = ((SyncAdapter)Activator.CreateInstance(adapter)).TableName;
-                converter.AddNewTrigger(table, ++number);
-                converter.AddProcedures(table, false, table == "FolderItem" ? new System.Collections.ArrayList { "LocalOutlookEntryId" } : null);
-            }
-            converter.CloseDatabase();
-
-            // The guid, anchor and statistics tables are made by the database owner (a user may not create tables).
-            global::DAL.FirebirdServerDataLayer root = new global::DAL.FirebirdServerDataLayer();
-            root.SetUserCredentials(db, "SYSDBA", global::DAL.FirebirdServerDataLayer.DefaulRootPass);
-            root.MakeDbSyncFrameworkCompatible(!isServer, db);
-            layer.GrantAllTo("PIMEROROLE", db);
+            // The sync tables, triggers and procedures, made as the server admin's conversion does.
+            layer.ConvertStandAloneToServer(db);
+            layer.MakeDbSyncFrameworkCompatible(!isServer, db);
             if (!App.Instance.HasDbAccess) throw new Exception("no database access");
             App.Instance.LoadMasterDataAsync().Wait();
             User owner = ObjectFactory.CreateUser(user, "U", user, user + "@example.org", "secret");

@@ -745,46 +745,45 @@ namespace DAL
 
                 int i = 0;
 
-                // Every DROP must find its object. The first missing one throws and ends the
-                // conversion, and the objects dropped so far stay gone, since each statement
-                // commits on its own.
+                // A procedure or trigger that does not exist yet (a database converted for the
+                // first time) is passed over; each statement commits on its own.
                 foreach (string table in tables)
                 {
                     comStr = "DROP PROCEDURE SP_CONDEL_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_CONUPD_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_DELETE_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_INCDEL_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_INCINS_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_INCUPD_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_INSERT_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP PROCEDURE SP_UPDATE_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     comStr = "DROP TRIGGER DELETE_" + table;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                     // i is raised before use, so the triggers dropped are LASTEDITDATE_INSERT1 up
                     // to LASTEDITDATE_INSERTn, where n is the length of the edited list.
@@ -792,14 +791,14 @@ namespace DAL
 
                     comStr = "DROP TRIGGER LASTEDITDATE_INSERT" + i;
                     comm = new FbCommand(comStr, conn);
-                    comm.ExecuteNonQuery();
+                    DropSyncObject(comm);
 
                 }
                
 
                 comStr = "DROP PROCEDURE SP_GETNEWBATCHANCHOR";
                 comm = new FbCommand(comStr, conn);
-                comm.ExecuteNonQuery();
+                DropSyncObject(comm);
 
                 // Gering maches Speedup durch offenhaltung der Connection
                 // Die Prozeduren zeigen auf Classen der DLLs, diese müssen entladen(geschlossen) werden, um eine Disk-Lock zu vermeiden
@@ -862,6 +861,23 @@ namespace DAL
         }
 
 
+
+        /// <summary>
+        /// Runs a DROP of a sync procedure or trigger; one that does not exist is passed over.
+        /// </summary>
+        private static void DropSyncObject(FbCommand comm)
+        {
+            try
+            {
+                comm.ExecuteNonQuery();
+            }
+            catch (FbException ex)
+            {
+                foreach (FbError error in ex.Errors)
+                    if (error.Number == 336068748 || error.Number == 336068755) return; // procedure / trigger not found
+                throw;
+            }
+        }
 
         #endregion
     }

@@ -1000,9 +1000,9 @@ namespace DAL
             {
                 try
                 {
-                    // This uses the user credentials, so SetUserCredentials must have been called
-                    // first.
-                    string conString = GetUserConnectionString_UTF8();
+                    // The owner's connection makes the tables (Firebird 3 refuses CREATE TABLE to a
+                    // plain user); they are granted to the role afterwards.
+                    string conString = GetRootConnectionString_UTF8(database);
                     Tracer.Instance.WriteLine("Install::ConvertDb() - " + userDatabase, Tracer.MessageTypes.Information);
 
                     // Convert existing SyncFramework clients to work with sync framework
@@ -1033,6 +1033,7 @@ namespace DAL
                     }
 
                     ftosf.CloseDatabase();
+                    GrantAllTo("PIMEROROLE", database);
                     Tracer.Instance.WriteLine("Install::ConvertDb() - Done.", Tracer.MessageTypes.Information);
                 }
                 catch (Exception ex)

@@ -10,8 +10,9 @@ namespace SFConvert
     /// <summary>
     /// Makes a Firebird database synchronizable with the Sync Framework providers (SFClient,
     /// SFService): the guid, anchor, statistics and client tables, per table the change columns
-    /// SFCREATIONDATE, SFLASTMODIFIED and SYNC_SOURCE kept by triggers, a tombstone table for
-    /// deletes, and the adapter procedures SP_INSERT_, SP_UPDATE_, SP_DELETE_, SP_INCINS_,
+    /// SFCREATIONDATE, SFLASTMODIFIED, SYNC_SOURCE and SFLASTEDITDATE (the statistics' edit mark: one
+    /// second after SFCREATIONDATE until the row is changed) kept by triggers, a tombstone table for
+    /// deletes (for the folder link tables with their ITEMS and FOLDERS), and the adapter procedures SP_INSERT_, SP_UPDATE_, SP_DELETE_, SP_INCINS_,
     /// SP_INCUPD_, SP_INCDEL_, SP_CONUPD_, SP_CONDEL_ and SP_GETNEWBATCHANCHOR.
     /// A change made through a procedure carries the client's hash (sync_client_id_hash) as
     /// SYNC_SOURCE, so it is not sent back to that client; local changes carry 0.
@@ -82,12 +83,12 @@ namespace SFConvert
         private void AddGuidTable()
         {
             if (!TableExists("METAGUID"))
-                Execute("CREATE TABLE METAGUID (GUIDMETA CHAR(36), GUIDHASH VARCHAR(20), SERVERGUID CHAR(36))");
+                Execute("CREATE TABLE METAGUID (GUIDMETA CHAR(36), GUIDHASH INTEGER, SERVERGUID CHAR(36))");
             if (Convert.ToInt32(Scalar("SELECT COUNT(*) FROM METAGUID")) == 0)
             {
                 Guid guid = Guid.NewGuid();
                 Execute("INSERT INTO METAGUID (GUIDMETA, GUIDHASH) VALUES (@guid, @hash)",
-                        new FbParameter("@guid", guid.ToString()), new FbParameter("@hash", guid.GetHashCode().ToString()));
+                        new FbParameter("@guid", guid.ToString()), new FbParameter("@hash", guid.GetHashCode()));
             }
         }
 
@@ -176,9 +177,12 @@ END");
                 Execute("ALTER TABLE \"" + table + "\" ADD SFLASTMODIFIED TIMESTAMP");
             if (!columns.Contains("SYNC_SOURCE"))
                 Execute("ALTER TABLE \"" + table + "\" ADD SYNC_SOURCE INTEGER");
+            if (!columns.Contains("SFLASTEDITDATE"))
+                Execute("ALTER TABLE \"" + table + "\" ADD SFLASTEDITDATE TIMESTAMP");
+            bool link = columns.Contains("Items") && columns.Contains("Folders");
             string tombstone = TombstoneName(table);
             if (!TableExists(tombstone))
-                Execute("CREATE TABLE \"" + tombstone + "\" (OID CHAR(36) NOT NULL, SFLASTMODIFIED TIMESTAMP, SYNC_SOURCE INTEGER)");
+                Execute("CREATE TABLE \"" + tombstone + "\" (OID CHAR(36) NOT NULL, SFLASTMODIFIED TIMESTAMP, SYNC_SOURCE INTEGER" + (link ? ", ITEMS CHAR(36), FOLDERS CHAR(36)" : "") + ")");
 
             Execute("CREATE OR ALTER TRIGGER LASTEDITDATE_INSERT" + number + " FOR \"" + table + @""" BEFORE INSERT OR UPDATE
 AS
@@ -186,13 +190,15 @@ BEGIN
   IF (INSERTING) THEN NEW.SFCREATIONDATE = CURRENT_TIMESTAMP;
   ELSE NEW.SFCREATIONDATE = OLD.SFCREATIONDATE;
   NEW.SFLASTMODIFIED = CURRENT_TIMESTAMP;
+  IF (INSERTING) THEN NEW.SFLASTEDITDATE = DATEADD(SECOND, 1, NEW.SFCREATIONDATE);
+  ELSE NEW.SFLASTEDITDATE = NEW.SFLASTMODIFIED;
   NEW.SYNC_SOURCE = COALESCE(CAST(RDB$GET_CONTEXT('USER_TRANSACTION', 'SYNC_SOURCE') AS INTEGER), 0);
 END");
             Execute("CREATE OR ALTER TRIGGER " + ObjectName("DELETE_", table) + " FOR \"" + table + @""" AFTER DELETE
 AS
 BEGIN
-  INSERT INTO """ + tombstone + @""" (OID, SFLASTMODIFIED, SYNC_SOURCE)
-    VALUES (OLD.OID, CURRENT_TIMESTAMP, COALESCE(CAST(RDB$GET_CONTEXT('USER_TRANSACTION', 'SYNC_SOURCE') AS INTEGER), 0));
+  INSERT INTO """ + tombstone + @""" (OID, SFLASTMODIFIED, SYNC_SOURCE" + (link ? ", ITEMS, FOLDERS" : "") + @")
+    VALUES (OLD.OID, CURRENT_TIMESTAMP, COALESCE(CAST(RDB$GET_CONTEXT('USER_TRANSACTION', 'SYNC_SOURCE') AS INTEGER), 0)" + (link ? ", OLD.\"Items\", OLD.\"Folders\"" : "") + @");
 END");
         }
 
@@ -206,7 +212,7 @@ END");
         public void AddProcedures(string table, bool isFolderTable, ArrayList excludedColumns)
         {
             List<Column> columns = GetColumns(table)
-                .Where(c => c.Name != "SFCREATIONDATE" && (excludedColumns == null || !excludedColumns.Contains(c.Name)))
+                .Where(c => c.Name != "SFCREATIONDATE" && c.Name != "SFLASTEDITDATE" && (excludedColumns == null || !excludedColumns.Contains(c.Name)))
                 .OrderBy(c => c.Name, StringComparer.Ordinal)
                 .ToList();
             string q = "\"" + table + "\"";
@@ -238,8 +244,8 @@ END");
                     "  DELETE FROM " + q + " WHERE OID = :\"OOID\" AND " + canWrite + ";\n  SYNC_ROW_COUNT = ROW_COUNT;\n  SUSPEND;\nEND");
             Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_CONUPD_", table) + " (KEYOID CHAR(36)) RETURNS (" + outs + ")\nAS\nBEGIN\n  FOR SELECT " + names + " FROM " + q +
                     " WHERE OID = :KEYOID INTO " + into + " DO SUSPEND;\nEND");
-            Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_CONDEL_", table) + " (\"OOID\" CHAR(36), \"OSFLASTMODIFIED\" TIMESTAMP) RETURNS (\"ROID\" CHAR(36), \"RSFLASTMODIFIED\" TIMESTAMP)\nAS\nBEGIN\n  FOR SELECT OID, SFLASTMODIFIED FROM \"" + TombstoneName(table) +
-                    "\" WHERE OID = :\"OOID\" INTO :\"ROID\", :\"RSFLASTMODIFIED\" DO SUSPEND;\nEND");
+            Execute("CREATE OR ALTER PROCEDURE " + ObjectName("SP_CONDEL_", table) + " (KEYOID CHAR(36), KEYSFLASTMODIFIED TIMESTAMP) RETURNS (\"OOID\" CHAR(36), \"OSFLASTMODIFIED\" TIMESTAMP)\nAS\nBEGIN\n  FOR SELECT OID, SFLASTMODIFIED FROM \"" + TombstoneName(table) +
+                    "\" WHERE OID = :KEYOID INTO :\"OOID\", :\"OSFLASTMODIFIED\" DO SUSPEND;\nEND");
         }
 
         private class Column
