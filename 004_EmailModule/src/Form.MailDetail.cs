@@ -158,7 +158,7 @@ namespace EmailModule
 
 							// A new mail keeps nothing after the signature: everything past the
 							// end tag is deleted.
-							if (currentAction == Actions.ActionNew)
+							if (currentAction == Actions.NewMail)
 							{
 								length = richEditControl1.Document.Range.End.ToInt() - allTags[0].End.ToInt();
 								tobeDelRange = richEditControl1.Document.CreateRange(allTags[0].End.ToInt(), length);

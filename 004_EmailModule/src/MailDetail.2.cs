@@ -401,7 +401,7 @@ namespace EmailModule
             //add attachments
             foreach (AttachedFile att in attachments)
             {
-                if (att.FileSource == FileSources.UserDefined)
+                if (att.FileSource == AttachedFile.FileSources.Disk)
                 {
                     // User files are copied into MailTemp under their plain file name. Two
                     // attachments with the same name from different folders would overwrite each
@@ -458,23 +458,23 @@ namespace EmailModule
                 // which is expected to be set for these actions.
                 if (this.currentAction == Actions.Reply || this.currentAction == Actions.Forward || this.currentAction == Actions.ReplyAll)
                 {
-                    if (cm != null)
+                    if (SentMail != null)
                     {
-                        cm(this, new SentMailEventArgs(this.currentAction, this.originalMail.EmailId, acc.IsImap));
+                        SentMail(this, new SentMailEventArgs(this.currentAction, this.originalMail.EmailId, acc.IsImap));
                     }
                 }
                 else
                 {
-                    if (cm != null)
-                        cm(this, new SentMailEventArgs(this.currentAction, -1, acc.IsImap));
+                    if (SentMail != null)
+                        SentMail(this, new SentMailEventArgs(this.currentAction, -1, acc.IsImap));
                 }
                 // Proposed contacts are recorded only for mail sent to the outbox, not for drafts.
                 storeProposedContacts(msg);
             }
             else
             {
-                if (cn != null)
-                    cn(this, new IntDataEventArgs(mailId));
+                if (DraftCreated != null)
+                    DraftCreated(this, new IntDataEventArgs(mailId));
             }
         }
 
@@ -533,7 +533,7 @@ namespace EmailModule
                 //add attachments
                 foreach (AttachedFile att in attachments)
                 {
-                    if (att.FileSource == FileSources.UserDefined)
+                    if (att.FileSource == AttachedFile.FileSources.Disk)
                     {
                         string dest = Path.Combine(EmailApp.Instance.MailTemp, att.FileName);
                         File.Copy(att.Path, dest, true);
@@ -569,8 +569,8 @@ namespace EmailModule
                 email.Create(EmailApp.Instance.DataAccess, false);
 
                 //raise MailCreated-Event:
-                if (cm != null)
-                    cm(this, new SentMailEventArgs(Actions.New, -1, acc.IsImap));
+                if (SentMail != null)
+                    SentMail(this, new SentMailEventArgs(Actions.NewMail, -1, acc.IsImap));
             }
         }
 
@@ -613,7 +613,7 @@ namespace EmailModule
 
             foreach (AttachedFile att in attachments)
             {
-                if (att.FileSource == FileSources.UserDefined)
+                if (att.FileSource == AttachedFile.FileSources.Disk)
                 {
                     string dest = Path.Combine(EmailApp.Instance.MailTemp, att.FileName);
                     File.Copy(att.Path, dest, true);
@@ -649,8 +649,8 @@ namespace EmailModule
             email.Create(EmailApp.Instance.DataAccess, false);
 
             //raise MailCreated-Event:
-            if (cm != null)
-                cm(this, new SentMailEventArgs(Actions.New, -1, acc.IsImap));
+            if (SentMail != null)
+                SentMail(this, new SentMailEventArgs(Actions.NewMail, -1, acc.IsImap));
         }
 
         private void storeProposedContacts(MailMessage msg)

@@ -31,6 +31,7 @@ using EmailModule.Res;
 using Rebex.Mail;
 using Rebex.Net;
 using System.ComponentModel;
+using Constants = EmailModule.EmailDB.BLL.Constants;
 
 namespace EmailModule
 {
@@ -402,7 +403,7 @@ namespace EmailModule
             }
             else
             {
-                this.CreateMailObject(CreationType.send);
+                this.CreateMailObject(CreationType.Outbox);
             }
             this.unsafedChanges = false;
             this.Close();

@@ -282,8 +282,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list box with check boxes.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public CheckedListBoxControl()
         {
             CheckOnClick = true;

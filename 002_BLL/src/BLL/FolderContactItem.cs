@@ -7,6 +7,8 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using BLL.Resources;
+using EWSoftware.PDI.Objects;
+using EWSoftware.PDI.Parser;
 
 namespace BLL
 {
@@ -466,6 +468,44 @@ namespace BLL
         public void SetPhoneNumber(App.PhoneNumerTypes type, string number)
         {
             tempPhoneNumbers[type] = number;
+        }
+
+        private string GetTempPhoneNumber(App.PhoneNumerTypes type)
+        {
+            string number;
+            return tempPhoneNumbers.TryGetValue(type, out number) ? number : null;
+        }
+
+        // The numbers by kind, as the CSV import sets them; they are written with the contact.
+        [XmlIgnore]
+        public string BusinessPhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Phone, value); } }
+        [XmlIgnore]
+        public string BusinessPhone2 { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Phone_2); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Phone_2, value); } }
+        [XmlIgnore]
+        public string BusinessMobilePhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Mobile_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Mobile_Phone, value); } }
+        [XmlIgnore]
+        public string BusinessFax { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Fax); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Fax, value); } }
+        [XmlIgnore]
+        public string HomePhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Phone, value); } }
+        [XmlIgnore]
+        public string HomePhone2 { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Phone_2); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Phone_2, value); } }
+        [XmlIgnore]
+        public string HomeMobilePhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Mobile_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Mobile_Phone, value); } }
+        [XmlIgnore]
+        public string HomeFax { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Fax); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Fax, value); } }
+        [XmlIgnore]
+        public string CarPhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Car_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Car_Phone, value); } }
+        [XmlIgnore]
+        public string Pager { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Pager); } set { SetPhoneNumber(App.PhoneNumerTypes.Pager, value); } }
+        [XmlIgnore]
+        public string Skype { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Skype); } set { SetPhoneNumber(App.PhoneNumerTypes.Skype, value); } }
+
+        /// <summary>
+        /// The cards of a vCard file.
+        /// </summary>
+        public static List<VCard> GetVCards(string fileName)
+        {
+            return new List<VCard>(VCardParser.ParseFromFile(fileName));
         }
 
         /// <summary>

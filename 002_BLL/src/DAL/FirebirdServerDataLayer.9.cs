@@ -49,10 +49,10 @@ namespace DAL
                                                         foreach (FolderApptItem appt in appts)
                                                         {
                                                                 // Split drops empty entries, so "a;;b;" gives two
-                                                                // ids. DesiredFolderIds and DesiredCatIds must not
-                                                                // be null here, or the whole batch fails.
+                                                                // ids. DesiredFolderIds must not be null here, or
+                                                                // the whole batch fails; no categories is null.
                                                                 string[] fids = appt.DesiredFolderIds.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
-                                                                string[] cids = appt.DesiredCatIds.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+                                                                string[] cids = (appt.DesiredCatIds ?? "").Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
                                                                 // An appointment with no folder aborts the whole
                                                                 // batch, including appointments that were already
                                                                 // valid.

@@ -17,8 +17,7 @@ using BLL.ModuleBase;
 using BLL.Resources;
 using BLL.Trace;
 using BLL.Utilities;
-using BLL.Utilities.Threading;
-using BLL.Views;
+using static BLL.Utilities.Threading;
 using ContactControls;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -27,7 +26,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraReports.UI;
 using Gartarel.Connector;
 using Gartarel.Reports;
@@ -326,7 +324,7 @@ namespace StandardModules
 			popupMenu.ShowCaption = true;
 			// The add and remove submenus ask for folders with different access-right arguments,
 			// so the two lists need not match.
-			foreach (Folder folder in App.Instance.GetPopupFolders(typeof(ContactFolder), App.AccessRightTypes.User, App.AccessRightTypes.Department))
+			foreach (Folder folder in App.Instance.GetPopupFolders(typeof(ContactFolder), App.AccessRightTypes.Read, App.AccessRightTypes.Create))
 			{
 				BarButtonItem barButtonItem = new BarButtonItem(this.ribbonPage.Ribbon.Manager, folder.ResourceDisplayName);
 				barButtonItem.ItemClick += this.bbi_copy_folder_ItemClick;
@@ -340,7 +338,7 @@ namespace StandardModules
 			PopupMenu popupMenu2 = new PopupMenu(this.ribbonPage.Ribbon.Manager);
 			popupMenu2.MenuCaption = StringRes.MOD_FUNC_REM_FROM_FOLDER;
 			popupMenu2.ShowCaption = true;
-			foreach (Folder folder2 in App.Instance.GetPopupFolders(typeof(ContactFolder), App.AccessRightTypes.User | App.AccessRightTypes.Department, App.AccessRightTypes.User | App.AccessRightTypes.Department))
+			foreach (Folder folder2 in App.Instance.GetPopupFolders(typeof(ContactFolder), App.AccessRightTypes.Delete, App.AccessRightTypes.Delete))
 			{
 				BarButtonItem barButtonItem3 = new BarButtonItem(this.ribbonPage.Ribbon.Manager, folder2.ResourceDisplayName);
 				barButtonItem3.ItemClick += this.bbi_move_folder_ItemClick;
@@ -923,7 +921,7 @@ namespace StandardModules
 			}
 			catch (Exception ex)
 			{
-				Tracer.Instance.WriteLine(ex, ex.Message, Tracer.MessageTypes.Error);
+				Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
 			}
 		}
 

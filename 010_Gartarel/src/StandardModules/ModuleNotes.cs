@@ -664,8 +664,8 @@ namespace StandardModules
         {
             // Only changes to private or public note folders refresh the list. Other store types
             // are ignored.
-            if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.NoteFolders ||
-                e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.PublicNoteFolders)
+            if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Folder ||
+                e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Note2Folder)
             {
                 UpdateItemVisibility();
             }

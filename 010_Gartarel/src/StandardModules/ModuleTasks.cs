@@ -486,9 +486,9 @@ namespace StandardModules
       copyPlacePopupTask.MenuCaption = moduleStrings["MOD_FUNC_ADD_TO_FOLDER"];
       copyPlacePopupTask.ShowCaption = true;
 
-      // The "Add to" list offers folders with the Read and CreateContent rights passed here. The
+      // The "Add to" list offers folders with the Read and Create rights passed here. The
       // list is fixed when the menu is built.
-      foreach (Folder f in App.Instance.GetPopupFolders(typeof(TaskFolder), App.AccessRightTypes.Read, App.AccessRightTypes.CreateContent)) {
+      foreach (Folder f in App.Instance.GetPopupFolders(typeof(TaskFolder), App.AccessRightTypes.Read, App.AccessRightTypes.Create)) {
         BarButtonItem li = new BarButtonItem(ribbonPage.Ribbon.Manager, f.ResourceDisplayName);
         li.ItemClick += new ItemClickEventHandler(bbi_copy_folder_ItemClick);
         li.Tag = f;
@@ -505,8 +505,8 @@ namespace StandardModules
       removePlacePopupTask.MenuCaption = moduleStrings["MOD_FUNC_REM_FROM_FOLDER"];
       removePlacePopupTask.ShowCaption = true;
 
-      // The "Remove from" list uses the Remove right, and it is also fixed when the menu is built.
-      foreach (Folder f in App.Instance.GetPopupFolders(typeof(TaskFolder), App.AccessRightTypes.Remove, App.AccessRightTypes.Remove)) {
+      // The "Remove from" list uses the Delete right, and it is also fixed when the menu is built.
+      foreach (Folder f in App.Instance.GetPopupFolders(typeof(TaskFolder), App.AccessRightTypes.Delete, App.AccessRightTypes.Delete)) {
         BarButtonItem li = new BarButtonItem(ribbonPage.Ribbon.Manager, f.ResourceDisplayName);
         li.ItemClick += new ItemClickEventHandler(bbi_move_folder_ItemClick);
         li.Tag = f;
@@ -694,7 +694,7 @@ namespace StandardModules
     {
       //Tasks
       if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Folder
-        || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.FolderTaskItem)
+        || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Task2Folder)
       {
         UpdateItemVisibility();
       }

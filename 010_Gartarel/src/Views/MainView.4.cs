@@ -282,8 +282,8 @@ namespace Gartarel.Views
                 DXSubMenuItem submenuFolders = new DXSubMenuItem(Resources.Strings.FOLDERS);
                 submenuFolders.Image = BLL.Resources.Images.foldersave_16;
 
-                // Only folders the user may write or write contents to are offered.
-                IEnumerable<Folder> popupFolders = App.Instance.GetPopupFolders(typeof(BLL.ApptFolder), App.AccessRightTypes.Write, App.AccessRightTypes.WriteContents);
+                // Only folders the user may write or create items in are offered.
+                IEnumerable<Folder> popupFolders = App.Instance.GetPopupFolders(typeof(BLL.ApptFolder), App.AccessRightTypes.Write, App.AccessRightTypes.Create);
                 foreach (BLL.ApptFolder apptFolder in popupFolders)
                 {
                     // Only folders owned by the acting user go into the first group; a folder with

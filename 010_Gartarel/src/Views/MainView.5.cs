@@ -385,7 +385,7 @@ namespace Gartarel.Views
                 // in iGartarel3 support so lets turn off showing the pasive message
                 if (sender != null)
                 {
-                    BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel3TaskButton = true;
+                    BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel = true;
                 }
             }
             catch (Exception exc)
@@ -543,7 +543,7 @@ namespace Gartarel.Views
                 // start browser
                 System.Diagnostics.Process.Start(e.Info.Tag.ToString());
                 // do not show again once the user has overcome any barrier
-                BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel3TaskButton = true;
+                BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel = true;
                 // close Alert
                 this.CloseiGartarel3Alert_Info();
             }
@@ -567,7 +567,7 @@ namespace Gartarel.Views
                     System.Diagnostics.Process.Start(helpURI);
                 }
                 // do not show again once the user has overcome any barrier
-                BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel3TaskButton = true;
+                BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel = true;
                 // close Alert
                 this.CloseiGartarel3Alert_Info();
             }
@@ -600,7 +600,7 @@ namespace Gartarel.Views
                         Path.Combine(System.Windows.Forms.Application.StartupPath, "GuidedHelp.exe"),
                         "IPIMERO3_SETUP");
                 // do not show again once the user has overcome any barrier
-                BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel3TaskButton = true;
+                BLL.App.Instance.GetUserLocalConfig().DontShowMsg_IGartarel = true;
                 // close Alert
                 this.CloseiGartarel3Alert_Help();
 

@@ -29,6 +29,7 @@ namespace Gartarel.Views
         private List<string> errorList = new List<string>();
         private Dictionary<string, string> dockLayouts = new Dictionary<string, string>();
         private EmailModule.Progress.SendReceiveProgressView emailProgressView;
+        private BLL.GoogleSyncClient.GoogleClient googleClient;
         private GoogleSyncLiveView GLiveView;
         private bool showGoogleSyncLiveView = true;
         private bool itemUpdateViewIsActive;
@@ -75,6 +76,8 @@ namespace Gartarel.Views
                 sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerSyncServicePort, App.GetSfConnectionString(), actingUser.Login);
                 sfClient.StartBackgroundSync(localConfig.SyncIntervall * 60);
             }
+            googleClient = new BLL.GoogleSyncClient.GoogleClient(actingUser);
+            googleClient.StatusChanged += googleClient_StatusChanged;
             chatclient = new ChatClient(localConfig, userLocalConfig, actingUser.Login);
             chatclient.MessageReceived += (s, e) =>
             {
@@ -187,6 +190,11 @@ namespace Gartarel.Views
         // readRss shows the feed once Retrieve returns; the event needs no further step.
         private void rssReader_FeedLoaded(object sender, EventArgs e)
         {
+        }
+
+        private void rssReader_Error(object sender, BLL.RSSFeedReader.RssReaderErrorEventArgs e)
+        {
+            Tracer.Instance.WriteLine(e.Exception.ToString(), Tracer.MessageTypes.Error);
         }
 
         #region Clipboard

@@ -8,7 +8,6 @@ using DevExpress.XtraScheduler.Exchange;
 using BLL.Trace;
 using DevExpress.XtraScheduler.Outlook;
 using BLL;
-using DevExpress.XtraScheduler.Outlook.Native;
 
 namespace Gartarel.Views
 {

@@ -207,7 +207,7 @@ namespace Gartarel.Views
         {
             try
             {
-                if(!BLL.LowLevelTools.Tools.IsValidEmail( textEditXGAccount.Text))
+                if(!EmailModule.Utility.IsValidEmail( textEditXGAccount.Text))
                 {
                     XtraMessageBox.Show(this, Strings.ENTER_VALID_GACC, "Gartarel");
                     return;    

@@ -25,14 +25,10 @@ namespace Gartarel.Views
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraGrid.Views.Layout;
-    using DevExpress.XtraGrid.Views.Layout.ViewInfo;
     using DevExpress.XtraPrinting;
     using DevExpress.XtraReports.UI;
     using DevExpress.XtraRichEdit;
-    using DevExpress.XtraRichEdit.Export.Rtf;
-    using DevExpress.XtraRichEdit.Export.Txt;
     using DevExpress.XtraRichEdit.Services;
-    using DevExpress.XtraRichEdit.Utils;
     using DevExpress.XtraScheduler;
     using DevExpress.XtraTab;
     using DevExpress.XtraTreeList.Nodes;
@@ -219,7 +215,7 @@ namespace Gartarel.Views
 
 		private string FindSelectedApptFolder(string s)
 		{
-			List<ApptFolder> folders = App.Instance.GetApptFoldersWithCreateAndWriteRights();
+			IEnumerable<Folder> folders = App.Instance.GetApptFoldersWithCreateAndWriteRights();
 
 			foreach (ApptFolder folder in folders)
 				if (folder.ResourceDisplayName == s) return folder.OidString;
@@ -229,7 +225,7 @@ namespace Gartarel.Views
 
 		private string FindSelectedContactFolder(string s)
 		{
-			List<ContactFolder> folders = App.Instance.GetContactFoldersWithCreateAndWriteRight();
+			IEnumerable<Folder> folders = App.Instance.GetContactFoldersWithCreateAndWriteRight();
 
 			foreach (ContactFolder folder in folders)
 				if (folder.ResourceDisplayName == s) return folder.OidString;

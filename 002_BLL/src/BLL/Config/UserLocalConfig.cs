@@ -127,6 +127,7 @@ namespace BLL.Config
         private bool m_ShowOnlySelectedUsers = false;
         private bool m_BlockListChanged = false;
         private bool m_RssEnabled = false;
+        private bool m_ShowPopup = true;
         private string m_RssUrl = "";
         private int m_RssItemCount = 10;
         private int m_RssUpdateIntervall = 60;
@@ -259,6 +260,7 @@ namespace BLL.Config
         public int LoadHistoryRange { get { return m_LoadHistoryRange; } set { Set(ref m_LoadHistoryRange, value, "LoadHistoryRange"); } }
         public bool ShowOnlySelectedUsers { get { return m_ShowOnlySelectedUsers; } set { Set(ref m_ShowOnlySelectedUsers, value, "ShowOnlySelectedUsers"); } }
         public bool BlockListChanged { get { return m_BlockListChanged; } set { Set(ref m_BlockListChanged, value, "BlockListChanged"); } }
+        public bool ShowPopup { get { return m_ShowPopup; } set { Set(ref m_ShowPopup, value, "ShowPopup"); } }
         public bool RssEnabled { get { return m_RssEnabled; } set { Set(ref m_RssEnabled, value, "RssEnabled"); } }
         public string RssUrl { get { return m_RssUrl; } set { Set(ref m_RssUrl, value, "RssUrl"); } }
         public int RssItemCount { get { return m_RssItemCount; } set { Set(ref m_RssItemCount, value, "RssItemCount"); } }

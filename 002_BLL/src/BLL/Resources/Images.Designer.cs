@@ -289,5 +289,138 @@ namespace BLL.Resources {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        public static System.Drawing.Bitmap BusinessCards_32 {
+            get {
+                object obj = ResourceManager.GetObject("BusinessCards_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap FILES_32 {
+            get {
+                object obj = ResourceManager.GetObject("FILES_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap MAIL_BOX_16 {
+            get {
+                object obj = ResourceManager.GetObject("MAIL_BOX_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap MAIL_BOX_32 {
+            get {
+                object obj = ResourceManager.GetObject("MAIL_BOX_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap TELEPHONE_16 {
+            get {
+                object obj = ResourceManager.GetObject("TELEPHONE_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap TELEPHONE_32 {
+            get {
+                object obj = ResourceManager.GetObject("TELEPHONE_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap adminadd_32 {
+            get {
+                object obj = ResourceManager.GetObject("adminadd_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap admindel_32 {
+            get {
+                object obj = ResourceManager.GetObject("admindel_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap adminprev_16 {
+            get {
+                object obj = ResourceManager.GetObject("adminprev_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap adminprev_32 {
+            get {
+                object obj = ResourceManager.GetObject("adminprev_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap bookclock_16 {
+            get {
+                object obj = ResourceManager.GetObject("bookclock_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap bookclock_32 {
+            get {
+                object obj = ResourceManager.GetObject("bookclock_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap copyprev_16 {
+            get {
+                object obj = ResourceManager.GetObject("copyprev_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap copyprev_32 {
+            get {
+                object obj = ResourceManager.GetObject("copyprev_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap docadd_32 {
+            get {
+                object obj = ResourceManager.GetObject("docadd_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap docdel_32 {
+            get {
+                object obj = ResourceManager.GetObject("docdel_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap docok_16 {
+            get {
+                object obj = ResourceManager.GetObject("docok_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap docok_32 {
+            get {
+                object obj = ResourceManager.GetObject("docok_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        public static System.Drawing.Bitmap splitview {
+            get {
+                object obj = ResourceManager.GetObject("splitview", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

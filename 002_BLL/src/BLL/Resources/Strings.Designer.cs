@@ -290,6 +290,12 @@ namespace BLL.Resources {
             }
         }
 
+        public static string NO_CHANGES {
+            get {
+                return ResourceManager.GetString("NO_CHANGES", resourceCulture);
+            }
+        }
+
         public static string NO_OUTLOOK {
             get {
                 return ResourceManager.GetString("NO_OUTLOOK", resourceCulture);
@@ -518,9 +524,39 @@ namespace BLL.Resources {
             }
         }
 
+        public static string WAIT_FOR_SERVER {
+            get {
+                return ResourceManager.GetString("WAIT_FOR_SERVER", resourceCulture);
+            }
+        }
+
         public static string WEEKS {
             get {
                 return ResourceManager.GetString("WEEKS", resourceCulture);
+            }
+        }
+
+        public static string SAVE_CHANGES {
+            get {
+                return ResourceManager.GetString("SAVE_CHANGES", resourceCulture);
+            }
+        }
+
+        public static string SAVE_CHANGESH {
+            get {
+                return ResourceManager.GetString("SAVE_CHANGESH", resourceCulture);
+            }
+        }
+
+        public static string MSG_EMPTY_RECEIVERS {
+            get {
+                return ResourceManager.GetString("MSG_EMPTY_RECEIVERS", resourceCulture);
+            }
+        }
+
+        public static string ERROR_SKYPE_ACCESS {
+            get {
+                return ResourceManager.GetString("ERROR_SKYPE_ACCESS", resourceCulture);
             }
         }
     }

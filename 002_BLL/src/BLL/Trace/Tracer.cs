@@ -87,6 +87,11 @@ namespace BLL.Trace
             Instance.WriteLine(message, type, null);
         }
 
+        public void WriteLine(Exception exception, string message, MessageTypes type)
+        {
+            WriteLine(message + Environment.NewLine + exception, type, null);
+        }
+
         public void WriteLine(string message, MessageTypes type, bool showMessage)
         {
             WriteLine(message, type, null);

@@ -72,7 +72,7 @@ namespace EmailModule.EmailDB.Views
                 // For POP3 mail the import folder is the only fallback. The second path is loaded
                 // whether or not that file exists.
                 if (!File.Exists(emailFile))
-                    emailFile = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.IMPORT_FOLDER_NAME, selectedEmail.Filename);
+                    emailFile = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME, selectedEmail.Filename);
 
                 mail.Load(emailFile);
             }
@@ -82,7 +82,7 @@ namespace EmailModule.EmailDB.Views
                 // appended.
                 string filename = EmailModule.Utility.makeSafeFileName(mail.Subject) + ".eml";
                 this.sfdSaveMail.FileName = filename;
-                this.sfdSaveMail.Filter = Res.SAVEFILEDIALOG_FILTER;
+                this.sfdSaveMail.Filter = Res.Strings.SAVEFILEDIALOG_FILTER;
                 DialogResult dr = sfdSaveMail.ShowDialog();
 
                 if (dr == DialogResult.OK)
@@ -166,7 +166,7 @@ namespace EmailModule.EmailDB.Views
                             string filename = (string)dr1["FILENAME"];
                             string emailFile = System.IO.Path.Combine(accFolder, filename);
                             if (!File.Exists(emailFile))
-                                emailFile = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.IMPORT_FOLDER_NAME, filename);
+                                emailFile = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME, filename);
 
                             mail.Load(emailFile);
 
@@ -247,7 +247,7 @@ namespace EmailModule.EmailDB.Views
                             string filename = (string)dr1["FILENAME"];
                             string emailFile = System.IO.Path.Combine(accFolder, filename);
                             if (!File.Exists(emailFile))
-                                emailFile = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.IMPORT_FOLDER_NAME, filename);
+                                emailFile = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME, filename);
 
                             mail.Load(emailFile);
 
@@ -388,7 +388,7 @@ namespace EmailModule.EmailDB.Views
 
         private void importFromEml()
         {
-            var popup = new EmailModule.ImportMailsView();
+            var popup = new EmailModule.EmailDB.Views.ImportMailsView();
             popup.UnreadRefreshNeded += new EventHandler(Childview_UnreadRefreshNeded);
             popup.ShowDialog();
         }

@@ -433,7 +433,7 @@ namespace StandardModules.ContactControls
                     HandleContactChanges(e);
                     UpdateItemVisibility();
                 }
-                else if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.FolderContent)
+                else if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Contact2Folder)
                     UpdateItemVisibility();
                 else if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.PhoneNumber)
                     HandlePhoneNumberChanges(e);
@@ -904,7 +904,7 @@ namespace StandardModules.ContactControls
 
             // Only folders the user may display all items in are listed. Their checkability
             // follows the same three-set rule as HandleFolderChanges.
-            foreach (ContactFolder pimFolder in App.Instance.GetFoldersWithTypeAndRight(typeof(ContactFolder), App.AccessRightTypes.DisplayAllItems))
+            foreach (ContactFolder pimFolder in App.Instance.GetFoldersWithTypeAndRight(typeof(ContactFolder), App.AccessRightTypes.Read))
             {
                 AddFolder(createEnabledFolders, writeEnabledFolders, deleteeEnabledFolders, pimFolder);
             }

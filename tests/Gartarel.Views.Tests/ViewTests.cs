@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using DevExpress.LookAndFeel;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Base;
+using BLL;
+using BLL.Config;
+using Gartarel.Views;
+using Xunit;
+
+namespace Gartarel.Views.Tests
+{
+    /// <summary>
+    /// A database made through BLL with alice logged in; store changes are handed on as the main window does.
+    /// </summary>
+    public class ViewFixture : IDisposable
+    {
+        public readonly string Dir;
+
+        public ViewFixture()
+        {
+            Dir = Path.Combine(Path.GetTempPath(), "gartarel-views-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            Process.Start("chmod", "777 " + Dir).WaitForExit();
+            string db = Path.Combine(Dir, "VIEWS.FDB");
+            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
+            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
+            App.SetDataDirManually(Dir);
+            new LoginSession
+            {
+                DbName = db, DbUserLogin = "views_test", DbUserPassword = "dbpw1", DbMode = App.DatabaseModes.FirebirdServerDB,
+                Sf_User = "views_sf", Sf_Password = "sfpw1", Sf_DbName = db, UserId = "alice", NetworkPassword = "net"
+            }.WriteSessionNew(App.DataDir + "\\session");
+            App.ReloadLoginSession();
+            global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
+            Assert.True(layer.CreateDatabase(db, "views_test", true));
+            layer.CreateGartarelRole(db);
+            layer.GrantAllTo("PIMEROROLE", db);
+            App.Instance.LoadMasterDataAsync().Wait();
+            User alice = ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret");
+            App.Instance.AddUser(alice).Wait();
+            App.Instance.Login("alice", "secret");
+            // As the main window does: store changes reach App's lists.
+            App.Instance.ObjectStoreChanged += (s, e) => App.Instance.DoStoreChangedAndIncluded(e);
+        }
+
+        public T NewFolder<T>(FolderTypes type, string name) where T : Folder
+        {
+            T folder = (T)ObjectFactory.CreateFolder(type, name, App.Instance.GetActingUser());
+            App.Instance.AddFolder(folder).Wait();
+            // Rights are read at login; FolderInfoView reloads them the same way after a change.
+            App.Instance.LoadFolderAccessMatrix();
+            return folder;
+        }
+
+        public void Dispose()
+        {
+            App.DisconnectDatabase();
+            App.SetDataDirManually(Dir);
+            new global::DAL.FirebirdServerDataLayer().DropDatabase(Path.Combine(Dir, "VIEWS.FDB"));
+            Directory.Delete(Dir, true);
+        }
+    }
+
+    public partial class ViewTests : IClassFixture<ViewFixture>
+    {
+        private readonly ViewFixture fx;
+
+        public ViewTests(ViewFixture fx)
+        {
+            this.fx = fx;
+        }
+
+        private static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        private static void Call(object o, string name, params object[] args)
+        {
+            o.GetType().GetMethod(name, Any).Invoke(o, args);
+        }
+
+        /// <summary>Answers every message box that turns up while the action runs.</summary>
+        private static void AnsweringMessageBoxes(Action action)
+        {
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                        if (f.GetType().Name.Contains("MessageBox"))
+                            f.Close();
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        private List<FolderContactItem> ContactsIn(ContactFolder folder)
+        {
+            return App.Instance.GetContacts(folder.OidString).OrderBy(c => c.Lastname).ToList();
+        }
+
+        [Fact]
+        public void VCardFileImportsIntoTheChosenFolder()
+        {
+            ContactFolder folder = fx.NewFolder<ContactFolder>(FolderTypes.ContactFolder, "vCards");
+            string file = Path.Combine(fx.Dir, "two.vcf");
+            File.WriteAllText(file, "BEGIN:VCARD\r\nVERSION:3.0\r\nN:Meier;Carla;;;\r\nEMAIL;TYPE=INTERNET:carla@example.org\r\nEND:VCARD\r\n"
+                                  + "BEGIN:VCARD\r\nVERSION:2.1\r\nN:Huber;Jonas\r\nEMAIL:jonas@example.org\r\nEND:VCARD\r\n");
+            using (VCFImportView view = new VCFImportView())
+            {
+                view.m_strFileName = file;
+                view.Show();
+                int index = Field<List<Folder>>(view, "contactFolders").FindIndex(f => f.OID == folder.OID);
+                ColumnView grid = (ColumnView)Field<DevExpress.XtraGrid.GridControl>(view, "CG_CONTACTS").MainView;
+                for (int i = 0; i < grid.RowCount; i++)
+                {
+                    grid.SetRowCellValue(i, grid.Columns["CHECK"], true);
+                    grid.SetRowCellValue(i, grid.Columns["FOLDER"], index);
+                }
+                Call(view, "CB_IMPORT_Click", view, EventArgs.Empty);
+                // Imported rows leave the list.
+                Assert.Equal(0, grid.RowCount);
+            }
+            List<FolderContactItem> read = ContactsIn(folder);
+            Assert.Equal(new[] { "Huber", "Meier" }, read.Select(c => c.Lastname));
+            Assert.Equal("carla@example.org", read[1].Email1Address);
+        }
+
+        [Fact]
+        public void CsvWithHeaderRowImportsContacts()
+        {
+            ContactFolder folder = fx.NewFolder<ContactFolder>(FolderTypes.ContactFolder, "CSV");
+            ResourceManager strings = new ResourceManager("Gartarel.Resources.Strings", typeof(CSVImportView3).Assembly);
+            string file = Path.Combine(fx.Dir, "contacts.csv");
+            File.WriteAllText(file, strings.GetString("LASTNAME") + ";" + strings.GetString("FIRSTNAME") + ";" + strings.GetString("HOME_PHONE") + "\r\n"
+                                  + "Meier;Carla;0301234\r\nHuber;Jonas;0405678\r\n");
+            CSVImportView3 view = new CSVImportView3();
+            view.Show();
+            view.GetType().GetField("inputFile", Any).SetValue(view, file);
+            Field<ComboBoxEdit>(view, "comboBoxEditType").SelectedIndex = 1;
+            Field<CheckEdit>(view, "checkEditFirstLineIsHeader").Checked = true;
+            LookUpEdit target = Field<LookUpEdit>(view, "lookUpEditTargetFolder");
+            target.EditValue = ((List<Folder>)target.Properties.DataSource).Single(f => f.OID == folder.OID);
+            AnsweringMessageBoxes(() =>
+            {
+                Call(view, "wizardControl1_FinishClick", view, new System.ComponentModel.CancelEventArgs());
+                // The form closes itself when the import is done.
+                for (int i = 0; i < 600 && !view.IsDisposed; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+            });
+            Assert.True(view.IsDisposed);
+            List<FolderContactItem> read = ContactsIn(folder);
+            Assert.Equal(new[] { "Huber", "Meier" }, read.Select(c => c.Lastname));
+            Assert.Equal("Carla", read[1].Firstname);
+            Assert.Contains(read[1].GetPhoneNumbers(), p => p.Number == "0301234");
+        }
+
+        [Fact]
+        public void ReminderDueNowPopsUp()
+        {
+            FolderTaskItem task = ObjectFactory.CreateFolderTaskItem();
+            task.Subject = "Call Carla";
+            task.DesiredFolderIds = fx.NewFolder<TaskFolder>(FolderTypes.TaskFolder, "Tasks").OidString;
+            App.Instance.AddTask(task).Wait();
+            // Stored as the UTC ticks between two marks.
+            App.Instance.GetTaskById(task.OID).CurrentUserReminder = "[" + DateTime.UtcNow.AddMinutes(-1).Ticks + "]";
+            using (Form parent = new Form())
+            {
+                parent.Show();
+                ReminderView reminder = new ReminderView(parent);
+                for (int i = 0; i < 200 && !reminder.Visible; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.True(reminder.Visible);
+                Assert.Equal("Call Carla", ((System.ComponentModel.BindingList<TaskReminder>)Field<DevExpress.XtraGrid.GridControl>(reminder, "gridControlTasks").DataSource).Single().Subject);
+            }
+        }
+    }
+}
