@@ -154,12 +154,12 @@ namespace ServerAdmin.Tests
         {
             string oid = Guid.NewGuid().ToString();
             // A change the server logged.
-            server.Query("INSERT INTO LOGTABLE (LOGDATE, USERNAME, OPERATION, FOLDERTYPE, ITEMOID) VALUES (CURRENT_TIMESTAMP, 'alice', 'UPDATE', 'BLL.FolderApptItem', @oid)", "@oid", oid);
+            server.Query("INSERT INTO LOGTABLE (CHANGEDATE, USERNAME, DOINGACTION, FOLDERTYPE, OID) VALUES (CURRENT_TIMESTAMP, 'alice', 'UPDATE', 'BLL.FolderApptItem', @oid)", "@oid", oid);
 
             server.Call("LoadLogTable");
 
             DataTable shown = (DataTable)server.Get<DevExpress.XtraGrid.GridControl>("gridControlLogTable").DataSource;
-            DataRow row = shown.Rows.Cast<DataRow>().Single(r => r["ITEMOID"].ToString() == oid);
+            DataRow row = shown.Rows.Cast<DataRow>().Single(r => r["OID"].ToString() == oid);
             Assert.Equal("Appointment", row["FOLDERTYPE"]);
         }
 

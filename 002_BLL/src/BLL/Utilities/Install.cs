@@ -127,7 +127,8 @@ namespace BLL.Utilities
 
         private static void ImportDatabase(string oldDataDir, decimal oldVersion)
         {
-            string importDb = new DirectoryInfo(oldDataDir).GetFiles("*.fdb").OrderByDescending(f => f.LastWriteTime).Select(f => f.FullName).FirstOrDefault();
+            // The extension is matched without case: the databases are named "*.FDB".
+            string importDb = new DirectoryInfo(oldDataDir).GetFiles().Where(f => f.Extension.Equals(".fdb", StringComparison.OrdinalIgnoreCase)).OrderByDescending(f => f.LastWriteTime).Select(f => f.FullName).FirstOrDefault();
             if (importDb == null)
             {
                 Tracer.Instance.WriteLine("No database to import in " + oldDataDir + " (version " + oldVersion + ").", Tracer.MessageTypes.Warning);

@@ -1,0 +1,58 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using FirebirdSql.Data.FirebirdClient;
+using Xunit;
+
+namespace BLL.Tests
+{
+    public class ImportTests : IClassFixture<DatabaseFixture>
+    {
+        private readonly DatabaseFixture db;
+
+        public ImportTests(DatabaseFixture db)
+        {
+            this.db = db;
+            db.Reopen("alice", "secret");
+        }
+
+        [Fact]
+        public async Task ChangeIsLoggedAndImportTakesInAppointment()
+        {
+            ApptFolder folder = db.NewFolder<ApptFolder>(FolderTypes.AppointmentFolder, "Calendar");
+            FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
+            appt.Subject = "Review";
+            appt.Start = DateTime.Today.AddHours(9);
+            appt.End = DateTime.Today.AddHours(10);
+            appt.DesiredFolderIds = folder.OidString;
+            await App.Instance.AddAppointment(appt);
+
+            // With logging switched on, a change is written to the log that the server console reads.
+            global::DAL.FirebirdServerDataLayer layer = (global::DAL.FirebirdServerDataLayer)App.Instance.DataLayer;
+            layer.SwitchLogging(true);
+            appt.Subject = "Review (moved)";
+            await App.Instance.SaveObject(appt);
+            layer.SwitchLogging(false);
+            DataRow logged = layer.GetLogtable().Rows.Cast<DataRow>().Single(r => string.Equals(r["OID"].ToString(), appt.OidString, StringComparison.OrdinalIgnoreCase));
+            Assert.Equal("UPDATE", logged["DOINGACTION"]);
+            Assert.Equal("BLL.FolderApptItem", logged["FOLDERTYPE"]);
+
+            // A second database from the same create path takes the first one in.
+            string target = Path.Combine(db.Dir, "TARGET.FDB");
+            global::DAL.FirebirdServerDataLayer targetLayer = new global::DAL.FirebirdServerDataLayer();
+            Assert.True(targetLayer.CreateDatabase(target, "bll_test", true));
+            string summary = targetLayer.ImportDatabase(target, db.Db);
+            Assert.DoesNotContain("Exception", summary);
+            using (FbConnection conn = new FbConnection(targetLayer.GetRootConnectionString_UTF8(target)))
+            {
+                conn.Open();
+                FbCommand cmd = new FbCommand("SELECT \"Subject\" FROM \"FolderItem\" WHERE OID = @oid", conn);
+                cmd.Parameters.AddWithValue("@oid", appt.OidString);
+                Assert.Equal("Review (moved)", cmd.ExecuteScalar());
+            }
+            targetLayer.DropDatabase(target);
+        }
+    }
+}
