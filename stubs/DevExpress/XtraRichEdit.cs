@@ -206,6 +206,8 @@ namespace DevExpress.XtraRichEdit.API.Native
     {
         internal DocumentRange Range;
         public ParagraphAlignment? Alignment { get; set; }
+        public float? LeftIndent { get; set; }
+        public float? RightIndent { get; set; }
     }
 
     public class SectionMargins
@@ -367,8 +369,10 @@ namespace DevExpress.XtraRichEdit.API.Native
 
         public void EndUpdateParagraphs(ParagraphProperties pp)
         {
-            if (pp.Alignment == null) return;
             box.Select(pp.Range.Start.ToInt(), pp.Range.Length);
+            if (pp.LeftIndent != null) box.SelectionIndent = (int)pp.LeftIndent.Value;
+            if (pp.RightIndent != null) box.SelectionRightIndent = (int)pp.RightIndent.Value;
+            if (pp.Alignment == null) return;
             box.SelectionAlignment = pp.Alignment == ParagraphAlignment.Center ? HorizontalAlignment.Center
                 : pp.Alignment == ParagraphAlignment.Right ? HorizontalAlignment.Right : HorizontalAlignment.Left;
         }
