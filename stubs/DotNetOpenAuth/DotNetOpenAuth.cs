@@ -17,8 +17,13 @@ namespace DotNetOpenAuth.Messaging
     public class MessageReceivingEndpoint
     {
         public MessageReceivingEndpoint(string locationUri, HttpDeliveryMethods method)
+            : this(new Uri(locationUri), method)
         {
-            Location = new Uri(locationUri);
+        }
+
+        public MessageReceivingEndpoint(Uri locationUri, HttpDeliveryMethods method)
+        {
+            Location = locationUri;
             AllowedMethods = method;
         }
 

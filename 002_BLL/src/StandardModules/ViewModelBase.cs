@@ -11,7 +11,7 @@ namespace StandardModules
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        protected bool SetProperty<T>(ref T backingStore, T newValue, string propertyName)
+        protected bool SetProperty<T>(ref T backingStore, T newValue, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             // Equal values, by the type's default equality, skip both hooks and the event and
             // return false.
