@@ -159,7 +159,7 @@ namespace Rebex.Net
         public MailAddressCollection To { get; private set; }
         public MailAddressCollection CC { get; private set; }
         public bool HasAttachment { get; private set; }
-        public string BodyText { get; private set; }
+        public string BodyText { get; private set; } = "";
         public string BodyHtml { get; private set; }
         public bool HasBodyHtml { get { return !string.IsNullOrEmpty(BodyHtml); } }
         public string[] GetKeywords() { return (string[])keywords.Clone(); }
