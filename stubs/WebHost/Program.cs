@@ -1,6 +1,7 @@
 // Stands in for the web server (IIS) that hosts the suite's ASP.NET pages: it does the host's part only.
-// An HttpListener on 127.0.0.1 hands each request to System.Web's own ApplicationHost, which runs the
-// application folder (its .aspx markup, web.config and bin/) as IIS would.
+// An HttpListener on 127.0.0.1 (and localhost) hands each request to System.Web's own ApplicationHost, which runs the
+// application folder (its .aspx markup, web.config and bin/) as IIS would, under the folder's name as its virtual
+// directory (/GartarelSyncService/Service.aspx); a path without it is served from the same application.
 // Use: mono WebHost.exe <application folder> <port>   (WebHost.exe copies itself into <folder>/bin)
 using System;
 using System.Collections.Generic;
@@ -23,9 +24,11 @@ namespace WebHost
             string self = typeof(Program).Assembly.Location;
             File.Copy(self, Path.Combine(bin, Path.GetFileName(self)), true);
 
-            Host host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", folder);
+            string app = "/" + Path.GetFileName(folder.TrimEnd('/'));
+            Host host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), app, folder);
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Prefixes.Add("http://localhost:" + port + "/");
             listener.Start();
             Console.WriteLine("Serving " + folder + " on http://127.0.0.1:" + port + "/");
             while (true)
@@ -45,6 +48,8 @@ namespace WebHost
                     foreach (string name in request.Headers.AllKeys)
                         headers[name] = request.Headers[name];
                     string path = request.Url.AbsolutePath;
+                    if (!path.StartsWith(app + "/", StringComparison.OrdinalIgnoreCase))
+                        path = app + path;
                     string query = request.Url.Query.TrimStart('?');
                     Reply reply = host.Process(path, query, request.HttpMethod, headers, body);
                     context.Response.StatusCode = reply.Status;
@@ -104,7 +109,7 @@ namespace WebHost
         public readonly System.Threading.ManualResetEvent Done = new System.Threading.ManualResetEvent(false);
 
         public WorkerRequest(string path, string query, string verb, Dictionary<string, string> headers, byte[] body, Reply reply)
-            : base(path.TrimStart('/'), query, new StringWriter())
+            : base(path.Substring(HttpRuntime.AppDomainAppVirtualPath.Length).TrimStart('/'), query, new StringWriter())
         {
             this.path = path; this.verb = verb; this.headers = headers; this.body = body; this.reply = reply;
         }

@@ -150,6 +150,19 @@ namespace ServerAdmin.Tests
         }
 
         [Fact]
+        public void SyncPageIsFoundAvailable()
+        {
+            using (SyncTests.SyncServer page = new SyncTests.SyncServer("019_SyncService/GartarelSyncService", System.Text.Encoding.Unicode))
+            {
+                server.Get<DevExpress.XtraEditors.SpinEdit>("spinEditServreSyncServicePort").Value = page.Port;
+
+                server.Call("simpleButtonICheck_Click", null, EventArgs.Empty);
+
+                Assert.Equal("The service is available on port " + page.Port + ".", server.Get<DevExpress.XtraEditors.LabelControl>("labelControliCheck").Text);
+            }
+        }
+
+        [Fact]
         public void ServerLogShowsEntries()
         {
             string oid = Guid.NewGuid().ToString();
