@@ -10,6 +10,7 @@ namespace GartarelUpdater.Tests
     /// Which older data folder the update takes: the folders of the known versions under the data
     /// root of the user (here a temporary XDG_CONFIG_HOME), each with a session and its database.
     /// </summary>
+    [Collection("data root")]
     public class VersionChoiceTests : IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "upd-" + Guid.NewGuid().ToString("N"));
