@@ -230,7 +230,19 @@ namespace DevExpress.XtraEditors
             split.Panel1.Controls.Add(Panel1);
             split.Panel2.Controls.Add(Panel2);
             split.SplitterMoved += delegate { if (SplitterPositionChanged != null) SplitterPositionChanged(this, EventArgs.Empty); };
+            // Panel1 keeps its size; a position set before the control has its size is applied once it fits.
+            split.FixedPanel = FixedPanel.Panel1;
+            split.SizeChanged += delegate { ApplyWantedPosition(); };
             Controls.Add(split);
+        }
+
+        private int wantedPosition;
+
+        private void ApplyWantedPosition()
+        {
+            int room = (Horizontal ? split.Width : split.Height) - split.SplitterWidth;
+            if (wantedPosition <= 0 || room <= wantedPosition) return;
+            try { split.SplitterDistance = wantedPosition; wantedPosition = 0; } catch (InvalidOperationException) { }
         }
 
         public event EventHandler SplitterPositionChanged;
@@ -250,7 +262,7 @@ namespace DevExpress.XtraEditors
         public int SplitterPosition
         {
             get { return split.SplitterDistance; }
-            set { if (value > 0) try { split.SplitterDistance = value; } catch (InvalidOperationException) { } }
+            set { if (value > 0) { wantedPosition = value; ApplyWantedPosition(); } }
         }
 
 

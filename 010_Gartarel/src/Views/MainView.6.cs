@@ -31,7 +31,7 @@ namespace Gartarel.Views
         private EmailModule.Progress.SendReceiveProgressView emailProgressView;
         private BLL.GoogleSyncClient.GoogleClient googleClient;
         private GoogleSyncLiveView GLiveView;
-        private bool showGoogleSyncLiveView = true;
+        internal bool showGoogleSyncLiveView = true;
         private bool itemUpdateViewIsActive;
         private bool maxWindowStateAfterTrayClick;
         private bool initializingScheduler;
@@ -104,6 +104,59 @@ namespace Gartarel.Views
             if (IsHandleCreated)
             {
                 BeginInvoke(new MethodInvoker(FillStorage));
+            }
+        }
+
+        /// <summary>
+        /// An appointment put into the calendar from outside the store (an iCalendar or Outlook
+        /// import) is stored in the folder the import chose as its resource.
+        /// </summary>
+        private void schedulerStorage1_AppointmentsInserted(object sender, PersistentObjectsEventArgs e)
+        {
+            List<FolderItem> newItems = new List<FolderItem>();
+            foreach (Appointment appointment in e.Objects)
+            {
+                if (GetFolderApptItem(appointment) != null)
+                    continue;
+                FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
+                appt.Subject = appointment.Subject;
+                appt.Location = appointment.Location;
+                appt.Description = appointment.Description;
+                appt.Start = appointment.Start;
+                appt.End = appointment.End;
+                appt.AllDay = appointment.AllDay;
+                appt.AppointmentType = (int)appointment.Type;
+                if (appointment.Type == AppointmentType.Pattern)
+                    appt.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(appointment.RecurrenceInfo).ToXml();
+                appt.IsPrivate = Convert.ToBoolean(appointment.CustomFields["IsPrivate"] ?? false);
+                appt.DesiredFolderIds = Convert.ToString(appointment.ResourceId);
+                newItems.Add(appt);
+            }
+            if (newItems.Count > 0)
+                App.Instance.AddAppointmentsBulk(newItems).Wait();
+        }
+
+        /// <summary>
+        /// An appointment changed or deleted in the calendar (its editor, the delete command) is
+        /// saved to or deleted from the store.
+        /// </summary>
+        private void schedulerStorage1_AppointmentsChanged(object sender, PersistentObjectsEventArgs e)
+        {
+            foreach (Appointment appointment in e.Objects)
+            {
+                FolderApptItem appt = GetFolderApptItem(appointment);
+                if (appt != null)
+                    App.Instance.SaveObject(appt).Wait();
+            }
+        }
+
+        private void schedulerStorage1_AppointmentsDeleted(object sender, PersistentObjectsEventArgs e)
+        {
+            foreach (Appointment appointment in e.Objects)
+            {
+                FolderApptItem appt = GetFolderApptItem(appointment);
+                if (appt != null)
+                    App.Instance.DeleteAppointment(appt).Wait();
             }
         }
 

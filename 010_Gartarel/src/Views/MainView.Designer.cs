@@ -730,6 +730,9 @@ namespace Gartarel.Views
             this.schedulerStorage1.Appointments.Mappings.RecurrenceInfo = "RecurPattern";
             this.schedulerStorage1.Appointments.Mappings.ReminderInfo = "CurrentUserReminder";
             this.schedulerStorage1.Appointments.CustomFieldMappings.Add(new DevExpress.XtraScheduler.AppointmentCustomFieldMapping("IsPrivate", "IsPrivate"));
+            this.schedulerStorage1.AppointmentsInserted += new DevExpress.XtraScheduler.PersistentObjectsEventHandler(this.schedulerStorage1_AppointmentsInserted);
+            this.schedulerStorage1.AppointmentsChanged += new DevExpress.XtraScheduler.PersistentObjectsEventHandler(this.schedulerStorage1_AppointmentsChanged);
+            this.schedulerStorage1.AppointmentsDeleted += new DevExpress.XtraScheduler.PersistentObjectsEventHandler(this.schedulerStorage1_AppointmentsDeleted);
             this.schedulerControl1.Name = "schedulerControl1";
             this.schedulerControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.schedulerControl1.Storage = this.schedulerStorage1;
@@ -934,7 +937,7 @@ namespace Gartarel.Views
         private DevExpress.XtraBars.BarButtonItem barButton_EmailProgress;
         private DevExpress.XtraBars.BarButtonItem barButton_GoogleInfo;
         private DevExpress.XtraBars.BarButtonItem barButtonItemQuickView;
-        private DevExpress.XtraBars.BarButtonItem bbi_google_sync;
+        internal DevExpress.XtraBars.BarButtonItem bbi_google_sync;
         private DevExpress.XtraBars.BarButtonItem bbi_configMobileSync;
         private DevExpress.XtraBars.BarButtonItem bbi_iGartarel3;
         private DevExpress.XtraBars.BarButtonItem iAppFilter;
