@@ -7,7 +7,11 @@
 set -e
 export DEBIAN_FRONTEND=noninteractive
 apt-get install -y --no-install-recommends dovecot-imapd dovecot-pop3d exim4-daemon-light openssl >/dev/null
-# exim4's Debian default ('local' delivery only, listening on 127.0.0.1 and ::1) needs no change.
+# exim4's Debian default ('local' delivery only, listening on 127.0.0.1 and ::1), plus one local domain with a dot:
+# the account wizard takes only such addresses, so its test account is mailtest@localhost.localdomain.
+c=/etc/exim4/update-exim4.conf.conf
+grep -q "localhost.localdomain" $c || sed -i "s/^dc_other_hostnames='\(.*\)'/dc_other_hostnames='\1;localhost.localdomain'/; s/^dc_other_hostnames=';/dc_other_hostnames='/" $c
+update-exim4.conf
 id mailtest >/dev/null 2>&1 || useradd -m -s /usr/sbin/nologin mailtest
 echo 'mailtest:mailtest' | chpasswd
 [ -f /var/mail/mailtest ] || install -o mailtest -g mail -m 600 /dev/null /var/mail/mailtest

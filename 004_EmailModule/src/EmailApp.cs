@@ -489,7 +489,7 @@ namespace EmailModule
 			get
 			{
 				string path = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-				path = Path.Combine(path, @"talbelio\Gartarel");
+				path = Path.Combine(path, "talbelio", "Gartarel");
 				// Each acting user has a separate tree keyed by user id, and "default" is used
 				// when no user is acting.
 				return Path.Combine(path, "Email", userId);

@@ -156,8 +156,11 @@ namespace Gartarel
                 binding.MaxReceivedMessageSize = int.MaxValue;
                 binding.MaxBufferSize = int.MaxValue;
                 binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
+                // The address and port that the clients are given (LocalConfig); localhost when no address is set.
+                BLL.Config.LocalConfig localConfig = App.Instance.CurrentLocalConfig;
+                string address = string.IsNullOrEmpty(localConfig.ServerAddress) ? "localhost" : localConfig.ServerAddress;
                 syncHost.AddServiceEndpoint(typeof(SFService.IService1), binding,
-                    string.Format("net.tcp://0.0.0.0:{0}/", App.Instance.CurrentLocalConfig.ServerSyncServicePort));
+                    string.Format("net.tcp://{0}:{1}/", address, localConfig.ServerSyncServicePort));
                 syncHost.Open();
                 // Under Mono, Open leaves an ambient transaction on this thread; later Firebird connections would enlist in it.
                 System.Transactions.Transaction.Current = null;

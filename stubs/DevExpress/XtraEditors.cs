@@ -229,20 +229,23 @@ namespace DevExpress.XtraEditors
             split.Dock = DockStyle.Fill;
             split.Panel1.Controls.Add(Panel1);
             split.Panel2.Controls.Add(Panel2);
-            split.SplitterMoved += delegate { if (SplitterPositionChanged != null) SplitterPositionChanged(this, EventArgs.Empty); };
-            // Panel1 keeps its size; a position set before the control has its size is applied once it fits.
+            split.SplitterMoved += delegate { if (!applying && SplitterPositionChanged != null) SplitterPositionChanged(this, EventArgs.Empty); };
+            // Panel1 keeps its size; a position set before the control has its size is applied once it fits (no change event).
             split.FixedPanel = FixedPanel.Panel1;
             split.SizeChanged += delegate { ApplyWantedPosition(); };
             Controls.Add(split);
         }
 
         private int wantedPosition;
+        private bool applying;
 
         private void ApplyWantedPosition()
         {
             int room = (Horizontal ? split.Width : split.Height) - split.SplitterWidth;
             if (wantedPosition <= 0 || room <= wantedPosition) return;
+            applying = true;
             try { split.SplitterDistance = wantedPosition; wantedPosition = 0; } catch (InvalidOperationException) { }
+            finally { applying = false; }
         }
 
         public event EventHandler SplitterPositionChanged;

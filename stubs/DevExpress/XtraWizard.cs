@@ -115,7 +115,8 @@ namespace DevExpress.XtraWizard
 
         public BaseWizardPage this[int index] { get { return (BaseWizardPage)List[index]; } }
         public int Add(BaseWizardPage page) { return Contains(page) ? IndexOf(page) : List.Add(page); }
-        public void AddRange(BaseWizardPage[] pages) { foreach (BaseWizardPage p in pages) Add(p); }
+        // The pages go in the order given here, whatever order the designer added them as controls in.
+        public void AddRange(BaseWizardPage[] pages) { foreach (BaseWizardPage p in pages) { if (Contains(p)) List.Remove(p); Add(p); } }
         public int IndexOf(BaseWizardPage page) { return List.IndexOf(page); }
         public bool Contains(BaseWizardPage page) { return List.Contains(page); }
 

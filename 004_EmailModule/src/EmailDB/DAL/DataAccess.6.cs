@@ -25,15 +25,15 @@ namespace EmailModule.EmailDB.DAL
         #region mail lists for the views
         /// <summary>
         /// Mails of the iPad view: the mails of one folder, or of the folders of one type of all
-        /// accounts when no folder is chosen.
+        /// accounts when no folder is chosen; skipCount rows on for the next batch.
         /// </summary>
-        internal DataSet GetMails(int accountId, int folderId, LocalFolderType folderType, bool onlyUnread, SearchOptions options)
+        internal DataSet GetMails(int accountId, int folderId, LocalFolderType folderType, bool onlyUnread, SearchOptions options, int skipCount = 0)
         {
             DataSet ds;
             if (folderId >= 0)
-                ds = getFollowingMailsAllAccounts(folderId, onlyUnread, options, 0);
+                ds = getFollowingMailsAllAccounts(folderId, onlyUnread, options, skipCount);
             else if (folderType != LocalFolderType.none)
-                ds = getFollowingMailsAllAccounts(folderType, onlyUnread, options, 0);
+                ds = getFollowingMailsAllAccounts(folderType, onlyUnread, options, skipCount);
             else
                 return emptyMailSet();
             addShortAddress(ds);

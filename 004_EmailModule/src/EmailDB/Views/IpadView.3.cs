@@ -351,6 +351,172 @@ namespace EmailModule.EmailDB.Views
             }
         }
 
+        /// <summary>
+        /// Reloads the mails of the folder shown into the active group's grid. With focusGrid the
+        /// grid takes the keyboard focus afterwards; the search and the background events pass
+        /// false, so typing in the search field goes on undisturbed.
+        /// </summary>
+        private void RefreshDataSource(bool focusGrid)
+        {
+            RefreshDataSourceOverloadedOnlyUnread(focusGrid, onlyUnread);
+        }
+
+        /// <summary>
+        /// Same as RefreshDataSource, with the unread filter given by the caller: drafts and sent
+        /// mail are listed in full whatever the unread check says.
+        /// </summary>
+        private void RefreshDataSourceOverloadedOnlyUnread(bool focusGrid, bool onlyUnreadMails)
+        {
+            NavBarGroup group = navBarAccounts.ActiveGroup;
+            // Only a group that was activated holds a grid; the others have nothing to reload.
+            if (group == null || group.Tag == null || group.ControlContainer == null)
+                return;
+            Control[] grids = group.ControlContainer.Controls.Find("grdc", false);
+            if (grids.Length == 0)
+                return;
+
+            setMenuLayout();
+
+            DataSet mails = EmailApp.Instance.DataAccess.GetMails((int)group.Tag, currentFolderId, localFolderType, onlyUnreadMails, CurrentSearchOptions);
+            this.dtSource = mails.Tables["EMAIL"];
+            report = null;
+
+            DevExpress.XtraGrid.GridControl grdc = (DevExpress.XtraGrid.GridControl)grids[0];
+            grdc.DataSource = dtSource;
+            if (focusGrid)
+                grdc.Focus();
+        }
+
+        /// <summary>
+        /// Tells the module which kind of folder is shown, so that it offers Restore and Clear
+        /// Trash only in a trash folder.
+        /// </summary>
+        private void setMenuLayout()
+        {
+            bool isTrash = localFolderType == EmailModule.EmailDB.DAL.DataAccess.LocalFolderType.trash || CommonViewFunctions.IsTrashFolder(currentFolderId);
+            MailFolder folder = DataHandling.getFolderById(currentFolderId);
+            bool isImap = folder != null && folder.IsImap;
+
+            if (MenuLayoutChanged != null)
+                MenuLayoutChanged(this, new MenuLayoutChangedArgs(isTrash, isImap));
+        }
+
+        private void grv_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
+        {
+            try
+            {
+                // The mark-as-read timer starts again for every new row, so timer_Tick only opens
+                // a mail that kept the focus for the whole interval.
+                timer.Stop();
+
+                DevExpress.XtraGrid.Views.Grid.GridView grv = sender as DevExpress.XtraGrid.Views.Grid.GridView;
+                System.Data.DataRowView row = grv.GetRow(e.FocusedRowHandle) as System.Data.DataRowView;
+                if (row == null)
+                {
+                    prevFocusedEmailId = -1;
+                    startMailHandler(null);
+                }
+                else if ((int)row["EMAILID"] != prevFocusedEmailId)
+                {
+                    // Focusing the same mail again, e.g. after a refresh, loads nothing.
+                    prevFocusedEmailId = (int)row["EMAILID"];
+                    startMailHandler(row);
+                }
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::IpadView::GridFocusedRowChanged: " + ex.ToString(), Tracer.MessageTypes.ExpectedError);
+            }
+            finally
+            {
+                timer.Start();
+                report = null;
+            }
+        }
+
+        /// <summary>
+        /// Paints the first line of a row: the sender (the recipient in outgoing folders) and the
+        /// time. Subject and preview follow in the preview area, see grv_CustomDrawRowPreview.
+        /// </summary>
+        private void grv_CustomDrawCell(object sender, DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs e)
+        {
+            try
+            {
+                DevExpress.XtraGrid.Views.Grid.GridView grv = sender as DevExpress.XtraGrid.Views.Grid.GridView;
+                System.Data.DataRowView rowView = (System.Data.DataRowView)grv.GetRow(e.RowHandle);
+
+                string address = rowView["ADDRESS_SHORT"].ToString();
+                string time = rowView["TIMESTRING"].ToString();
+                string unread = (string)rowView["UNREAD"];
+                Font fromFont = (unread == "1") ? PaintingMaster.fontFrom : PaintingMaster.fontFromNotUnread;
+
+                if (e.RowHandle == grv.FocusedRowHandle || grv.IsRowSelected(e.RowHandle))
+                    e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(222, 224, 229)), e.Bounds);
+                else
+                    e.Graphics.FillRectangle(PaintingMaster.brushRegularBackground, e.Bounds);
+
+                int timeWidth = PaintingMaster.getTextWidth(time, PaintingMaster.fontDate, e.Graphics);
+                Rectangle timeRect = new Rectangle(e.Bounds.Right - timeWidth - 8, e.Bounds.Top + PaintingMaster.topIndent, timeWidth, e.Bounds.Height);
+                Rectangle fromRect = new Rectangle(e.Bounds.Left + PaintingMaster.indentFrom, e.Bounds.Top + PaintingMaster.topIndent, Math.Max(e.Bounds.Width - PaintingMaster.indentFrom - timeWidth - 16, 0), e.Bounds.Height);
+                address = PaintingMaster.clipString(address, fromFont, e.Graphics, fromRect);
+
+                e.Graphics.DrawString(address, fromFont, PaintingMaster.brushRegularText, fromRect);
+                e.Graphics.DrawString(time, PaintingMaster.fontDate, PaintingMaster.brushRegularDateText, timeRect);
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::IpadView::Grid_DrawCell: " + ex.ToString(), Tracer.MessageTypes.ExpectedError);
+            }
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// IMAP mails are loaded by MailHandler in the background; local mails are read from disk
+        /// at once and shown through ShowMessageRequested. A null row clears the reading pane.
+        /// </summary>
+        private void startMailHandler(System.Data.DataRowView row)
+        {
+            if (row == null)
+            {
+                mailView1.ClearView(true);
+                return;
+            }
+
+            MailAccount account = getCurrentAccount((int)row["ACCOUNTID"]);
+            if (account.IsImap)
+            {
+                mailView1.viewHtmlPage();
+                // A row pushed while MailHandler runs is picked up by its loop.
+                EmailApp.Instance.rowStack.Push(row);
+                if (!MailHandler.IsBusy)
+                    MailHandler.RunWorkerAsync(row);
+            }
+            else
+            {
+                MailMessageEventArgs args = new MailMessageEventArgs(CommonViewFunctions.LoadPopMailMessage(row, account));
+                args.EmailId = (int)row["EMAILID"];
+                args.FolderId = (int)row["FOLDERID"];
+                if (ShowMessageRequested != null)
+                    ShowMessageRequested(this, args);
+            }
+        }
+
+        /// <summary>
+        /// Enter and double click: a draft opens in the compose window again, any other mail
+        /// read-only.
+        /// </summary>
+        private void ProcessDoubleClick()
+        {
+            Email mail = FocusedEmail;
+            if (mail == null || SelectedRows.Count > 1)
+                return;
+
+            if (mail.FolderId == DataHandling.getDraftIdOfAccount(getCurrentAccount(mail.AccountId)))
+                openMailDetail(MailDetail.Actions.Resume);
+            else
+                ShowMailFormReadOnly(mail);
+        }
+
         private void preSelectInbox()
         {
             barChkDraft.Checked = false;

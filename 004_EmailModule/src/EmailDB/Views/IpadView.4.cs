@@ -546,6 +546,289 @@ namespace EmailModule.EmailDB.Views
             IOMaster.deleteMails(mails);
         }
 
+        /// <summary>
+        /// The selected mails go to the trash of their account; mails already in the trash are
+        /// deleted for good, on the server too for IMAP. The selection may hold mails of several
+        /// accounts and folders, so it is handled folder by folder.
+        /// </summary>
+        private void deleteMails()
+        {
+            List<DataRowView> rows = this.SelectedRows;
+            if (rows.Count < 1) return;
+
+            Dictionary<int, List<DataRowView>> accountRows = CommonViewFunctions.SortSelectedMailsByAccountRow(rows);
+            foreach (int accountId in accountRows.Keys)
+            {
+                MailAccount account = getCurrentAccount(accountId);
+                int trashId = DataHandling.getTrashIdOfAccount(account);
+                Dictionary<int, List<DataRowView>> folderRows = CommonViewFunctions.SortSelectedMailsByFolderRow(accountRows[accountId]);
+                foreach (int folderId in folderRows.Keys)
+                {
+                    List<DataRowView> mails = folderRows[folderId];
+                    if (account.IsImap)
+                    {
+                        if (folderId == trashId)
+                            deleteImapMailsFinally(account, folderId, mails.ConvertAll(row => new Email(row)));
+                        else
+                            moveImapMailsToFolder(folderId, trashId, account, mails);
+                    }
+                    else
+                    {
+                        if (folderId == trashId)
+                            deletePopMailsFinally(mails);
+                        else
+                            movePopMailsToFolder(folderId, trashId, mails);
+                    }
+                }
+            }
+
+            this.CurrentGridView.BeginDataUpdate();
+            this.CurrentGridView.DeleteSelectedRows();
+            this.CurrentGridView.EndDataUpdate();
+            RefreshList();
+        }
+
+        /// <summary>
+        /// Deletes one mail given by the caller (start page, read-only window), in the same way as
+        /// deleteMails.
+        /// </summary>
+        private void DeleteMail(Email mail)
+        {
+            MailFolder folder = DataHandling.getFolderById(mail.FolderId);
+            if (folder.IsImap)
+            {
+                MailAccount account = getCurrentAccount(mail.AccountId);
+                int trashId = DataHandling.getTrashIdOfAccount(account);
+                List<Email> mails = new List<Email>();
+                mails.Add(mail);
+                if (mail.FolderId == trashId)
+                    deleteImapMailsFinally(account, trashId, mails);
+                else
+                    moveImapMailsToFolder(mail.FolderId, trashId, account, mails);
+            }
+            else
+            {
+                CommonViewFunctions.DeletePopMails(mail);
+            }
+
+            if (this.currentFolderId == mail.FolderId || this.currentFolderId == -1)
+                RefreshDataSource(false);
+        }
+
+        /// <summary>
+        /// Moves the selected mails to the target folder. Mails move only between two IMAP folders
+        /// or between two local folders; others stay where they are.
+        /// </summary>
+        private void moveMails(int targetFolderId)
+        {
+            List<DataRowView> rows = this.SelectedRows;
+            if (rows.Count < 1) return;
+            MailFolder targetFolder = DataHandling.getFolderById(targetFolderId);
+
+            Dictionary<int, List<DataRowView>> folderRows = CommonViewFunctions.SortSelectedMailsByFolderRow(rows);
+            foreach (int folderId in folderRows.Keys)
+            {
+                MailFolder sourceFolder = DataHandling.getFolderById(folderId);
+                if (folderId == targetFolderId || sourceFolder.IsImap != targetFolder.IsImap)
+                    continue;
+
+                List<DataRowView> mails = folderRows[folderId];
+                if (sourceFolder.IsImap)
+                    moveImapMailsToFolder(folderId, targetFolderId, getCurrentAccount((int)mails[0]["ACCOUNTID"]), mails);
+                else
+                    movePopMailsToFolder(folderId, targetFolderId, mails);
+            }
+
+            RefreshDataSource(true);
+        }
+
+        private void RestoreDeleted()
+        {
+            // The rows are read by RestoreDeleted before they leave the grid.
+            this.CurrentGridView.BeginDataUpdate();
+            CommonViewFunctions.RestoreDeleted(this.SelectedRows, this.currentFolderId);
+            this.CurrentGridView.DeleteSelectedRows();
+            this.CurrentGridView.EndDataUpdate();
+            RefreshList();
+        }
+
+        /// <summary>
+        /// Empties the trash of the current account, only while that trash is shown.
+        /// </summary>
+        private void clearTrash()
+        {
+            MailAccount account = CurrentAccount;
+            int trashId = DataHandling.getTrashIdOfAccount(account);
+            if (trashId != this.currentFolderId) return;
+
+            if (account.IsImap)
+                deleteImapMailsFinally(account, trashId, DataHandling.getMailsOfFolder(trashId));
+            else
+                CommonViewFunctions.DeleteLocalTrash(account, trashId);
+
+            RefreshDataSource(true);
+        }
+
+        private void saveSingleMail_EML()
+        {
+            Email mail = this.FocusedEmail;
+            if (mail == null) return;
+            MailMessage message = getMailMessage(mail, getCurrentAccount(mail.AccountId), DataHandling.getFolderById(mail.FolderId));
+
+            // The subject, made safe for the file system, is offered as the file name.
+            this.sfdSaveMail.FileName = EmailModule.Utility.makeSafeFileName(message.Subject) + ".eml";
+            this.sfdSaveMail.Filter = Res.Strings.SAVEFILEDIALOG_FILTER;
+            if (this.sfdSaveMail.ShowDialog() == DialogResult.OK)
+            {
+                message.Save(this.sfdSaveMail.FileName);
+            }
+        }
+
+        private void saveSingleMail_HTML()
+        {
+            Email mail = this.FocusedEmail;
+            if (mail == null) return;
+            MailMessage message = getMailMessage(mail, getCurrentAccount(mail.AccountId), DataHandling.getFolderById(mail.FolderId));
+
+            this.sfdSaveMail.FileName = EmailModule.Utility.makeSafeFileName(message.Subject) + ".html";
+            this.sfdSaveMail.Filter = Res.Strings.SAVEFILEDIALOG_FILTER_HTML;
+            if (this.sfdSaveMail.ShowDialog() == DialogResult.OK)
+            {
+                // The attachments are written next to the chosen file.
+                CommonViewFunctions.SaveMailMessage_HTML(Path.GetDirectoryName(this.sfdSaveMail.FileName), this.sfdSaveMail.FileName, message);
+            }
+        }
+
+        private void saveMultipleMails_EML()
+        {
+            if (this.fbdSaveMails.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+
+            foreach (DataRowView row in this.SelectedRows)
+            {
+                Email mail = new Email(row);
+                MailMessage message = CommonViewFunctions.GetMailMessage(mail, getCurrentAccount(mail.AccountId));
+                CommonViewFunctions.SaveMailMessage_EML(message, this.fbdSaveMails.SelectedPath);
+            }
+        }
+
+        /// <summary>
+        /// Opens a mail read-only and marks it as read.
+        /// </summary>
+        private void ShowMailFormReadOnly(Email mail)
+        {
+            MailAccount account = getCurrentAccount(mail.AccountId);
+            MailFolder folder = DataHandling.getFolderById(mail.FolderId);
+            MailMessage message = CommonViewFunctions.GetMailMessage(mail, account);
+
+            MailDetailReadOnly dro = new MailDetailReadOnly(account, mail, folder, message, string.Empty);
+            attachReadOnlyEvents(dro);
+            MarkAsRead(mail);
+            dro.Show();
+        }
+
+        /// <summary>
+        /// Opens an .eml file from outside: a copy goes into the import folder and is stored as a
+        /// mail of the import account, so that the window's actions work on a stored mail.
+        /// </summary>
+        private void ShowMailFormReadOnly(string emlFilePath)
+        {
+            int accountId = DataHandling.getImportedAccountId();
+            int folderId = DataHandling.getImportedFolderId();
+            MailFolder folder = DataHandling.getFolderById(folderId);
+
+            string saveFolder = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
+            if (!Directory.Exists(saveFolder))
+            {
+                Directory.CreateDirectory(saveFolder);
+            }
+            string filename = accountId + "_" + Guid.NewGuid() + ".eml";
+            string copyPath = Path.Combine(saveFolder, filename);
+
+            MailMessage message = new MailMessage();
+            message.Load(emlFilePath);
+            message.Save(copyPath);
+
+            Email mail = new Email();
+            mail.ReadFromfile(copyPath, filename, accountId, folderId);
+            mail.Create(EmailApp.Instance.DataAccess, false);
+
+            // The import account is no real mail account, so the window gets none.
+            MailDetailReadOnly dro = new MailDetailReadOnly(null, mail, folder, message, copyPath);
+            attachReadOnlyEvents(dro);
+            dro.Show();
+        }
+
+        private void attachReadOnlyEvents(MailDetailReadOnly dro)
+        {
+            dro.NewMailClicked += new EventHandler<EmailEventArgs>(mailRO_NewMailClicked);
+            dro.DeleteMailClicked += new EventHandler<EmailEventArgs>(mailRO_DeleteMailClicked);
+            dro.EmailAddressClicked += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_EmailLinkClicked);
+            dro.CreateContact += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_CreateContact);
+        }
+
+        private void mailRO_NewMailClicked(object sender, EmailEventArgs e)
+        {
+            try
+            {
+                openMailDetail(e.OriginalEmail, e.Action);
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::IpadView::DetailReadOnly_NewMailClicked: " + ex.ToString());
+            }
+        }
+
+        private void mailRO_DeleteMailClicked(object sender, EmailEventArgs e)
+        {
+            try
+            {
+                DeleteMail(e.OriginalEmail);
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::IpadView::DetailReadOnly_DeleteClicked: " + ex.ToString());
+            }
+        }
+
+        #region Import
+        private void importFromOutlook()
+        {
+            var importView = new OutlookEmailImport.OutlookImportView();
+            importView.UnreadRefreshNeded += new EventHandler(importView_UnreadRefreshNeded);
+            importView.Show();
+        }
+
+        private void importFromEml()
+        {
+            var importView = new ImportMailsView();
+            importView.UnreadRefreshNeded += new EventHandler(importView_UnreadRefreshNeded);
+            importView.ShowDialog();
+        }
+
+        /// <summary>
+        /// The imports may run in the background; the list is reloaded on the UI thread.
+        /// </summary>
+        private void importView_UnreadRefreshNeded(object sender, EventArgs e)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new EventHandler(importView_UnreadRefreshNeded), sender, e);
+                    return;
+                }
+                RefreshDataSource(false);
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::IpadView::Import_UnreadRefreshNeeded: " + ex.ToString());
+            }
+        }
+        #endregion
+
         #region Rules
         void rules_ruleExecuted(object sender, EventArgs e)
         {
@@ -804,6 +1087,65 @@ namespace EmailModule.EmailDB.Views
             {
                 Tracer.Instance.WriteLine("EmailModule::IpadView::AttachmentsLoaded: " + ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// Runs in MailHandler. A mail not cached yet whose attachments must come from the server
+        /// is returned at once from its header and bodies (isAttMail), and ImapMessageSaver fetches
+        /// the whole message; any other mail goes through the shared loader, which caches what it
+        /// fetches.
+        /// </summary>
+        private MailMessage loadImapMailMessage(DataRowView row, out bool isAttMail, out int emailId)
+        {
+            isAttMail = false;
+            emailId = (int)row["EMAILID"];
+            MailAccount account = getCurrentAccount((int)row["ACCOUNTID"]);
+            string fileName = (string)row["FILENAME"];
+            string filePath = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress), fileName);
+
+            if (!File.Exists(filePath))
+            {
+                MailFolder folder = DataHandling.getFolderById((int)row["FOLDERID"]);
+                string serverId = (string)row["EMAILIDSERVER"];
+                ImapMessageInfo info;
+                using (Imap imap = Networking.ImapPool.Instance.GetConnection(account))
+                {
+                    imap.SelectFolder(folder.FolderName);
+                    info = imap.GetMessageInfo(serverId, ImapListFields.Standard);
+                }
+
+                if (info.HasAttachment)
+                {
+                    MailMessage partial = new MailMessage();
+                    partial.From = info.From;
+                    partial.To = info.To;
+                    partial.CC = info.CC;
+                    partial.Date = info.Date;
+                    partial.Subject = info.Subject;
+                    partial.BodyText = info.BodyText;
+                    partial.BodyHtml = info.BodyHtml;
+
+                    ImapMessageSaverItem item = new ImapMessageSaverItem(serverId, fileName, folder.FolderName, account, emailId);
+                    item.FolderId = folder.FolderID;
+                    imapMessagesToDownload.Push(item);
+                    if (!ImapMessageSaver.IsBusy)
+                    {
+                        ImapMessageSaver.RunWorkerAsync();
+                    }
+                    isAttMail = true;
+                    return partial;
+                }
+            }
+            return CommonViewFunctions.LoadImapMailMessage(row, account);
+        }
+
+        /// <summary>
+        /// The next batch of the list shown, skipCount rows on (batches of 500).
+        /// </summary>
+        private DataSet fetchFollowing(int skipCount)
+        {
+            int accountId = (int)navBarAccounts.ActiveGroup.Tag;
+            return EmailApp.Instance.DataAccess.GetMails(accountId, currentFolderId, localFolderType, onlyUnread, CurrentSearchOptions, skipCount);
         }
 
         private void MailFetcher_DoWork(object sender, DoWorkEventArgs e)

@@ -517,6 +517,135 @@ namespace EmailModule.EmailDB.Views
 
         #region IEmailModuleView Members
 
+        public void NewMail_Click(bool newMergeMail)
+        {
+			openMailDetail(newMergeMail);
+        }
+
+        /// <summary>
+        /// Reply, reply all and forward open the compose window on the focused mail and mark that
+        /// mail as read, in the grid at once and in the database.
+        /// </summary>
+        public void ReplyMail_Click()
+        {
+			openMailDetail(MailDetail.Actions.Reply);
+			markFocusedAsRead();
+        }
+
+        public void ReplyAll_Click()
+        {
+			openMailDetail(MailDetail.Actions.ReplyAll);
+			markFocusedAsRead();
+        }
+
+        public void ForwardMail_Click()
+        {
+			openMailDetail(MailDetail.Actions.Forward);
+			markFocusedAsRead();
+        }
+
+        private void markFocusedAsRead()
+        {
+			BLL.Email mail = this.FocusedEmail;
+			this.FocusedRow["UNREAD"] = "0";
+			MailCentral.Instance.SetReadStatus_DB(mail.AccountId, mail.FolderId, mail.EmailId, false);
+			RefreshList();
+        }
+
+        public void Delete_Click()
+        {
+			deleteMails();
+        }
+
+        /// <summary>
+        /// One selected mail is saved through a file dialog, several into a chosen folder.
+        /// </summary>
+        public void SaveMail_EML_Click()
+        {
+			if (this.SelectedRows.Count > 1)
+				saveMultipleMails_EML();
+			else
+				saveSingleMail_EML();
+        }
+
+        public void SaveMail_HTML_Click()
+        {
+			if (this.SelectedRows.Count > 1)
+				saveMultipleMails_HTML();
+			else
+				saveSingleMail_HTML();
+        }
+
+        public void Restore_Click()
+        {
+			RestoreDeleted();
+        }
+
+        public void ClearTrash_Click()
+        {
+			clearTrash();
+        }
+
+        public void ManageRules_Click()
+        {
+			openRulesDialog();
+        }
+
+        public void OutlookImport_Click()
+        {
+			importFromOutlook();
+        }
+
+        public void EmlImport_Click()
+        {
+			importFromEml();
+        }
+
+        /// <summary>
+        /// Repaints the list of the active group from the rows it holds (read state, category),
+        /// without asking the database again.
+        /// </summary>
+        public void RefreshList()
+        {
+			DevExpress.XtraNavBar.NavBarGroup group = navBarAccounts.ActiveGroup;
+			if (group == null || group.ControlContainer == null) return;
+
+			Control[] grids = group.ControlContainer.Controls.Find("grdc", false);
+			if (grids.Length > 0)
+			{
+				((DevExpress.XtraGrid.GridControl)grids[0]).RefreshDataSource();
+			}
+        }
+
+		/// <summary>
+		/// In the SetReadStatus calls the bool is the unread flag: false marks as read.
+		/// </summary>
+		private void MarkAsRead()
+		{
+			MailCentral.Instance.SetReadStatus(this.SelectedRows, false);
+			RefreshList();
+		}
+
+		private void MarkAsRead(BLL.Email mail)
+		{
+			MailCentral.Instance.SetReadStatus(mail, false);
+			RefreshList();
+		}
+
+		private void MarkAsUnread()
+		{
+			MailCentral.Instance.SetReadStatus(this.SelectedRows, true);
+			RefreshList();
+			// Stopped so that the mark-as-read timer does not read the focused mail again.
+			timer.Stop();
+		}
+
+		private void MarkAsUnRead(BLL.Email mail)
+		{
+			MailCentral.Instance.SetReadStatus(mail, true);
+			RefreshList();
+		}
+
         public void BringItToFront()
         {
 			base.BringToFront();
@@ -639,6 +768,101 @@ namespace EmailModule.EmailDB.Views
 			{
 			}
         }
+
+        #region Events of the mail sender, the loaders and MailCentral
+        /// <summary>
+        /// These events come from background threads; each handler goes on on the UI thread.
+        /// A sent mail is filed in the sent folder, so only a list of sent mails changes.
+        /// </summary>
+        private void MailSender_EmailSent(object sender, IntStringDataEventArgs e)
+        {
+			try
+			{
+				if (InvokeRequired)
+				{
+					Invoke(new EventHandler<IntStringDataEventArgs>(MailSender_EmailSent), sender, e);
+					return;
+				}
+				if (localFolderType == DataAccess.LocalFolderType.sent)
+				{
+					RefreshDataSource(false);
+				}
+			}
+			catch (Exception ex)
+			{
+				Tracer.Instance.WriteLine("EmailModule::IpadView::EmailSent: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+			}
+        }
+
+        private void Instance_NewMailsLoaded(object sender, BLLEmailListEventArgs e)
+        {
+			newMailsArrived(e.Emails);
+        }
+
+        private void Instance_NewMailLoaded(object sender, BLLEmailEventArgs e)
+        {
+			newMailsArrived(new BLL.Email[] { e.Email });
+        }
+
+        /// <summary>
+        /// New mail in the folder shown (or in any folder while no single folder is shown)
+        /// restarts timerEmail, so that a run of arriving mails reloads the list once, when the
+        /// run pauses.
+        /// </summary>
+        private void newMailsArrived(IEnumerable<BLL.Email> mails)
+        {
+			try
+			{
+				if (InvokeRequired)
+				{
+					Invoke(new Action<IEnumerable<BLL.Email>>(newMailsArrived), mails);
+					return;
+				}
+				foreach (BLL.Email mail in mails)
+				{
+					if (mail != null && (currentFolderId == -1 || mail.FolderId == currentFolderId))
+					{
+						timerEmail.Stop();
+						timerEmail.Start();
+						break;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				Tracer.Instance.WriteLine("EmailModule::IpadView::NewMailsLoaded: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+			}
+        }
+
+        /// <summary>
+        /// A mail was marked read or unread elsewhere (another window, the start page): its row
+        /// in the list takes the new state.
+        /// </summary>
+        private void Instance_MailReadStatusChanged(object sender, MCEmailEventArgs e)
+        {
+			try
+			{
+				if (InvokeRequired)
+				{
+					Invoke(new EventHandler<MCEmailEventArgs>(Instance_MailReadStatusChanged), sender, e);
+					return;
+				}
+				if (dtSource == null) return;
+
+				string unread = e.Email.unread ? "1" : "0";
+				foreach (DataRow row in dtSource.Select("EMAILID = " + e.Email.localId))
+				{
+					if ((string)row["UNREAD"] != unread)
+						row["UNREAD"] = unread;
+				}
+				RefreshList();
+			}
+			catch (Exception ex)
+			{
+				Tracer.Instance.WriteLine("EmailModule::IpadView::MailReadStatusChanged: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+			}
+        }
+        #endregion
 
         /// <summary>
         /// Drains imapMessagesToDownload, saving each message under

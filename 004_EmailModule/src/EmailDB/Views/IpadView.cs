@@ -36,7 +36,8 @@ namespace EmailModule.EmailDB.Views {
         private Dictionary<int, Imap> imaps;
         internal DataTable dtSource;
         private bool onlyUnread;
-        private EmailModule.EmailDB.DAL.DataAccess.LocalFolderType localFolderType;
+        // Inbox, as the toolbar's inbox check starts checked (IpadView.6).
+        private EmailModule.EmailDB.DAL.DataAccess.LocalFolderType localFolderType = EmailModule.EmailDB.DAL.DataAccess.LocalFolderType.inbox;
         private RibbonBarManager theRibbon;
         private PopupMenu popupMenuEmail;
         private PopupMenu popUpPrint;
@@ -118,9 +119,22 @@ namespace EmailModule.EmailDB.Views {
 
         public event EventHandler<MenuLayoutChangedArgs> MenuLayoutChanged;
 
-        public event EventHandler MoreMailsAvailable;
+        /// <summary>
+        /// ba and bb are the handler lists of MoreMailsAvailable and AttachmentsLoaded; the
+        /// background workers raise them through these fields.
+        /// </summary>
+        private EventHandler ba;
+        private EventHandler<MailMessageEventArgs> bb;
 
-        public event EventHandler<MailMessageEventArgs> AttachmentsLoaded;
+        public event EventHandler MoreMailsAvailable {
+            add { ba += value; }
+            remove { ba -= value; }
+        }
+
+        public event EventHandler<MailMessageEventArgs> AttachmentsLoaded {
+            add { bb += value; }
+            remove { bb -= value; }
+        }
 
         public event EventHandler<MailMessageEventArgs> ShowMessageRequested;
 

@@ -209,6 +209,180 @@ namespace EmailModule.EmailDB.Views {
             }
         }
 
+        private void gridViewMails_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e) {
+            try {
+                // The row itself shows the sender and the time; subject and preview are drawn in
+                // the preview area below it.
+                GridView view = sender as GridView;
+                DataRowView row = view.GetRow(e.RowHandle) as DataRowView;
+                if (row == null) {
+                    return;
+                }
+                bool selected = e.RowHandle == view.FocusedRowHandle || view.IsRowSelected(e.RowHandle);
+                Font fromFont = (string)row["UNREAD"] == "1" ? PaintingMaster.fontFrom : PaintingMaster.fontFromNotUnread;
+                string time = row["TIMESTRING"].ToString();
+                int timeWidth = PaintingMaster.getTextWidth(time, PaintingMaster.fontDate, e.Graphics);
+
+                Rectangle fromRect = new Rectangle(e.Bounds.X + PaintingMaster.indentFrom, e.Bounds.Y + PaintingMaster.topIndent,
+                    Math.Max(e.Bounds.Width - PaintingMaster.indentFrom - timeWidth - 8, 0), PaintingMaster.heightFrom);
+                string from = PaintingMaster.clipString(row["ADDRESS_SHORT"].ToString(), fromFont, e.Graphics, fromRect);
+
+                e.Graphics.FillRectangle(selected ? new SolidBrush(Color.FromArgb(222, 224, 229)) : PaintingMaster.brushRegularBackground, e.Bounds);
+                e.Graphics.DrawString(from, fromFont, PaintingMaster.brushRegularText, fromRect);
+                e.Graphics.DrawString(time, PaintingMaster.fontDate, PaintingMaster.brushRegularDateText,
+                    new Point(e.Bounds.Right - timeWidth - 4, e.Bounds.Y + PaintingMaster.topIndent));
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Grid_DrawCell: " + ex.ToString());
+            }
+            e.Handled = true;
+        }
+
+        private void gridViewMails_MeasurePreviewHeight(object sender, RowHeightEventArgs e) {
+            using (Graphics g = CreateGraphics()) {
+                // The height of "H" in the preview font is one text line: -1 gives one line, 0
+                // gives three, n gives n + 1 (one extra line for the subject).
+                int line = (int)g.MeasureString("H", PaintingMaster.fontPreview).Height;
+                if (userLocalConfig == null || userLocalConfig.EmailPreviewLines == 0) {
+                    e.RowHeight = line * 3;
+                }
+                else if (userLocalConfig.EmailPreviewLines == -1) {
+                    e.RowHeight = line;
+                }
+                else {
+                    e.RowHeight = (userLocalConfig.EmailPreviewLines + 1) * line;
+                }
+            }
+        }
+
+        private void gridViewMails_FocusedRowChanged(object sender, FocusedRowChangedEventArgs e) {
+            if (ignoreFocusedChangedEvent) {
+                return;
+            }
+            try {
+                // The mark-as-read timer starts again for the new row.
+                if (timer != null) {
+                    timer.Stop();
+                }
+                DataRowView row = (sender as GridView).GetRow(e.FocusedRowHandle) as DataRowView;
+                if (row == null) {
+                    prevFocusedEmailId = -1;
+                    startMailHandler(null);
+                }
+                else if ((int)row["EMAILID"] != prevFocusedEmailId) {
+                    prevFocusedEmailId = (int)row["EMAILID"];
+                    startMailHandler(row);
+                }
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::GridFocusedRowChanged: " + ex.ToString());
+            }
+            finally {
+                if (timer != null) {
+                    timer.Start();
+                }
+                report = null;
+            }
+        }
+
+        private void loadFocusedRow() {
+            prevFocusedEmailId = -1;
+            DataRowView row = FocusedRow;
+            if (row != null) {
+                prevFocusedEmailId = (int)row["EMAILID"];
+            }
+            startMailHandler(row);
+        }
+
+        private void gridView_MouseDown(object sender, MouseEventArgs e) {
+            downHitInfo = null;
+            GridHitInfo hitInfo = (sender as GridView).CalcHitInfo(new Point(e.X, e.Y));
+            // A press with a modifier key is a multi-select click, never the start of a drag.
+            if (Control.ModifierKeys == Keys.None && e.Button == MouseButtons.Left && hitInfo.RowHandle >= 0) {
+                downHitInfo = hitInfo;
+            }
+        }
+
+        private void gridView_MouseMove(object sender, MouseEventArgs e) {
+            try {
+                if (e.Button != MouseButtons.Left || downHitInfo == null) {
+                    return;
+                }
+                Size dragSize = SystemInformation.DragSize;
+                Rectangle dragRect = new Rectangle(new Point(downHitInfo.HitPoint.X - dragSize.Width / 2,
+                    downHitInfo.HitPoint.Y - dragSize.Height / 2), dragSize);
+                // The drag starts once the pointer leaves the system drag rectangle around the
+                // press point; the selected rows are the payload the folder tree accepts.
+                if (!dragRect.Contains(new Point(e.X, e.Y))) {
+                    (sender as GridView).GridControl.DoDragDrop(SelectedRows, DragDropEffects.Move);
+                    downHitInfo = null;
+                    DevExpress.Utils.DXMouseEventArgs.GetMouseArgs(e).Handled = true;
+                }
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Grid_MouseMove: " + ex.ToString());
+            }
+        }
+
+        private void gridControl_DoubleClick(object sender, EventArgs e) {
+            try {
+                ProcessDoubleClick();
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Grid_DoubleClick: " + ex.ToString());
+            }
+        }
+
+        private void gridControl_ProcessGridKey(object sender, KeyEventArgs e) {
+            this.Cursor = Cursors.WaitCursor;
+            try {
+                processKey(e);
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::GridProcessKey: " + ex.ToString());
+            }
+            finally {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Binds the mails of the current folder (first batch) to the grid. With keepFocusedRow
+        /// the row handle that had the focus keeps it.
+        /// </summary>
+        private void RefreshGridDataSource(bool keepFocusedRow) {
+            int focusedRowHandle = gridViewMails.FocusedRowHandle;
+            // Same incoming-folder rule as fetchFollowing.
+            MailFolder folder = DataHandling.getFolderById(CurrentFolderId);
+            bool popIncomingFolder = folder == null || folder.IsIncoming;
+
+            DataSet mails = EmailApp.Instance.DataAccess.GetMails(CurrentFolderId, 300, CurrentSearchOptions, popIncomingFolder, true);
+            dtSource = mails.Tables["EMAIL"];
+            prevFocusedEmailId = -1;
+            gridControlMails.DataSource = dtSource;
+
+            if (keepFocusedRow && focusedRowHandle >= 0 && focusedRowHandle < gridViewMails.DataRowCount) {
+                gridViewMails.FocusedRowHandle = focusedRowHandle;
+            }
+            if (gridViewMails.DataRowCount == 0) {
+                mailView.ClearView(true);
+            }
+        }
+
+        private void moveToFolderItem_ItemPress(object sender, ItemClickEventArgs e) {
+            this.Cursor = Cursors.WaitCursor;
+            try {
+                // Tag holds the target folder id (addMovingTargetFolder).
+                moveMails((int)e.Item.Tag);
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::moveToFolder_Click: " + ex.ToString());
+            }
+            finally {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
         private void LoadFolders() {
             popupMenuFolders.ItemLinks.Clear();
 
@@ -267,6 +441,156 @@ namespace EmailModule.EmailDB.Views {
             folderItem.ItemPress += new ItemClickEventHandler(moveToFolderItem_ItemPress);
 
             popupMenuFolders.ItemLinks.Add(folderItem);
+        }
+
+        #endregion
+
+        #region Tree
+
+        private void treeListFolders_FocusedNodeChanged(object sender, DevExpress.XtraTreeList.FocusedNodeChangedEventArgs e) {
+            this.Cursor = Cursors.WaitCursor;
+            try {
+                RefreshGridDataSource(false);
+
+                MailFolder folder = DataHandling.getFolderById(CurrentFolderId);
+                if (MenuLayoutChanged != null) {
+                    MenuLayoutChanged(this, new MenuLayoutChangedArgs(CommonViewFunctions.IsTrashFolder(CurrentFolderId), folder != null && folder.IsImap));
+                }
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Tree_FocusedNodeChanged: " + ex.ToString());
+            }
+            finally {
+                this.Cursor = Cursors.Default;
+                report = null;
+            }
+        }
+
+        private void treeListFolders_GetNodeDisplayValue(object sender, DevExpress.XtraTreeList.GetNodeDisplayValueEventArgs e) {
+            // Folders with unread mails show their count after the name.
+            int unread;
+            if (e.Column == FolderName && unreadMailsPerFolder != null
+                && unreadMailsPerFolder.TryGetValue((int)e.Node.GetValue("FolderID"), out unread) && unread > 0) {
+                e.Value = string.Format("{0} ({1})", e.Value, unread);
+            }
+        }
+
+        private void treeListFolders_NodeCellStyle(object sender, DevExpress.XtraTreeList.GetCustomNodeCellStyleEventArgs e) {
+            int unread;
+            if (unreadMailsPerFolder != null && unreadMailsPerFolder.TryGetValue((int)e.Node.GetValue("FolderID"), out unread) && unread > 0) {
+                e.Appearance.Font = new Font(e.Appearance.Font ?? this.Font, FontStyle.Bold);
+            }
+        }
+
+        private void treeListFolders_GetStateImage(object sender, DevExpress.XtraTreeList.GetStateImageEventArgs e) {
+            // treeIcons: 0 folder, 1 inbox, 2 outbox, 3 sent, 4 draft, 5 trash, 6 virtual folder.
+            MailFolder.MailFolderType type;
+            if (folderTypedict == null || !folderTypedict.TryGetValue((int)e.Node.GetValue("FolderID"), out type)) {
+                e.NodeImageIndex = 0;
+                return;
+            }
+            switch (type) {
+                case MailFolder.MailFolderType.incoming: e.NodeImageIndex = 1; break;
+                case MailFolder.MailFolderType.outgoing: e.NodeImageIndex = 2; break;
+                case MailFolder.MailFolderType.sent: e.NodeImageIndex = 3; break;
+                case MailFolder.MailFolderType.draft: e.NodeImageIndex = 4; break;
+                case MailFolder.MailFolderType.trash: e.NodeImageIndex = 5; break;
+                case MailFolder.MailFolderType.virt: e.NodeImageIndex = 6; break;
+                default: e.NodeImageIndex = 0; break;
+            }
+        }
+
+        private void treeListFolders_AfterCollapsedOrExpanded(object sender, DevExpress.XtraTreeList.NodeEventArgs e) {
+            // The expanded folders are kept in the user's config.
+            if (userLocalConfig == null) {
+                return;
+            }
+            if (userLocalConfig.MailFolderState == null || userLocalConfig.MailFolderState.TreeList != treeListFolders) {
+                userLocalConfig.MailFolderState = new EmailTreeListViewState(treeListFolders);
+            }
+            userLocalConfig.MailFolderState.SaveState();
+        }
+
+        private void treeListFolders_MouseUp(object sender, MouseEventArgs e) {
+            try {
+                DevExpress.XtraTreeList.TreeListHitInfo info = treeListFolders.CalcHitInfo(new Point(e.X, e.Y));
+                if (e.Button == MouseButtons.Right && info.Node != null) {
+                    treeListFolders.FocusedNode = info.Node;
+                    popUpMenuTree.ShowPopup(treeListFolders.PointToScreen(e.Location));
+                }
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Tree_MouseUp: " + ex.ToString());
+            }
+        }
+
+        private void treeListFolders_DragOver(object sender, DragEventArgs e) {
+            e.Effect = DragDropEffects.None;
+            try {
+                DevExpress.XtraTreeList.TreeListHitInfo info = treeListFolders.CalcHitInfo(treeListFolders.PointToClient(new Point(e.X, e.Y)));
+                if (info.Node != null && e.Data.GetDataPresent(typeof(List<DataRowView>)) && isMoveTarget((int)info.Node.GetValue("FolderID"))) {
+                    e.Effect = DragDropEffects.Move;
+                }
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Tree_DragOver: " + ex.ToString());
+            }
+        }
+
+        private void treeListFolders_DragDrop(object sender, DragEventArgs e) {
+            this.Cursor = Cursors.WaitCursor;
+            try {
+                DevExpress.XtraTreeList.TreeListHitInfo info = treeListFolders.CalcHitInfo(treeListFolders.PointToClient(new Point(e.X, e.Y)));
+                if (info.Node != null && isMoveTarget((int)info.Node.GetValue("FolderID"))) {
+                    moveMails((int)info.Node.GetValue("FolderID"));
+                }
+            }
+            catch (Exception ex) {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Tree_DragDrop: " + ex.ToString());
+            }
+            finally {
+                this.Cursor = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// Whether the selected mails may be dropped on the folder: the rule of LoadFolders.
+        /// </summary>
+        private bool isMoveTarget(int targetFolderId) {
+            MailFolder.MailFolderType currentType, targetType;
+            // Outgoing folders and folder -99 offer no move targets, as in LoadFolders.
+            if (targetFolderId == CurrentFolderId || CurrentFolderId == -99
+                || !folderTypedict.TryGetValue(CurrentFolderId, out currentType) || currentType == MailFolder.MailFolderType.outgoing
+                || !folderTypedict.TryGetValue(targetFolderId, out targetType)) {
+                return false;
+            }
+            MailFolder currentFolder = DataHandling.getFolderById(CurrentFolderId);
+            MailFolder targetFolder = DataHandling.getFolderById(targetFolderId);
+            bool localTarget = targetType != MailFolder.MailFolderType.none && targetType != MailFolder.MailFolderType.outgoing
+                && targetType != MailFolder.MailFolderType.imap && targetType != MailFolder.MailFolderType.virt;
+
+            if (currentFolder == null) {
+                return CurrentFolderId == -98 && localTarget;
+            }
+            if (currentFolder.IsImap) {
+                return targetFolder != null && !targetFolder.FolderName.Contains("@") && currentFolder.AccountID == targetFolder.AccountID;
+            }
+            return localTarget;
+        }
+
+        #endregion
+
+        #region Splitter
+
+        private void splitContainerTreeAndList_SplitterPositionChanged(object sender, EventArgs e) {
+            // Persists the tree width in the user's local config.
+            if (userLocalConfig != null) {
+                userLocalConfig.EmailTreeWidth = splitContainerTreeAndList.SplitterPosition;
+            }
+        }
+
+        private void splitContainerListAndContent_SplitterPositionChanged(object sender, EventArgs e) {
+            // No setting keeps the width of the mail list, so there is nothing to store.
         }
 
         #endregion

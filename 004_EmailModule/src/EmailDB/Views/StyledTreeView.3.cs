@@ -532,12 +532,12 @@ namespace EmailModule.EmailDB.Views
                             // The local status icon is updated only after the server flags are
                             // set, so a connection error skips the icon update.
                             MailCentral.Instance.SetStatus_DB(e.OriginalMailId,
-                            (int)MailIcons.Replied, 0);
+                            (int)EmailStatus.Answered, 0);
                         }
                         if (e.Action == MailDetail.Actions.Forward)
                         {
 
-                            MailCentral.Instance.SetStatus_DB(e.OriginalMailId, (int)MailIcons.Forwarded, 0);
+                            MailCentral.Instance.SetStatus_DB(e.OriginalMailId, (int)EmailStatus.Forwarded, 0);
                         }
 
                     }
@@ -552,11 +552,11 @@ namespace EmailModule.EmailDB.Views
                             int icon;
                             if (e.Action == MailDetail.Actions.Forward)
                             {
-                                icon = (int)MailIcons.Forwarded;
+                                icon = (int)EmailStatus.Forwarded;
                             }
                             else
                             {
-                                icon = (int)MailIcons.Replied;
+                                icon = (int)EmailStatus.Answered;
                             }
                             MailCentral.Instance.SetStatus_DB(e.OriginalMailId, icon, 0);
                         }

@@ -499,6 +499,263 @@ namespace EmailModule.EmailDB.Views
 
         #region IEmailModuleView Members
 
+        public StyledTreeView()
+        {
+            InitializeComponent();
+            // The control subscribes to its own events, so raising them from the workers runs the
+            // handlers in this class.
+            this.ShowMessageRequested += new EventHandler<MailMessageEventArgs>(StyledTreeView_ShowMessageRequested);
+            this.AttachmentsLoaded += new EventHandler<MailMessageEventArgs>(StyledTreeView_AttachmentsLoaded);
+            this.UnreadDictionaryRefreshNeeded += new EventHandler(StyledTreeView_UnreadDictionaryRefreshNeeded);
+
+            mailView.CreateContact += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_CreateContact);
+            mailView.EmailAddressClicked += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(EmailAddressClicked);
+            mailView.PrintAsTextRequested += new EventHandler(mailView_PrintAsTextRequested);
+            mailView.SaveAsEmlRequested += new EventHandler(mailView_SaveAsEmlRequested);
+            mailView.SaveAsHtmlRequested += new EventHandler(mailView_SaveAsHtmlRequested);
+
+            imapMessagesToDownload = new Stack<ImapMessageSaverItem>();
+        }
+
+        public void InitializeView(DevExpress.XtraBars.Ribbon.RibbonBarManager ribbon, UserLocalConfig config)
+        {
+            theRibbon = ribbon;
+            userLocalConfig = config;
+            userLocalConfig.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(userLocalConfig_PropertyChanged);
+            initializeMenues();
+
+            if (userLocalConfig.EmailTreeWidth > 0)
+            {
+                splitContainerTreeAndList.SplitterPosition = userLocalConfig.EmailTreeWidth;
+            }
+
+            // The mark-as-read timer; a negative EmailMarkAsReadTime means never.
+            timer = new Timer();
+            timer.Interval = userLocalConfig.EmailMarkAsReadTime < 0 ? int.MaxValue : Math.Max(userLocalConfig.EmailMarkAsReadTime, 1);
+            timer.Tick += new EventHandler(timer_Tick);
+
+            attachEvents();
+        }
+
+        /// <summary>
+        /// Shows the folder tree and the mails of the local inbox.
+        /// </summary>
+        public void LoadData()
+        {
+            currentSearchString = null;
+            LoadTreeDataSource();
+
+            MailFolder inbox = DataHandling.getLocalPopFolder("inbox");
+            TreeListNode node = inbox == null ? null : treeListFolders.FindNodeByKeyID(inbox.FolderID);
+            if (node != null)
+            {
+                treeListFolders.SetFocusedNode(node);
+            }
+        }
+
+        /// <summary>
+        /// Reads the unread counts again and redraws the tree and the list.
+        /// </summary>
+        public void RefreshList()
+        {
+            unreadMailsPerFolder = DataHandling.GetUnreadFolderDict();
+            treeListFolders.Refresh();
+            gridViewMails.Invalidate();
+        }
+
+        /// <summary>
+        /// Loads all folders (with the virtual ones) into the tree, with their types and unread
+        /// counts.
+        /// </summary>
+        private void LoadTreeDataSource()
+        {
+            List<MailFolder> folders = DataHandling.getAllFolders(true);
+            folderTypedict = new Dictionary<int, MailFolder.MailFolderType>();
+            foreach (MailFolder folder in folders)
+            {
+                folderTypedict[folder.FolderID] = getFolderType(folder);
+            }
+            unreadMailsPerFolder = DataHandling.GetUnreadFolderDict();
+
+            treeListFolders.DataSource = folders;
+            treeListFolders.ExpandAll();
+        }
+
+        private static MailFolder.MailFolderType getFolderType(MailFolder folder)
+        {
+            // Virtual folders have negative ids; every IMAP folder counts as imap. Local folders
+            // are known by their fixed names.
+            if (folder.FolderID < 0) return MailFolder.MailFolderType.virt;
+            if (folder.IsImap) return MailFolder.MailFolderType.imap;
+            if (folder.isTrahsFodler) return MailFolder.MailFolderType.trash;
+            switch (folder.FolderName)
+            {
+                case "outbox": return MailFolder.MailFolderType.outgoing;
+                case "sent": return MailFolder.MailFolderType.sent;
+                case "draft": return MailFolder.MailFolderType.draft;
+                case "data":
+                case "localfolders": return MailFolder.MailFolderType.none;
+            }
+            return MailFolder.MailFolderType.incoming;
+        }
+
+        private void FireUnreadRefreshNeeded()
+        {
+            if (be != null)
+                be(this, EventArgs.Empty);
+        }
+
+        private void StyledTreeView_UnreadDictionaryRefreshNeeded(object sender, EventArgs e)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new EventHandler(StyledTreeView_UnreadDictionaryRefreshNeeded), sender, e);
+                    return;
+                }
+                RefreshList();
+            }
+            catch (Exception exp)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::UnreadRefreshNeeded: " + exp.ToString(), Tracer.MessageTypes.ERROR);
+            }
+        }
+
+        private void userLocalConfig_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "EmailMarkAsReadTime" && timer != null)
+            {
+                timer.Interval = userLocalConfig.EmailMarkAsReadTime < 0 ? int.MaxValue : Math.Max(userLocalConfig.EmailMarkAsReadTime, 1);
+            }
+            else if (e.PropertyName == "EmailTreeWidth" && splitContainerTreeAndList.SplitterPosition != userLocalConfig.EmailTreeWidth)
+            {
+                splitContainerTreeAndList.SplitterPosition = userLocalConfig.EmailTreeWidth;
+            }
+        }
+
+        private void timer_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                // One tick per focused mail: the focused row is marked read once it has been shown
+                // for EmailMarkAsReadTime.
+                timer.Stop();
+                DataRowView row = FocusedRow;
+                if (row != null && (string)row["UNREAD"] == "1")
+                {
+                    MarkAsRead(row);
+                }
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Timer_Tick: " + ex.ToString(), Tracer.MessageTypes.Debug);
+            }
+        }
+
+        private void MailSender_EmailSent(object sender, IntStringDataEventArgs e)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new EventHandler<IntStringDataEventArgs>(MailSender_EmailSent), sender, e);
+                    return;
+                }
+                // A sent mail leaves the outbox and lands in the sent folder; only those lists
+                // change.
+                MailFolder.MailFolderType type;
+                if (folderTypedict != null && folderTypedict.TryGetValue(CurrentFolderId, out type)
+                    && (type == MailFolder.MailFolderType.outgoing || type == MailFolder.MailFolderType.sent))
+                {
+                    RefreshGridDataSource(true);
+                }
+                RefreshList();
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::EmailSent: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+            }
+        }
+
+        private void mainview_onNotifierClicked(object sender, EventArgs e)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new EventHandler(mainview_onNotifierClicked), sender, e);
+                    return;
+                }
+                // The notifier reports new mail, so the virtual inbox of all accounts is shown.
+                TreeListNode node = treeListFolders.FindNodeByKeyID(-98);
+                if (node != null)
+                {
+                    treeListFolders.SetFocusedNode(node);
+                }
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::OnNotifierClicked: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+            }
+        }
+
+        private void Instance_NewMailsLoaded(object sender, BLLEmailListEventArgs e)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new EventHandler<BLLEmailListEventArgs>(Instance_NewMailsLoaded), sender, e);
+                    return;
+                }
+                bool shown = CurrentFolderId == -98 || CurrentFolderId == -99;
+                foreach (Email mail in e.Emails)
+                {
+                    shown |= mail.FolderId == CurrentFolderId;
+                }
+                if (shown)
+                {
+                    RefreshGridDataSource(true);
+                }
+                RefreshList();
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::NewMailsLoaded: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+            }
+        }
+
+        private void Instance_NewMailLoaded(object sender, BLLEmailEventArgs e)
+        {
+            Instance_NewMailsLoaded(sender, new BLLEmailListEventArgs(null, new Email[] { e.Email }));
+        }
+
+        private void Instance_MailReadStatusChanged(object sender, MCEmailEventArgs e)
+        {
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new EventHandler<MCEmailEventArgs>(Instance_MailReadStatusChanged), sender, e);
+                    return;
+                }
+                // The shown row of the mail takes the new state, whoever changed it.
+                if (dtSource != null && dtSource.Columns.Contains("EMAILID"))
+                {
+                    foreach (DataRow row in dtSource.Select("EMAILID = " + e.Email.localId))
+                    {
+                        row["UNREAD"] = e.Email.unread ? "1" : "0";
+                    }
+                }
+                RefreshList();
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::MailReadStatusChanged: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+            }
+        }
+
         public void AfterViewChanged()
         {
             treeListFolders.ExpandAll();

@@ -18,6 +18,9 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using UIControls;
 using Rebex.Net;
 using DevExpress.XtraPrinting;
+using DevExpress.XtraBars;
+using System.Drawing;
+using MailRes = EmailModule.Res.MailRes;
 
 namespace EmailModule.EmailDB.Views
 {
@@ -307,6 +310,149 @@ namespace EmailModule.EmailDB.Views
         public void ExternalOpenEmailEditor(string to, string cc, string bcc, string subject, string body)
         {
             ShowMailForm(to, cc, bcc, subject, body, true);
+        }
+
+        /// <summary>
+        /// Builds the context menus of the mail list and the folder tree, all owned by theRibbon
+        /// (the same items as the tree view's).
+        /// </summary>
+        private void initializeMenues()
+        {
+            popupMenuEmail = new PopupMenu(theRibbon);
+            popUpPrint = new PopupMenu(theRibbon);
+            popUpMenuSave = new PopupMenu(theRibbon);
+            popupMenuCats = new PopupMenu(theRibbon);
+            popupMenuFolders = new PopupMenu(theRibbon);
+            popUpMenuTree = new PopupMenu(theRibbon);
+
+            bbi_newMail = createMenuItem(Res.ModuleStrings.MOD_FUNC_NEWMAIL, MailRes.email_new_16, MailRes.email_new_32, () => NewMail_Click(false));
+            bbi_reply = createMenuItem(Res.ModuleStrings.MOD_FUNC_REPLYMAIL, MailRes.email_reply_16, MailRes.email_reply_32, ReplyMail_Click);
+            bbi_replyAll = createMenuItem(Res.ModuleStrings.MOD_FUNC_REPLYALL, MailRes.email_reply_all_16, MailRes.email_reply_all_32, ReplyAll_Click);
+            bbi_forward = createMenuItem(Res.ModuleStrings.MOD_FUNC_FORWARDMAIL, MailRes.email_forward_16, MailRes.email_forward_32, ForwardMail_Click);
+            bbi_markAsRead = createMenuItem(Res.ModuleStrings.MOD_FUNC_MARKASREAD, MailRes.email_icon_read, null, MarkAsRead);
+            bbi_markAsUnread = createMenuItem(Res.ModuleStrings.MOD_FUNC_MARKASUNREAD, MailRes.email_icon_unread, null, MarkAsUnread);
+            bbi_showHeader = createMenuItem(Res.ModuleStrings.MOD_FUNC_SHOWHEADER, MailRes.email_icon_unread, null, () => CommonViewFunctions.showHeader(FocusedEmail));
+            bbi_categorize = createMenuItem(Res.ModuleStrings.MOD_FUNC_CATMAIL, global::BLL.Resources.Images.email_categorize_16, global::BLL.Resources.Images.email_categorize_32, null);
+            bbi_categorize.ButtonStyle = BarButtonStyle.DropDown;
+            bbi_categorize.DropDownControl = popupMenuCats;
+            bbi_quickRule = createMenuItem(Res.ModuleStrings.MOD_FUNC_CREATERULE, MailRes.arrow_switch_right16, null, () => CommonViewFunctions.CreateQuickRule(FocusedEmail));
+            bbi_save = createMenuItem(Res.ModuleStrings.MOD_FUNC_SAVE, MailRes.save_16, MailRes.save_32, SaveMail_EML_Click);
+            bbi_save.ButtonStyle = BarButtonStyle.DropDown;
+            bbi_save.DropDownControl = popUpMenuSave;
+            bbi_save_eml = createMenuItem(Res.ModuleStrings.MOD_FUNC_SAVE_EML, MailRes.save_16, MailRes.save_32, SaveMail_EML_Click);
+            bbi_save_html = createMenuItem(Res.ModuleStrings.MOD_FUNC_SAVE_HTML, MailRes.save_16, MailRes.save_32, SaveMail_HTML_Click);
+            // Move has no action of its own; LoadFolders fills popupMenuFolders before the menu opens.
+            bbi_moveMails = createMenuItem(Res.ModuleStrings.MOD_FUNC_MOVEMAILS, MailRes.folderback_16_hot, MailRes.folderback_32_hot, null);
+            bbi_moveMails.ButtonStyle = BarButtonStyle.DropDown;
+            bbi_moveMails.DropDownControl = popupMenuFolders;
+            bbi_delete = createMenuItem(Res.ModuleStrings.MOD_FUNC_DELETE, MailRes.email_delete_16, MailRes.email_delete_32, Delete_Click);
+            bbi_restore = createMenuItem(Res.ModuleStrings.MOD_FUNC_RESTORE, MailRes.email_restore_16, MailRes.email_restore_32, Restore_Click);
+            bbi_pageSetup = createMenuItem(Res.ModuleStrings.MOD_FUNC_PAGESETUP, MailRes.printok_16, MailRes.printok_32, showPageSetup);
+            bbi_print = createMenuItem(Res.ModuleStrings.MOD_FUNC_PRINTFULL, MailRes.PRINTER_16, MailRes.PRINTER_32, print);
+            bbi_print.ButtonStyle = BarButtonStyle.DropDown;
+            bbi_print.DropDownControl = popUpPrint;
+            bbi_printAsText = createMenuItem(Res.ModuleStrings.MOD_FUNC_PRINT, MailRes.PRINTER_16, MailRes.PRINTER_32, printAsText);
+            bbi_printFull = createMenuItem(Res.ModuleStrings.MOD_FUNC_PRINTFULL, MailRes.PRINTER_16, MailRes.PRINTER_32, print);
+
+            // The folder commands reload the tree when they report success.
+            bbi_contextNewFolder = createMenuItem(Res.ModuleStrings.MOD_FUNC_NEWFOLDER, MailRes.Icon_folderadd_16, MailRes.Icon_folderadd_32,
+                () => { if (CommonViewFunctions.CreateMailFolder(CurrentFolderId, CurrentAccount)) LoadTreeDataSource(); });
+            bbi_contextDeleteFolder = createMenuItem(Res.ModuleStrings.MOD_FUNC_DELETEFOLDER, MailRes.Icon_folderdel_16, MailRes.Icon_folderdel_32,
+                () => { if (CommonViewFunctions.DeleteFolder(CurrentFolderId)) LoadTreeDataSource(); });
+            bbi_contextRenameFolder = createMenuItem(Res.ModuleStrings.MOD_FUNC_RENAMEFOLDER, MailRes.FOLDER_16_hot, MailRes.FOLDER_32_hot,
+                () => { if (CommonViewFunctions.RenameFolder(CurrentFolderId)) LoadTreeDataSource(); });
+            bbi_contextClearTrash = createMenuItem(Res.ModuleStrings.MOD_FUNC_CLEARTRASH, MailRes.trashdel_16, MailRes.trashdel_32, clearTrash);
+
+            popupMenuEmail.ItemLinks.Add(bbi_newMail);
+            popupMenuEmail.ItemLinks.Add(bbi_reply);
+            popupMenuEmail.ItemLinks.Add(bbi_replyAll);
+            popupMenuEmail.ItemLinks.Add(bbi_forward);
+            popupMenuEmail.ItemLinks.Add(bbi_markAsRead, true);
+            popupMenuEmail.ItemLinks.Add(bbi_markAsUnread);
+            popupMenuEmail.ItemLinks.Add(bbi_categorize);
+            popupMenuEmail.ItemLinks.Add(bbi_showHeader);
+            popupMenuEmail.ItemLinks.Add(bbi_quickRule);
+            popupMenuEmail.ItemLinks.Add(bbi_save, true);
+            popupMenuEmail.ItemLinks.Add(bbi_moveMails);
+            popupMenuEmail.ItemLinks.Add(bbi_delete, true);
+            popupMenuEmail.ItemLinks.Add(bbi_restore);
+            popupMenuEmail.ItemLinks.Add(bbi_pageSetup, true);
+            popupMenuEmail.ItemLinks.Add(bbi_print);
+
+            popUpPrint.ItemLinks.Add(bbi_printFull);
+            popUpPrint.ItemLinks.Add(bbi_printAsText);
+            popUpMenuSave.ItemLinks.Add(bbi_save_eml);
+            popUpMenuSave.ItemLinks.Add(bbi_save_html);
+
+            popUpMenuTree.ItemLinks.Add(bbi_contextNewFolder, true);
+            popUpMenuTree.ItemLinks.Add(bbi_contextRenameFolder);
+            popUpMenuTree.ItemLinks.Add(bbi_contextDeleteFolder);
+            popUpMenuTree.ItemLinks.Add(bbi_contextClearTrash, true);
+
+            LoadCategories();
+        }
+
+        private BarButtonItem createMenuItem(string caption, Image glyph, Image largeGlyph, Action action)
+        {
+            BarButtonItem item = new BarButtonItem(theRibbon, caption);
+            item.Glyph = glyph;
+            item.LargeGlyph = largeGlyph;
+            if (action != null)
+            {
+                // A failed command is traced, not shown as an unhandled error.
+                item.ItemClick += (sender, e) =>
+                {
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception x)
+                    {
+                        Tracer.Instance.WriteLine("EmailModule::StyledTreeView::" + caption + "_Click: " + x.ToString(), Tracer.MessageTypes.CRITICAL);
+                    }
+                };
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// One entry per category and one for "no category" (Tag null); each categorizes the
+        /// selected mails.
+        /// </summary>
+        private void LoadCategories()
+        {
+            try
+            {
+                popupMenuCats.ItemLinks.Clear();
+                List<object> tags = new List<object>();
+                tags.Add(null);
+                tags.AddRange(global::BLL.App.Instance.GetCategories(false));
+                foreach (object tag in tags)
+                {
+                    global::BLL.Category category = tag as global::BLL.Category;
+                    BarButtonItem catItem = new BarButtonItem(theRibbon, category == null ? Res.Strings.CAT_NOCAT : category.Name);
+                    if (category != null)
+                        catItem.Glyph = category.GetColorPicture();
+                    catItem.Tag = tag;
+                    catItem.ItemPress += (sender, e) =>
+                    {
+                        try
+                        {
+                            CommonViewFunctions.categorize(e.Item.Tag, SelectedRows);
+                            RefreshList();
+                        }
+                        catch (Exception x)
+                        {
+                            Tracer.Instance.WriteLine("EmailModule::StyledTreeView::categorize_Click: " + x.ToString(), Tracer.MessageTypes.CRITICAL);
+                        }
+                    };
+                    popupMenuCats.ItemLinks.Add(catItem);
+                }
+            }
+            catch (Exception x)
+            {
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::LoadCategories: " + x.ToString(), Tracer.MessageTypes.CRITICAL);
+            }
         }
     }
 }

@@ -60,21 +60,73 @@ namespace EmailModule.EmailDB.Views
         /// </summary>
         private Dictionary<int, MailFolder.MailFolderType> folderTypedict;
 
-        // Interfaceevents
+        /// <summary>
+        /// Text of the search box; null when there is no search.
+        /// </summary>
+        private string currentSearchString;
 
-        public event EventHandler UnreadDictionaryRefreshNeeded;
+        /// <summary>
+        /// Number of 300-mail batches loaded into the grid for the current folder.
+        /// </summary>
+        private int currentBatchCount = 1;
+
+        /// <summary>
+        /// Id of the mail last loaded into the mail view, so refocusing the same row loads nothing.
+        /// </summary>
+        private int prevFocusedEmailId = -1;
+
+        // Interfaceevents (the code raises them through these fields)
+
+        private EventHandler be;
+        private EventHandler bf;
+        private EventHandler<MailMessageEventArgs> bg;
+        private EventHandler<MailMessageEventArgs> bh;
+        private EventHandler<StringDataEventArgs> bi;
+
+        public event EventHandler UnreadDictionaryRefreshNeeded
+        {
+            add { be += value; }
+            remove { be -= value; }
+        }
         
-        public event EventHandler MoreMailsAvailable;
+        public event EventHandler MoreMailsAvailable
+        {
+            add { bf += value; }
+            remove { bf -= value; }
+        }
         
-        public event EventHandler<MailMessageEventArgs> ShowMessageRequested;
+        public event EventHandler<MailMessageEventArgs> ShowMessageRequested
+        {
+            add { bg += value; }
+            remove { bg -= value; }
+        }
         
-        public event EventHandler<MailMessageEventArgs> AttachmentsLoaded;
+        public event EventHandler<MailMessageEventArgs> AttachmentsLoaded
+        {
+            add { bh += value; }
+            remove { bh -= value; }
+        }
+
+        public event EventHandler<StringDataEventArgs> CreateContact
+        {
+            add { bi += value; }
+            remove { bi -= value; }
+        }
+
+        /// <summary>
+        /// Subscriptions go straight to mailView, which shows the attachments.
+        /// </summary>
+        public event EventHandler<StringDataEventArgs> OpenAttachment
+        {
+            add { mailView.OpenAttachment += value; }
+            remove { mailView.OpenAttachment -= value; }
+        }
 
         public event EventHandler<StringDataEventArgs> ReadoutMailsInFolderRequested;
 
         public event EventHandler<StringDataEventArgs> ReadoutCategoriesRequested;
 
-        public event EventHandler<MenuLayoutChangedArgs> MenuLayoutNeedsToBeChanged;
+        public event EventHandler<MenuLayoutChangedArgs> MenuLayoutChanged;
 
 
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.Utility;
@@ -18,6 +20,7 @@ using BLL.Trace;
 using System.IO;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
+using EmailModule.Networking;
 
 namespace EmailModule.EmailDB.Views {
 	public partial class TreeView : DevExpress.XtraEditors.XtraUserControl, IEmailModuleView {
@@ -624,6 +627,550 @@ namespace EmailModule.EmailDB.Views {
 		}
 		#endregion
 
+		#region Folder Tree
+		/// <summary>
+		/// Reads the folders (the virtual ones included) into the tree, together with each folder's
+		/// type and unread count, which the tree and grid handlers look up by folder id.
+		/// </summary>
+		private void LoadTreeDataSource() {
+			List<MailFolder> folders = DataHandling.getAllFolders(true);
+
+			folderTypedict = new Dictionary<int, MailFolder.MailFolderType>();
+			foreach (MailFolder folder in folders)
+				folderTypedict[folder.FolderID] = getFolderType(folder);
+			unreadMailsPerFolder = DataHandling.GetUnreadFolderDict();
+
+			treeListFolders.DataSource = folders;
+			treeListFolders.ExpandAll();
+		}
+
+		/// <summary>
+		/// Virtual folders (negative ids) are virt, IMAP folders imap; local folders are typed by
+		/// the fixed names DataAccess creates them with; user-made local folders count as incoming.
+		/// </summary>
+		private static MailFolder.MailFolderType getFolderType(MailFolder folder) {
+			if (folder.FolderID < 0) return MailFolder.MailFolderType.virt;
+			if (folder.IsImap) return MailFolder.MailFolderType.imap;
+			switch (folder.FolderName) {
+				case "data":
+				case "localfolders":
+					return MailFolder.MailFolderType.none;
+				case "outbox":
+					return MailFolder.MailFolderType.outgoing;
+				case "sent":
+					return MailFolder.MailFolderType.sent;
+				case "draft":
+					return MailFolder.MailFolderType.draft;
+				case "trash":
+					return MailFolder.MailFolderType.trash;
+				default:
+					return MailFolder.MailFolderType.incoming;
+			}
+		}
+
+		private int getUnreadCount(int folderId) {
+			int count;
+			if (unreadMailsPerFolder != null && unreadMailsPerFolder.TryGetValue(folderId, out count))
+				return count;
+			return 0;
+		}
+
+		private void treeListFolders_GetStateImage(object sender, GetStateImageEventArgs e) {
+			// treeIcons holds one icon per folder type, in the order of MailFolder.MailFolderType.
+			MailFolder.MailFolderType folderType;
+			if (folderTypedict != null && folderTypedict.TryGetValue((int)e.Node.GetValue("FolderID"), out folderType))
+				e.NodeImageIndex = (int)folderType;
+		}
+
+		private void treeListFolders_NodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e) {
+			// Folders with unread mails are drawn bold.
+			if (getUnreadCount((int)e.Node.GetValue("FolderID")) > 0)
+				e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+		}
+
+		private void treeListFolders_GetNodeDisplayValue(object sender, GetNodeDisplayValueEventArgs e) {
+			// The unread count follows the folder name, e.g. "Inbox (3)".
+			int unread = getUnreadCount((int)e.Node.GetValue("FolderID"));
+			if (e.Column.FieldName == "DisplayName" && unread > 0)
+				e.Value = string.Format("{0} ({1})", e.Value, unread);
+		}
+
+		private void treeListFolders_NodeCollapsedOrExpanded(object sender, NodeEventArgs e) {
+			if (userLocalConfig != null && userLocalConfig.MailFolderState != null)
+				userLocalConfig.MailFolderState.SaveState();
+		}
+
+		private void treeListFolders_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e) {
+			if (ignoreFocusedChangedEvent)
+				return;
+			this.Cursor = Cursors.WaitCursor;
+			try {
+				timer.Stop();
+				prevFocusedEmailId = -1;
+				mailView.ClearView(true);
+				RefreshDataSource(false);
+
+				// The ribbon offers Restore and Clear Trash only in a trash folder.
+				MailFolder folder = DataHandling.getFolderById(CurrentFolderId);
+				if (MenuLayoutChanged != null)
+					MenuLayoutChanged(this, new MenuLayoutChangedArgs(CommonViewFunctions.IsTrashFolder(CurrentFolderId), folder != null && folder.IsImap));
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::Tree_FocusedNodeChanged: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+			finally {
+				this.Cursor = Cursors.Default;
+				report = null;
+			}
+		}
+
+		private void treeListFolders_CalcNodeDragImageIndex(object sender, CalcNodeDragImageIndexEventArgs e) {
+			// Mails are dropped onto a folder, never between folders, so no insert marker is shown.
+			e.ImageIndex = -1;
+		}
+
+		private void treeListFolders_DragDrop(object sender, DragEventArgs e) {
+			try {
+				TreeList listFolders = sender as TreeList;
+				TreeListHitInfo info = listFolders.CalcHitInfo(listFolders.PointToClient(new Point(e.X, e.Y)));
+				// DragOver has already refused the folders the mails may not go to.
+				if (info.Node == null || e.Effect == DragDropEffects.None)
+					return;
+				moveMails((int)info.Node.GetValue("FolderID"));
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::Tree_DragDrop: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		private void splitContainerTreeAndList_SplitterPositionChanged(object sender, EventArgs e) {
+			if (userLocalConfig != null)
+				userLocalConfig.EmailTreeWidth = splitContainerTreeAndList.SplitterPosition;
+		}
+
+		private void splitContainerListAndContent_SplitterPositionChanged(object sender, EventArgs e) {
+			// The position of the preview splitter is not kept in the settings.
+		}
 		#endregion
+
+		#region Grid Data
+		/// <summary>
+		/// Loads the first 300 mails of the focused folder with the current search. With
+		/// keepFocusedRow the focus stays at the same row position; otherwise the first row is
+		/// focused.
+		/// </summary>
+		private void RefreshDataSource(bool keepFocusedRow) {
+			int folderId = CurrentFolderId;
+			MailFolder folder = DataHandling.getFolderById(folderId);
+			// A folder id with no stored folder is virtual and lists incoming mail.
+			bool isIncoming = folder == null || folder.IsIncoming;
+			int focusedRowHandle = CurrentGridView.FocusedRowHandle;
+
+			DataSet mails = EmailApp.Instance.DataAccess.GetMails(folderId, 300, CurrentSearchOptions, isIncoming, false);
+			currentBatchCount = 1;
+
+			ignoreFocusedChangedEvent = true;
+			dtSource = mails.Tables["EMAIL"];
+			gridControlMails.DataSource = dtSource;
+			ignoreFocusedChangedEvent = false;
+
+			restoreRowHandle(keepFocusedRow ? focusedRowHandle : 0, false);
+		}
+
+		/// <summary>
+		/// Shows the focused row in the mail view.
+		/// </summary>
+		private void loadFocusedRow() {
+			// As in gridView_FocusedRowChanged, the mark-as-read time starts again for the row.
+			timer.Stop();
+			DataRowView row = CurrentGridView.GetRow(CurrentGridView.FocusedRowHandle) as DataRowView;
+			prevFocusedEmailId = row == null ? -1 : (int)row["EMAILID"];
+			startMailHandler(row);
+			timer.Start();
+		}
+
+		/// <summary>
+		/// Fills the Move menu with the folders the selected mails may go to, by the same rules as
+		/// dragging them onto the tree.
+		/// </summary>
+		private void LoadFolders() {
+			popupMenuFolders.ItemLinks.Clear();
+
+			int currentFolderId = CurrentFolderId;
+			MailFolder.MailFolderType currentFolderType = folderTypedict[currentFolderId];
+			if (currentFolderType == MailFolder.MailFolderType.outgoing || currentFolderId == -99)
+				return;
+
+			MailFolder currentFolder = DataHandling.getFolderById(currentFolderId);
+			foreach (MailFolder folder in DataHandling.getAllFolders(false)) {
+				if (folder.FolderID == currentFolderId)
+					continue;
+				MailFolder.MailFolderType folderType = folderTypedict[folder.FolderID];
+				bool localTarget = folderType != MailFolder.MailFolderType.none && folderType != MailFolder.MailFolderType.outgoing
+					&& folderType != MailFolder.MailFolderType.imap && folderType != MailFolder.MailFolderType.virt;
+
+				bool allowed;
+				if (currentFolder == null)
+					allowed = currentFolderId == -98 && localTarget;
+				else if (currentFolder.IsImap)
+					allowed = folderType == MailFolder.MailFolderType.imap && folder.AccountID == currentFolder.AccountID && !folder.DisplayName.Contains("@");
+				else
+					allowed = localTarget;
+				if (!allowed)
+					continue;
+
+				BarButtonItem folderItem = new BarButtonItem(theRibbon, folder.DisplayName);
+				// moveToFolderItem_ItemPress reads the target folder id from Tag.
+				folderItem.Tag = folder.FolderID;
+				folderItem.ItemPress += new ItemClickEventHandler(moveToFolderItem_ItemPress);
+				popupMenuFolders.ItemLinks.Add(folderItem);
+			}
+		}
+
+		private Image getStatusImage(int statusval) {
+			if (statusval == (int)Email.statuses.answered)
+				return MailRes.answeredmarker;
+			if (statusval == (int)Email.statuses.resend)
+				return MailRes.resendmarker;
+			return MailRes.email_icon_read;
+		}
+
+		/// <summary>
+		/// DATEGROUPING holds the name of an Email.DateGroups value; the group row shows its label.
+		/// </summary>
+		private string getStringFormGroup(string dateGroup) {
+			switch (dateGroup) {
+				case "a_today": return Strings.GROUP_TODAY;
+				case "b_yesterday": return Strings.GROUP_YESTERDAY;
+				case "m_saturday": return Strings.GROUP_SATURDAY;
+				case "c_friday": return Strings.GROUP_FRIDAY;
+				case "d_thursday": return Strings.GROUP_THURSDAY;
+				case "e_wednesday": return Strings.GROUP_WEDNESDAY;
+				case "f_tuesday": return Strings.GROUP_TUESDAY;
+				case "g_monday": return Strings.GROUP_MONDAY;
+				case "h_sunday": return Strings.GROUP_SUNDAY;
+				case "i_lastweek": return Strings.GROUP_LASTWEEK;
+				case "j_last2weeks": return Strings.GROUP_TWOWEEKS;
+				case "k_last3weeks": return Strings.GROUP_THREEWEEKS;
+				default: return Strings.GROUP_OLD;
+			}
+		}
+
+		/// <summary>
+		/// Drafts and mails of the outbox open in the compose window; all others read-only.
+		/// </summary>
+		private void ProcessDoubleClick() {
+			Email mail = FocusedEmail;
+			if (mail == null || SelectedRows.Count > 1)
+				return;
+			if (CurrentFolderId < 0) {
+				ShowMailFormReadOnly(mail);
+				return;
+			}
+			if (folderTypedict[CurrentFolderId] == MailFolder.MailFolderType.outgoing
+				|| mail.FolderId == DataHandling.getDraftIdOfAccount(CurrentAccount))
+				ShowMailForm(MailDetail.Actions.Resume);
+			else
+				ShowMailFormReadOnly(mail);
+		}
+
+		private void timer_Tick(object sender, EventArgs e) {
+			try {
+				// The focused mail counts as read once it has been shown for EmailMarkAsReadTime.
+				timer.Stop();
+				DataRowView row = FocusedRow;
+				if (row != null && (string)row["UNREAD"] == "1") {
+					MarkAsRead(row);
+					row["UNREAD"] = "0";
+					RefreshList();
+				}
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::Timer_Tick: " + x.ToString(), Tracer.MessageTypes.Debug);
+			}
+		}
+		#endregion
+
+		#region Search
+		private void buttonEditSearch_EditValueChanged(object sender, EventArgs e) {
+			// Each edit restarts the timer, so the search runs once typing pauses.
+			timerSearch.Stop();
+			ButtonEdit searchEdit = sender as ButtonEdit;
+			currentSearchString = string.IsNullOrEmpty(searchEdit.Text) ? null : searchEdit.Text;
+			if (currentSearchString == null)
+				HideSearchoptionsPopup();
+			else
+				ShowSearchoptionsPopup();
+			timerSearch.Start();
+		}
+
+		private void buttonEditSearch_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e) {
+			if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete) {
+				(sender as ButtonEdit).Text = null;
+				HideSearchoptionsPopup();
+			}
+		}
+
+		private void ShowSearchoptionsPopup() {
+			if (!popupControlSearchoptions.Visible) {
+				popupControlSearchoptions.Top = 0;
+				popupControlSearchoptions.Left = 0;
+				popupControlSearchoptions.Width = gridControlMails.Width;
+				popupControlSearchoptions.Show();
+				popupControlSearchoptions.BringToFront();
+			}
+		}
+
+		private void HideSearchoptionsPopup() {
+			if (popupControlSearchoptions.Visible)
+				popupControlSearchoptions.Hide();
+		}
+
+		private void chkSearchOptions_CheckedChanged(object sender, EventArgs e) {
+			try {
+				RefreshDataSource(false);
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::SearchOption_CheckedChanged: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		private void timerSearch_Tick(object sender, EventArgs e) {
+			try {
+				// One search per pause in typing.
+				timerSearch.Stop();
+				RefreshDataSource(false);
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::timerSearch_Tick: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+		#endregion
+
+		#region Workers
+		private void MailHandler_DoWork(object sender, DoWorkEventArgs e) {
+			MailMessageEventArgs result = new MailMessageEventArgs(null);
+			// Only the row pushed last is loaded; rows pushed while loading make the loop run
+			// again, so quick clicking through the list loads only the mail finally focused.
+			while (EmailApp.Instance.rowStack.Count > 0) {
+				DataRowView row;
+				lock (EmailApp.Instance.rowStack) {
+					row = EmailApp.Instance.rowStack.Pop();
+					EmailApp.Instance.rowStack.Clear();
+				}
+				bool waitForAttachments;
+				Rebex.Mail.MailMessage message = loadImapMailMessage(row, out waitForAttachments);
+				result = new MailMessageEventArgs(message);
+				result.EmailId = (int)row["EMAILID"];
+				result.FolderId = (int)row["FOLDERID"];
+				result.WaitForAttachments = waitForAttachments;
+			}
+			e.Result = result;
+		}
+
+		private void MailHandler_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+			try {
+				if (e.Error != null)
+					throw e.Error;
+				MailMessageEventArgs res = (MailMessageEventArgs)e.Result;
+				// A mail that arrives after the user left its folder is not shown.
+				if (res.Msg == null || (CurrentFolderId != res.FolderId && CurrentFolderId >= 0))
+					mailView.ClearView(true);
+				else if (res.WaitForAttachments)
+					mailView.ViewMail_WaitingForAttachments(res.Msg, res.EmailId);
+				else
+					mailView.ViewMail(res.Msg, res.EmailId);
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::MailHandler_Completed: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		/// <summary>
+		/// A cached message is read from disk. A message with attachments that is not cached yet
+		/// is shown at once from its envelope and bodies, and queued for ImapMessageSaver, which
+		/// downloads it whole.
+		/// </summary>
+		private Rebex.Mail.MailMessage loadImapMailMessage(DataRowView row, out bool waitForAttachments) {
+			waitForAttachments = false;
+			MailAccount account = getCurrentAccount((int)row["ACCOUNTID"]);
+			string fileName = (string)row["FILENAME"];
+			string filePath = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress), fileName);
+			if (File.Exists(filePath))
+				return CommonViewFunctions.LoadImapMailMessage(row, account);
+
+			MailFolder folder = DataHandling.getFolderById((int)row["FOLDERID"]);
+			string serverId = (string)row["EMAILIDSERVER"];
+			Rebex.Net.ImapMessageInfo info;
+			using (Rebex.Net.Imap imap = ImapPool.Instance.GetConnection(account)) {
+				imap.SelectFolder(folder.FolderName);
+				info = imap.GetMessageInfo(serverId, Rebex.Net.ImapListFields.Standard);
+			}
+			if (!info.HasAttachment)
+				return CommonViewFunctions.LoadImapMailMessage(row, account);
+
+			Rebex.Mail.MailMessage partialMessage = new Rebex.Mail.MailMessage();
+			partialMessage.From = info.From;
+			partialMessage.To = info.To;
+			partialMessage.CC = info.CC;
+			partialMessage.Date = info.Date;
+			partialMessage.Subject = info.Subject;
+			partialMessage.BodyText = info.BodyText;
+			partialMessage.BodyHtml = info.BodyHtml;
+
+			ImapMessageSaverItem item = new ImapMessageSaverItem(serverId, fileName, folder.FolderName, account, (int)row["EMAILID"]);
+			item.FolderId = folder.FolderID;
+			lock (imapMessagesToDownload)
+				imapMessagesToDownload.Push(item);
+			if (!ImapMessageSaver.IsBusy)
+				ImapMessageSaver.RunWorkerAsync();
+			waitForAttachments = true;
+			return partialMessage;
+		}
+
+		/// <summary>
+		/// Downloads the queued messages whole into the account's mail folder and raises
+		/// AttachmentsLoaded for each, so the mail view can show its attachments.
+		/// </summary>
+		private void ImapMessageSaver_DoWork(object sender, DoWorkEventArgs e) {
+			try {
+				while (imapMessagesToDownload.Count > 0 && !ImapMessageSaver.CancellationPending) {
+					ImapMessageSaverItem item;
+					lock (imapMessagesToDownload)
+						item = imapMessagesToDownload.Pop();
+					string targetFile = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, item.Account.MailAddress), item.Filename);
+					Rebex.Mail.MailMessage message;
+					using (Rebex.Net.Imap imap = ImapPool.Instance.GetConnection(item.Account)) {
+						imap.SelectFolder(item.FolderName);
+						message = imap.GetMailMessage(item.MessageId);
+					}
+					message.Save(targetFile);
+
+					MailMessageEventArgs args = new MailMessageEventArgs(message);
+					args.EmailId = item.EmailId;
+					args.FolderId = item.FolderId;
+					if (AttachmentsLoaded != null)
+						AttachmentsLoaded(this, args);
+				}
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::ImapMessageSaver_DoWork: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		private void MailFetcher_DoWork(object sender, DoWorkEventArgs e) {
+			try {
+				MailFolder folder = DataHandling.getFolderById(CurrentFolderId);
+				bool isIncoming = folder == null || folder.IsIncoming;
+				// The batches already loaded are skipped; the merge happens in ProgressChanged, on
+				// the UI thread that owns dtSource.
+				ds = EmailApp.Instance.DataAccess.GetTheFollowingMails(CurrentFolderId, 300, CurrentSearchOptions, isIncoming, currentBatchCount * 300, false);
+				if (ds.Tables["EMAIL"].Rows.Count > 0)
+					MailFetcher.ReportProgress(0);
+				currentBatchCount++;
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::MailFetcher_DoWork: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		private void MailFetcher_ProgressChanged(object sender, ProgressChangedEventArgs e) {
+			if (ds != null && dtSource != null) {
+				dtSource.Merge(ds.Tables["EMAIL"]);
+				if (MoreMailsAvailable != null)
+					MoreMailsAvailable(this, EventArgs.Empty);
+			}
+		}
+
+		private void MailFetcher_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+			isLoading = false;
+		}
+		#endregion
+
+		#region Own events
+		private void TreeView_ShowMessageRequested(object sender, MailMessageEventArgs e) {
+			if (InvokeRequired) {
+				Invoke(new EventHandler<MailMessageEventArgs>(TreeView_ShowMessageRequested), sender, e);
+				return;
+			}
+			if (e.Msg == null)
+				mailView.ClearView(true);
+			else
+				mailView.ViewMail(e.Msg, e.EmailId);
+		}
+
+		private void TreeView_AttachmentsLoaded(object sender, MailMessageEventArgs e) {
+			if (InvokeRequired) {
+				Invoke(new EventHandler<MailMessageEventArgs>(TreeView_AttachmentsLoaded), sender, e);
+				return;
+			}
+			mailView.RefreshAttachments(e.Msg, e.EmailId);
+		}
+
+		private void TreeView_MoreMailsAvailable(object sender, EventArgs e) {
+			gridControlMails.RefreshDataSource();
+		}
+
+		private void TreeView_UnreadDictionaryRefreshNeeded(object sender, EventArgs e) {
+			if (InvokeRequired) {
+				Invoke(new EventHandler(TreeView_UnreadDictionaryRefreshNeeded), sender, e);
+				return;
+			}
+			RefreshList();
+		}
+
+		private void mailView_CreateContact(object sender, global::BLL.ModuleBase.StringDataEventArgs e) {
+			if (CreateContact != null)
+				CreateContact(this, e);
+		}
+
+		private void mailView_EmailAddressClicked(object sender, global::BLL.ModuleBase.StringDataEventArgs e) {
+			try {
+				ShowMailForm(e.Data);
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::MailView_EmailAddressClicked: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		private void mailView_PrintAsTextRequested(object sender, EventArgs e) {
+			try {
+				printAsText();
+			}
+			catch (Exception x) {
+				Tracer.Instance.WriteLine("EmailModule::TreeView::MailView_PrintAsText: " + x.ToString(), Tracer.MessageTypes.Exception);
+			}
+		}
+
+		private void mailView_SaveAsEmlRequested(object sender, EventArgs e) {
+			SaveMail_EML_Click();
+		}
+
+		private void mailView_SaveAsHtmlRequested(object sender, EventArgs e) {
+			SaveMail_HTML_Click();
+		}
+		#endregion
+
+		#endregion
+
+		/// <summary>
+		/// One IMAP message queued for ImapMessageSaver.
+		/// </summary>
+		private class ImapMessageSaverItem {
+			public int EmailId { get; set; }
+			public int FolderId { get; set; }
+			public string MessageId { get; set; }
+			public string Filename { get; set; }
+			public string FolderName { get; set; }
+			public MailAccount Account { get; set; }
+
+			public ImapMessageSaverItem(string messageId, string filename, string foldername, MailAccount account, int emailId) {
+				MessageId = messageId;
+				Filename = filename;
+				FolderName = foldername;
+				Account = account;
+				EmailId = emailId;
+			}
+		}
 	}
 }

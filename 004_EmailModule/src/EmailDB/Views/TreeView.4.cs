@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
@@ -956,5 +957,441 @@ namespace EmailModule.EmailDB.Views
             IOMaster.deleteMails(mails);
         }
         #endregion
+
+        #region IEmailModuleView Members
+        public void InitializeView(DevExpress.XtraBars.Ribbon.RibbonBarManager ribbon, global::BLL.Config.UserLocalConfig config)
+        {
+            theRibbon = ribbon;
+            userLocalConfig = config;
+            initializeMenues();
+
+            // The focused mail is marked read after EmailMarkAsReadTime ms; a negative time never.
+            if (timer == null)
+            {
+                timer = new Timer();
+                timer.Tick += new EventHandler(timer_Tick);
+            }
+            timer.Interval = userLocalConfig.EmailMarkAsReadTime < 0 ? int.MaxValue : Math.Max(1, userLocalConfig.EmailMarkAsReadTime);
+
+            if (userLocalConfig.EmailTreeWidth > 0)
+                splitContainerTreeAndList.SplitterPosition = userLocalConfig.EmailTreeWidth;
+            setPreviewLayout();
+
+            // Received mail shows in the list without a folder change.
+            Networking.Networking.Instance.NewMailsLoaded -= Networking_NewMailsLoaded;
+            Networking.Networking.Instance.NewMailsLoaded += Networking_NewMailsLoaded;
+            Networking.Networking.Instance.NewMailLoaded -= Networking_NewMailLoaded;
+            Networking.Networking.Instance.NewMailLoaded += Networking_NewMailLoaded;
+        }
+
+        private void Networking_NewMailsLoaded(object sender, BLLEmailListEventArgs e)
+        {
+            newMailsArrived(e.Emails);
+        }
+
+        private void Networking_NewMailLoaded(object sender, BLLEmailEventArgs e)
+        {
+            newMailsArrived(new Email[] { e.Email });
+        }
+
+        /// <summary>
+        /// Reloads the list when a new mail belongs to the folder shown (any mail for the virtual
+        /// folders), and the unread counts in every case.
+        /// </summary>
+        private void newMailsArrived(IEnumerable<Email> mails)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<IEnumerable<Email>>(newMailsArrived), mails);
+                return;
+            }
+            try
+            {
+                int folderId = CurrentFolderId;
+                if (folderId < 0 || mails.Any(m => m.FolderId == folderId))
+                    RefreshDataSource(true);
+                RefreshList();
+            }
+            catch (Exception ex)
+            {
+                Tracer.Instance.WriteLine("EmailModule::TreeView::NewMailsLoaded: " + ex.ToString(), Tracer.MessageTypes.Error);
+            }
+        }
+
+        /// <summary>
+        /// Shows the folders and focuses the local inbox, which loads its mails.
+        /// </summary>
+        public void LoadData()
+        {
+            ignoreFocusedChangedEvent = true;
+            LoadTreeDataSource();
+            ignoreFocusedChangedEvent = false;
+
+            MailFolder inbox = DataHandling.getLocalPopFolder("inbox");
+            TreeListNode node = inbox == null ? null : treeListFolders.FindNodeByKeyID(inbox.FolderID);
+            if (node != null && treeListFolders.FocusedNode != node)
+                treeListFolders.SetFocusedNode(node);
+            else
+                treeListFolders_FocusedNodeChanged(treeListFolders, null);
+        }
+
+        public void BringItToFront()
+        {
+            base.BringToFront();
+        }
+
+        public void InitializeGUI()
+        {
+        }
+
+        /// <summary>
+        /// Re-reads the unread counts of the folders and redraws tree and grid.
+        /// </summary>
+        public void RefreshList()
+        {
+            unreadMailsPerFolder = DataHandling.GetUnreadFolderDict();
+            // The folder stays the same, so its mails are not loaded again.
+            ignoreFocusedChangedEvent = true;
+            treeListFolders.RefreshDataSource();
+            ignoreFocusedChangedEvent = false;
+            gridControlMails.RefreshDataSource();
+        }
+
+        public void ChangeLoadingStatus(bool isLoading)
+        {
+        }
+
+        public void AfterViewChanged()
+        {
+            treeListFolders.ExpandAll();
+            userLocalConfig.MailFolderState = new global::BLL.Config.EmailTreeListViewState(treeListFolders);
+            userLocalConfig.MailFolderState.SaveState();
+        }
+
+        public void UnloadView()
+        {
+            Networking.Networking.Instance.NewMailsLoaded -= Networking_NewMailsLoaded;
+            Networking.Networking.Instance.NewMailLoaded -= Networking_NewMailLoaded;
+            if (timer != null)
+                timer.Stop();
+            if (ImapMessageSaver.IsBusy)
+                ImapMessageSaver.CancelAsync();
+        }
+
+        public void TodayNewMail()
+        {
+            NewMail_Click(false);
+        }
+
+        public void TodayOpenMail(int id)
+        {
+            ShowMailFormReadOnly(DataHandling.getEmailById(id));
+        }
+
+        public void TodayReplyMail(int id)
+        {
+            ShowMailForm(DataHandling.getEmailById(id), MailDetail.Actions.Reply);
+        }
+
+        public void TodayForwardMail(int id)
+        {
+            ShowMailForm(DataHandling.getEmailById(id), MailDetail.Actions.Forward);
+        }
+
+        public void TodayMarkAsRead(int id)
+        {
+            MarkAsRead(DataHandling.getEmailById(id));
+            RefreshList();
+        }
+
+        public void TodayMarkAsUnRead(int id)
+        {
+            MarkAsUnRead(DataHandling.getEmailById(id));
+            RefreshList();
+        }
+
+        public void TodayDeleteMail(int id)
+        {
+            deleteMails(DataHandling.getEmailById(id));
+        }
+
+        public void ExternalCreateMail(string recipients)
+        {
+            ShowMailForm(recipients);
+        }
+
+        public void ExternalOpenEmlFile(string emlFilepath)
+        {
+            ShowMailFormReadOnly(emlFilepath);
+        }
+
+        public void ExternalOpenEmailEditor(string to, string cc, string bcc, string subject, string body)
+        {
+            ShowMailForm(to, cc, bcc, subject, body, true);
+        }
+        #endregion
+
+        #region Preview layout
+        public void ListViewModeNoPreview_Click()
+        {
+            userLocalConfig.EmailSplitPanelOff = true;
+            setPreviewLayout();
+        }
+
+        public void ListViewModePreviewRight_Click()
+        {
+            userLocalConfig.EmailSplitPanelOff = false;
+            userLocalConfig.EmailSplitPanelDirectionHorz = true;
+            setPreviewLayout();
+        }
+
+        public void ListViewModePreviewBottom_Click()
+        {
+            userLocalConfig.EmailSplitPanelOff = false;
+            userLocalConfig.EmailSplitPanelDirectionHorz = false;
+            setPreviewLayout();
+        }
+
+        /// <summary>
+        /// Preview right shows the two-line vertical grid layout beside the mail view; preview
+        /// bottom the column layout above it; with the preview off only the list is shown.
+        /// </summary>
+        private void setPreviewLayout()
+        {
+            bool right = userLocalConfig.EmailSplitPanelDirectionHorz && !userLocalConfig.EmailSplitPanelOff;
+            splitContainerListAndContent.Horizontal = right;
+            splitContainerListAndContent.Panel2.Visible = !userLocalConfig.EmailSplitPanelOff;
+            gridControlMails.MainView = right ? gridViewVert : gridViewHorz;
+        }
+        #endregion
+
+        #region Mail forms
+        private void ShowMailForm(bool newMergeMail)
+        {
+            MailAccount account = CurrentAccount;
+            // The dummy account stands for no single account; a new mail is written from the
+            // default account then.
+            if (account.AccountId == -1111)
+                account = DataHandling.getDefaultAccount();
+            MailDetail m = new MailDetail(account, newMergeMail);
+            m.SentMail += new EventHandler<SentMailEventArgs>(newMail_SentMail);
+            m.Show();
+        }
+
+        private void ShowMailForm(MailDetail.Actions action)
+        {
+            ShowMailForm(FocusedEmail, action);
+        }
+
+        private void ShowMailForm(Email mail, MailDetail.Actions action)
+        {
+            MailAccount account = CommonViewFunctions.GetCurrentAccount(mail.AccountId);
+            MailFolder folder = DataHandling.getFolderById(mail.FolderId);
+            if (folder.IsImap)
+            {
+                // The compose window reads the original from the local cache, so an IMAP mail is
+                // downloaded there first.
+                string filename = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress), mail.Filename);
+                if (!File.Exists(filename))
+                    CommonViewFunctions.GetMailMessage(mail, account).Save(filename);
+            }
+            MailDetail m = new MailDetail(account, mail, folder, action);
+            m.SentMail += new EventHandler<SentMailEventArgs>(newMail_SentMail);
+            m.Show();
+        }
+
+        private void ShowMailForm(string preDefReceiver)
+        {
+            ShowMailForm(preDefReceiver, null, null, null, null, false);
+        }
+
+        private void ShowMailForm(string to, string cc, string bcc, string subject, string body, bool topMost)
+        {
+            MailAccount account = CurrentAccount;
+            if (account.AccountId == -1111)
+                account = DataHandling.getDefaultAccount();
+            MailDetail m = new MailDetail(account, false);
+            m.PreDefReceiver = to;
+            m.PreDefCC = cc;
+            m.PreDefBCC = bcc;
+            m.PreDefSubject = subject;
+            m.PreDefBody = body;
+            m.SentMail += new EventHandler<SentMailEventArgs>(newMail_SentMail);
+            m.Show();
+            m.TopMost = topMost;
+        }
+
+        private void ShowMailFormReadOnly(Email mail)
+        {
+            MailAccount account = CommonViewFunctions.GetCurrentAccount(mail.AccountId);
+            MailFolder folder = DataHandling.getFolderById(mail.FolderId);
+            MailMessage msg = CommonViewFunctions.GetMailMessage(mail, account);
+            showMailDetailReadOnly(new MailDetailReadOnly(account, mail, folder, msg, string.Empty));
+            MarkAsRead(mail);
+            RefreshList();
+        }
+
+        /// <summary>
+        /// An external .eml file is copied into the import folder and stored as a mail of the
+        /// imported account before it is shown.
+        /// </summary>
+        private void ShowMailFormReadOnly(string emlFilePath)
+        {
+            int accountId = DataHandling.getImportedAccountId();
+            int folderId = DataHandling.getImportedFolderId();
+            string saveFolder = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
+            Directory.CreateDirectory(saveFolder);
+            string filename = accountId + "_" + Guid.NewGuid() + ".eml";
+            string copyPath = Path.Combine(saveFolder, filename);
+
+            MailMessage msg = new MailMessage();
+            msg.Load(emlFilePath);
+            msg.Save(copyPath);
+
+            Email mail = new Email();
+            mail.ReadFromfile(copyPath, filename, accountId, folderId);
+            mail.Create(EmailApp.Instance.DataAccess, false);
+            showMailDetailReadOnly(new MailDetailReadOnly(null, mail, DataHandling.getFolderById(folderId), msg, copyPath));
+        }
+
+        private void showMailDetailReadOnly(MailDetailReadOnly dro)
+        {
+            dro.NewMailClicked += delegate(object sender, EmailEventArgs e) { ShowMailForm(e.OriginalEmail, e.Action); };
+            dro.DeleteMailClicked += delegate(object sender, EmailEventArgs e) { deleteMails(e.OriginalEmail); };
+            dro.EmailAddressClicked += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_EmailAddressClicked);
+            dro.CreateContact += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_CreateContact);
+            dro.Show();
+        }
+        #endregion
+
+        #region Trash, rules, import, print
+        private void RestoreDeleted()
+        {
+            // SelectedRows is read before DeleteSelectedRows takes the rows out of the grid.
+            CurrentGridView.BeginDataUpdate();
+            CommonViewFunctions.RestoreDeleted(SelectedRows, CurrentFolderId);
+            CurrentGridView.DeleteSelectedRows();
+            CurrentGridView.EndDataUpdate();
+            FireUnreadRefreshNeeded();
+        }
+
+        /// <summary>
+        /// Empties the trash folder on screen: an IMAP trash on the server, then locally.
+        /// </summary>
+        private void clearTrash()
+        {
+            MailAccount account = CurrentAccount;
+            if (account.IsImap)
+            {
+                int trashId = DataHandling.getTrashIdOfAccount(account);
+                if (trashId != CurrentFolderId)
+                    return;
+                List<Email> mails = DataHandling.getMailsOfFolder(trashId);
+                MailFolder trashFolder = DataHandling.getFolderById(trashId);
+                ImapHandler.DeleteMails(trashFolder, mails, account);
+                IOMaster.deleteMails(mails);
+            }
+            else
+            {
+                CommonViewFunctions.DeleteLocalTrash(account, CurrentFolderId);
+            }
+            RefreshDataSource(false);
+            FireUnreadRefreshNeeded();
+        }
+
+        private void openRulesDialog()
+        {
+            var rules = new EmailModule.Rules.Rules();
+            rules.ruleExecuted += delegate { FireUnreadRefreshNeeded(); };
+            rules.ShowDialog();
+        }
+
+        private void importFromOutlook()
+        {
+            var import = new OutlookEmailImport.OutlookImportView();
+            import.UnreadRefreshNeded += delegate { FireUnreadRefreshNeeded(); };
+            import.Show();
+        }
+
+        private void importFromEml()
+        {
+            var import = new ImportMailsView();
+            import.UnreadRefreshNeded += delegate { FireUnreadRefreshNeeded(); };
+            import.ShowDialog();
+        }
+
+        private void FireUnreadRefreshNeeded()
+        {
+            if (UnreadDictionaryRefreshNeeded != null)
+                UnreadDictionaryRefreshNeeded(this, EventArgs.Empty);
+        }
+
+        private void showPageSetup()
+        {
+            report = CommonViewFunctions.CreateReport(FocusedEmail);
+            report.ShowPageSetupDialog();
+        }
+
+        private void printAsText()
+        {
+            report = CommonViewFunctions.CreateReport(FocusedEmail);
+            report.ShowPreviewDialog();
+        }
+
+        /// <summary>
+        /// HTML mails print through the mail view, plain text ones through the text report.
+        /// </summary>
+        private void print()
+        {
+            MailMessage msg = CommonViewFunctions.GetMailMessage(FocusedEmail);
+            if (msg.HasBodyHtml)
+                mailView.Print(msg);
+            else
+                printAsText();
+        }
+        #endregion
+
+        #region Row focus
+        /// <summary>
+        /// The row handle to focus after the selected rows are removed: the first selected row,
+        /// which the row after the removed block moves into.
+        /// </summary>
+        private int saveCurrentRowHandle()
+        {
+            int selectedCount = SelectedRows.Count;
+            int handle = CurrentGridView.FocusedRowHandle;
+            return selectedCount <= 1 ? handle : handle - selectedCount + 1;
+        }
+
+        private void restoreRowHandle(int rowHandle, bool select)
+        {
+            GridView view = CurrentGridView;
+            // A handle past the end of the shrunken list goes to the last row.
+            if (rowHandle >= view.DataRowCount)
+                rowHandle = view.DataRowCount - 1;
+            if (rowHandle < 0)
+                rowHandle = view.DataRowCount > 0 ? 0 : -1;
+
+            ignoreFocusedChangedEvent = true;
+            view.FocusedRowHandle = rowHandle;
+            if (select && rowHandle >= 0)
+                view.SelectRow(rowHandle);
+            ignoreFocusedChangedEvent = false;
+
+            if (rowHandle < 0)
+                mailView.ClearView(true);
+            else
+                loadFocusedRow();
+        }
+        #endregion
+
+        private void deleteImapMailsFinally(MailAccount account, int trashFolderId, Email mail)
+        {
+            List<Email> mails = new List<Email>();
+            mails.Add(mail);
+            // The server copy goes first, so a server error leaves the local file in place.
+            ImapHandler.DeleteMails(DataHandling.getFolderById(trashFolderId), mails, account);
+            IOMaster.deleteMails(mails);
+        }
     }
 }

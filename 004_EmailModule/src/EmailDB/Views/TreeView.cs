@@ -25,6 +25,7 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraSpellChecker;
 using DevExpress.XtraRichEdit.API.Native;
+using Constants = EmailModule.EmailDB.BLL.Constants;
 
 namespace EmailModule.EmailDB.Views
 {
@@ -46,7 +47,32 @@ namespace EmailModule.EmailDB.Views
         /// <summary>
         /// Fires if a message should be shown in a MessageContentBox
         /// </summary>
-        public event EventHandler<MailMessageEventArgs> ShowMessageRequested;
+        public event EventHandler<MailMessageEventArgs> ShowMessageRequested
+        {
+            add { bo += value; }
+            remove { bo -= value; }
+        }
+
+        private EventHandler<MailMessageEventArgs> bo;
+
+        /// <summary>
+        /// Fires if the user wants a contact made from an address shown in the mail view
+        /// </summary>
+        public event EventHandler<StringDataEventArgs> CreateContact;
+
+        /// <summary>
+        /// Subscriptions go straight to mailView, which raises it for an attachment to open
+        /// </summary>
+        public event EventHandler<StringDataEventArgs> OpenAttachment
+        {
+            add { mailView.OpenAttachment += value; }
+            remove { mailView.OpenAttachment -= value; }
+        }
+
+        /// <summary>
+        /// Fires when the focused folder changes, telling whether it is a trash folder
+        /// </summary>
+        public event EventHandler<MenuLayoutChangedArgs> MenuLayoutChanged;
 
         /// <summary>
         /// Fires if a message's attachments fully loaded
@@ -77,6 +103,40 @@ namespace EmailModule.EmailDB.Views
         /// Should focus change be ignored?
         /// </summary>
         private bool ignoreFocusedChangedEvent;
+
+        /// <summary>
+        /// Id of the mail last shown, so refocusing the same row does not load it again
+        /// </summary>
+        private int prevFocusedEmailId = -1;
+
+        /// <summary>
+        /// Number of 300-mail batches loaded into the grid for the current folder
+        /// </summary>
+        private int currentBatchCount = 1;
+
+        /// <summary>
+        /// Text of the search field; null when there is no search
+        /// </summary>
+        private string currentSearchString;
+
+        public TreeView()
+        {
+            InitializeComponent();
+            // The control subscribes to its own events, so raising them from the workers runs the
+            // handlers in this class.
+            this.ShowMessageRequested += new EventHandler<MailMessageEventArgs>(TreeView_ShowMessageRequested);
+            this.AttachmentsLoaded += new EventHandler<MailMessageEventArgs>(TreeView_AttachmentsLoaded);
+            this.MoreMailsAvailable += new EventHandler(TreeView_MoreMailsAvailable);
+            this.UnreadDictionaryRefreshNeeded += new EventHandler(TreeView_UnreadDictionaryRefreshNeeded);
+
+            mailView.CreateContact += new EventHandler<StringDataEventArgs>(mailView_CreateContact);
+            mailView.EmailAddressClicked += new EventHandler<StringDataEventArgs>(mailView_EmailAddressClicked);
+            mailView.PrintAsTextRequested += new EventHandler(mailView_PrintAsTextRequested);
+            mailView.SaveAsEmlRequested += new EventHandler(mailView_SaveAsEmlRequested);
+            mailView.SaveAsHtmlRequested += new EventHandler(mailView_SaveAsHtmlRequested);
+
+            imapMessagesToDownload = new Stack<ImapMessageSaverItem>();
+        }
 
         #region ViewFocusCommand
         /// <summary>
