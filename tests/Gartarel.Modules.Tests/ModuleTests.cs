@@ -80,7 +80,7 @@ namespace Gartarel.Modules.Tests
         }
     }
 
-    public class ModuleTests : IClassFixture<ModuleFixture>
+    public partial class ModuleTests : IClassFixture<ModuleFixture>
     {
         private static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         private readonly ModuleFixture fx;

@@ -90,8 +90,9 @@ namespace Gartarel.Views
                 item.Description = memoEditDescription.Text;
                 if (task == null)
                 {
+                    // The store links a new task to the folders it names and saves it only with them.
+                    item.DesiredFolderIds = folder.OidString;
                     App.Instance.AddTask(item).Wait();
-                    App.Instance.AddTaskToFolder(item, folder).Wait();
                 }
                 else
                     App.Instance.SaveObject(item).Wait();
