@@ -101,7 +101,9 @@ namespace DevExpress.XtraNavBar
         public void LayoutChanged()
         {
             if (lockUpdate > 0) return;
-            if ((activeGroup == null || Groups.IndexOf(activeGroup) < 0) && Groups.Count > 0) activeGroup = Groups[0];
+            // A control without an active group makes its first group active, and says so.
+            NavBarGroup picked = null;
+            if ((activeGroup == null || Groups.IndexOf(activeGroup) < 0) && Groups.Count > 0) picked = activeGroup = Groups[0];
             SuspendLayout();
             foreach (Control c in new ArrayList(Controls)) if (c is Button) { Controls.Remove(c); c.Dispose(); }
             int top = 0;
@@ -128,6 +130,7 @@ namespace DevExpress.XtraNavBar
                 }
             }
             ResumeLayout();
+            if (picked != null && ActiveGroupChanged != null) ActiveGroupChanged(this, new NavBarGroupEventArgs(picked));
         }
     }
 }

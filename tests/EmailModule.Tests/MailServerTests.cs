@@ -15,6 +15,7 @@ using EmailModule.EmailDB.Views;
 using EmailModule.Networking;
 using Rebex.Net;
 using Xunit;
+using static EmailModule.Tests.MailTestSetup;
 
 namespace EmailModule.Tests
 {
@@ -33,25 +34,9 @@ namespace EmailModule.Tests
         {
             DataAccess store = NewStore();
             MailAccount account = NewAccount(store);
-            string dataRoot = EmailApp.Instance.MailDataRoot;
 
             string subject = "mnet test " + Guid.NewGuid().ToString("N");
-            string dir = Path.Combine(dataRoot, account.MailAddress);
-            File.WriteAllText(Path.Combine(dir, "out1.eml"),
-                "From: mailtest@localhost\r\nTo: mailtest@localhost\r\nSubject: " + subject +
-                "\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\nMessage-ID: <" + Guid.NewGuid().ToString("N") + "@localhost>\r\n\r\nhello\r\n");
-
-            Email mail = new Email();
-            mail.AccountId = account.AccountId;
-            mail.FolderId = store.GetIdOfStaticFolder("outbox");
-            mail.From = new EmailAddressField("mailtest@localhost");
-            mail.To = new EmailAddressField("mailtest@localhost");
-            mail.Subject = subject;
-            mail.Date = DateTime.Now;
-            mail.Filename = "out1.eml";
-            mail.Preview = "hello";
-            mail.EmailIdServer = "";
-            Assert.True(mail.Create(store, false) > 0);
+            StoreMail(store, account, "outbox", subject, "hello");
 
             MailSender sender = new MailSender();
             string error = null;
@@ -88,9 +73,8 @@ namespace EmailModule.Tests
         [Fact]
         public void ImapLoaderStoresNewMailFromServer()
         {
-            string subject = PutIntoMailbox("mnet load");
-
             DataAccess store = NewStore();
+            string subject = PutIntoMailbox("mnet load");
             MailAccount account = NewAccount(store);
             MailFolder inbox = new MailFolder();
             inbox.FolderName = "inbox";
@@ -116,13 +100,42 @@ namespace EmailModule.Tests
         [Fact]
         public void PopLoaderStoresNewMailInInbox()
         {
-            string subject = PutIntoMailbox("mpop load");
             DataAccess store = NewStore();
+            string subject = PutIntoMailbox("mpop load");
             MailAccount account = NewAccount(store, false);
 
             Email found = ReceiveByPop(account, store.GetIdOfStaticFolder("inbox"), subject);
             Assert.Equal(subject, found.Subject);
             Assert.True(File.Exists(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress, found.Filename)));
+        }
+
+        /// <summary>
+        /// A received mail opened through the module (by id, as the Agenda does; the view opens it
+        /// as on a double click) shows in the read window with its subject, sender, text and
+        /// attachments, and is then read.
+        /// </summary>
+        [Fact]
+        public void ReceivedMailOpensInReadWindow()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            string subject = PutIntoMailbox("mread", "MIME-Version: 1.0\nContent-Type: " + Figures + "\n\n" + FiguresBody);
+            Email received = ReceiveByPop(account, store.GetIdOfStaticFolder("inbox"), subject);
+
+            using (ModuleEmail module = LoadModule())
+            {
+                module.OpenMail(received.EmailId);
+                using (MailDetailReadOnly window = Application.OpenForms.OfType<MailDetailReadOnly>().Single())
+                {
+                    MailView shown = Field<MailView>(window, "mailView1");
+                    Assert.Equal(subject, Field<Label>(shown, "lblSubject").Text);
+                    Assert.Contains("mailtest@localhost", Field<LinkLabel>(shown, "lblFrom").Text);
+                    Assert.Contains("see the figures", Field<TextBox>(shown, "txtBody").Text);
+                    Assert.Equal(new[] { "figures.txt" }, Field<ListView>(shown, "listAttachments").Items.Cast<ListViewItem>().Select(i => i.Text));
+                }
+            }
+            Assert.False(DataHandling.getEmailById(received.EmailId).Unread);
         }
 
         /// <summary>
@@ -132,9 +145,9 @@ namespace EmailModule.Tests
         [Fact]
         public void RuleMovesMatchingReceivedMailToFolder()
         {
+            DataAccess store = NewStore();
             string other = PutIntoMailbox("mrule other");
             string subject = PutIntoMailbox("mrule invoice");
-            DataAccess store = NewStore();
             MailAccount account = NewAccount(store, false);
             MailFolder target = new MailFolder { FolderName = "invoices", DisplayName = "invoices", IsImap = false, AccountID = -1,
                 ParentFolderID = store.GetIdOfStaticFolder("inbox"), IsIncoming = true };
@@ -302,16 +315,6 @@ namespace EmailModule.Tests
             }
         }
 
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
-        }
-
-        private static void Call(object target, string name, params object[] args)
-        {
-            target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-        }
-
         private static int Id(object comboObject)
         {
             return (int)comboObject.GetType().GetProperty("Id").GetValue(comboObject);
@@ -327,12 +330,12 @@ namespace EmailModule.Tests
             return found;
         }
 
-        /// <summary>Delivers a mail with a fresh subject into the test mailbox through the local MTA.</summary>
-        private static string PutIntoMailbox(string prefix)
+        /// <summary>Delivers a mail with a fresh subject (then the given headers and text) into the test mailbox through the local MTA.</summary>
+        private static string PutIntoMailbox(string prefix, string rest = "\nhello\n")
         {
             string subject = prefix + " " + Guid.NewGuid().ToString("N");
             Process sendmail = Process.Start(new ProcessStartInfo("/usr/sbin/sendmail", "-odi -t") { RedirectStandardInput = true, UseShellExecute = false });
-            sendmail.StandardInput.Write("From: mailtest@localhost\nTo: mailtest@localhost\nSubject: " + subject + "\n\nhello\n");
+            sendmail.StandardInput.Write("From: mailtest@localhost\nTo: mailtest@localhost\nSubject: " + subject + "\n" + rest);
             sendmail.StandardInput.Close();
             sendmail.WaitForExit();
             return subject;
@@ -354,52 +357,6 @@ namespace EmailModule.Tests
             System.Data.DataRow row = store.GetMails(folderId, 500, new SearchOptions(false, false, true, false, subject), true, true)
                 .Tables["EMAIL"].Rows.Cast<System.Data.DataRow>().SingleOrDefault();
             return row == null ? null : new Email(row);
-        }
-
-        private static MailAccount NewAccount(DataAccess store, bool isImap = true)
-        {
-            MailAccount account = new MailAccount();
-            account.AccountName = "local";
-            account.MailAddress = "mailtest@localhost";
-            account.OutServer = "localhost";
-            account.OutPort = 25;
-            account.OutSecure = false;
-            account.OutNeedsAuth = false;
-            account.InServer = "localhost";
-            account.InPort = isImap ? 143 : 110;
-            account.InSecure = false;
-            account.InUser = "mailtest";
-            account.InPass = "mailtest";
-            account.IsImap = isImap;
-            account.PopLeaveOnServer = true;
-            account.AccountId = account.Create(store, EmailApp.Instance.MailDataRoot, false);
-            Directory.CreateDirectory(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress));
-            return account;
-        }
-
-        private static DataAccess NewStore()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "mailnet-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Process.Start("chmod", "777 " + dir).WaitForExit();
-            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
-            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
-            DataAccess store = new DataAccess("test", dir);
-
-            // The module reaches its store through EmailApp.Instance, which the program builds after
-            // a login; the test hands it this store instead.
-            EmailApp app = (EmailApp)Activator.CreateInstance(typeof(EmailApp), true);
-            typeof(EmailApp).GetField("userId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(app, "mnet-" + Guid.NewGuid().ToString("N"));
-            typeof(EmailApp).GetField("dataAccess", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(app, store);
-            typeof(EmailApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
-            // Account ids start again at 1 in each new store, and a pooled POP3 session keeps the
-            // mailbox as it was at its login (and dovecot keeps the mbox locked against delivery):
-            // a new store starts with new pools, as a new run would.
-            foreach (PopEx pop in (List<PopEx>)typeof(PopPool).GetField("m_Pool", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PopPool.Instance))
-                pop.Disconnect();
-            typeof(PopPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(ImapPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            return store;
         }
     }
 }

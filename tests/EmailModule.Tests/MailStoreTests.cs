@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using EmailModule.EmailDB.BLL;
@@ -18,15 +17,7 @@ namespace EmailModule.Tests
         [Fact]
         public void StoreCreatesDatabaseAndFindsStoredMail()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "mailstore-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            // The server process (user firebird) writes the database file into this folder.
-            Process.Start("chmod", "777 " + dir).WaitForExit();
-            // The code looks for fbserver/firebird.conf beside the program (here the test host);
-            // the port it falls back to is taken from the copy beside this assembly.
-            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
-            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
-
+            string dir = MailTestSetup.NewDir("mailstore");
             DataAccess store = new DataAccess("test", dir);
             Assert.True(File.Exists(Path.Combine(dir, "PIMEROMAILDB.fdb")));
 

@@ -238,6 +238,46 @@ namespace EmailModule.EmailDB
 		}
 		#endregion
 
+		#region Folder tree
+		/// <summary>
+		/// The folders of the tree views, the virtual ones included, and each folder's type by id.
+		/// </summary>
+		internal static List<MailFolder> GetTreeFolders(out Dictionary<int, MailFolder.MailFolderType> folderTypes)
+		{
+			List<MailFolder> folders = DataHandling.getAllFolders(true);
+			folderTypes = new Dictionary<int, MailFolder.MailFolderType>();
+			foreach (MailFolder folder in folders)
+				folderTypes[folder.FolderID] = getFolderType(folder);
+			return folders;
+		}
+
+		/// <summary>
+		/// Virtual folders (negative ids) are virt, IMAP folders imap; local folders are typed by
+		/// the fixed names DataAccess creates them with; user-made local folders count as incoming.
+		/// </summary>
+		private static MailFolder.MailFolderType getFolderType(MailFolder folder)
+		{
+			if (folder.FolderID < 0) return MailFolder.MailFolderType.virt;
+			if (folder.IsImap) return MailFolder.MailFolderType.imap;
+			switch (folder.FolderName)
+			{
+				case "data":
+				case "localfolders":
+					return MailFolder.MailFolderType.none;
+				case "outbox":
+					return MailFolder.MailFolderType.outgoing;
+				case "sent":
+					return MailFolder.MailFolderType.sent;
+				case "draft":
+					return MailFolder.MailFolderType.draft;
+				case "trash":
+					return MailFolder.MailFolderType.trash;
+				default:
+					return MailFolder.MailFolderType.incoming;
+			}
+		}
+		#endregion
+
 		#region ForManager
 		// methodes are for handling single and multiple mails
 		// used by mailview and treeview
@@ -707,6 +747,62 @@ namespace EmailModule.EmailDB
 				}
 			}
 			return msg;
+		}
+
+		/// <summary>
+		/// An IMAP mail with attachments that is not cached yet: the message built from its header
+		/// and bodies, shown at once while the whole message is downloaded, and the folder it is
+		/// in. Null for any other mail, which LoadImapMailMessage loads whole.
+		/// </summary>
+		internal static MailMessage LoadImapMailHeader(System.Data.DataRowView row, MailAccount account, out MailFolder folder)
+		{
+			folder = null;
+			string filePath = System.IO.Path.Combine(System.IO.Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress), (string)row["FILENAME"]);
+			if (System.IO.File.Exists(filePath))
+				return null;
+
+			folder = DataHandling.getFolderById((int)row["FOLDERID"]);
+			ImapMessageInfo info;
+			using (Imap imap = Networking.ImapPool.Instance.GetConnection(account))
+			{
+				imap.SelectFolder(folder.FolderName);
+				info = imap.GetMessageInfo((string)row["EMAILIDSERVER"], ImapListFields.Standard);
+			}
+			if (!info.HasAttachment)
+				return null;
+
+			MailMessage partialMessage = new MailMessage();
+			partialMessage.From = info.From;
+			partialMessage.To = info.To;
+			partialMessage.CC = info.CC;
+			partialMessage.Date = info.Date;
+			partialMessage.Subject = info.Subject;
+			partialMessage.BodyText = info.BodyText;
+			partialMessage.BodyHtml = info.BodyHtml;
+			return partialMessage;
+		}
+
+		/// <summary>
+		/// An .eml file from outside is copied into the import folder and stored as a mail of the
+		/// import account, so that the read-only window's actions work on a stored mail.
+		/// </summary>
+		internal static Email StoreExternalEml(string emlFilePath, out MailMessage msg, out string copyPath)
+		{
+			int accountId = DataHandling.getImportedAccountId();
+			int folderId = DataHandling.getImportedFolderId();
+			string saveFolder = System.IO.Path.Combine(EmailApp.Instance.MailDataLocalFolders, Strings.IMPORT_FOLDER_NAME);
+			System.IO.Directory.CreateDirectory(saveFolder);
+			string filename = accountId + "_" + System.Guid.NewGuid() + ".eml";
+			copyPath = System.IO.Path.Combine(saveFolder, filename);
+
+			msg = new MailMessage();
+			msg.Load(emlFilePath);
+			msg.Save(copyPath);
+
+			Email mail = new Email();
+			mail.ReadFromfile(copyPath, filename, accountId, folderId);
+			mail.Create(EmailApp.Instance.DataAccess, false);
+			return mail;
 		}
 		#endregion
 

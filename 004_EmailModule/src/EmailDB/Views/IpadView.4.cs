@@ -729,34 +729,14 @@ namespace EmailModule.EmailDB.Views
             dro.Show();
         }
 
-        /// <summary>
-        /// Opens an .eml file from outside: a copy goes into the import folder and is stored as a
-        /// mail of the import account, so that the window's actions work on a stored mail.
-        /// </summary>
         private void ShowMailFormReadOnly(string emlFilePath)
         {
-            int accountId = DataHandling.getImportedAccountId();
-            int folderId = DataHandling.getImportedFolderId();
-            MailFolder folder = DataHandling.getFolderById(folderId);
-
-            string saveFolder = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
-            if (!Directory.Exists(saveFolder))
-            {
-                Directory.CreateDirectory(saveFolder);
-            }
-            string filename = accountId + "_" + Guid.NewGuid() + ".eml";
-            string copyPath = Path.Combine(saveFolder, filename);
-
-            MailMessage message = new MailMessage();
-            message.Load(emlFilePath);
-            message.Save(copyPath);
-
-            Email mail = new Email();
-            mail.ReadFromfile(copyPath, filename, accountId, folderId);
-            mail.Create(EmailApp.Instance.DataAccess, false);
+            MailMessage message;
+            string copyPath;
+            Email mail = CommonViewFunctions.StoreExternalEml(emlFilePath, out message, out copyPath);
 
             // The import account is no real mail account, so the window gets none.
-            MailDetailReadOnly dro = new MailDetailReadOnly(null, mail, folder, message, copyPath);
+            MailDetailReadOnly dro = new MailDetailReadOnly(null, mail, DataHandling.getFolderById(mail.FolderId), message, copyPath);
             attachReadOnlyEvents(dro);
             dro.Show();
         }
@@ -1100,43 +1080,20 @@ namespace EmailModule.EmailDB.Views
             isAttMail = false;
             emailId = (int)row["EMAILID"];
             MailAccount account = getCurrentAccount((int)row["ACCOUNTID"]);
-            string fileName = (string)row["FILENAME"];
-            string filePath = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress), fileName);
+            MailFolder folder;
+            MailMessage partial = CommonViewFunctions.LoadImapMailHeader(row, account, out folder);
+            if (partial == null)
+                return CommonViewFunctions.LoadImapMailMessage(row, account);
 
-            if (!File.Exists(filePath))
+            ImapMessageSaverItem item = new ImapMessageSaverItem((string)row["EMAILIDSERVER"], (string)row["FILENAME"], folder.FolderName, account, emailId);
+            item.FolderId = folder.FolderID;
+            imapMessagesToDownload.Push(item);
+            if (!ImapMessageSaver.IsBusy)
             {
-                MailFolder folder = DataHandling.getFolderById((int)row["FOLDERID"]);
-                string serverId = (string)row["EMAILIDSERVER"];
-                ImapMessageInfo info;
-                using (Imap imap = Networking.ImapPool.Instance.GetConnection(account))
-                {
-                    imap.SelectFolder(folder.FolderName);
-                    info = imap.GetMessageInfo(serverId, ImapListFields.Standard);
-                }
-
-                if (info.HasAttachment)
-                {
-                    MailMessage partial = new MailMessage();
-                    partial.From = info.From;
-                    partial.To = info.To;
-                    partial.CC = info.CC;
-                    partial.Date = info.Date;
-                    partial.Subject = info.Subject;
-                    partial.BodyText = info.BodyText;
-                    partial.BodyHtml = info.BodyHtml;
-
-                    ImapMessageSaverItem item = new ImapMessageSaverItem(serverId, fileName, folder.FolderName, account, emailId);
-                    item.FolderId = folder.FolderID;
-                    imapMessagesToDownload.Push(item);
-                    if (!ImapMessageSaver.IsBusy)
-                    {
-                        ImapMessageSaver.RunWorkerAsync();
-                    }
-                    isAttMail = true;
-                    return partial;
-                }
+                ImapMessageSaver.RunWorkerAsync();
             }
-            return CommonViewFunctions.LoadImapMailMessage(row, account);
+            isAttMail = true;
+            return partial;
         }
 
         /// <summary>

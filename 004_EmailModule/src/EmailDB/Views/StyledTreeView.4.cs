@@ -569,34 +569,11 @@ namespace EmailModule.EmailDB.Views
         /// </summary>
         private void LoadTreeDataSource()
         {
-            List<MailFolder> folders = DataHandling.getAllFolders(true);
-            folderTypedict = new Dictionary<int, MailFolder.MailFolderType>();
-            foreach (MailFolder folder in folders)
-            {
-                folderTypedict[folder.FolderID] = getFolderType(folder);
-            }
+            List<MailFolder> folders = CommonViewFunctions.GetTreeFolders(out folderTypedict);
             unreadMailsPerFolder = DataHandling.GetUnreadFolderDict();
 
             treeListFolders.DataSource = folders;
             treeListFolders.ExpandAll();
-        }
-
-        private static MailFolder.MailFolderType getFolderType(MailFolder folder)
-        {
-            // Virtual folders have negative ids; every IMAP folder counts as imap. Local folders
-            // are known by their fixed names.
-            if (folder.FolderID < 0) return MailFolder.MailFolderType.virt;
-            if (folder.IsImap) return MailFolder.MailFolderType.imap;
-            if (folder.isTrahsFodler) return MailFolder.MailFolderType.trash;
-            switch (folder.FolderName)
-            {
-                case "outbox": return MailFolder.MailFolderType.outgoing;
-                case "sent": return MailFolder.MailFolderType.sent;
-                case "draft": return MailFolder.MailFolderType.draft;
-                case "data":
-                case "localfolders": return MailFolder.MailFolderType.none;
-            }
-            return MailFolder.MailFolderType.incoming;
         }
 
         private void FireUnreadRefreshNeeded()

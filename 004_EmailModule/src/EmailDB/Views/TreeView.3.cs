@@ -633,39 +633,11 @@ namespace EmailModule.EmailDB.Views {
 		/// type and unread count, which the tree and grid handlers look up by folder id.
 		/// </summary>
 		private void LoadTreeDataSource() {
-			List<MailFolder> folders = DataHandling.getAllFolders(true);
-
-			folderTypedict = new Dictionary<int, MailFolder.MailFolderType>();
-			foreach (MailFolder folder in folders)
-				folderTypedict[folder.FolderID] = getFolderType(folder);
+			List<MailFolder> folders = CommonViewFunctions.GetTreeFolders(out folderTypedict);
 			unreadMailsPerFolder = DataHandling.GetUnreadFolderDict();
 
 			treeListFolders.DataSource = folders;
 			treeListFolders.ExpandAll();
-		}
-
-		/// <summary>
-		/// Virtual folders (negative ids) are virt, IMAP folders imap; local folders are typed by
-		/// the fixed names DataAccess creates them with; user-made local folders count as incoming.
-		/// </summary>
-		private static MailFolder.MailFolderType getFolderType(MailFolder folder) {
-			if (folder.FolderID < 0) return MailFolder.MailFolderType.virt;
-			if (folder.IsImap) return MailFolder.MailFolderType.imap;
-			switch (folder.FolderName) {
-				case "data":
-				case "localfolders":
-					return MailFolder.MailFolderType.none;
-				case "outbox":
-					return MailFolder.MailFolderType.outgoing;
-				case "sent":
-					return MailFolder.MailFolderType.sent;
-				case "draft":
-					return MailFolder.MailFolderType.draft;
-				case "trash":
-					return MailFolder.MailFolderType.trash;
-				default:
-					return MailFolder.MailFolderType.incoming;
-			}
 		}
 
 		private int getUnreadCount(int folderId) {
@@ -994,31 +966,12 @@ namespace EmailModule.EmailDB.Views {
 		private Rebex.Mail.MailMessage loadImapMailMessage(DataRowView row, out bool waitForAttachments) {
 			waitForAttachments = false;
 			MailAccount account = getCurrentAccount((int)row["ACCOUNTID"]);
-			string fileName = (string)row["FILENAME"];
-			string filePath = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress), fileName);
-			if (File.Exists(filePath))
+			MailFolder folder;
+			Rebex.Mail.MailMessage partialMessage = CommonViewFunctions.LoadImapMailHeader(row, account, out folder);
+			if (partialMessage == null)
 				return CommonViewFunctions.LoadImapMailMessage(row, account);
 
-			MailFolder folder = DataHandling.getFolderById((int)row["FOLDERID"]);
-			string serverId = (string)row["EMAILIDSERVER"];
-			Rebex.Net.ImapMessageInfo info;
-			using (Rebex.Net.Imap imap = ImapPool.Instance.GetConnection(account)) {
-				imap.SelectFolder(folder.FolderName);
-				info = imap.GetMessageInfo(serverId, Rebex.Net.ImapListFields.Standard);
-			}
-			if (!info.HasAttachment)
-				return CommonViewFunctions.LoadImapMailMessage(row, account);
-
-			Rebex.Mail.MailMessage partialMessage = new Rebex.Mail.MailMessage();
-			partialMessage.From = info.From;
-			partialMessage.To = info.To;
-			partialMessage.CC = info.CC;
-			partialMessage.Date = info.Date;
-			partialMessage.Subject = info.Subject;
-			partialMessage.BodyText = info.BodyText;
-			partialMessage.BodyHtml = info.BodyHtml;
-
-			ImapMessageSaverItem item = new ImapMessageSaverItem(serverId, fileName, folder.FolderName, account, (int)row["EMAILID"]);
+			ImapMessageSaverItem item = new ImapMessageSaverItem((string)row["EMAILIDSERVER"], (string)row["FILENAME"], folder.FolderName, account, (int)row["EMAILID"]);
 			item.FolderId = folder.FolderID;
 			lock (imapMessagesToDownload)
 				imapMessagesToDownload.Push(item);

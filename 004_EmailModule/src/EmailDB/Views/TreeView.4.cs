@@ -1231,27 +1231,12 @@ namespace EmailModule.EmailDB.Views
             RefreshList();
         }
 
-        /// <summary>
-        /// An external .eml file is copied into the import folder and stored as a mail of the
-        /// imported account before it is shown.
-        /// </summary>
         private void ShowMailFormReadOnly(string emlFilePath)
         {
-            int accountId = DataHandling.getImportedAccountId();
-            int folderId = DataHandling.getImportedFolderId();
-            string saveFolder = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
-            Directory.CreateDirectory(saveFolder);
-            string filename = accountId + "_" + Guid.NewGuid() + ".eml";
-            string copyPath = Path.Combine(saveFolder, filename);
-
-            MailMessage msg = new MailMessage();
-            msg.Load(emlFilePath);
-            msg.Save(copyPath);
-
-            Email mail = new Email();
-            mail.ReadFromfile(copyPath, filename, accountId, folderId);
-            mail.Create(EmailApp.Instance.DataAccess, false);
-            showMailDetailReadOnly(new MailDetailReadOnly(null, mail, DataHandling.getFolderById(folderId), msg, copyPath));
+            MailMessage msg;
+            string copyPath;
+            Email mail = CommonViewFunctions.StoreExternalEml(emlFilePath, out msg, out copyPath);
+            showMailDetailReadOnly(new MailDetailReadOnly(null, mail, DataHandling.getFolderById(mail.FolderId), msg, copyPath));
         }
 
         private void showMailDetailReadOnly(MailDetailReadOnly dro)
