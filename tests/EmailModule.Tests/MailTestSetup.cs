@@ -121,19 +121,7 @@ namespace EmailModule.Tests
             string dir = NewDir("login");
             string db = Path.Combine(dir, "LOGIN.FDB");
             App.SetDataDirManually(dir);
-            new LoginSession
-            {
-                DbName = db, DbUserLogin = "mail_test", DbUserPassword = "dbpw1", DbMode = App.DatabaseModes.FirebirdServerDB,
-                Sf_User = "mail_sf", Sf_Password = "sfpw1", Sf_DbName = db, UserId = "alice", NetworkPassword = "net"
-            }.WriteSessionNew(App.DataDir + "\\session");
-            App.ReloadLoginSession();
-            global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
-            Assert.True(layer.CreateDatabase(db, "mail_test", true));
-            layer.CreateGartarelRole(db);
-            layer.GrantAllTo("PIMEROROLE", db);
-            App.Instance.LoadMasterDataAsync().Wait();
-            App.Instance.AddUser(ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret")).Wait();
-            App.Instance.Login("alice", "secret");
+            TestSupport.TestDatabase.CreateWithAlice(db, "mail_test");
         }
 
         /// <summary>The module on a ribbon page, started as the main window starts it.</summary>

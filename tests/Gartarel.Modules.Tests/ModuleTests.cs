@@ -33,23 +33,8 @@ namespace Gartarel.Modules.Tests
             Directory.CreateDirectory(Dir);
             Process.Start("chmod", "777 " + Dir).WaitForExit();
             string db = Path.Combine(Dir, "MODULES.FDB");
-            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
-            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
             App.SetDataDirManually(Dir);
-            new LoginSession
-            {
-                DbName = db, DbUserLogin = "mod_test", DbUserPassword = "dbpw1", DbMode = App.DatabaseModes.FirebirdServerDB,
-                Sf_User = "mod_sf", Sf_Password = "sfpw1", Sf_DbName = db, UserId = "alice", NetworkPassword = "net"
-            }.WriteSessionNew(App.DataDir + "\\session");
-            App.ReloadLoginSession();
-            global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
-            Assert.True(layer.CreateDatabase(db, "mod_test", true));
-            layer.CreateGartarelRole(db);
-            layer.GrantAllTo("PIMEROROLE", db);
-            App.Instance.LoadMasterDataAsync().Wait();
-            User alice = ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret");
-            App.Instance.AddUser(alice).Wait();
-            App.Instance.Login("alice", "secret");
+            User alice = TestSupport.TestDatabase.CreateWithAlice(db, "mod_test");
             User owner = App.Instance.GetUserById(alice.OID);
             Notes = (NoteFolder)ObjectFactory.CreateFolder(FolderTypes.NoteFolder, "Notes", owner);
             Tasks = (TaskFolder)ObjectFactory.CreateFolder(FolderTypes.TaskFolder, "Tasks", owner);

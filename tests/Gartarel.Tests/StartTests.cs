@@ -34,22 +34,7 @@ namespace Gartarel.Tests
             umask(0);
             // The Firebird server (outside Mono's path mapping) takes the folder with "/" only.
             db = Path.Combine(dir.Replace('\\', '/'), "START.FDB");
-            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
-            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
-            new LoginSession
-            {
-                DbName = db, DbUserLogin = "start_test", DbUserPassword = "dbpw1", DbMode = App.DatabaseModes.FirebirdServerDB,
-                Sf_User = "start_sf", Sf_Password = "sfpw1", Sf_DbName = db, UserId = "alice", NetworkPassword = "net"
-            }.WriteSessionNew(App.DataDir + "\\session");
-            App.ReloadLoginSession();
-            global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
-            Assert.True(layer.CreateDatabase(db, "start_test", true));
-            layer.CreateGartarelRole(db);
-            layer.GrantAllTo("PIMEROROLE", db);
-            App.Instance.LoadMasterDataAsync().Wait();
-            User alice = ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret");
-            App.Instance.AddUser(alice).Wait();
-            App.Instance.Login("alice", "secret");
+            User alice = TestSupport.TestDatabase.CreateWithAlice(db, "start_test");
             ApptFolder folder = (ApptFolder)ObjectFactory.CreateFolder(FolderTypes.AppointmentFolder, "Calendar", App.Instance.GetUserById(alice.OID));
             App.Instance.AddFolder(folder).Wait();
             FolderApptItem appt = ObjectFactory.CreateFolderApptItem();

@@ -29,23 +29,8 @@ namespace Gartarel.Views.Tests
             Directory.CreateDirectory(Dir);
             Process.Start("chmod", "777 " + Dir).WaitForExit();
             string db = Path.Combine(Dir, "VIEWS.FDB");
-            string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
-            global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
             App.SetDataDirManually(Dir);
-            new LoginSession
-            {
-                DbName = db, DbUserLogin = "views_test", DbUserPassword = "dbpw1", DbMode = App.DatabaseModes.FirebirdServerDB,
-                Sf_User = "views_sf", Sf_Password = "sfpw1", Sf_DbName = db, UserId = "alice", NetworkPassword = "net"
-            }.WriteSessionNew(App.DataDir + "\\session");
-            App.ReloadLoginSession();
-            global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
-            Assert.True(layer.CreateDatabase(db, "views_test", true));
-            layer.CreateGartarelRole(db);
-            layer.GrantAllTo("PIMEROROLE", db);
-            App.Instance.LoadMasterDataAsync().Wait();
-            User alice = ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret");
-            App.Instance.AddUser(alice).Wait();
-            App.Instance.Login("alice", "secret");
+            TestSupport.TestDatabase.CreateWithAlice(db, "views_test");
             // As the main window does: store changes reach App's lists.
             App.Instance.ObjectStoreChanged += (s, e) => App.Instance.DoStoreChangedAndIncluded(e);
         }
