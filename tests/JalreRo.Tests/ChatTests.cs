@@ -1,13 +1,9 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using BLL.Config;
-using FirebirdSql.Data.FirebirdClient;
 using GartarelChatClient;
 using JalreRo;
 using Xunit;
@@ -20,15 +16,12 @@ namespace JalreRo.Tests
     /// </summary>
     public class ChatServerFixture : IDisposable
     {
-        // The database ChatDB opens: CommonApplicationData/talbelio/Gartarel/9.2/PIMEROSERVER_92.FDB.
-        public static readonly string DatabasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "talbelio", "Gartarel", "9.2", "PIMEROSERVER_92.FDB");
-        private static readonly string ConnectionString = "Port=3050;User=SYSDBA;Password=masterkey;Database=" + DatabasePath + ";DataSource=127.0.0.1;ServerType=0;Charset=UTF8";
-
         private readonly Form1 window;
 
         public ChatServerFixture()
         {
-            EnsureDatabase();
+            // The database ChatDB opens, the suite's server database (as the sync pages'): made when missing.
+            SyncTests.SyncServer.EnsureDatabase();
             // The port is read from fbserver/firebird.conf beside the executable, which here is the test
             // host; the code's default then points at this machine's server.
             DAL.FirebirdServerDataLayer.DefaulFirebirdPort = 3050;
@@ -36,53 +29,6 @@ namespace JalreRo.Tests
             window.Show();
             window.Controls["TXT_IP"].Text = "127.0.0.1";
             ((Button)window.Controls["CB_START"]).PerformClick();
-        }
-
-        private static void EnsureDatabase()
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(DatabasePath));
-            // One creator at a time (the sync service tests use the same database and lock file).
-            using (FileStream lockFile = OpenLock(DatabasePath + ".lock"))
-            {
-                if (File.Exists(DatabasePath))
-                    return;
-                XDocument resx = XDocument.Load(Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "..", "002_BLL", "src", "DAL", "SQL_RES.resx"));
-                FbConnection.CreateDatabase(ConnectionString, 4096, true, false);
-                foreach (string name in new[] { "CREATEDB_SERVER", "INSERT_NUMTYPES" })
-                {
-                    XElement data = resx.Root.Elements("data").First(d => (string)d.Attribute("name") == name);
-                    FirebirdSql.Data.Isql.FbScript script = new FirebirdSql.Data.Isql.FbScript((string)data.Element("value"));
-                    script.Parse();
-                    using (FbConnection con = new FbConnection(ConnectionString))
-                    {
-                        FirebirdSql.Data.Isql.FbBatchExecution batch = new FirebirdSql.Data.Isql.FbBatchExecution(con);
-                        batch.AppendSqlStatements(script);
-                        batch.Execute();
-                    }
-                }
-            }
-        }
-
-        private static FileStream OpenLock(string path)
-        {
-            for (int i = 0; ; i++)
-            {
-                try
-                {
-                    return new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None, 1, FileOptions.DeleteOnClose);
-                }
-                catch (IOException)
-                {
-                    if (i > 300)
-                        throw;
-                    Thread.Sleep(100);
-                }
-            }
-        }
-
-        private static string SourceFile([CallerFilePath] string path = "")
-        {
-            return path;
         }
 
         public void Dispose()

@@ -128,7 +128,7 @@ namespace SyncTests
         /// Creates the server database from 002's CREATEDB_SERVER and INSERT_NUMTYPES when it is
         /// not there yet (one creator at a time, through a lock file beside it).
         /// </summary>
-        private static void EnsureDatabase()
+        public static void EnsureDatabase()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(DatabasePath));
             using (FileStream lockFile = OpenLock(DatabasePath + ".lock"))
