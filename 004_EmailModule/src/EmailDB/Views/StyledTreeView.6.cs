@@ -47,60 +47,35 @@ namespace EmailModule.EmailDB.Views
 
         public void ReplyMail_Click()
         {
-            this.Cursor = Cursors.WaitCursor;
-            try
-            {
-                // The compose form opens first. The focused mail is then marked as read in the
-                // grid row and in the database. Passing false to SetReadStatus_DB here means "not
-                // unread".
-                ShowMailForm(MailDetail.Actions.Reply);
-                // The grid row is updated directly so it shows as read at once, without waiting
-                // for a reload.
-                this.FocusedRow["UNREAD"] = "0";
-                MailCentral.Instance.SetReadStatus_DB(FocusedEmail.AccountId, FocusedEmail.FolderId, FocusedEmail.EmailId, false);
-                RefreshList();
-            }
-            catch (Exception ex)
-            {
-                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Reply_Click: " + ex.ToString(), Tracer.MessageTypes.Error);
-            }
-            finally
-            {
-                this.Cursor = Cursors.Default;
-            }
+            answerFocusedMail(MailDetail.Actions.Reply, "Reply_Click");
         }
         public void ReplyAll_Click()
         {
-            this.Cursor = Cursors.WaitCursor;
-            try
-            {
-                ShowMailForm(MailDetail.Actions.ReplyAll);
-                this.FocusedRow["UNREAD"] = "0";
-                MailCentral.Instance.SetReadStatus_DB(FocusedEmail.AccountId, FocusedEmail.FolderId, FocusedEmail.EmailId, false);
-                RefreshList();
-            }
-            catch (Exception ex)
-            {
-                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::ReplyAll_Click: " + ex.ToString(), Tracer.MessageTypes.Error);
-            }
-            finally
-            {
-                this.Cursor = Cursors.Default;
-            }
+            answerFocusedMail(MailDetail.Actions.ReplyAll, "ReplyAll_Click");
         }
         public void ForwardMail_Click()
+        {
+            answerFocusedMail(MailDetail.Actions.Forward, "Forward_Click");
+        }
+
+        /// <summary>
+        /// The compose form opens first. The focused mail is then marked as read in the grid row
+        /// (at once, without waiting for a reload) and in the database; passing false to
+        /// SetReadStatus_DB means "not unread".
+        /// </summary>
+        private void answerFocusedMail(MailDetail.Actions action, string command)
         {
             this.Cursor = Cursors.WaitCursor;
             try
             {
-                ShowMailForm(MailDetail.Actions.Forward);
+                ShowMailForm(action);
                 this.FocusedRow["UNREAD"] = "0";
                 MailCentral.Instance.SetReadStatus_DB(FocusedEmail.AccountId, FocusedEmail.FolderId, FocusedEmail.EmailId, false);
                 RefreshList();
             }
             catch (Exception ex)
             {
-                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::Forward_Click: " + ex.ToString(), Tracer.MessageTypes.Error);
+                Tracer.Instance.WriteLine("EmailModule::StyledTreeView::" + command + ": " + ex.ToString(), Tracer.MessageTypes.Error);
             }
             finally
             {
