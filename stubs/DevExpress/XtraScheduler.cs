@@ -225,6 +225,19 @@ namespace DevExpress.XtraScheduler
             return copy;
         }
 
+        internal int UpdateLevel;
+        internal bool ChangedInUpdate;
+
+        /// <summary>The changes made until EndUpdate reach the storage as one change.</summary>
+        public void BeginUpdate() { UpdateLevel++; }
+
+        public void EndUpdate()
+        {
+            if (--UpdateLevel > 0 || !ChangedInUpdate) return;
+            ChangedInUpdate = false;
+            if (Storage != null) Storage.RaiseChanged(new PersistentObjectsEventArgs(new[] { this }));
+        }
+
         /// <summary>Writes a changed field back to the bound row and tells the storage.</summary>
         internal void Changed(string field, object value)
         {
@@ -343,7 +356,10 @@ namespace DevExpress.XtraScheduler
                 string member = MemberFor(field);
                 if (member != null) DataMember.Set(appointment.Row, member, value);
             }
-            storage.RaiseChanged(new PersistentObjectsEventArgs(new[] { appointment }));
+            if (appointment.UpdateLevel > 0)
+                appointment.ChangedInUpdate = true;
+            else
+                storage.RaiseChanged(new PersistentObjectsEventArgs(new[] { appointment }));
         }
 
         private string MemberFor(string field)
@@ -1066,9 +1082,14 @@ namespace DevExpress.XtraScheduler.UI
         public void ApplyChanges()
         {
             Appointment a = SourceAppointment, b = EditedAppointmentCopy;
-            a.Subject = b.Subject; a.Location = b.Location; a.Description = b.Description;
-            a.Start = b.Start; a.End = b.End; a.AllDay = b.AllDay;
-            ApplyCustomFieldsValues();
+            a.BeginUpdate();
+            try
+            {
+                a.Subject = b.Subject; a.Location = b.Location; a.Description = b.Description;
+                a.Start = b.Start; a.End = b.End; a.AllDay = b.AllDay;
+                ApplyCustomFieldsValues();
+            }
+            finally { a.EndUpdate(); }
         }
     }
 
