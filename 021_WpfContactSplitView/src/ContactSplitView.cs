@@ -10,12 +10,14 @@ namespace WpfContactSplitView
     /// until SetInEditMode; SaveChanges hands the edited (or new) contact to the host through
     /// ContactChanged or ContactCreated.
     /// </summary>
-    public class ContactSplitView : UserControl
+    public partial class ContactSplitView : UserControl
     {
         private bool isNewContact;
+        private bool isInEditMode;
 
         public ContactSplitView()
         {
+            InitializeComponent();
             ViewModel = new ContactSplitViewModel();
             DataContext = ViewModel;
         }
@@ -25,7 +27,17 @@ namespace WpfContactSplitView
 
         public ContactSplitViewModel ViewModel { get; private set; }
 
-        public bool IsInEditMode { get; private set; }
+        /// <summary>While editing, the fields take input and the list keeps the edited contact focused.</summary>
+        public bool IsInEditMode
+        {
+            get { return isInEditMode; }
+            private set
+            {
+                isInEditMode = value;
+                details.IsEnabled = value;
+                contactList.IsEnabled = !value;
+            }
+        }
 
         /// <summary>True while a contact is open for editing and not yet saved or dropped.</summary>
         public bool ContactDirty { get { return IsInEditMode && ViewModel.FocusedContact != null; } }

@@ -76,6 +76,7 @@ namespace StandardModules.ContactControls
             base.InitializeView(pathToUserSettingsDir, ribbonPage);
             contactSplitView = new ContactSplitView();
             this.elementHost1.Child = contactSplitView;
+            contactSplitView.ViewModel.PropertyChanged += new PropertyChangedEventHandler(ViewModel_PropertyChanged);
             this.userLocalConfig.PropertyChanged += new PropertyChangedEventHandler(userLocalConfig_PropertyChanged);
             App.Instance.StoreChangedAndIncluded += new EventHandler<ObjectStoreChangedEventArgs>(Instance_StoreChangedAndIncluded);
             GetNumberMappings();
@@ -103,6 +104,8 @@ namespace StandardModules.ContactControls
         {
             if (e.PropertyName == "FocusedContact")
                 OnSelectionChanged();
+            else if (e.PropertyName == "FilterString")
+                UpdateItemVisibility();
         }
 
         /// <summary>
