@@ -400,9 +400,9 @@ namespace Gartarel
                     AddRowSubHeader("Network");
                     // Enumerates computers visible on the local network; this can take noticeable
                     // time and runs on the UI thread during Load.
-                    NetworkBrowser computerBrowser = new NetworkBrowser();
+                    BLL.Utilities.NetworkBrowser computerBrowser = new BLL.Utilities.NetworkBrowser();
                     int l = 1;
-                    foreach (string item in computerBrowser.GetNetworkComputers())
+                    foreach (string item in computerBrowser.getNetworkComputers())
                     {
                         try { AddRow(l.ToString(), item); } catch { AddRow("null", "null"); }
                         l++;

@@ -104,4 +104,92 @@ namespace DevComponents.DotNetBar.Rendering
         public Color Start { get; set; }
         public Color End { get; set; }
     }
+
+    /// <summary>The colours the Office 2007 renderer paints with; here taken from the system colours.</summary>
+    public class Office2007ColorTable
+    {
+        public Office2007ColorTable()
+        {
+            var light = new LinearGradientColorTable(SystemColors.ControlLightLight, SystemColors.Control);
+            var dark = new LinearGradientColorTable(SystemColors.Control, SystemColors.ControlDark);
+            var highlight = new LinearGradientColorTable(SystemColors.ControlLightLight, SystemColors.Highlight);
+            Bar = new Office2007BarColorTable { PopupToolbarBackground = light };
+            Menu = new Office2007MenuColorTable { Background = light };
+            CheckBoxItem = new Office2007CheckBoxColorTable { Default = new Office2007CheckBoxStateColorTable { CheckBackground = light } };
+            RibbonBar = new Office2007RibbonBarColorTable { MouseOver = new Office2007RibbonBarStateColorTable { TopBackground = highlight } };
+            RibbonControl = new Office2007RibbonColorTable { PanelTopBackground = light, PanelBottomBackground = dark };
+            var button = new Office2007ButtonItemColorTable
+            {
+                MouseOver = new Office2007ButtonItemStateColorTable { TopBackground = light, BottomBackground = highlight },
+                Pressed = new Office2007ButtonItemStateColorTable { TopBackground = highlight, BottomBackground = dark },
+                Checked = new Office2007ButtonItemStateColorTable { TopBackground = highlight, BottomBackground = highlight }
+            };
+            ButtonItemColors = new Dictionary<string, Office2007ButtonItemColorTable> { { "Office2007WithBackground", button } };
+            Form = new Office2007FormColorTable
+            {
+                Active = new Office2007FormStateColorTable
+                {
+                    BorderColors = new[] { SystemColors.ActiveBorder, SystemColors.ControlDark },
+                    CaptionTopBackground = new LinearGradientColorTable(SystemColors.GradientActiveCaption, SystemColors.ActiveCaption),
+                    CaptionBottomBackground = new LinearGradientColorTable(SystemColors.ActiveCaption, SystemColors.GradientActiveCaption),
+                    CaptionText = SystemColors.ActiveCaptionText
+                },
+                Inactive = new Office2007FormStateColorTable
+                {
+                    BorderColors = new[] { SystemColors.InactiveBorder, SystemColors.ControlDark },
+                    CaptionTopBackground = new LinearGradientColorTable(SystemColors.GradientInactiveCaption, SystemColors.InactiveCaption),
+                    CaptionBottomBackground = new LinearGradientColorTable(SystemColors.InactiveCaption, SystemColors.GradientInactiveCaption),
+                    CaptionText = SystemColors.InactiveCaptionText
+                }
+            };
+        }
+
+        public Office2007BarColorTable Bar { get; set; }
+        public Office2007MenuColorTable Menu { get; set; }
+        public Office2007CheckBoxColorTable CheckBoxItem { get; set; }
+        public Office2007RibbonBarColorTable RibbonBar { get; set; }
+        public Office2007RibbonColorTable RibbonControl { get; set; }
+        public Office2007FormColorTable Form { get; set; }
+        public Dictionary<string, Office2007ButtonItemColorTable> ButtonItemColors { get; private set; }
+    }
+
+    public class Office2007BarColorTable { public LinearGradientColorTable PopupToolbarBackground { get; set; } }
+    public class Office2007MenuColorTable { public LinearGradientColorTable Background { get; set; } }
+    public class Office2007CheckBoxColorTable { public Office2007CheckBoxStateColorTable Default { get; set; } }
+    public class Office2007CheckBoxStateColorTable { public LinearGradientColorTable CheckBackground { get; set; } }
+    public class Office2007RibbonBarColorTable { public Office2007RibbonBarStateColorTable MouseOver { get; set; } }
+    public class Office2007RibbonBarStateColorTable { public LinearGradientColorTable TopBackground { get; set; } }
+
+    public class Office2007RibbonColorTable
+    {
+        public LinearGradientColorTable PanelTopBackground { get; set; }
+        public LinearGradientColorTable PanelBottomBackground { get; set; }
+    }
+
+    public class Office2007ButtonItemColorTable
+    {
+        public Office2007ButtonItemStateColorTable MouseOver { get; set; }
+        public Office2007ButtonItemStateColorTable Pressed { get; set; }
+        public Office2007ButtonItemStateColorTable Checked { get; set; }
+    }
+
+    public class Office2007ButtonItemStateColorTable
+    {
+        public LinearGradientColorTable TopBackground { get; set; }
+        public LinearGradientColorTable BottomBackground { get; set; }
+    }
+
+    public class Office2007FormColorTable
+    {
+        public Office2007FormStateColorTable Active { get; set; }
+        public Office2007FormStateColorTable Inactive { get; set; }
+    }
+
+    public class Office2007FormStateColorTable
+    {
+        public Color[] BorderColors { get; set; }
+        public LinearGradientColorTable CaptionTopBackground { get; set; }
+        public LinearGradientColorTable CaptionBottomBackground { get; set; }
+        public Color CaptionText { get; set; }
+    }
 }

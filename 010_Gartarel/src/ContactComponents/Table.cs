@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 using Gartarel.Resources;
 
-using Gartarel.Controller;
+using static Gartarel.Controller;
 
 using Gartarel.Components;
 

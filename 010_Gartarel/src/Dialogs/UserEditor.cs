@@ -315,7 +315,7 @@ namespace Gartarel.Dialogs
                         {
                             if (textBoxEmail.Text != "")
                             {
-                                if (!Gartarel.Network.NetUtils.IsValidEmail(textBoxEmail.Text))
+                                if (!EmailModule.Utility.IsValidEmail(textBoxEmail.Text))
                                 {
                                     this.DialogResult = DialogResult.None;
                                     emailErrorProvider.SetError(textBoxEmail

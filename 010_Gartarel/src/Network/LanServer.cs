@@ -1,6 +1,6 @@
 #region Using directives
 
-using Gartarel.Controller;
+using static Gartarel.Controller;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using Gartarel.Printing;
 using System;
 using System.Collections.Generic;
 using EvbeBex.ModelClasses;
-using Gartarel.Controller;
+using static Gartarel.Controller;
 
 #endregion
 

@@ -640,5 +640,43 @@ namespace Gartarel.Resources {
         internal static string xtraTabPageToday_Text { get { return ResourceManager.GetString("xtraTabPageToday_Text", resourceCulture); } }
         internal static string YEAR { get { return ResourceManager.GetString("YEAR", resourceCulture); } }
         internal static string YEARS { get { return ResourceManager.GetString("YEARS", resourceCulture); } }
+        internal static string CONTACT_BIRTHDAY { get { return ResourceManager.GetString("CONTACT_BIRTHDAY", resourceCulture); } }
+        internal static string CONTACT_BUSINESS_ADDR { get { return ResourceManager.GetString("CONTACT_BUSINESS_ADDR", resourceCulture); } }
+        internal static string CONTACT_BUSINESS_FAX { get { return ResourceManager.GetString("CONTACT_BUSINESS_FAX", resourceCulture); } }
+        internal static string CONTACT_BUSINESS_MOBILE_TELEPHONE { get { return ResourceManager.GetString("CONTACT_BUSINESS_MOBILE_TELEPHONE", resourceCulture); } }
+        internal static string CONTACT_BUSINESS_TELEPHONE { get { return ResourceManager.GetString("CONTACT_BUSINESS_TELEPHONE", resourceCulture); } }
+        internal static string CONTACT_CAR_TELEPHONE { get { return ResourceManager.GetString("CONTACT_CAR_TELEPHONE", resourceCulture); } }
+        internal static string CONTACT_COMPANY { get { return ResourceManager.GetString("CONTACT_COMPANY", resourceCulture); } }
+        internal static string CONTACT_DEPARTMENT { get { return ResourceManager.GetString("CONTACT_DEPARTMENT", resourceCulture); } }
+        internal static string CONTACT_EMAIL { get { return ResourceManager.GetString("CONTACT_EMAIL", resourceCulture); } }
+        internal static string CONTACT_JOBTITLE { get { return ResourceManager.GetString("CONTACT_JOBTITLE", resourceCulture); } }
+        internal static string CONTACT_PAGER { get { return ResourceManager.GetString("CONTACT_PAGER", resourceCulture); } }
+        internal static string CONTACT_PRIMARY_TELEPHONE { get { return ResourceManager.GetString("CONTACT_PRIMARY_TELEPHONE", resourceCulture); } }
+        internal static string CONTACT_PRIVATE_ADDR { get { return ResourceManager.GetString("CONTACT_PRIVATE_ADDR", resourceCulture); } }
+        internal static string CONTACT_PRIVATE_MOBILE_TELEPHONE { get { return ResourceManager.GetString("CONTACT_PRIVATE_MOBILE_TELEPHONE", resourceCulture); } }
+        internal static string CONTACT_PRIVATE_TELEPHONE { get { return ResourceManager.GetString("CONTACT_PRIVATE_TELEPHONE", resourceCulture); } }
+        internal static string CONTACT_TITLE { get { return ResourceManager.GetString("CONTACT_TITLE", resourceCulture); } }
+        internal static string CONTACT_WEBPAGE { get { return ResourceManager.GetString("CONTACT_WEBPAGE", resourceCulture); } }
+        internal static string DURATION_DAYS { get { return ResourceManager.GetString("DURATION_DAYS", resourceCulture); } }
+        internal static string DURATION_HOURS { get { return ResourceManager.GetString("DURATION_HOURS", resourceCulture); } }
+        internal static string DURATION_MINUTES { get { return ResourceManager.GetString("DURATION_MINUTES", resourceCulture); } }
+        internal static string ERROR_INVALID_EMAIL { get { return ResourceManager.GetString("ERROR_INVALID_EMAIL", resourceCulture); } }
+        internal static string ERROR_NO_LOGIN { get { return ResourceManager.GetString("ERROR_NO_LOGIN", resourceCulture); } }
+        internal static string ERROR_NO_PASSWORD { get { return ResourceManager.GetString("ERROR_NO_PASSWORD", resourceCulture); } }
+        internal static string ERROR_NO_REALNAME { get { return ResourceManager.GetString("ERROR_NO_REALNAME", resourceCulture); } }
+        internal static string ERROR_OLD_PASSWORD { get { return ResourceManager.GetString("ERROR_OLD_PASSWORD", resourceCulture); } }
+        internal static string ERROR_PASSWORD_MATCH { get { return ResourceManager.GetString("ERROR_PASSWORD_MATCH", resourceCulture); } }
+        internal static string ERROR_REGISTRY { get { return ResourceManager.GetString("ERROR_REGISTRY", resourceCulture); } }
+        internal static string ERROR_SKYPE_CALL { get { return ResourceManager.GetString("ERROR_SKYPE_CALL", resourceCulture); } }
+        internal static string ERROR_SKYPE_CONNECT { get { return ResourceManager.GetString("ERROR_SKYPE_CONNECT", resourceCulture); } }
+        internal static string FORMAT_DEL_DATE { get { return ResourceManager.GetString("FORMAT_DEL_DATE", resourceCulture); } }
+        internal static string FORMAT_DEL_DATES { get { return ResourceManager.GetString("FORMAT_DEL_DATES", resourceCulture); } }
+        internal static string FORMAT_EDIT_DATE { get { return ResourceManager.GetString("FORMAT_EDIT_DATE", resourceCulture); } }
+        internal static string FORMAT_EDIT_DATES { get { return ResourceManager.GetString("FORMAT_EDIT_DATES", resourceCulture); } }
+        internal static string FORMAT_NEW_DATE { get { return ResourceManager.GetString("FORMAT_NEW_DATE", resourceCulture); } }
+        internal static string FORMAT_NEW_DATES { get { return ResourceManager.GetString("FORMAT_NEW_DATES", resourceCulture); } }
+        internal static string USERDLG_ADD { get { return ResourceManager.GetString("USERDLG_ADD", resourceCulture); } }
+        internal static string USERDLG_ERROR_INTERSECTION { get { return ResourceManager.GetString("USERDLG_ERROR_INTERSECTION", resourceCulture); } }
+        internal static string USERDLG_UPDATE { get { return ResourceManager.GetString("USERDLG_UPDATE", resourceCulture); } }
     }
 }

@@ -1,18 +1,13 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Word = Microsoft.Office.Interop.Word;
 using System.ComponentModel;
 using System.Collections.Generic;
 
 using Gartarel.Components;
 using EvbeBex;
-using EvbeBex.Reporting;
-using EvbeBex.CustomExceptions;
 using EvbeBex.ModelClasses;
-using EvbeBex.ModelClasses.AddressBook;
 using System.Timers;
-using EvbeBex.Search;
 
 namespace Gartarel.Views
 {
