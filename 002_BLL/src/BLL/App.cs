@@ -1981,7 +1981,10 @@ namespace BLL
             Read,
             Create,
             Write,
-            Delete
+            Delete,
+            // The older names of Create and Read.
+            CreateItem = Create,
+            ReadItem = Read
         }
 
         public enum PhoneNumerTypes

@@ -221,6 +221,11 @@ namespace Gartarel.Views
                             moduleNotes.Copy += this.moduleNotes_Copy;
                             moduleNotes.Paste += this.moduleNotes_Paste;
                         }
+                        else if (module is ModuleAgenda)
+                        {
+                            ((ModuleAgenda)module).OpenMail += this.moduleToday_OpenMail;
+                            ((ModuleAgenda)module).DeleteMailClicked += this.moduleToday_DeleteMailClicked;
+                        }
 
                         // The module is initialized before it is added to the tab page, and its
                         // data is loaded only after it is in place.

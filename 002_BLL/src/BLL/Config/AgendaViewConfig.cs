@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace BLL.Config
 {
     [Serializable()]
+    // UserLocalConfig keeps the agenda's columns in one list of this type and saves it with a DataContractSerializer.
+    [KnownType(typeof(AgendaFolderItemConfig)), KnownType(typeof(AgendaApptViewConfig)), KnownType(typeof(AgendaMailViewConfig))]
     public class AgendaViewConfig
     {
         public string Name { get; set; }

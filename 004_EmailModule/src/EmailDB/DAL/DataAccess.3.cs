@@ -767,7 +767,7 @@ namespace EmailModule.EmailDB.DAL
             return retVal;
         }
 
-        internal DataSet GetMails(int folderId, int count, SearchOptions currentSearchOptions, bool isIncoming, bool includePreview)
+        public DataSet GetMails(int folderId, int count, SearchOptions currentSearchOptions, bool isIncoming, bool includePreview)
         {
             DataSet ds = new DataSet();
 

@@ -14,7 +14,6 @@ using Rebex.Mail;
 using System.Windows.Controls;
 using BLL.Trace;
 using System.IO;
-using Gartarel.ViewModels;
 using Gartarel.StandardModules.Agenda.ViewModels;
 using MenuItem = System.Windows.Controls.MenuItem;
 

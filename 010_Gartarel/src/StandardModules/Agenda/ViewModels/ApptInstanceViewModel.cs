@@ -6,14 +6,10 @@ using System.Linq;
 using Gartarel.StandardModules.Agenda.Res;
 
 using StandardModules.Agenda;
-using StandardModules.Attachment;
 using EmailModule.EmailDB.BLL;
 using BLL;
 using System.Globalization;
 using EmailModule.EmailDB.DAL;
-using StandardModules.Email;
-using StandardModules.Agenda.ViewModels;
-using BLL.Rooms;
 
 namespace Gartarel.StandardModules.Agenda.ViewModels
 {

@@ -3,9 +3,9 @@ using BLL;
 using System.Linq;
 using StandardModules;
 using System.Collections.Generic;
-using StandardModules.Agenda.Dialogs;
 using Gartarel.StandardModules.Agenda.Res;
 using SharedComponents;
+using Trace = BLL.Trace;
 namespace Gartarel.StandardModules.Agenda.ViewModels
 {
     public class DetailApptViewModel: DetailFolderItemViewModel

@@ -3,7 +3,6 @@ using BLL;
 using Microsoft.Win32;
 using SharedComponents;
 using StandardModules;
-using StandardModules.Agenda.Dialogs;
 
 namespace Gartarel.StandardModules.Agenda.ViewModels
 {

@@ -1,7 +1,6 @@
 using BLL;
 using System.Collections.ObjectModel;
 using StandardModules;
-using StandardModules.Agenda.Dialogs;
 using SharedComponents;
 using System.Windows;
 

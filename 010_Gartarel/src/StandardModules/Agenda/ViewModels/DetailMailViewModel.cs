@@ -1,7 +1,6 @@
 using BLL;
 using StandardModules;
 using System.Collections.Generic;
-using StandardModules.Agenda.Dialogs;
 using SharedComponents;
 using System.Windows;
 

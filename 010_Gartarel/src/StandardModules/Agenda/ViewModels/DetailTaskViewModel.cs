@@ -1,6 +1,5 @@
 using BLL;
 using StandardModules;
-using StandardModules.Agenda.Dialogs;
 using SharedComponents;
 using System.Windows; 
 

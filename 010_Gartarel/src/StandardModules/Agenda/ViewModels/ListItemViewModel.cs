@@ -1,5 +1,4 @@
 using StandardModules.Agenda;
-using StandardModules.Attachment;
 using System;
 
 namespace Gartarel.StandardModules.Agenda.ViewModels

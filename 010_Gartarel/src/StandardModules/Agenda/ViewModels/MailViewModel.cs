@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Data;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.DAL;
-using StandardModules.Attachment;
 using StandardModules.Agenda;
 
 namespace Gartarel.StandardModules.Agenda.ViewModels
