@@ -508,7 +508,7 @@ namespace Gartarel.Connector
             nc.HomeAddressCountry = contact["private_address"]["country"].ToString();
             nc.HomeAddressPostalCode = contact["private_address"]["zip_code"].ToString();
             nc.HomeAddressStreet = contact["private_address"]["street"].ToString();
-            nc.HomeAddressCountry = contact["private_address"]["province"].ToString();
+            nc.HomeAddressState = contact["private_address"]["province"].ToString();
             // Filled only when the address email differs from the active email. Otherwise any
             // existing value is kept.
             if (contact["active_email"].ToString() != contact["private_address"]["email"].ToString()) nc.Email2Address = contact["private_address"]["email"].ToString();
@@ -518,7 +518,7 @@ namespace Gartarel.Connector
             nc.BusinessAddressCountry = contact["business_address"]["country"].ToString();
             nc.BusinessAddressPostalCode = contact["business_address"]["zip_code"].ToString();
             nc.BusinessAddressStreet = contact["business_address"]["street"].ToString();
-            nc.BusinessAddressCountry = contact["business_address"]["province"].ToString();
+            nc.BusinessAddressState = contact["business_address"]["province"].ToString();
             if (contact["active_email"].ToString() != contact["business_address"]["email"].ToString()) nc.Email3Address = contact["business_address"]["email"].ToString();
             
             // The photo is fetched only for newly created contacts. Any failure is logged and the

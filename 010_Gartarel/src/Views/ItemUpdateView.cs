@@ -24,6 +24,7 @@ namespace Gartarel.Views
             AddRows(rows, "Deleted on the server", stats.DeletedFromRemote);
             GridControl grid = new GridControl();
             grid.Dock = DockStyle.Fill;
+            grid.MainView = new DevExpress.XtraGrid.Views.Grid.GridView(grid);
             grid.DataSource = rows;
             Controls.Add(grid);
             Text = "Sync";

@@ -67,13 +67,21 @@ namespace Gartarel.Views
             FillStorage();
             App.Instance.ObjectStoreChanged += App_ObjectStoreChanged;
             ApplyUserLocalConfig();
+            if (userLocalConfig.StartMinimized)
+            {
+                WindowState = FormWindowState.Minimized;
+                ShowTrayIcon();
+            }
             initializingScheduler = false;
             FormClosing += MainView_FormClosing;
 
             LocalConfig localConfig = App.Instance.CurrentLocalConfig;
             if (localConfig.SyncWithServer)
             {
-                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerSyncServicePort, App.GetSfConnectionString(), actingUser.Login);
+                // The client compares the folders' owner (a user's OID) with the acting user.
+                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerSyncServicePort, App.GetSfConnectionString(), actingUser.OidString);
+                sfClient.StatusChanged += sfClient_StatusChanged;
+                sfClient.SyncProgressChanged += sfClient_SyncProgressChanged;
                 sfClient.StartBackgroundSync(localConfig.SyncIntervall * 60);
             }
             googleClient = new BLL.GoogleSyncClient.GoogleClient(actingUser);
@@ -233,6 +241,35 @@ namespace Gartarel.Views
             {
                 Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
             }
+        }
+
+        /// <summary>
+        /// The server sync's state shows in the status bar; a sync that brought changes to the
+        /// user's folders shows the sync alert (its buttons open the update view or discard).
+        /// </summary>
+        private void sfClient_StatusChanged(object sender, EventArgs e)
+        {
+            SFClient.Client.ClientStates state = sfClient.ClientState;
+            string status = sfClient.LocalizedReadableState;
+            BLL.SyncClient.SynchronizationSummary stats = sfClient.singleStats;
+            if (!IsHandleCreated)
+                return;
+            BeginInvoke(new MethodInvoker(() =>
+            {
+                iStatusNetClient.Caption = status;
+                if (state == SFClient.Client.ClientStates.CompleteSuccess && stats != null
+                    && stats.AddedFromRemoteForMe().Count + stats.ChangedFromRemoteForMe().Count + stats.DeletedFromRemoteForMe().Count > 0)
+                {
+                    alertControlSyncMsg.Show(this, status, stats.GetSummaryTextActingUser());
+                }
+            }));
+        }
+
+        private void sfClient_SyncProgressChanged(object sender, SFClient.SyncProgressEventArgs e)
+        {
+            string status = string.Format("{0} ({1}/{2})", sfClient.LocalizedReadableState, e.TableNumber, e.TableCount);
+            if (IsHandleCreated)
+                BeginInvoke(new MethodInvoker(() => iStatusNetClient.Caption = status));
         }
 
         private void ItemUpdateView_FormClosed(object sender, FormClosedEventArgs e)
