@@ -1,5 +1,5 @@
-// First run of the desktop program (README "Start"): the data folder's session, its database on the Firebird server
-// and the user alice / secret, made through the BLL's own create path. Run in the build folder:
+// First run of the desktop program (README "Start"): the data folder's session, its database on the Firebird server,
+// the user alice / secret and the default folders, made through the BLL's own create path. Run in the build folder:
 //   csharp -r:BLL.dll -r:System.Windows.Forms.dll ../../first-run.csx
 DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(System.IO.File.ReadAllLines("fbserver/firebird.conf").First(l => l.StartsWith("RemoteServicePort")).Split('=')[1]);
 var dir = BLL.App.DataDir.Replace('\\', '/');
@@ -12,3 +12,13 @@ layer.CreateGartarelRole(db);
 layer.GrantAllTo("PIMEROROLE", db);
 BLL.App.Instance.LoadMasterDataAsync().Wait();
 BLL.App.Instance.AddUser(BLL.ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret")).Wait();
+// One default folder of each kind (IsDefaultFolder, no owner), as the configuration wizard (not in the files) made
+// them: every user sees them and may add items to them. The program itself creates no folders.
+var defaultFolders = new System.Collections.Generic.Dictionary<BLL.FolderTypes, string> {
+    { BLL.FolderTypes.AppointmentFolder, "Calendar" }, { BLL.FolderTypes.ContactFolder, "Contacts" },
+    { BLL.FolderTypes.TaskFolder, "Tasks" }, { BLL.FolderTypes.NoteFolder, "Notes" } };
+foreach (var kind in defaultFolders.Keys) {
+    var folder = BLL.ObjectFactory.CreateFolder(kind, defaultFolders[kind], null);
+    folder.IsDefaultFolder = true;
+    BLL.App.Instance.AddFolder(folder).Wait();
+}

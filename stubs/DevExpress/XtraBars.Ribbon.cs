@@ -151,8 +151,10 @@ namespace DevExpress.XtraBars.Ribbon
             {
                 if (changing) return;
                 selectedPage = e.TabPage != null ? (RibbonPage)e.TabPage.Tag : null;
+                FitHeight();
                 if (SelectedPageChanged != null) SelectedPageChanged(this, EventArgs.Empty);
             };
+            tabs.SizeChanged += (s, e) => FitHeight();
             Controls.Add(tabs);
         }
 
@@ -250,7 +252,7 @@ namespace DevExpress.XtraBars.Ribbon
             ToolStrip strip = tab.Controls.Count > 0 ? (ToolStrip)tab.Controls[0] : null;
             if (strip == null)
             {
-                strip = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, ImageScalingSize = new Size(32, 32) };
+                strip = new ToolStrip { Dock = DockStyle.Top, AutoSize = true, GripStyle = ToolStripGripStyle.Hidden, LayoutStyle = ToolStripLayoutStyle.Flow };
                 tab.Controls.Add(strip);
             }
             strip.SuspendLayout();
@@ -263,6 +265,19 @@ namespace DevExpress.XtraBars.Ribbon
                 group.ItemLinks.AddTo(strip.Items, false);
             }
             strip.ResumeLayout();
+            FitHeight();
+        }
+
+        /// <summary>The ribbon is as high as the rows of the selected page's items.</summary>
+        private void FitHeight()
+        {
+            TabPage tab = tabs.SelectedTab;
+            if (tab == null || tab.Controls.Count == 0) return;
+            ToolStrip strip = (ToolStrip)tab.Controls[0];
+            int rows = strip.Items.Count == 0 ? 0 : strip.GetPreferredSize(new Size(tabs.Width - 8, 0)).Height;
+            // The page headers take a row of the font's height and their margins.
+            int height = tabs.Font.Height + 8 + rows + 6;
+            if (height != Height) Height = height;
         }
     }
 

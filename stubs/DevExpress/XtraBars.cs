@@ -117,7 +117,8 @@ namespace DevExpress.XtraBars
                 item.Enabled = enabled;
                 item.Visible = visibility != BarItemVisibility.Never;
                 item.ToolTipText = SuperTip != null ? SuperTip.ToString() : Hint;
-                item.DisplayStyle = inMenu || PaintStyle == BarItemPaintStyle.CaptionGlyph || item.Image == null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+                // The caption is drawn always, the image (a blank placeholder here) beside it.
+                item.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                 UpdateToolStripItem(item);
             };
             update(null, EventArgs.Empty);

@@ -374,6 +374,7 @@ namespace DevExpress.XtraScheduler
                 case "AllDay": return Mappings.AllDay;
                 case "Label": return Mappings.Label;
                 case "Status": return Mappings.Status;
+                case "ReminderInfo": return Mappings.ReminderInfo;
                 default:
                     var cf = CustomFieldMappings.FirstOrDefault(m => m.Name == field);
                     return cf != null ? cf.Member : null;
@@ -411,12 +412,13 @@ namespace DevExpress.XtraScheduler
                 string pattern = DataMember.Get(row, Mappings.RecurrenceInfo) as string;
                 if (!string.IsNullOrEmpty(pattern)) a.RecurrenceInfo = Xml.RecurrenceInfoXmlPersistenceHelper.ObjectFromXml(pattern);
                 object reminder = DataMember.Get(row, Mappings.ReminderInfo);
-                object alert = reminder is DateTime ? reminder : DataMember.Get(reminder, "AlertTime");
+                object alert = reminder is DateTime ? reminder : reminder is string ? ReminderXml.AlertTime((string)reminder) : DataMember.Get(reminder, "AlertTime");
                 if (alert is DateTime) a.Reminder = new Reminder(a) { AlertTime = (DateTime)alert };
                 foreach (var cf in CustomFieldMappings) a.CustomFields.Load(cf.Name, DataMember.Get(row, cf.Member));
                 a.Loading = false;
                 items.Add(a);
             }
+            storage.OnReloaded();
         }
     }
 
@@ -471,7 +473,7 @@ namespace DevExpress.XtraScheduler
         internal AppointmentStorage AppointmentStorage;
         public AppointmentStorage Appointments { get { return AppointmentStorage; } }
         public ResourceStorage Resources { get; private set; }
-        public bool EnableReminders { get; set; }
+        public bool EnableReminders { get; set; } = true;
 
         public event PersistentObjectCancelEventHandler AppointmentInserting;
         public event PersistentObjectsEventHandler AppointmentsInserted;
@@ -604,7 +606,7 @@ namespace DevExpress.XtraScheduler
 {
     public enum SchedulerMenuItemId
     {
-        DefaultMenu, AppointmentMenu, NewAppointment, NewAllDayEvent, NewRecurringAppointment, OpenAppointment,
+        DefaultMenu, CellMenu, NewAppointment, NewAllDayEvent, NewRecurringAppointment, OpenAppointment,
         EditSeries, DeleteAppointment, StatusSubMenu, LabelSubMenu, GotoToday, SwitchViewMenu
     }
 
@@ -817,11 +819,12 @@ namespace DevExpress.XtraScheduler
     }
 
     /// <summary>Lists the storage's appointments that meet the visible interval.</summary>
-    public class SchedulerControl : UserControl, ISupportInitialize, DevExpress.XtraPrinting.IPrintable, DevExpress.XtraPrinting.IPrintableRows
+    public partial class SchedulerControl : UserControl, ISupportInitialize, DevExpress.XtraPrinting.IPrintable, DevExpress.XtraPrinting.IPrintableRows
     {
         private SchedulerStorage storage;
         private DateTime start = DateTime.Today;
         private SchedulerViewType activeViewType;
+        private SchedulerGroupType groupType;
         private TimeInterval selectedInterval;
         internal readonly ListView List;
 
@@ -873,7 +876,11 @@ namespace DevExpress.XtraScheduler
         public WeekView WeekView { get; private set; }
         public MonthView MonthView { get; private set; }
         public TimelineView TimelineView { get; private set; }
-        public SchedulerGroupType GroupType { get; set; }
+        public SchedulerGroupType GroupType
+        {
+            get { return groupType; }
+            set { if (groupType == value) return; groupType = value; RefreshData(); }
+        }
 
         public void BeginInit() { }
         public void EndInit() { RefreshData(); }
@@ -888,6 +895,7 @@ namespace DevExpress.XtraScheduler
                     storage.AppointmentsInserted -= OnStorageChanged;
                     storage.AppointmentsChanged -= OnStorageChanged;
                     storage.AppointmentsDeleted -= OnStorageChanged;
+                    storage.Reloaded -= OnStorageChanged;
                 }
                 storage = value;
                 if (storage != null)
@@ -895,12 +903,13 @@ namespace DevExpress.XtraScheduler
                     storage.AppointmentsInserted += OnStorageChanged;
                     storage.AppointmentsChanged += OnStorageChanged;
                     storage.AppointmentsDeleted += OnStorageChanged;
+                    storage.Reloaded += OnStorageChanged;
                 }
                 RefreshData();
             }
         }
 
-        private void OnStorageChanged(object sender, PersistentObjectsEventArgs e) { RefreshData(); }
+        private void OnStorageChanged(object sender, EventArgs e) { RefreshData(); }
 
         public DateTime Start
         {
@@ -957,6 +966,8 @@ namespace DevExpress.XtraScheduler
             try
             {
                 List.Items.Clear();
+                List.Groups.Clear();
+                List.ShowGroups = groupType != SchedulerGroupType.None;
                 if (storage == null) return;
                 TimeInterval visible = new TimeInterval(ActiveView.GetVisibleIntervals().Start, ActiveView.GetVisibleIntervals().End);
                 foreach (Appointment a in storage.GetAppointments(visible).OrderBy(a => a.Start))
@@ -972,20 +983,13 @@ namespace DevExpress.XtraScheduler
                         text.Text ?? "",
                         a.Location ?? ""
                     }) { Tag = a };
+                    if (groupType != SchedulerGroupType.None) item.Group = GroupOf(a);
                     if (!viewInfo.Appearance.BackColor.IsEmpty) item.BackColor = viewInfo.Appearance.BackColor;
                     List.Items.Add(item);
                 }
             }
             finally { List.EndUpdate(); }
-        }
-
-        /// <summary>Creates an appointment for the selected interval and adds it to the storage.</summary>
-        public Appointment CreateAppointment()
-        {
-            Appointment a = new Appointment(selectedInterval.Start, selectedInterval.End);
-            if (InitNewAppointment != null) InitNewAppointment(this, new AppointmentEventArgs(a));
-            if (storage != null) storage.Appointments.Add(a);
-            return a;
+            OnCommandsChanged();
         }
 
         /// <summary>Edits the appointment's subject, location, times and description in a small form.</summary>
@@ -993,26 +997,6 @@ namespace DevExpress.XtraScheduler
         {
             if (appointment == null) return;
             using (var form = new UI.AppointmentForm(this, appointment)) form.ShowDialog(this);
-        }
-
-        private void ShowMenu(Point pt)
-        {
-            bool onAppointment = List.GetItemAt(pt.X, pt.Y) != null;
-            var menu = new SchedulerPopupMenu(onAppointment ? SchedulerMenuItemId.AppointmentMenu : SchedulerMenuItemId.DefaultMenu);
-            if (onAppointment)
-            {
-                menu.Items.Add(new SchedulerMenuItem("Open", SchedulerMenuItemId.OpenAppointment, () => ShowEditAppointmentForm(SelectedAppointments.FirstOrDefault())));
-                menu.Items.Add(new SchedulerMenuItem("Edit Series", SchedulerMenuItemId.EditSeries, () => ShowEditAppointmentForm(SelectedAppointments.FirstOrDefault())));
-                menu.Items.Add(new SchedulerMenuItem("Delete", SchedulerMenuItemId.DeleteAppointment, () => { foreach (Appointment a in SelectedAppointments) a.Delete(); }));
-            }
-            else
-            {
-                menu.Items.Add(new SchedulerMenuItem("New Appointment", SchedulerMenuItemId.NewAppointment, () => ShowEditAppointmentForm(CreateAppointment())));
-                menu.Items.Add(new SchedulerMenuItem("Go to Today", SchedulerMenuItemId.GotoToday, () => Start = DateTime.Today));
-            }
-            menu.Items.Add(new SchedulerSubMenuItem("Show Time As", SchedulerMenuItemId.StatusSubMenu));
-            if (PreparePopupMenu != null) PreparePopupMenu(this, new PreparePopupMenuEventArgs(menu));
-            menu.ShowPopup(List, pt);
         }
     }
 }
@@ -1037,16 +1021,6 @@ namespace DevExpress.XtraScheduler.Drawing
 
 namespace DevExpress.XtraScheduler.UI
 {
-    // The ribbon's navigator and view selector items and their groups (the main window places them).
-    public class ViewNavigatorBackwardItem : DevExpress.XtraBars.BarButtonItem { }
-    public class ViewNavigatorForwardItem : DevExpress.XtraBars.BarButtonItem { }
-    public class ViewNavigatorTodayItem : DevExpress.XtraBars.BarButtonItem { }
-    public class ViewNavigatorZoomInItem : DevExpress.XtraBars.BarButtonItem { }
-    public class ViewNavigatorZoomOutItem : DevExpress.XtraBars.BarButtonItem { }
-    public class ViewSelectorItem : DevExpress.XtraBars.BarCheckItem { }
-    public class ViewNavigatorRibbonPageGroup : DevExpress.XtraBars.Ribbon.RibbonPageGroup { }
-    public class ViewSelectorRibbonPageGroup : DevExpress.XtraBars.Ribbon.RibbonPageGroup { }
-
     /// <summary>Holds a copy of an appointment while it is edited and applies it back.</summary>
     public class AppointmentFormController
     {
@@ -1103,8 +1077,10 @@ namespace DevExpress.XtraScheduler.UI
             Size = new Size(420, 330);
             var subject = new TextBox { Text = appointment.Subject, Left = 100, Top = 10, Width = 290 };
             var location = new TextBox { Text = appointment.Location, Left = 100, Top = 40, Width = 290 };
-            var start = new DateTimePicker { Value = appointment.Start, Left = 100, Top = 70, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = "g" };
-            var end = new DateTimePicker { Value = appointment.End, Left = 100, Top = 100, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = "g" };
+            // Mono's picker shows nothing for the standard format "g": its two patterns are spelt out.
+            string format = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " + CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+            var start = new DateTimePicker { Value = appointment.Start, Left = 100, Top = 70, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = format };
+            var end = new DateTimePicker { Value = appointment.End, Left = 100, Top = 100, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = format };
             var description = new TextBox { Text = appointment.Description, Left = 100, Top = 130, Width = 290, Height = 100, Multiline = true };
             var ok = new Button { Text = "OK", Left = 230, Top = 245, DialogResult = DialogResult.OK };
             var cancel = new Button { Text = "Cancel", Left = 315, Top = 245, DialogResult = DialogResult.Cancel };

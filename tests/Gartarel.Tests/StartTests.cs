@@ -140,7 +140,7 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Runs Main on a UI thread; every 300 ms hands the visible login or main window to the step.</summary>
-        private static void RunProgram(Action<Form, Form> step)
+        internal static void RunProgram(Action<Form, Form> step)
         {
             App.DisconnectDatabase();
             Exception failure = null;
@@ -180,12 +180,12 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Chooses the user, types the password and presses OK in the login window.</summary>
-        private static void Enter(Form login, string userLogin, string password)
+        internal static void Enter(Form login, string userLogin, string password)
         {
             object users = login.GetType().GetField("lookUpEditUsers", Any).GetValue(login);
             users.GetType().GetProperty("EditValue").SetValue(users, App.Instance.GetUsers(true).First(u => u.Login == userLogin));
             ((Control)login.GetType().GetField("textEdit1", Any).GetValue(login)).Text = password;
-            login.GetType().GetMethod("simpleButtonOk_Click", Any).Invoke(login, new object[] { login, EventArgs.Empty });
+            ((Button)login.GetType().GetField("simpleButtonOk", Any).GetValue(login)).PerformClick();
         }
     }
 }

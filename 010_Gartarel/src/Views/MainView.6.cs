@@ -62,6 +62,7 @@ namespace Gartarel.Views
             userLocalConfig = actingUser.GetLocalConfig();
             SetMainViewLanguage(Thread.CurrentThread.CurrentCulture);
             FindModules();
+            reminderView = new ReminderView(this);
 
             LoadAllApptsIntoStorage();
             FillStorage();
@@ -109,7 +110,9 @@ namespace Gartarel.Views
 
         /// <summary>
         /// An appointment put into the calendar from outside the store (an iCalendar or Outlook
-        /// import) is stored in the folder the import chose as its resource.
+        /// import, a new one from the calendar) is stored in the folder chosen as its resource, else
+        /// in the user's first calendar folder that takes new items; the calendar then shows it
+        /// bound to its stored item.
         /// </summary>
         private void schedulerStorage1_AppointmentsInserted(object sender, PersistentObjectsEventArgs e)
         {
@@ -129,11 +132,21 @@ namespace Gartarel.Views
                 if (appointment.Type == AppointmentType.Pattern)
                     appt.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(appointment.RecurrenceInfo).ToXml();
                 appt.IsPrivate = Convert.ToBoolean(appointment.CustomFields["IsPrivate"] ?? false);
-                appt.DesiredFolderIds = Convert.ToString(appointment.ResourceId);
+                appt.DesiredFolderIds = appointment.ResourceId != null ? Convert.ToString(appointment.ResourceId) : DefaultApptFolderId();
                 newItems.Add(appt);
             }
             if (newItems.Count > 0)
+            {
                 App.Instance.AddAppointmentsBulk(newItems).Wait();
+                FillStorage();
+            }
+        }
+
+        private string DefaultApptFolderId()
+        {
+            Folder folder = App.Instance.GetFoldersWithTypeAndRight(typeof(ApptFolder), App.AccessRightTypes.Create)
+                .OrderBy(f => f.Owner != null && f.Owner.OID == actingUser.OID ? 0 : 1).FirstOrDefault();
+            return folder == null ? "" : folder.OidString;
         }
 
         /// <summary>
@@ -178,6 +191,7 @@ namespace Gartarel.Views
         private void ApplyUserLocalConfig()
         {
             userLocalConfig = actingUser.GetLocalConfig();
+            ApplyDaysShown(this, EventArgs.Empty);
             schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
             dockPanelRss.Visible = App.Instance.CurrentLocalConfig.AllowRssRead && !string.IsNullOrEmpty(userLocalConfig.RssUrl);
         }

@@ -243,7 +243,6 @@ namespace Gartarel.Views
             this.simpleButtonOk.AccessibleName = null;
             resources.ApplyResources(this.simpleButtonOk, "simpleButtonOk");
             this.simpleButtonOk.BackgroundImage = null;
-            this.simpleButtonOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.simpleButtonOk.Name = "simpleButtonOk";
             this.simpleButtonOk.Click += new System.EventHandler(this.simpleButtonOk_Click);
             this.dxErrorProvider1.ContainerControl = this;
