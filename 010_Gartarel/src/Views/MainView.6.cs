@@ -142,13 +142,6 @@ namespace Gartarel.Views
             }
         }
 
-        private string DefaultApptFolderId()
-        {
-            Folder folder = App.Instance.GetFoldersWithTypeAndRight(typeof(ApptFolder), App.AccessRightTypes.Create)
-                .OrderBy(f => f.Owner != null && f.Owner.OID == actingUser.OID ? 0 : 1).FirstOrDefault();
-            return folder == null ? "" : folder.OidString;
-        }
-
         /// <summary>
         /// An appointment changed or deleted in the calendar (its editor, the delete command) is
         /// saved to or deleted from the store.

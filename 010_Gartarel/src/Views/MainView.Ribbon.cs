@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using BLL;
 using BLL.Config;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
@@ -7,11 +9,23 @@ using DevExpress.XtraScheduler;
 namespace Gartarel.Views
 {
     /// <summary>
-    /// The calendar page's items that the window handles itself, and the task reminders.
+    /// The calendar page's items that the window handles itself, the folder of a new appointment
+    /// and the task reminders.
     /// </summary>
     public partial class MainView
     {
         private ReminderView reminderView;
+
+        /// <summary>
+        /// The user's first calendar folder that takes new items (the user's own first), for a new
+        /// appointment with no folder chosen.
+        /// </summary>
+        private string DefaultApptFolderId()
+        {
+            Folder folder = App.Instance.GetFoldersWithTypeAndRight(typeof(ApptFolder), App.AccessRightTypes.Create)
+                .OrderBy(f => f.Owner != null && f.Owner.OID == actingUser.OID ? 0 : 1).FirstOrDefault();
+            return folder == null ? "" : folder.OidString;
+        }
 
         private void iContactCategories_ItemClick(object sender, ItemClickEventArgs e)
         {
