@@ -120,6 +120,9 @@ namespace EmailModule
 
                             instance.mailSender = new MailSender();
                             Networking.Networking.Instance.ErrorOccurred += new EventHandler<IntStringDataEventArgs>(instance.Instance_ErrorOccurred);
+                            // The accounts loaded here get their loaders, as an account created later does.
+                            foreach (MailAccount account in instance.accountList)
+                                Networking.Networking.Instance.AddAccount(account);
                             // Sending completion goes through the same handler used for receiving,
                             // so one progress row is updated per account id.
                             instance.mailSender.SendingComplete += new EventHandler<AccountFinishedEventArgs>(instance.mailReceiver_AccountFinished);

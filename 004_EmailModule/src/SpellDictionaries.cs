@@ -318,6 +318,11 @@ namespace EmailModule
                     if (!dict.Loaded)
                         dict.Load();
                 }
+
+                // As after Load: the compose windows take the dictionaries of their culture that
+                // are loaded now.
+                if (DictionaryLoaded != null)
+                    DictionaryLoaded(this, new EventArgs());
             }
             catch (Exception ex)
             {

@@ -104,7 +104,18 @@ namespace Gartarel
                 if (fileToOpen != null)
                 {
                     File.WriteAllText(App.OpenExtFilePath, fileToOpen);
-                    mainView.Shown += (s, e) => NativeMethods.PostMessage(mainView.Handle, NativeMethods.WM_OPENEXTFILE, IntPtr.Zero, IntPtr.Zero);
+                    mainView.Shown += (s, e) =>
+                    {
+                        try
+                        {
+                            NativeMethods.PostMessage(mainView.Handle, NativeMethods.WM_OPENEXTFILE, IntPtr.Zero, IntPtr.Zero);
+                        }
+                        catch (Exception)
+                        {
+                            // No user32 (Mono on Linux): the main view handles the message at once.
+                            mainView.OpenPassedFile();
+                        }
+                    };
                 }
                 Application.Run(mainView);
             }

@@ -368,14 +368,18 @@ namespace DevExpress.XtraBars
             if (Changed != null) Changed(this, EventArgs.Empty);
         }
 
-        /// <summary>Adds a WinForms item for every visible link, with separators where a group begins.</summary>
+        /// <summary>
+        /// Adds a WinForms item for every link, with separators where a group begins; an item whose
+        /// Visibility is Never is there hidden, and shows when its Visibility changes.
+        /// </summary>
         internal void AddTo(ToolStripItemCollection target, bool inMenu)
         {
             foreach (BarItemLink link in links)
             {
-                if (link.Item.Visibility == BarItemVisibility.Never) continue;
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
-                target.Add(link.Item.CreateToolStripItem(link, inMenu));
+                ToolStripItem item = link.Item.CreateToolStripItem(link, inMenu);
+                if (link.Item.Visibility == BarItemVisibility.Never) item.Visible = false;
+                target.Add(item);
             }
         }
     }

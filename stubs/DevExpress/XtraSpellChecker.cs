@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraSpellChecker: holds only the members this project calls.
-// Dictionaries read the word lists of their files; the checker lists the words of a control's
-// text that no dictionary of its culture holds.
+// Dictionaries read the word lists of their files (an OpenOffice/hunspell dictionary with its
+// affix rules, through the NuGet package WeCantSpell.Hunspell); the checker lists the words of a
+// control's text that no dictionary of its culture holds.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -29,19 +30,21 @@ namespace DevExpress.XtraSpellChecker
         public void Load()
         {
             words.Clear();
+            LoadFiles();
+            Loaded = true;
+        }
+
+        protected virtual void LoadFiles()
+        {
             if (!string.IsNullOrEmpty(DictionaryPath) && File.Exists(DictionaryPath))
-                foreach (string line in File.ReadAllLines(DictionaryPath, Encoding.UTF8).Skip(SkipLines))
+                foreach (string line in File.ReadAllLines(DictionaryPath, Encoding.UTF8))
                 {
                     string word = line.Split('/')[0].Trim();
                     if (word.Length > 0) words.Add(word);
                 }
-            Loaded = true;
         }
 
-        /// <summary>Lines before the words (an OpenOffice .dic starts with the word count).</summary>
-        protected virtual int SkipLines { get { return 0; } }
-
-        public bool HasWord(string word) { return words.Contains(word); }
+        public virtual bool HasWord(string word) { return words.Contains(word); }
         public void AddWord(string word) { words.Add(word); }
     }
 
@@ -53,8 +56,14 @@ namespace DevExpress.XtraSpellChecker
 
     public class SpellCheckerOpenOfficeDictionary : SpellCheckerDictionaryBase
     {
+        private WeCantSpell.Hunspell.WordList wordList;
+
         public string GrammarPath { get; set; }
-        protected override int SkipLines { get { return 1; } }
+
+        /// <summary>The words of the .dic with the affix rules of the .aff (hunspell's format).</summary>
+        protected override void LoadFiles() { wordList = WeCantSpell.Hunspell.WordList.CreateFromFiles(DictionaryPath, GrammarPath); }
+
+        public override bool HasWord(string word) { return (wordList != null && wordList.Check(word)) || base.HasWord(word); }
     }
 
     public class SpellCheckerCustomDictionary : SpellCheckerDictionaryBase

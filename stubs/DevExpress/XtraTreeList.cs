@@ -526,9 +526,21 @@ namespace DevExpress.XtraTreeList
             }
         }
 
+        /// <summary>
+        /// Expands every node, loading the children of virtual nodes first, as the control does.
+        /// (The TreeView's ExpandAll keeps the selection; expanding node by node before the
+        /// handle exists loses it under Mono once the window closes.)
+        /// </summary>
         public new void ExpandAll()
         {
-            foreach (TreeListNode n in AllNodes().ToList()) if (n.ChildrenLoaded) n.Expand();
+            var pending = new Stack<TreeListNode>(Nodes);
+            while (pending.Count > 0)
+            {
+                TreeListNode n = pending.Pop();
+                if (!n.ChildrenLoaded) LoadVirtualChildren(n);
+                foreach (TreeListNode c in n.Nodes) pending.Push(c);
+            }
+            base.ExpandAll();
         }
 
         public new void CollapseAll() { base.CollapseAll(); }
@@ -619,6 +631,8 @@ namespace DevExpress.XtraTreeList
         /// <summary>The node's value in a column: its own values, the virtual tree's or the record's.</summary>
         internal object GetNodeValue(TreeListNode node, TreeListColumn column)
         {
+            // The placeholder under an unexpanded virtual node stands for no record and has no value.
+            if (node.Record == null && node.Values == null) return null;
             if (node.Values != null)
             {
                 int i = column.AbsoluteIndex;

@@ -331,7 +331,7 @@ namespace EmailModule.Tests
         }
 
         /// <summary>Delivers a mail with a fresh subject (then the given headers and text) into the test mailbox through the local MTA.</summary>
-        private static string PutIntoMailbox(string prefix, string rest = "\nhello\n")
+        internal static string PutIntoMailbox(string prefix, string rest = "\nhello\n")
         {
             string subject = prefix + " " + Guid.NewGuid().ToString("N");
             Process sendmail = Process.Start(new ProcessStartInfo("/usr/sbin/sendmail", "-odi -t") { RedirectStandardInput = true, UseShellExecute = false });
@@ -341,7 +341,7 @@ namespace EmailModule.Tests
             return subject;
         }
 
-        private static Email WaitForMail(DataAccess store, int folderId, string subject)
+        internal static Email WaitForMail(DataAccess store, int folderId, string subject)
         {
             Email found = null;
             for (int i = 0; i < 60 && found == null; i++)
@@ -352,7 +352,7 @@ namespace EmailModule.Tests
             return found;
         }
 
-        private static Email FindMail(DataAccess store, int folderId, string subject)
+        internal static Email FindMail(DataAccess store, int folderId, string subject)
         {
             System.Data.DataRow row = store.GetMails(folderId, 500, new SearchOptions(false, false, true, false, subject), true, true)
                 .Tables["EMAIL"].Rows.Cast<System.Data.DataRow>().SingleOrDefault();

@@ -57,9 +57,8 @@ namespace EmailModule.Tests
             typeof(EmailApp).GetField("mailSender", Any).SetValue(app, new MailSender());
             typeof(EmailApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
             Directory.CreateDirectory(app.MailTemp);
-            // Account ids start again at 1 in each new store, and a pooled POP3 session keeps the
-            // mailbox as it was at its login (and dovecot keeps the mbox locked against delivery):
-            // a new store starts with new pools, as a new run would, before mail is put into the mailbox.
+            // Account ids start again at 1 in each new store: a new store starts with new pools, as a
+            // new run would.
             foreach (PopEx pop in Field<List<PopEx>>(PopPool.Instance, "m_Pool"))
                 pop.Disconnect();
             typeof(PopPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -140,7 +140,7 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Runs Main on a UI thread; every 300 ms hands the visible login or main window to the step.</summary>
-        private static void RunProgram(Action<Form, Form> step)
+        internal static void RunProgram(Action<Form, Form> step, params string[] args)
         {
             App.DisconnectDatabase();
             Exception failure = null;
@@ -165,7 +165,7 @@ namespace Gartarel.Tests
                 try
                 {
                     Type program = Assembly.Load("Gartarel").GetType("Gartarel.Program", true);
-                    program.GetMethod("Main", Any).Invoke(null, new object[] { new string[0] });
+                    program.GetMethod("Main", Any).Invoke(null, new object[] { args });
                 }
                 catch (Exception ex)
                 {
@@ -180,7 +180,7 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Chooses the user, types the password and presses OK in the login window.</summary>
-        private static void Enter(Form login, string userLogin, string password)
+        internal static void Enter(Form login, string userLogin, string password)
         {
             object users = login.GetType().GetField("lookUpEditUsers", Any).GetValue(login);
             users.GetType().GetProperty("EditValue").SetValue(users, App.Instance.GetUsers(true).First(u => u.Login == userLogin));

@@ -26,12 +26,20 @@ namespace EmailModule.Networking
         }
 
         /// <summary>
-        /// Disposing (the end of a using block) only marks the connection as returned to the pool,
-        /// so the session can be reused.
+        /// Disposing (the end of a using block) ends the POP3 session and returns the connection to
+        /// the pool: the server applies the deletions, and the pool logs in again for the next lend,
+        /// which then sees the mail that arrived meanwhile (a session shows the mailbox as at login).
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            IsLend = false;
+            try
+            {
+                Disconnect();
+            }
+            finally
+            {
+                IsLend = false;
+            }
         }
     }
 }

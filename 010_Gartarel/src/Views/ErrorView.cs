@@ -11,9 +11,13 @@ namespace Gartarel.Views
     {
         public ErrorView(List<string> errors)
         {
-            ListBoxControl list = new ListBoxControl();
+            // An error's text runs over several lines (account, what failed, the server's answer).
+            TextBox list = new TextBox();
+            list.Multiline = true;
+            list.ReadOnly = true;
+            list.ScrollBars = ScrollBars.Vertical;
             list.Dock = DockStyle.Fill;
-            list.Items.AddRange(errors.ToArray());
+            list.Text = string.Join("\r\n\r\n", errors.ToArray());
             SimpleButton ok = new SimpleButton();
             ok.Text = "OK";
             ok.Dock = DockStyle.Bottom;

@@ -221,18 +221,53 @@ namespace Gartarel.Views
         }
 
         /// <summary>
-        /// Opens a file (an attachment, or the file another start passes on) with its program.
+        /// Opens the file that the start passes on, as WM_OPENEXTFILE does, where no window message
+        /// can be posted (no user32 under Mono).
+        /// </summary>
+        internal void OpenPassedFile()
+        {
+            Message m = Message.Create(Handle, Program.NativeMethods.WM_OPENEXTFILE, IntPtr.Zero, IntPtr.Zero);
+            WndProc(ref m);
+        }
+
+        /// <summary>
+        /// Opens a file (an attachment, or the file another start passes on): a mail (.eml) in the
+        /// e-mail module's read window, any other file with its program.
         /// </summary>
         private void OpenExtFile(string path)
         {
             try
             {
-                Process.Start(path);
+                bool created = false;
+                if (string.Equals(System.IO.Path.GetExtension(path), ".eml", StringComparison.OrdinalIgnoreCase)
+                    && App.Instance.CurrentLocalConfig.AllowEmail)
+                {
+                    FindTabPage(ribbonPageEmail, true, out created);
+                }
+                if (created)
+                    ((EmailModule.ModuleEmail)moduleEmail).OpenEmlMail(path);
+                else
+                    Process.Start(path);
             }
             catch (Exception ex)
             {
                 Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
             }
+        }
+
+        /// <summary>
+        /// An error of the e-mail module (sending, receiving) goes into the list that the Mail
+        /// errors item shows; the item shows while the list holds any.
+        /// </summary>
+        private void emailApp_ErrorOccurred(object sender, BLL.ModuleBase.StringDataEventArgs e)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler<BLL.ModuleBase.StringDataEventArgs>(emailApp_ErrorOccurred), sender, e);
+                return;
+            }
+            errorList.Add(e.Data);
+            iError.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
         }
 
         private void ItemUpdateView_FormClosed(object sender, FormClosedEventArgs e)

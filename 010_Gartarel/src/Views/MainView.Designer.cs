@@ -436,6 +436,7 @@ namespace Gartarel.Views
             this.iError.Name = "iError";
             this.iError.Caption = "Mail errors";
             this.iError.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.iError_ItemClick);
+            this.iError.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
             this.iHelp.Name = "iHelp";
             this.iHelp.Caption = "Help";
             this.iHelpItemAbout.Name = "iHelpItemAbout";

@@ -341,6 +341,7 @@ namespace Gartarel.Views
             ((ModuleEmail)moduleEmail).OpenAttachment += moduleEmail_OpenAttachment;
             ((ModuleEmail)moduleEmail).CreateContact += moduleEmail_CreateContact;
             ((ModuleEmail)moduleEmail).OptionsClicked += new EventHandler(moduleEmail_OptionsClicked);
+            EmailApp.Instance.ErrorOccurred += emailApp_ErrorOccurred;
         }
 
         /// <summary>

@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraSpellChecker;
+using EmailModule.EmailDB;
+using EmailModule.EmailDB.BLL;
+using EmailModule.EmailDB.BLL.Rules;
+using EmailModule.EmailDB.DAL;
+using EmailModule.EmailDB.Views;
+using EmailModule.Networking;
+using Xunit;
+using static EmailModule.Tests.MailServerTests;
+using static EmailModule.Tests.MailTestSetup;
+
+namespace EmailModule.Tests
+{
+    /// <summary>
+    /// Jobs of the module as the running program reaches them: Send/Receive after a restart, later
+    /// POP3 checks with a rule, the folder dialog, the spelling check of the compose window.
+    /// </summary>
+    public class MailJobTests
+    {
+        [DllImport("libc")]
+        private static extern int umask(int mask);
+
+        /// <summary>
+        /// After a restart (the module built anew from the user's store, as at the program's
+        /// start), Send/Receive brings the new mail of an account stored before.
+        /// </summary>
+        [Fact]
+        public void SendReceiveAfterRestartBringsNewMailOfStoredAccount()
+        {
+            LogIn();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", NewDir("mailhome"));
+            // The Firebird server (a user of its own) writes the store into the folders the module makes.
+            umask(0);
+            try
+            {
+                Start();
+                NewAccount(EmailApp.Instance.DataAccess, false);
+                Start();
+                string subject = PutIntoMailbox("mstart");
+                Networking.Networking.Instance.CheckFullServerListAllAccounts();
+                DataAccess store = EmailApp.Instance.DataAccess;
+                Assert.NotNull(WaitForMail(store, store.GetIdOfStaticFolder("inbox"), subject));
+            }
+            finally
+            {
+                Networking.Networking.Instance.ShutDown();
+                typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
+
+        /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
+        private static void Start()
+        {
+            Networking.Networking.Instance.ShutDown();
+            typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(PopPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(EmailApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.NotNull(EmailApp.Instance);
+        }
+
+        /// <summary>
+        /// A later POP3 check sees the mail that arrived after the first one, and a rule of the
+        /// account moves it into the rule's folder.
+        /// </summary>
+        [Fact]
+        public void LaterPopCheckBringsNewMailThatItsRuleMoves()
+        {
+            DataAccess store = NewStore();
+            string first = PutIntoMailbox("mlater first");
+            MailAccount account = NewAccount(store, false);
+            MailFolder target = new MailFolder { FolderName = "later", DisplayName = "later", IsImap = false, AccountID = -1,
+                ParentFolderID = store.GetIdOfStaticFolder("inbox"), IsIncoming = true };
+            int targetId = target.Create(store, true);
+            MailRule rule = new MailRule { AccountId = account.AccountId, Name = "later", Description = "later", IsActive = true,
+                Match = MailRule.Matching.All, Conditions = new List<MailRuleCondition>(), Actions = new List<MailRuleAction>() };
+            rule.Conditions.Add(new MailRuleCondition { Field = MailRuleCondition.Fields.Subject, Operator = MailRuleCondition.Operators.Contains, Value = "invoice" });
+            rule.Actions.Add(new MailRuleAction { Action = MailRuleAction.Actions.Move, Value = targetId });
+            rule.Create(store);
+
+            AccountLoader_POP loader = new AccountLoader_POP(account);
+            loader.CheckManuallyNow = true;
+            loader.StartTimer();
+            try
+            {
+                Assert.NotNull(WaitForMail(store, store.GetIdOfStaticFolder("inbox"), first));
+                string later = PutIntoMailbox("mlater invoice");
+                loader.CheckFullServer();
+                Assert.NotNull(WaitForMail(store, targetId, later));
+            }
+            finally
+            {
+                loader.ShutDown(true);
+            }
+        }
+
+        /// <summary>
+        /// New folder on the local inbox: the dialog shows the folder tree with the inbox proposed,
+        /// and the name typed there becomes a folder under the inbox.
+        /// </summary>
+        [Fact]
+        public void NewFolderDialogCreatesFolderUnderTheInbox()
+        {
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            bool created = false;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    NewFolderView dialog = Application.OpenForms.OfType<NewFolderView>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Field<TextEdit>(dialog, "teFolderName").Text = "invoices";
+                    Field<SimpleButton>(dialog, "btOK").PerformClick();
+                };
+                timer.Start();
+                created = CommonViewFunctions.CreateMailFolder(store.GetIdOfStaticFolder("inbox"), account);
+            }
+            Assert.True(created);
+            MailFolder folder = DataHandling.getLocalPopFolder("inbox/invoices");
+            Assert.NotNull(folder);
+            Assert.Equal(store.GetIdOfStaticFolder("inbox"), folder.ParentFolderID);
+        }
+
+        /// <summary>
+        /// With the en_US dictionary installed where SpellDictionaries looks (README, .ci/run), the
+        /// compose window's checker takes it for its language and marks only the misspelt word.
+        /// </summary>
+        [Fact]
+        public void ComposeWindowsSpellCheckMarksTheMisspeltWord()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            BLL.App.Instance.GetUserLocalConfig().SpellCheckCulture = "en-US";
+            using (MailDetail md = new MailDetail(account, false))
+            {
+                md.Show();
+                SpellChecker checker = Field<SpellChecker>(md, "derChecker");
+                for (int i = 0; i < 100 && checker.Dictionaries.Count == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal(new[] { "recieved" }, checker.GetMisspelledWords("The invoices were mailed, but the recieved amount is wrong."));
+            }
+        }
+    }
+}
