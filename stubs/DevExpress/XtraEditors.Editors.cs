@@ -498,6 +498,9 @@ namespace DevExpress.XtraEditors
 
         public override void ShowPopup() { if (Properties.RaiseQueryPopUp(this)) Combo.DroppedDown = true; }
 
+        /// <summary>The text of an item chosen from the list stands selected whole, as the editor selects it on a choice.</summary>
+        public new string SelectedText { get { return SelectedIndex >= 0 ? Text : Combo.SelectedText; } }
+
         protected override void OnEditValueChanged()
         {
             base.OnEditValueChanged();

@@ -3,6 +3,8 @@ namespace BLL
     /// <summary>
     /// Kinds of folders and of the items they hold; stored as its integer value
     /// (CustomField.FolderItemType, Category.FolderType: 1 is a contact category).
+    /// The callers name one kind in several ways (Contact, ContactFolder, Contacts): each name of
+    /// a kind is the same value, so every caller meets the others.
     /// </summary>
     public enum FolderTypes
     {
@@ -11,12 +13,12 @@ namespace BLL
         Task = 2,
         Note = 3,
         General = 4,
-        AppointmentFolder = 5,
-        ContactFolder = 6,
-        TaskFolder = 7,
-        NoteFolder = 8,
-        Appointments = 9,
-        Contacts = 10,
+        AppointmentFolder = Appointment,
+        ContactFolder = Contact,
+        TaskFolder = Task,
+        NoteFolder = Note,
+        Appointments = Appointment,
+        Contacts = Contact,
         GLOBAL_CONTACTS = 11
     }
 

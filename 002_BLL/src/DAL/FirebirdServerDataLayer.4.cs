@@ -300,6 +300,7 @@ namespace DAL
                 // maps and on the set of empty reminders being filled.
                 ReadObjectTypes(fbconServer, fbTransaction, importConnection);
                 ReadEmptyUserReminders(importConnection);
+                ReadImportedUsers(fbconServer, fbTransaction, importConnection);
 
                 HashSet<string> importedNewRows = new HashSet<string>();
                 HashSet<string> importedOverwrittenRows = new HashSet<string>();
@@ -555,9 +556,55 @@ namespace DAL
         }
 
         /// <summary>
+        /// Maps the OID of each imported user whose login a server user already has onto that
+        /// server user, so the import adds no second user of the same login and the imported
+        /// folders, rights and reminders belong to the server user.
+        /// </summary>
+        private void ReadImportedUsers(FbConnection fbconServer, FbTransaction serverTranse, IDbConnection fbconImport)
+        {
+            Dictionary<string, string> serverUsers = new Dictionary<string, string>();
+            FbDataReader serverReader = new FbCommand("SELECT OID, \"Login\" FROM \"User\"", fbconServer, serverTranse).ExecuteReader();
+            while (serverReader.Read())
+            {
+                serverUsers["" + serverReader["Login"]] = serverReader["OID"].ToString().Trim();
+            }
+            serverReader.Close();
+
+            ImportedUsers = new Dictionary<string, string>();
+            IDbCommand importCommand = fbconImport.CreateCommand();
+            importCommand.CommandText = fbconImport is FbConnection ? "SELECT OID, \"Login\" FROM \"User\"" : "SELECT OID, Login FROM [User]";
+            IDataReader importReader = importCommand.ExecuteReader();
+            while (importReader.Read())
+            {
+                string oid = importReader["OID"].ToString().Trim();
+                string serverOid;
+                if (serverUsers.TryGetValue("" + importReader["Login"], out serverOid) && serverOid != oid)
+                {
+                    ImportedUsers[oid] = serverOid;
+                }
+            }
+            importReader.Close();
+        }
+
+        /// <summary>
+        /// The server user an imported user is mapped onto (ReadImportedUsers), else the value.
+        /// </summary>
+        private object MapImportedUser(object value)
+        {
+            string serverOid;
+            if (value is string && ImportedUsers.TryGetValue(((string)value).Trim(), out serverOid))
+            {
+                return serverOid;
+            }
+            return value;
+        }
+
+        private Dictionary<string, string> ImportedUsers = new Dictionary<string, string>();
+
+        /// <summary>
         /// Merges one table by OID. A row absent on the server is inserted. A row present on the
         /// server is replaced only when the import change date is later than the server's
-        /// SFLASTMODIFIED.
+        /// change date (SFLASTMODIFIED, else LastModified).
         /// </summary>
         private void ImportTable(FbTransaction serverTranse, FbConnection fbconServer, IDbConnection fbconImport, string tablename, ref HashSet<string> importedNewRows, ref HashSet<string> importedOverwrittenRows)
         {
@@ -643,6 +690,12 @@ namespace DAL
 
                         string oid = importRow["OID"].ToString().Trim();
 
+                        // A user mapped onto a server user of the same login is not imported
+                        // (neither its User nor its SyncronizableItem row).
+                        if (ImportedUsers.ContainsKey(oid))
+                        {
+                            continue;
+                        }
 
                         // Reminders with no reminder text are not imported at all, neither as new
                         // rows nor as updates.
@@ -702,9 +755,25 @@ namespace DAL
                         }
                         else
                         {
-                            DateTime dtServerLastModified = (DateTime) rowsServer[0]["SFLASTMODIFIED"];
-                            // Equal dates keep the server row.
-                            if (dtImportLastModified > dtServerLastModified)
+                            // Equal dates keep the server row. A server table without the sync
+                            // framework's SFLASTMODIFIED compares its own LastModified (or
+                            // Created); a table with neither follows the decision taken for the
+                            // item's dated row.
+                            bool importIsNewer;
+                            if (rowsServer[0].Table.Columns.Contains("SFLASTMODIFIED"))
+                            {
+                                importIsNewer = dtImportLastModified > (DateTime) rowsServer[0]["SFLASTMODIFIED"];
+                            }
+                            else if (rowsServer[0].Table.Columns.Contains("LastModified"))
+                            {
+                                object serverLastModified = rowsServer[0]["LastModified"] == DBNull.Value ? rowsServer[0]["Created"] : rowsServer[0]["LastModified"];
+                                importIsNewer = dtImportLastModified > (DateTime) serverLastModified;
+                            }
+                            else
+                            {
+                                importIsNewer = importedOverwrittenRows.Contains(oid);
+                            }
+                            if (importIsNewer)
                             {
                                 if (ImportRow(tablename, rowsServer[0], importRow))
                                 {

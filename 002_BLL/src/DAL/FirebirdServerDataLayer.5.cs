@@ -72,7 +72,7 @@ namespace DAL
                 if(importRow.Table.Columns.Contains(column.ColumnName) && importRow[column.ColumnName].GetType() == typeof(Boolean))
                     serverNewRow[column] = ((bool)importRow[column.ColumnName]) == true ? 1 : 0;
                 else if(importRow.Table.Columns.Contains(column.ColumnName))
-                    serverNewRow[column] = importRow[column.ColumnName];
+                    serverNewRow[column] = MapImportedUser(importRow[column.ColumnName]);
 
             }
             //make sure the originatorId will be set

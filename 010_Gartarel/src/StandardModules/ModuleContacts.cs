@@ -366,11 +366,31 @@ namespace StandardModules
 			switch (this.userLocalConfig.ContactViewMode)
 			{
 			case UserLocalConfig.ContactViewModes.Split:
-				this.ShowContactSplitView();
+				this.TryShowContactSplitView();
 				return;
 			default:
 				this.ShowContactGridView();
 				return;
+			}
+		}
+
+		/// <summary>
+		/// Where the split view's WPF parts cannot be loaded (Mono has no PresentationFramework),
+		/// the view mode falls back to Table, which shows the grid view; returns whether the split
+		/// view is shown.
+		/// </summary>
+		private bool TryShowContactSplitView()
+		{
+			try
+			{
+				this.ShowContactSplitView();
+				return true;
+			}
+			catch (Exception ex) when (ex is TypeLoadException || ex is FileNotFoundException)
+			{
+				Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
+				this.userLocalConfig.ContactViewMode = UserLocalConfig.ContactViewModes.Table;
+				return false;
 			}
 		}
 
@@ -464,11 +484,17 @@ namespace StandardModules
 		{
 			// Only the split view's detail pane is asked about unsaved edits; the grid view is
 			// never consulted.
-			if (this.splitView != null && ((WpfSplitViewWrapper)this.splitView).ContactDirty)
+			if (this.splitView != null && this.SplitViewContactDirty())
 			{
 				return true;
 			}
 			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private bool SplitViewContactDirty()
+		{
+			return ((WpfSplitViewWrapper)this.splitView).ContactDirty;
 		}
 
 		private void currentView_EditContactDialog(object sender, ContactEventArgs e)
@@ -660,32 +686,42 @@ namespace StandardModules
 		{
 			if (this.userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.Split)
 			{
-				if (((WpfSplitViewWrapper)this.splitView).IsInEditMode)
-				{
-					if (DevExpress.XtraEditors.XtraMessageBox.Show(Strings.SAVE_CHANGES, Strings.SAVE_CHANGESH, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-					{
-						if (((WpfSplitViewWrapper)this.splitView).ValidateBeforeSave())
-						{
-							((WpfSplitViewWrapper)this.splitView).SaveChanges();
-							((WpfSplitViewWrapper)this.splitView).SetInReadOnlyMode();
-						}
-						else
-						{
-							return;
-						}
-					}
-					else
-					{
-						((WpfSplitViewWrapper)this.splitView).CancelChanges();
-					}
-				}
-				((WpfSplitViewWrapper)this.splitView).CreateNewContact();
+				this.NewContactInSplitView();
 				return;
 			}
 			if (this.CreateContactDialog != null)
 			{
 				this.CreateContactDialog(this, new ContactEventArgs(null));
 			}
+		}
+
+		/// <summary>
+		/// The split branches stand in their own methods, so a method that takes the grid branch
+		/// never names the WPF wrapper type (Mono cannot load it).
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void NewContactInSplitView()
+		{
+			if (((WpfSplitViewWrapper)this.splitView).IsInEditMode)
+			{
+				if (DevExpress.XtraEditors.XtraMessageBox.Show(Strings.SAVE_CHANGES, Strings.SAVE_CHANGESH, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				{
+					if (((WpfSplitViewWrapper)this.splitView).ValidateBeforeSave())
+					{
+						((WpfSplitViewWrapper)this.splitView).SaveChanges();
+						((WpfSplitViewWrapper)this.splitView).SetInReadOnlyMode();
+					}
+					else
+					{
+						return;
+					}
+				}
+				else
+				{
+					((WpfSplitViewWrapper)this.splitView).CancelChanges();
+				}
+			}
+			((WpfSplitViewWrapper)this.splitView).CreateNewContact();
 		}
 
 		/// <summary>
@@ -702,28 +738,7 @@ namespace StandardModules
 			}
 			if (this.userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.Split)
 			{
-				if (((WpfSplitViewWrapper)this.splitView).IsInEditMode)
-				{
-					if (DevExpress.XtraEditors.XtraMessageBox.Show(Strings.SAVE_CHANGES, Strings.SAVE_CHANGESH, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-					{
-						if (((WpfSplitViewWrapper)this.splitView).ValidateBeforeSave())
-						{
-							((WpfSplitViewWrapper)this.splitView).SaveChanges();
-							((WpfSplitViewWrapper)this.splitView).SetInReadOnlyMode();
-						}
-						else
-						{
-							return;
-						}
-					}
-					else
-					{
-						((WpfSplitViewWrapper)this.splitView).CancelChanges();
-					}
-					((WpfSplitViewWrapper)this.splitView).SetInReadOnlyMode();
-					return;
-				}
-				((WpfSplitViewWrapper)this.splitView).SetInEditMode();
+				this.EditContactInSplitView();
 				return;
 			}
 			else
@@ -737,6 +752,33 @@ namespace StandardModules
 				this.bbi_edit.Down = false;
 				return;
 			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void EditContactInSplitView()
+		{
+			if (((WpfSplitViewWrapper)this.splitView).IsInEditMode)
+			{
+				if (DevExpress.XtraEditors.XtraMessageBox.Show(Strings.SAVE_CHANGES, Strings.SAVE_CHANGESH, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				{
+					if (((WpfSplitViewWrapper)this.splitView).ValidateBeforeSave())
+					{
+						((WpfSplitViewWrapper)this.splitView).SaveChanges();
+						((WpfSplitViewWrapper)this.splitView).SetInReadOnlyMode();
+					}
+					else
+					{
+						return;
+					}
+				}
+				else
+				{
+					((WpfSplitViewWrapper)this.splitView).CancelChanges();
+				}
+				((WpfSplitViewWrapper)this.splitView).SetInReadOnlyMode();
+				return;
+			}
+			((WpfSplitViewWrapper)this.splitView).SetInEditMode();
 		}
 
 		private void bbi_delete_ItemClick(object sender, ItemClickEventArgs e)
@@ -1398,7 +1440,10 @@ namespace StandardModules
 					this.bbi_split.Down = false;
 					return;
 				case UserLocalConfig.ContactViewModes.Split:
-					this.ShowContactSplitView();
+					if (!this.TryShowContactSplitView())
+					{
+						return;
+					}
 					this.bbi_cards.Down = false;
 					this.bbi_table.Down = false;
 					this.bbi_split.Down = true;

@@ -694,7 +694,8 @@ namespace StandardModules
     {
       //Tasks
       if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Folder
-        || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Task2Folder)
+        || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Task2Folder
+        || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Task)
       {
         UpdateItemVisibility();
       }

@@ -98,6 +98,12 @@ namespace Gartarel.Views
                 XtraMessageBox.Show(this, "Please choose a contact folder.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
+            // As the split view's editor (ContactSplitView.ValidateBeforeSave): a contact needs a first name, last name or company.
+            if (new[] { "Firstname", "Lastname", "CompanyName" }.All(field => string.IsNullOrWhiteSpace(Editor(field).Text)))
+            {
+                XtraMessageBox.Show(this, "Please enter a first name, last name or company.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             try
             {
                 FolderContactItem item = contact ?? ObjectFactory.CreateFolderContactItem();

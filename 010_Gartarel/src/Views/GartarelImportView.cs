@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BLL;
@@ -52,8 +54,10 @@ namespace Gartarel.Views
             }
             UseWaitCursor = true;
             simpleButtonImport.Enabled = false;
+            HashSet<Guid> foldersBefore = new HashSet<Guid>(App.Instance.GetFolders().Select(f => f.OID));
             await Task.Run(() => Install.ImportClientDatabase(folder, 0m));
             App.Instance.LoadMasterDataAsync().Wait();
+            ProgressView.OpenImportedFolders(foldersBefore);
             UseWaitCursor = false;
             XtraMessageBox.Show(this, Resources.Strings.IMPORT_SUC, Text);
             DialogResult = DialogResult.OK;

@@ -104,6 +104,9 @@ namespace Gartarel.Views
             if (IsHandleCreated)
             {
                 BeginInvoke(new MethodInvoker(FillStorage));
+                // The module lists follow the store on the UI thread, once the change is in the
+                // store; raised later, so a thread that waits for the store's write never waits on them.
+                BeginInvoke(new MethodInvoker(() => App.Instance.DoStoreChangedAndIncluded(e)));
             }
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BLL;
@@ -42,12 +44,31 @@ namespace Gartarel.Views
                 }
                 file = dialog.FileName;
             }
+            HashSet<Guid> foldersBefore = new HashSet<Guid>(App.Instance.GetFolders().Select(f => f.OID));
             global::DAL.FirebirdServerDataLayer dataLayer = (global::DAL.FirebirdServerDataLayer)App.Instance.DataLayer;
             string summary = await Task.Run(() => dataLayer.ImportDatabase(dataLayer.UserDatabase, file));
             Tracer.Instance.WriteLine("Imported " + file + ": " + summary, Tracer.MessageTypes.Information);
             App.Instance.LoadMasterDataAsync().Wait();
+            OpenImportedFolders(foldersBefore);
             XtraMessageBox.Show(this, summary, Text);
             Close();
+        }
+
+        /// <summary>
+        /// After an import has been read into the store: the user's folder rights are read again
+        /// and the folders the import brought that the user may read are opened, so their items
+        /// show in the user's window.
+        /// </summary>
+        internal static void OpenImportedFolders(HashSet<Guid> foldersBefore)
+        {
+            App.Instance.LoadFolderAccessMatrix();
+            foreach (Folder folder in App.Instance.GetFoldersWithTypeAndRight(typeof(Folder), App.AccessRightTypes.Read).ToList())
+            {
+                if (!foldersBefore.Contains(folder.OID))
+                {
+                    App.Instance.GetUserLocalConfig().CheckFolder(folder, folder.GetType().Name, true);
+                }
+            }
         }
     }
 }
