@@ -8,8 +8,8 @@ namespace Gartarel
 	/// <summary>
 	/// The static members of the older generation's Controller that its screens read. The nine
 	/// Controller pieces (its own Main and main window) stay out of the build; these declarations
-	/// are copied from Controller.cs and Controller.9.cs. (The LAN statics LocalEnvironment,
-	/// lanServer, lanClient and NetworkStatusText join them when the LAN classes build.)
+	/// are copied from Controller.cs and Controller.9.cs, the LAN statics and NetworkStatusText
+	/// from Controller.cs and Controller.8.cs.
 	/// </summary>
 	public partial class Controller
 	{
@@ -21,5 +21,56 @@ namespace Gartarel
 		public static System.Windows.Forms.Form mainMessageLoopForm;
 		public static String dataBasedir = Application.UserAppDataPath;
 		public static DateTime programStart = DateTime.Now;
+		public static LocalEnvironment LocalEnvironment;
+		public static LanServer lanServer;
+		public static LanClient lanClient;
+
+		public static string NetworkStatusText
+		{
+			get
+			{
+				// GUI: show IP-Address of system/server
+				string currentServerIPAdress = "";
+				if (LocalEnvironment != null
+					&& LocalEnvironment.ElectedLanServer != null)
+					currentServerIPAdress = LocalEnvironment.ElectedLanServer.IPAddress.ToString();
+
+				// GUI: show own IP-Address
+				string localEnvironmentIPAdress = "";
+				bool startupSessionCompleted = false;
+				if (LocalEnvironment != null)
+				{
+					localEnvironmentIPAdress = LocalEnvironment.LocalIPAddress.ToString();
+					startupSessionCompleted = LocalEnvironment.StartupSessionCompleted;
+				}
+
+				bool isElectedLanServerReachable = false;
+				if (LocalEnvironment != null && LocalEnvironment.ElectedLanServer != null)
+				{
+					isElectedLanServerReachable = LocalEnvironment.ElectedLanServer.Reachable;
+				}
+
+				// GUI: client status (Controller.8.cs names Uninitialized NeverStartedYet)
+				int clientStatus = (int)LanClient.ClientStatus.Uninitialized;
+				if (lanClient != null)
+				{
+					clientStatus = (int)lanClient.clientStatus;
+				}
+
+				string networkStatusText = EvbeBex.ModelClasses.Model.Instance.GetNetworkStatusText(
+					ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.Dynamic,
+					ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.StaticClient,
+					ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.StaticServer,
+					currentServerIPAdress,
+					ConfigGlobal.LanClientConnectToHostName,
+					ConfigGlobal.LanClientConnectToHostPort,
+					localEnvironmentIPAdress,
+					ConfigGlobal.LanServerListenPort,
+					isElectedLanServerReachable,
+					startupSessionCompleted,
+					clientStatus);
+				return networkStatusText;
+			}
+		}
 	}
 }

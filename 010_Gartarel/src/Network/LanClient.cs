@@ -37,7 +37,7 @@ namespace Gartarel.Network
 
 		private bool GetServerInfo (ref string resultingServerIp, ref int resultingServerPort)
 		{
-			if (Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.StartupNetworkScan) {
+			if (Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.Dynamic) {
 				//Using LanServerScan  function for comless server/client mode, to seek to server
 				if (Controller.LocalEnvironment != null && Controller.LocalEnvironment.ElectedLanServer != null) {
 					resultingServerIp = Controller.LocalEnvironment.ElectedLanServer.IPAddress.ToString();

@@ -88,7 +88,7 @@ namespace Gartarel.Network
         {
             try
             {
-                Debug.WriteLogLine("Stopping Server, IP = " + LocalEnvironment.LocalHost.IPAddress);
+                Debug.WriteLogLine("Stopping Server, IP = " + Controller.LocalEnvironment.LocalHost.IPAddress);
                 mainListener.Stop();
                 serverRunning = false;
                 mainListeningThread.Abort();
@@ -257,7 +257,7 @@ namespace Gartarel.Network
                     clientModelContentInfo.allKnownCustomAppoCatIds,
                     clientModelContentInfo.allKnownCustomContactCatIds,
                     clientModelContentInfo.allKnownCustomContactFieldIds,
-                    LocalEnvironment.LocalIPAddress.ToString()); // posting of senderIP is correct!
+                    Controller.LocalEnvironment.LocalIPAddress.ToString()); // posting of senderIP is correct!
                 Debug.WriteLogLine("HandleStartupSession at server finished. Last messsage: " + responseFromClient.ToString());
             }
             catch (Exception e)
@@ -309,7 +309,7 @@ namespace Gartarel.Network
                 model.ServerDataUpdate(
                     content, 
                     message.SenderIPString, 
-                    LocalEnvironment.LocalIPAddress.ToString());
+                    Controller.LocalEnvironment.LocalIPAddress.ToString());
             }
             catch (Exception e)
             {
@@ -328,7 +328,7 @@ namespace Gartarel.Network
                 model.ServerChatMessagesUpdate(
                     chatMessage,
                     message.SenderIPString,
-                    LocalEnvironment.LocalIPAddress.ToString());
+                    Controller.LocalEnvironment.LocalIPAddress.ToString());
             }
             catch (Exception e)
             {

@@ -121,7 +121,7 @@ namespace Gartarel.Network
         {
             try
             {
-                if (Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.AutoElectionServer)
+                if (Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.Dynamic)
                 {
                     this.startupElectionTimer = new System.Threading.Timer(new System.Threading.TimerCallback(HandleStartupElectionTimerTick), (object)null, this.serverElectionTimeOut * 1000, -1);
                 }
@@ -470,7 +470,7 @@ namespace Gartarel.Network
                     }
 
 
-                    if (Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.AutoElectionServer)
+                    if (Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.Dynamic)
                     {
                         if (this.electedServer == null && hostElectedServer != null)
                         {
