@@ -370,7 +370,7 @@ namespace Gartarel.CalendarComponents
                 // While an appointment is being dragged or resized, it is drawn semi-transparent
                 // on top of the bitmap at its current position. This happens only when the mouse
                 // is over this control.
-                if (ParentUserCalendar.currentMouseAction > UserCalendar.MouseActionState.None
+                if (ParentUserCalendar.currentMouseAction > UserCalendar.MouseActions.None
                     && ParentUserCalendar.actionAppo != null && ParentUserCalendar.controlUnderMouse == this && ParentUserCalendar.actionAppoView != null)
                 {
                     Rectangle dragRect = ParentUserCalendar.actionAppoView.realRect;

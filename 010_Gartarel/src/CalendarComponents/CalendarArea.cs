@@ -18,6 +18,7 @@ namespace Gartarel.CalendarComponents
      public enum CalendarMode
     {
         Detailed, 
-        Oververview
+        Oververview,
+        Normal = Detailed // UserCalendar's name for Detailed
     }
 }

@@ -10,6 +10,7 @@ using Gartarel.Configuration;
 using System.Drawing.Drawing2D;
 using DevComponents.DotNetBar;
 using Gartarel.Resources;
+using Plastic = Gartarel.Resources.Plastic;
 
 
 namespace Gartarel.CalendarComponents

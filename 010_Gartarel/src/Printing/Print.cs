@@ -424,7 +424,7 @@ namespace Gartarel.Printing
 			user = printingUsers[printingUserIndex];
 			InfoItemCollection timedAppointments = user.GetTimedAppointments(printingDate, printingDate.AddDays(1).AddSeconds(-1), true, Model.Instance.ActingUser);
 
-			InfoItemCollection todos = printingUsers[printingUserIndex].GetTodos(TodoClassification.Urgent, Model.Instance.ActingUser, null);
+			InfoItemCollection todos = printingUsers[printingUserIndex].GetTodos(TodoClassification.TodoUrgent, Model.Instance.ActingUser, null);
 
 			Rectangle dayHeaderRectangle = new Rectangle(xPos, rectangle.Y, rectangle.Width, printFont.Height * 6 + 20);
 
@@ -1060,7 +1060,7 @@ namespace Gartarel.Printing
 
 			Todo todo = null;
 			bool userChanged = false;
-			TodoClassification lastClass = TodoClassification.Done;
+			TodoClassification lastClass = TodoClassification.TodoDone;
 			bool zebra = false;
 
 			while ((todo = GetNextPrintTodo(ref userChanged)) != null)
@@ -1094,11 +1094,11 @@ namespace Gartarel.Printing
 				if (showDayHeader)
 				{
 					string day = Strings.PRINT_TODOS_NORMAL;
-					if (todo.Classification == TodoClassification.Done)
+					if (todo.Classification == TodoClassification.TodoDone)
 					{
 						day = Strings.PRINT_TODOS_DONE;
 					}
-					else if (todo.Classification == TodoClassification.Urgent)
+					else if (todo.Classification == TodoClassification.TodoUrgent)
 					{
 						day = Strings.PRINT_TODOS_URGENT;
 					}
@@ -1255,7 +1255,7 @@ namespace Gartarel.Printing
 				// Removes the double spaces left by empty name parts. It is a single pass, so runs
 				// of three or more spaces are only partly collapsed.
 				name = name.Replace("  ", " ");
-				if (printProperties.contactListType == ContactListTypes.Short)
+				if (printProperties.contactListType == ContactListTypes.OnlyNames)
 				{
 					gfx.DrawString(name, printFont, Brushes.Black, startColumnPos, yPos);
 				}
@@ -1282,7 +1282,7 @@ namespace Gartarel.Printing
 				}
 
 				// if the contact list type is normal draw additionally the more detailed data:
-				if (printProperties.contactListType >= ContactListTypes.Normal)
+				if (printProperties.contactListType >= ContactListTypes.Detailed)
 				{
 					if ((contact.CompanyName != null) && (contact.CompanyName != ""))
 					{
@@ -1328,7 +1328,7 @@ namespace Gartarel.Printing
 						DrawStringRightAligned(gfx, subjectColumnPos, yPos, Strings.PRINT_WEBPAGE, printFont);
 						yPos += DrawStringToGivenWidth(gfx, contactDataPos, rectangle.Right, yPos, contact.WebPage, printFont);
 					}
-					if (contact.Gender != Contact.GenderBender.NotSet)
+					if (contact.Gender != Contact.GenderBender.Unknown)
 					{
 						DrawStringRightAligned(gfx, subjectColumnPos, yPos, Strings.PRINT_GENDER, printFont);
 						string gender = Strings.GENDER_MALE;
@@ -1427,13 +1427,13 @@ namespace Gartarel.Printing
 			}
 
 			// if the contact list type is normal measure additionally the more detailed data:
-			if (printProperties.contactListType >= ContactListTypes.Normal)
+			if (printProperties.contactListType >= ContactListTypes.Detailed)
 			{
 				if (contact.Birthday != DateTime.MinValue)
 				{
 					yPos += MeasureHeightGivenWidth(gfx, contactDataPos, rectangle.Right, 0, contact.Birthday.ToShortDateString(), printFont);
 				}
-				if (contact.Gender != Contact.GenderBender.NotSet)
+				if (contact.Gender != Contact.GenderBender.Unknown)
 				{
 					string gender = Strings.GENDER_MALE;
 					if (contact.Gender == Contact.GenderBender.Female)

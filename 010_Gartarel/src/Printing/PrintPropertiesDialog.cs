@@ -34,7 +34,7 @@ namespace Gartarel.Printing
 				// The combo item order must match the PrintingTypes order, because the selected
 				// index is cast straight to the enum. The setter casts it back the same way.
 				p.printingType = (PrintingTypes)this.comboBoxPrintingType.SelectedIndex;
-				if (p.printingType == PrintingTypes.Appointments)
+				if (p.printingType == PrintingTypes.AppointmentList)
 				{
 					p.start = dateTimePickerAppoStart.Value;
 					p.end = dateTimePickerAppoEnd.Value;
@@ -52,7 +52,7 @@ namespace Gartarel.Printing
 				// Both user lists are always non-null, even when empty or unused by the chosen
 				// type.
 				p.appoUsers = new List<User>();
-				if (p.printingType == PrintingTypes.Appointments)
+				if (p.printingType == PrintingTypes.AppointmentList)
 				{
 					foreach (User checkUser in this.checkedListBoxAppoUsers.CheckedItems)
 					{
@@ -172,7 +172,7 @@ namespace Gartarel.Printing
 
 		private void buttonOk_Click(object sender, EventArgs e)
 		{
-			if (this.PrintProperties.printingType == PrintingTypes.Appointments)
+			if (this.PrintProperties.printingType == PrintingTypes.AppointmentList)
 			{
 				if (this.checkedListBoxAppoUsers.CheckedItems.Count == 0)
 				{

@@ -678,5 +678,31 @@ namespace Gartarel.Resources {
         internal static string USERDLG_ADD { get { return ResourceManager.GetString("USERDLG_ADD", resourceCulture); } }
         internal static string USERDLG_ERROR_INTERSECTION { get { return ResourceManager.GetString("USERDLG_ERROR_INTERSECTION", resourceCulture); } }
         internal static string USERDLG_UPDATE { get { return ResourceManager.GetString("USERDLG_UPDATE", resourceCulture); } }
+        internal static string OVERLAY_CALENDARS { get { return ResourceManager.GetString("OVERLAY_CALENDARS", resourceCulture); } }
+        internal static string ERROR_NO_PRINT_USER { get { return ResourceManager.GetString("ERROR_NO_PRINT_USER", resourceCulture); } }
+        internal static string GENDER_FEMALE { get { return ResourceManager.GetString("GENDER_FEMALE", resourceCulture); } }
+        internal static string GENDER_MALE { get { return ResourceManager.GetString("GENDER_MALE", resourceCulture); } }
+        internal static string PRINT_APPOS_FOR { get { return ResourceManager.GetString("PRINT_APPOS_FOR", resourceCulture); } }
+        internal static string PRINT_APPO_LOCATION { get { return ResourceManager.GetString("PRINT_APPO_LOCATION", resourceCulture); } }
+        internal static string PRINT_BIRTHDAY { get { return ResourceManager.GetString("PRINT_BIRTHDAY", resourceCulture); } }
+        internal static string PRINT_BUSINESS_ADDR { get { return ResourceManager.GetString("PRINT_BUSINESS_ADDR", resourceCulture); } }
+        internal static string PRINT_COMPANY { get { return ResourceManager.GetString("PRINT_COMPANY", resourceCulture); } }
+        internal static string PRINT_CONTACTS { get { return ResourceManager.GetString("PRINT_CONTACTS", resourceCulture); } }
+        internal static string PRINT_DEPARTMENT { get { return ResourceManager.GetString("PRINT_DEPARTMENT", resourceCulture); } }
+        internal static string PRINT_EMAIL { get { return ResourceManager.GetString("PRINT_EMAIL", resourceCulture); } }
+        internal static string PRINT_GENDER { get { return ResourceManager.GetString("PRINT_GENDER", resourceCulture); } }
+        internal static string PRINT_HOBBY { get { return ResourceManager.GetString("PRINT_HOBBY", resourceCulture); } }
+        internal static string PRINT_JOBTITLE { get { return ResourceManager.GetString("PRINT_JOBTITLE", resourceCulture); } }
+        internal static string PRINT_LANGUAGE { get { return ResourceManager.GetString("PRINT_LANGUAGE", resourceCulture); } }
+        internal static string PRINT_MAXLEN_COMPACTSTRING { get { return ResourceManager.GetString("PRINT_MAXLEN_COMPACTSTRING", resourceCulture); } }
+        internal static string PRINT_MAXLEN_STRING { get { return ResourceManager.GetString("PRINT_MAXLEN_STRING", resourceCulture); } }
+        internal static string PRINT_NOTES { get { return ResourceManager.GetString("PRINT_NOTES", resourceCulture); } }
+        internal static string PRINT_PHONE { get { return ResourceManager.GetString("PRINT_PHONE", resourceCulture); } }
+        internal static string PRINT_PRIVATE_ADDR { get { return ResourceManager.GetString("PRINT_PRIVATE_ADDR", resourceCulture); } }
+        internal static string PRINT_TODOS_DONE { get { return ResourceManager.GetString("PRINT_TODOS_DONE", resourceCulture); } }
+        internal static string PRINT_TODOS_FOR { get { return ResourceManager.GetString("PRINT_TODOS_FOR", resourceCulture); } }
+        internal static string PRINT_TODOS_NORMAL { get { return ResourceManager.GetString("PRINT_TODOS_NORMAL", resourceCulture); } }
+        internal static string PRINT_TODOS_URGENT { get { return ResourceManager.GetString("PRINT_TODOS_URGENT", resourceCulture); } }
+        internal static string PRINT_WEBPAGE { get { return ResourceManager.GetString("PRINT_WEBPAGE", resourceCulture); } }
     }
 }
