@@ -503,7 +503,7 @@ namespace Gartarel.Dialogs
 
                 // Update icons 
                 if (Controller.LocalEnvironment != null
-                && Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.ElectedServerMode
+                && Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.Dynamic
                 && Controller.LocalEnvironment.ElectedLanServer != null
                 && Controller.LocalEnvironment.ElectedLanServer.IPAddress.ToString()
                     != Controller.LocalEnvironment.LocalHost.IPAddress.ToString())
@@ -514,7 +514,7 @@ namespace Gartarel.Dialogs
                 {
                     pictureBoxSingleUserSyncConnectOk1.Visible = false;
                 }
-                if (Model.Instance.SynchronizationState == SynchronizationStates.Synchronized)
+                if (Model.Instance.SynchronizationState == SynchronizationStates.Ready)
                 {
                     pictureBoxSingleUserSyncConnectOk2.Visible = true;
                 }
@@ -680,7 +680,7 @@ namespace Gartarel.Dialogs
 
                 // Update icons 
                 if (Controller.LocalEnvironment != null
-                && Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.ElectedServerMode
+                && Controller.ConfigGlobal.LanServerSetting == ConfigurationGlobal.LanServerSettings.Dynamic
                 && Controller.LocalEnvironment.ElectedLanServer != null
                 && Controller.LocalEnvironment.ElectedLanServer.IPAddress.ToString()
                     != Controller.LocalEnvironment.LocalHost.IPAddress.ToString())
@@ -691,7 +691,7 @@ namespace Gartarel.Dialogs
                 {
                     pictureBoxTeamPeerConnectOk1.Visible = false;
                 }
-                if (Model.Instance.SynchronizationState == SynchronizationStates.Synchronized)
+                if (Model.Instance.SynchronizationState == SynchronizationStates.Ready)
                 {
                     pictureBoxTeamPeerConnectOk2.Visible = true;
                 }
@@ -819,7 +819,7 @@ namespace Gartarel.Dialogs
                 {
                     pictureBoxTeamClientConnectOk1.Visible = false;
                 }
-                if (Model.Instance.SynchronizationState == SynchronizationStates.Synchronized)
+                if (Model.Instance.SynchronizationState == SynchronizationStates.Ready)
                 {
                     pictureBoxTeamClientConnectOk2.Visible = true;
                 }

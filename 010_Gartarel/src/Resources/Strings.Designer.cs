@@ -704,5 +704,17 @@ namespace Gartarel.Resources {
         internal static string PRINT_TODOS_NORMAL { get { return ResourceManager.GetString("PRINT_TODOS_NORMAL", resourceCulture); } }
         internal static string PRINT_TODOS_URGENT { get { return ResourceManager.GetString("PRINT_TODOS_URGENT", resourceCulture); } }
         internal static string PRINT_WEBPAGE { get { return ResourceManager.GetString("PRINT_WEBPAGE", resourceCulture); } }
+        internal static string SETUP_NO_CONNECTION { get { return ResourceManager.GetString("SETUP_NO_CONNECTION", resourceCulture); } }
+        internal static string SETUP_WAIT_FOR_ACCOUNTS { get { return ResourceManager.GetString("SETUP_WAIT_FOR_ACCOUNTS", resourceCulture); } }
+        internal static string SETUP_ERROR_NO_CONNECTION { get { return ResourceManager.GetString("SETUP_ERROR_NO_CONNECTION", resourceCulture); } }
+        internal static string SETUP_ERROR_NO_DATA { get { return ResourceManager.GetString("SETUP_ERROR_NO_DATA", resourceCulture); } }
+        internal static string SETUP_USER_SUCCESS { get { return ResourceManager.GetString("SETUP_USER_SUCCESS", resourceCulture); } }
+        internal static string SETUP_ENTER_NAME { get { return ResourceManager.GetString("SETUP_ENTER_NAME", resourceCulture); } }
+        internal static string SETUP_ENTER_LOGIN_NAME { get { return ResourceManager.GetString("SETUP_ENTER_LOGIN_NAME", resourceCulture); } }
+        internal static string SETUP_ENTER_PASSWORD { get { return ResourceManager.GetString("SETUP_ENTER_PASSWORD", resourceCulture); } }
+        internal static string SETUP_PASSWORD_REPEAT { get { return ResourceManager.GetString("SETUP_PASSWORD_REPEAT", resourceCulture); } }
+        internal static string SETUP_NETPASS_REPEAT { get { return ResourceManager.GetString("SETUP_NETPASS_REPEAT", resourceCulture); } }
+        internal static string SETUP_ENTER_HOST { get { return ResourceManager.GetString("SETUP_ENTER_HOST", resourceCulture); } }
+        internal static string SETUP_ENTER_PORT { get { return ResourceManager.GetString("SETUP_ENTER_PORT", resourceCulture); } }
     }
 }

@@ -14,6 +14,28 @@ namespace EvbeBex.ModelClasses
 	public partial class Model : IXmlIO
 	{
 		/// <summary>
+		/// The listeners of the model's changes, of its synchronisation state and of new chat
+		/// messages (the older screens subscribe with +=; the LAN sync raises all three).
+		/// </summary>
+		public ModelChangedDelegate ModelChanged
+		{
+			get { return modelChangedDelegate; }
+			set { modelChangedDelegate = value; }
+		}
+
+		public ModelSyncStateChangedDelegate ModelSyncStateChanged
+		{
+			get { return modelSyncStateChangedDelegate; }
+			set { modelSyncStateChangedDelegate = value; }
+		}
+
+		public ModelNewChatMessageDelegate ModelNewChatMessage
+		{
+			get { return modelNewChatMessageDelegate; }
+			set { modelNewChatMessageDelegate = value; }
+		}
+
+		/// <summary>
 		/// Client: takes the news the LAN server collected for this workstation.
 		/// </summary>
 		public void InsertNews(ModelContent news)
