@@ -13,7 +13,10 @@ layer.GrantAllTo("PIMEROROLE", db);
 BLL.App.Instance.LoadMasterDataAsync().Wait();
 BLL.App.Instance.AddUser(BLL.ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret")).Wait();
 // One default folder of each kind (IsDefaultFolder, no owner), as the configuration wizard (not in the files) made
-// them: every user sees them and may add items to them. The program itself creates no folders.
+// them: every user sees them and may add items to them. The program itself creates no folders. Alice opens them, as
+// the program's own code opens a folder it creates (UserLocalConfig.CheckFolder), so the modules list their items.
+BLL.App.Instance.Login("alice", "secret");
+var config = BLL.App.Instance.GetUserLocalConfig();
 var defaultFolders = new System.Collections.Generic.Dictionary<BLL.FolderTypes, string> {
     { BLL.FolderTypes.AppointmentFolder, "Calendar" }, { BLL.FolderTypes.ContactFolder, "Contacts" },
     { BLL.FolderTypes.TaskFolder, "Tasks" }, { BLL.FolderTypes.NoteFolder, "Notes" } };
@@ -21,4 +24,6 @@ foreach (var kind in defaultFolders.Keys) {
     var folder = BLL.ObjectFactory.CreateFolder(kind, defaultFolders[kind], null);
     folder.IsDefaultFolder = true;
     BLL.App.Instance.AddFolder(folder).Wait();
+    config.CheckFolder(folder, folder.GetType().Name, true);
 }
+config.Save();
