@@ -31,6 +31,14 @@ namespace DevExpress.XtraBars.Docking
             get { return visibility; }
             set { visibility = value; Visible = value == DockVisibility.Visible; }
         }
+
+        /// <summary>A panel shown or hidden through Visible takes that visibility too, so a saved layout keeps it.</summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            if (value) visibility = DockVisibility.Visible;
+            else if (visibility == DockVisibility.Visible) visibility = DockVisibility.Hidden;
+        }
     }
 
     public class DockPanelCollection : List<DockPanel>
