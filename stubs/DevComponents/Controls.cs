@@ -389,8 +389,28 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle Border { get { return border; } }
     }
 
+    /// <summary>A combo box; in an owner-drawn mode it draws its items (image and text) itself unless DisableInternalDrawing.</summary>
     public class ComboBoxEx : ComboBox
     {
+        public bool DisableInternalDrawing { get; set; }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (!DisableInternalDrawing && e.Index >= 0)
+            {
+                e.DrawBackground();
+                var comboItem = Items[e.Index] as Editors.ComboItem;
+                int left = e.Bounds.X + 2;
+                if (comboItem != null && comboItem.Image != null)
+                {
+                    e.Graphics.DrawImage(comboItem.Image, left, e.Bounds.Y, e.Bounds.Height, e.Bounds.Height);
+                    left += e.Bounds.Height + 2;
+                }
+                TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, new Point(left, e.Bounds.Y), e.ForeColor);
+                e.DrawFocusRectangle();
+            }
+            base.OnDrawItem(e);
+        }
     }
 
     /// <summary>A check box; with the radio-button style, checking it unchecks the radio-style siblings.</summary>

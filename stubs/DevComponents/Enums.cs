@@ -26,6 +26,7 @@ namespace DevComponents.DotNetBar
     public enum eTabLayoutType { FixedWithNavigationBox }
     public enum eTabStripStyle { VS2005Dock, Office2007Document }
     public enum eTitleImagePosition { Left, Right }
+    public enum eBubbleButtonAlignment { Bottom }
 
     /// <summary>A colour given directly or as a part of the colour scheme.</summary>
     public class ColorEx

@@ -1,5 +1,5 @@
-// Stand-in for the DotNetBar items (BaseItem, ButtonItem, LabelItem, TabItem, ComboBoxItem, Bar,
-// BubbleButton): holds only the
+// Stand-in for the DotNetBar items (BaseItem, ButtonItem, LabelItem, TabItem, ComboBoxItem, Bar, and
+// BubbleBar/BubbleButton, the base of 010's TextBubble in ContactComponents/Cards.cs): holds only the
 // members this project calls (010 designer and view code).
 using System;
 using System.ComponentModel;
@@ -111,5 +111,59 @@ namespace DevComponents.DotNetBar
 
     public class BubbleButton : BaseItem
     {
+    }
+
+    public class BubbleBarTabColors
+    {
+        public Color BorderColor { get; set; }
+    }
+
+    /// <summary>A row of buttons (Buttons); a click on one raises ButtonClick with that BubbleButton as sender.</summary>
+    public class BubbleBar : Control, ISupportInitialize
+    {
+        private readonly ElementStyle buttonBackAreaStyle = new ElementStyle();
+        private readonly BubbleBarTabColors mouseOverTabColors = new BubbleBarTabColors(), selectedTabColors = new BubbleBarTabColors();
+        private readonly FlowLayoutPanel row = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
+
+        public BubbleBar()
+        {
+            Buttons = new SubItemsCollection();
+            Controls.Add(row);
+        }
+
+        public event ClickEventHandler ButtonClick;
+
+        public SubItemsCollection Buttons { get; private set; }
+        public eBubbleButtonAlignment Alignment { get; set; }
+        public bool AntiAlias { get; set; }
+        public ElementStyle ButtonBackAreaStyle { get { return buttonBackAreaStyle; } }
+        public Size ImageSizeLarge { get; set; }
+        public Size ImageSizeNormal { get; set; }
+        public string LicenseKey { get; set; }
+        public BubbleBarTabColors MouseOverTabColors { get { return mouseOverTabColors; } }
+        public BubbleBarTabColors SelectedTabColors { get { return selectedTabColors; } }
+        public bool TabsVisible { get; set; }
+        public int TextHeightLarge { get; set; }
+        public int TextHeightNormal { get; set; }
+
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { RefreshButtons(); }
+
+        /// <summary>Shows one flat button per entry of Buttons.</summary>
+        public void RefreshButtons()
+        {
+            row.Controls.Clear();
+            foreach (BaseItem item in Buttons)
+            {
+                BaseItem target = item;
+                var button = new Button { Text = item.Text ?? item.Name, FlatStyle = FlatStyle.Flat, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Margin = Padding.Empty };
+                button.Click += delegate
+                {
+                    var handler = ButtonClick;
+                    if (handler != null) handler(target, new ClickEventArgs());
+                };
+                row.Controls.Add(button);
+            }
+        }
     }
 }

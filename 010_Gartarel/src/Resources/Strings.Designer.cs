@@ -678,5 +678,45 @@ namespace Gartarel.Resources {
         internal static string USERDLG_ADD { get { return ResourceManager.GetString("USERDLG_ADD", resourceCulture); } }
         internal static string USERDLG_ERROR_INTERSECTION { get { return ResourceManager.GetString("USERDLG_ERROR_INTERSECTION", resourceCulture); } }
         internal static string USERDLG_UPDATE { get { return ResourceManager.GetString("USERDLG_UPDATE", resourceCulture); } }
+        internal static string ACTING_USER_EMAIL { get { return ResourceManager.GetString("ACTING_USER_EMAIL", resourceCulture); } }
+        internal static string ALL_CITIES { get { return ResourceManager.GetString("ALL_CITIES", resourceCulture); } }
+        internal static string ALL_COUNTRIES { get { return ResourceManager.GetString("ALL_COUNTRIES", resourceCulture); } }
+        internal static string ALL_FILES { get { return ResourceManager.GetString("ALL_FILES", resourceCulture); } }
+        internal static string ALL_LANGUAGES { get { return ResourceManager.GetString("ALL_LANGUAGES", resourceCulture); } }
+        internal static string ALL_STATES { get { return ResourceManager.GetString("ALL_STATES", resourceCulture); } }
+        internal static string APPO_VIEW_END_BEFORE_START { get { return ResourceManager.GetString("APPO_VIEW_END_BEFORE_START", resourceCulture); } }
+        internal static string COMBO_BUSY_BUSY { get { return ResourceManager.GetString("COMBO_BUSY_BUSY", resourceCulture); } }
+        internal static string COMBO_BUSY_FREE { get { return ResourceManager.GetString("COMBO_BUSY_FREE", resourceCulture); } }
+        internal static string COMBO_BUSY_OOO { get { return ResourceManager.GetString("COMBO_BUSY_OOO", resourceCulture); } }
+        internal static string COMBO_RECURRING_DAYS { get { return ResourceManager.GetString("COMBO_RECURRING_DAYS", resourceCulture); } }
+        internal static string COMBO_RECURRING_MONTHS { get { return ResourceManager.GetString("COMBO_RECURRING_MONTHS", resourceCulture); } }
+        internal static string COMBO_RECURRING_YEARS { get { return ResourceManager.GetString("COMBO_RECURRING_YEARS", resourceCulture); } }
+        internal static string COMBO_REMIND_DAYS { get { return ResourceManager.GetString("COMBO_REMIND_DAYS", resourceCulture); } }
+        internal static string COMBO_REMIND_HOURS { get { return ResourceManager.GetString("COMBO_REMIND_HOURS", resourceCulture); } }
+        internal static string COMBO_REMIND_MINUTES { get { return ResourceManager.GetString("COMBO_REMIND_MINUTES", resourceCulture); } }
+        internal static string CONTACT_BUSINESS_MOBILE_TELEPHONE_NAME { get { return ResourceManager.GetString("CONTACT_BUSINESS_MOBILE_TELEPHONE_NAME", resourceCulture); } }
+        internal static string CONTACT_BUSINESS_TELEPHONE_NAME { get { return ResourceManager.GetString("CONTACT_BUSINESS_TELEPHONE_NAME", resourceCulture); } }
+        internal static string CONTACT_CAR_TELEPHONE_NAME { get { return ResourceManager.GetString("CONTACT_CAR_TELEPHONE_NAME", resourceCulture); } }
+        internal static string CONTACT_CONTEXTITEM_EDIT { get { return ResourceManager.GetString("CONTACT_CONTEXTITEM_EDIT", resourceCulture); } }
+        internal static string CONTACT_CONTEXTITEM_SAVE { get { return ResourceManager.GetString("CONTACT_CONTEXTITEM_SAVE", resourceCulture); } }
+        internal static string CONTACT_PRIMARY_TELEPHONE_NAME { get { return ResourceManager.GetString("CONTACT_PRIMARY_TELEPHONE_NAME", resourceCulture); } }
+        internal static string CONTACT_PRIVATE_MOBILE_TELEPHONE_NAME { get { return ResourceManager.GetString("CONTACT_PRIVATE_MOBILE_TELEPHONE_NAME", resourceCulture); } }
+        internal static string CONTACT_PRIVATE_TELEPHONE_NAME { get { return ResourceManager.GetString("CONTACT_PRIVATE_TELEPHONE_NAME", resourceCulture); } }
+        internal static string CONTEXT_ITEM_WRITE_EMAIL { get { return ResourceManager.GetString("CONTEXT_ITEM_WRITE_EMAIL", resourceCulture); } }
+        internal static string DATEPICKER_CW { get { return ResourceManager.GetString("DATEPICKER_CW", resourceCulture); } }
+        internal static string ERROR_NO_USER_EMAIL { get { return ResourceManager.GetString("ERROR_NO_USER_EMAIL", resourceCulture); } }
+        internal static string FREE_RESTR_MAIL1 { get { return ResourceManager.GetString("FREE_RESTR_MAIL1", resourceCulture); } }
+        internal static string FREE_RESTR_MAIL2 { get { return ResourceManager.GetString("FREE_RESTR_MAIL2", resourceCulture); } }
+        internal static string GENDER_FEMALE { get { return ResourceManager.GetString("GENDER_FEMALE", resourceCulture); } }
+        internal static string GENDER_MALE { get { return ResourceManager.GetString("GENDER_MALE", resourceCulture); } }
+        internal static string GENDER_UNKNOWN { get { return ResourceManager.GetString("GENDER_UNKNOWN", resourceCulture); } }
+        internal static string HEADER_APPOS { get { return ResourceManager.GetString("HEADER_APPOS", resourceCulture); } }
+        internal static string HEADER_TASKS { get { return ResourceManager.GetString("HEADER_TASKS", resourceCulture); } }
+        internal static string HOBBY { get { return ResourceManager.GetString("HOBBY", resourceCulture); } }
+        internal static string MAIL_SENDING_ABORTED { get { return ResourceManager.GetString("MAIL_SENDING_ABORTED", resourceCulture); } }
+        internal static string MAIL_SENDING_FINISHED { get { return ResourceManager.GetString("MAIL_SENDING_FINISHED", resourceCulture); } }
+        internal static string MSG_RECIPIENTS_SELECTED { get { return ResourceManager.GetString("MSG_RECIPIENTS_SELECTED", resourceCulture); } }
+        internal static string SHOW_MY_CONTACTS { get { return ResourceManager.GetString("SHOW_MY_CONTACTS", resourceCulture); } }
+        internal static string SHOW_SHARED_CONTACTS { get { return ResourceManager.GetString("SHOW_SHARED_CONTACTS", resourceCulture); } }
     }
 }

@@ -828,7 +828,7 @@ namespace Gartarel.Views
             {
                 // Sending uses the acting user as sender, so the recipients step is refused while
                 // that user has no valid e-mail.
-                if (NetUtils.IsValidEmail(Controller.ApplicationSession.ActingUser.Email))
+                if (EmailModule.Utility.IsValidEmail(Controller.ApplicationSession.ActingUser.Email))
                 {
                     tabControl1.SelectedTab = tabPageRecipients;
                 }

@@ -17,7 +17,8 @@ namespace EvbeBex.ModelClasses
 		{
 			Busy = 0,
 			Free = 1,
-			OutOfOffice = 2
+			OutOfOffice = 2,
+			tentative = 3
 		}
 
 		/// <summary>
