@@ -583,7 +583,7 @@ namespace Gartarel.Components
         {
             try
             {
-                InfoItemCollection todos = this.user.GetTodos(TodoClassification.Active, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
+                InfoItemCollection todos = this.user.GetTodos(TodoClassification.TodoUrgent, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
                 this.listView1.BeginUpdate();
                 this.listView1.Items.Clear();
 
@@ -604,7 +604,7 @@ namespace Gartarel.Components
                 }
                 this.listView1.EndUpdate();
                 {
-                InfoItemCollection todos2 = this.user.GetTodos(TodoClassification.Secret, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
+                InfoItemCollection todos2 = this.user.GetTodos(TodoClassification.TodoNormal, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
                 this.listView2.BeginUpdate();
                 this.listView2.Items.Clear();
 
@@ -622,7 +622,7 @@ namespace Gartarel.Components
                 }
                 this.listView2.EndUpdate();
                     {
-                        InfoItemCollection todos3 = this.user.GetTodos(TodoClassification.Done, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
+                        InfoItemCollection todos3 = this.user.GetTodos(TodoClassification.TodoDone, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
                         this.listView3.BeginUpdate();
                         this.listView3.Items.Clear();
 

@@ -351,8 +351,8 @@ namespace Gartarel.Views
 				radioButtonEndless.Checked = presetTemplate.Recurrance.ExpiresNever;
 				// Exactly one of the two radio buttons is checked, depending on whether the rule
 				// is a weekday rule.
-				radioButtonOccurrsN.Checked = presetTemplate.Recurrance.Type != IntervallType.Weekday;
-				radioButtonWeekDayOccurrance.Checked = presetTemplate.Recurrance.Type == IntervallType.Weekday;
+				radioButtonOccurrsN.Checked = presetTemplate.Recurrance.Type != IntervallType.SomeWeekdays;
+				radioButtonWeekDayOccurrance.Checked = presetTemplate.Recurrance.Type == IntervallType.SomeWeekdays;
 			}
 
 			// reminder
@@ -482,8 +482,8 @@ namespace Gartarel.Views
 						// The busy status is recovered from the image index set in
 						// UpdateParticipants; the item stores it nowhere else.
 						User.BusyStatus bs = (User.BusyStatus)item.ImageIndex;
-						if(bs == User.BusyStatus.Appointment ||
-							bs == User.BusyStatus.OutOfOffice)
+						if(bs == User.BusyStatus.NonBlockingAppointment ||
+							bs == User.BusyStatus.BlockingAppointment)
 						{
 							someUsersOccupied = true;
 							break;
@@ -844,15 +844,15 @@ namespace Gartarel.Views
 			get 
 			{ 
 				if(radioButtonWeekDayOccurrance.Checked)
-					return EvbeBex.ModelClasses.IntervallType.Weekday;
+					return EvbeBex.ModelClasses.IntervallType.SomeWeekdays;
 				else
 				{
 					switch(comboBoxIntervallType.SelectedIndex)
 					{
-						case 0 : return EvbeBex.ModelClasses.IntervallType.Days;
-						case 1 : return EvbeBex.ModelClasses.IntervallType.Weeks;
-						case 2 : return EvbeBex.ModelClasses.IntervallType.Months;
-						default: return EvbeBex.ModelClasses.IntervallType.Days;
+						case 0 : return EvbeBex.ModelClasses.IntervallType.NDays;
+						case 1 : return EvbeBex.ModelClasses.IntervallType.NMonths;
+						case 2 : return EvbeBex.ModelClasses.IntervallType.NYears;
+						default: return EvbeBex.ModelClasses.IntervallType.NDays;
 					}
 					
 				}
@@ -861,10 +861,10 @@ namespace Gartarel.Views
 			{
 				switch(value)
 				{
-					case IntervallType.Days: radioButtonOccurrsN.Checked = true; comboBoxIntervallType.SelectedIndex = 0; break;
-					case IntervallType.Weeks: radioButtonOccurrsN.Checked = true; comboBoxIntervallType.SelectedIndex = 1; break;
-					case IntervallType.Months: radioButtonOccurrsN.Checked = true; comboBoxIntervallType.SelectedIndex = 2; break;
-					case IntervallType.Weekday: radioButtonWeekDayOccurrance.Checked = true; break;
+					case IntervallType.NDays: radioButtonOccurrsN.Checked = true; comboBoxIntervallType.SelectedIndex = 0; break;
+					case IntervallType.NMonths: radioButtonOccurrsN.Checked = true; comboBoxIntervallType.SelectedIndex = 1; break;
+					case IntervallType.NYears: radioButtonOccurrsN.Checked = true; comboBoxIntervallType.SelectedIndex = 2; break;
+					case IntervallType.SomeWeekdays: radioButtonWeekDayOccurrance.Checked = true; break;
 				}
 				
 			}

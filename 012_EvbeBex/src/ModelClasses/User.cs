@@ -1864,11 +1864,6 @@ namespace EvbeBex.ModelClasses
             /// Appointment, busy
             /// </summary>
             BlockingAppointment = 2,
-            /// <summary>
-            /// The older screens' names for the same values (their occupation images: orange, red)
-            /// </summary>
-            Appointment = NonBlockingAppointment,
-            OutOfOffice = BlockingAppointment,
         }
 
         /// <summary>
