@@ -25,6 +25,11 @@ namespace Gartarel.Configuration
     /// </summary>
     public enum ProductVariants
     {
-        Trial, Professional, Standard, FreeEdition
+        Trial, Professional, Standard, FreeEdition,
+        /// <summary>
+        /// What a registration code that registers nothing leaves: ProductInfo.RegisterGartarel falls back to Trial
+        /// for an empty, unreadable or malformed key.
+        /// </summary>
+        Invalid = Trial
     }
 }

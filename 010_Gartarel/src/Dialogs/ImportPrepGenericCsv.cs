@@ -120,7 +120,7 @@ namespace Gartarel.Dialogs
                 else if (ImportType == InfoItem.InfoItemTypes.Contact)
                     names = EvbeBex.ModelClasses.Contact.GetMemberNames(true, true);
 
-                else if (ImportType == InfoItem.InfoItemTypes.Task)
+                else if (ImportType == InfoItem.InfoItemTypes.Todo)
                     names = EvbeBex.ModelClasses.Todo.MemberNames;
 
                 if (null == names)
@@ -336,6 +336,39 @@ namespace Gartarel.Dialogs
         private void checkBoxFirstRowColumnNames_CheckedChanged(object sender, EventArgs e)
         {
             UpdateView();
+        }
+
+        /// <summary>
+        /// The choices of the mapping column, each "name [index]" as the import reads them back: "don't use" [-1]
+        /// first, then one per field of the file's first line, split as EvbeBex's CSV import splits it (qualifiers
+        /// kept, as the saved settings hold them); without a header row the columns are numbered. No file gives
+        /// null; a file that cannot be read gives null and marks the file button with the reason.
+        /// </summary>
+        private string[] GetCsvFileColumnNames()
+        {
+            if (String.IsNullOrEmpty(FileName))
+                return null;
+            try
+            {
+                string firstLine;
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(FileName, System.Text.Encoding.Default))
+                    firstLine = reader.ReadLine();
+                if (firstLine == null)
+                    return null;
+
+                string[] fields = new DataImport().SplitWithQualifier(firstLine, SplitString, Qualifier, true);
+                string[] result = new string[fields.Length + 1];
+                result[0] = Strings.CSV_IMPORT_DONOTUSE + " [-1]";
+                for (int i = 0; i < fields.Length; i++)
+                    result[i + 1] = (FirstRowColumnNames ? fields[i] : Strings.DefaultCSVColHeader + " " + (i + 1)) + " [" + i + "]";
+                return result;
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLogLine(ex);
+                epFile.SetError(buttonSelectFile, ex.Message);
+                return null;
+            }
         }
     }
 }

@@ -91,7 +91,7 @@ namespace Gartarel.Dialogs
 
 		private void buttonEnterCode_Click(object sender, EventArgs e)
 		{
-			Dialogs.EnterRegCodeDialog dlg = new Gartarel.Dialogs.EnterRegCodeDialog();
+			Views.EnterRegCodeDialog dlg = new Gartarel.Views.EnterRegCodeDialog();
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
 				// The code is stored, the stored values are reloaded, and then registration runs.

@@ -754,5 +754,6 @@ namespace Gartarel.Resources {
         internal static string MSG_RECIPIENTS_SELECTED { get { return ResourceManager.GetString("MSG_RECIPIENTS_SELECTED", resourceCulture); } }
         internal static string SHOW_MY_CONTACTS { get { return ResourceManager.GetString("SHOW_MY_CONTACTS", resourceCulture); } }
         internal static string SHOW_SHARED_CONTACTS { get { return ResourceManager.GetString("SHOW_SHARED_CONTACTS", resourceCulture); } }
+        internal static string CSV_FILES { get { return ResourceManager.GetString("CSV_FILES", resourceCulture); } }
     }
 }

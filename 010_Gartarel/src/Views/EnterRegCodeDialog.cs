@@ -4,7 +4,8 @@ using DevExpress.XtraEditors;
 namespace Gartarel.Views
 {
     /// <summary>
-    /// Asks for a registration code; MainView checks it (BLL.Management.License) and installs it.
+    /// Asks for a registration code; its caller checks it: MainView through BLL.Management.License, the older
+    /// RegisterFreeDialog through Configuration.ProductInfo.
     /// </summary>
     public class EnterRegCodeDialog : XtraForm
     {
