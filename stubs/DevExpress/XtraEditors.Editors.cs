@@ -587,6 +587,18 @@ namespace DevExpress.XtraEditors
             Combo.SelectedIndex = i < Combo.Items.Count ? i : -1;
         }
 
+        private string shownText;
+
+        /// <summary>The drop-down list raises no TextChanged of its own: the edit raises it when its text changes.</summary>
+        protected override void OnEditValueChanged()
+        {
+            base.OnEditValueChanged();
+            string text = Text;
+            if (text == shownText) return;
+            shownText = text;
+            OnTextChanged(EventArgs.Empty);
+        }
+
         /// <summary>The index of the chosen row in the data source, -1 for none.</summary>
         public int ItemIndex
         {

@@ -359,11 +359,16 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemCheckEdit : RepositoryItem
+    public class RepositoryItemCheckEdit : BaseRepositoryItemCheckEdit
+    {
+    }
+
+    /// <summary>The check edit's settings (RepositoryItemCheckEdit adds nothing to them).</summary>
+    public class BaseRepositoryItemCheckEdit : RepositoryItem
     {
         private string caption = "";
 
-        public RepositoryItemCheckEdit()
+        public BaseRepositoryItemCheckEdit()
         {
             ValueChecked = true;
             ValueUnchecked = false;
@@ -396,7 +401,7 @@ namespace DevExpress.XtraEditors.Repository
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
-            RepositoryItemCheckEdit source = item as RepositoryItemCheckEdit;
+            BaseRepositoryItemCheckEdit source = item as BaseRepositoryItemCheckEdit;
             if (source == null) return;
             caption = source.caption;
             ValueChecked = source.ValueChecked;
@@ -587,7 +592,4 @@ namespace DevExpress.XtraEditors.Repository
         public int Columns { get; set; }
     }
 
-    public class BaseRepositoryItemCheckEdit : RepositoryItemCheckEdit
-    {
-    }
 }

@@ -101,6 +101,12 @@ namespace DevExpress.XtraReports.UI
         public int Bottom { get { return Location.Y + Size.Height; } }
         public Rectangle Bounds { get { return new Rectangle(Location, Size); } set { Location = value.Location; Size = value.Size; } }
 
+        /// <summary>Adds what the control prints within bounds (page coordinates) to the page.</summary>
+        internal virtual void PrintTo(List<PrintItem> page, RectangleF bounds, object record)
+        {
+            page.Add(new PrintItem { Text = TextFor(record), Bounds = bounds, Font = Font, ForeColor = ForeColor, BackColor = BackColor, Borders = Borders });
+        }
+
         /// <summary>The text shown for a record: the bound member's value, else Text.</summary>
         internal string TextFor(object record)
         {
@@ -118,7 +124,7 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLabel : XRControl { }
 
-    /// <summary>Starts a new page where it stands (kept as a placed control).</summary>
+    /// <summary>Starts a new page where it stands.</summary>
     public class XRPageBreak : XRControl { }
 
     public class XRPictureBox : XRControl
@@ -188,6 +194,12 @@ namespace DevExpress.XtraReports.UI
         public virtual void CreateDocument()
         {
             PrintingSystem.ClearContent();
+            AddPages();
+        }
+
+        /// <summary>Lays the bands out on new pages after those the document holds.</summary>
+        internal void AddPages()
+        {
             RectangleF area = PrintingSystem.ContentBounds;
             List<object> records = Records();
             var page = new List<PrintItem>();
@@ -207,16 +219,21 @@ namespace DevExpress.XtraReports.UI
                             PrintingSystem.Pages.Add(page);
                             y = area.Top;
                         }
-                        foreach (XRControl c in band.Controls.Where(c => c.Visible))
-                            page.Add(new PrintItem
+                        float shift = 0;
+                        foreach (XRControl c in band.Controls.Where(c => c.Visible).OrderBy(c => c.Top))
+                        {
+                            // A page break, or a control that runs past the page, goes on to a new page.
+                            if (page.Count > 0 && c.Top > shift && (c is XRPageBreak || y + c.Bottom - shift > area.Bottom))
                             {
-                                Text = c.TextFor(record),
-                                Bounds = new RectangleF(area.Left + c.Left, y + c.Top, c.Width, c.Height),
-                                Font = c.Font,
-                                ForeColor = c.ForeColor,
-                                Borders = c.Borders
-                            });
-                        y += height;
+                                page = new List<PrintItem>();
+                                PrintingSystem.Pages.Add(page);
+                                y = area.Top;
+                                shift = c.Top;
+                            }
+                            if (!(c is XRPageBreak))
+                                c.PrintTo(page, new RectangleF(area.Left + c.Left, y + c.Top - shift, c.Width, c.Height), record);
+                        }
+                        y += height - shift;
                     }
                 }
             }

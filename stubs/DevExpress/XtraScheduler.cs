@@ -20,7 +20,7 @@ namespace DevExpress.XtraScheduler
     public enum WeekDays
     {
         Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64,
-        WeekendDays = 65, WorkDays = 62, EveryDay = 127
+        WeekendDays = 65, WorkDays = 62, EveryDay = 127, AllWeek = 127
     }
     public enum WeekOfMonth { None, First, Second, Third, Fourth, Last }
     public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek, Gantt }
@@ -461,6 +461,7 @@ namespace DevExpress.XtraScheduler
         public void BeginInit() { }
         public void EndInit() { }
         public Resource CreateResource(object resourceId) { return new Resource(resourceId, ""); }
+        public Resource CreateResource(object resourceId, string caption) { return new Resource(resourceId, caption); }
 
         public SchedulerStorageBase()
         {
@@ -839,6 +840,7 @@ namespace DevExpress.XtraScheduler
             MonthView = new MonthView(this);
             TimelineView = new TimelineView(this);
             selectedInterval = new TimeInterval(start, start.AddDays(1));
+            PrintStyles = new Printing.SchedulerPrintStyleCollection();
             List.MouseDown += (s, e) => OnMouseDown(e);
             List.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ShowMenu(e.Location); };
             List.DoubleClick += (s, e) => { if (SelectedAppointments.Count > 0) ShowEditAppointmentForm(SelectedAppointments[0]); };
@@ -848,7 +850,10 @@ namespace DevExpress.XtraScheduler
             };
         }
 
+        public SchedulerControl(SchedulerStorage storage) : this() { Storage = storage; }
+
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+        public Printing.SchedulerPrintStyleCollection PrintStyles { get; private set; }
 
         /// <summary>The listed appointments as print rows (header first).</summary>
         List<string[]> DevExpress.XtraPrinting.IPrintableRows.GetPrintRows()
@@ -1162,7 +1167,7 @@ namespace DevExpress.XtraScheduler.Reporting
         }
     }
 
-    public class XtraSchedulerReport : DevExpress.XtraReports.UI.XtraReport
+    public partial class XtraSchedulerReport : DevExpress.XtraReports.UI.XtraReport
     {
         public SchedulerPrintAdapter SchedulerAdapter { get; set; }
     }

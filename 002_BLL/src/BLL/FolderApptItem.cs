@@ -57,6 +57,16 @@ namespace BLL
             return App.Instance.GetApptFoldersForAppointment(this);
         }
 
+        /// <summary>
+        /// The OIDs of the item's folders, the calendar resources it belongs to (the store raises
+        /// "ResourceIds" when they change).
+        /// </summary>
+        [XmlIgnore]
+        public IEnumerable<Guid> ResourceIds
+        {
+            get { return GetFolders().Select(f => f.OID).ToList(); }
+        }
+
         public override string GetFoldersCSV(string separator = ";")
         {
             return GetFolderIDsCSV(GetFolders().Cast<Folder>(), separator);

@@ -227,6 +227,42 @@ namespace Gartarel.Views
             checkEdit7.Visible = timeline;
         }
 
+        /// <summary>
+        /// Opens the calendar's print window on this window's scheduler, so it prints the
+        /// appointments of the folders shown here.
+        /// </summary>
+        private void barButtonItemPrint_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (SchedulerReportCustomizer customizer = new SchedulerReportCustomizer(schedulerControl1))
+            {
+                customizer.ShowDialog(this);
+            }
+        }
+
+        private void barButtonItemPrintPageSettings_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            printableComponentLinkAppts.PrintingSystem.PageSetup();
+        }
+
+        private void iSystemReport_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            using (SystemReportView view = new SystemReportView())
+            {
+                view.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Switches the calendar to its timeline. The stored view type goes first, since the visible
+        /// interval handler maps it back onto the control.
+        /// </summary>
+        private void barButtonItemTimeLine_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            userLocalConfig.SchedActiveViewType = UserLocalConfig.SchedViewTypes.Timeline;
+            schedulerControl1.ActiveViewType = SchedulerViewType.Timeline;
+            SetTimelineChecker(true);
+        }
+
         private void checkEdit1_CheckedChanged(object sender, EventArgs e)
         {
             // Each check box is tied to one scale by index, matching the order set in

@@ -92,11 +92,12 @@ namespace Gartarel.Views
 
         /// <summary>
         /// The calendar shows the appointments of the folders the user may read, as the store
-        /// holds them now.
+        /// holds them now, and those folders as its resources.
         /// </summary>
         private void FillStorage()
         {
             schedulerStorage1.Appointments.DataSource = App.Instance.GetAppointmentsReadable().ToList();
+            schedulerStorage1.Resources.DataSource = App.Instance.GetApptFoldersWithReadRights().ToList();
         }
 
         private void App_ObjectStoreChanged(object sender, ObjectStoreChangedEventArgs e)

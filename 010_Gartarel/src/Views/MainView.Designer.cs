@@ -453,6 +453,7 @@ namespace Gartarel.Views
             this.iSkypeManger.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.iSkypeManger_ItemClick);
             this.iSystemReport.Name = "iSystemReport";
             this.iSystemReport.Caption = "System report";
+            this.barButtonItemPrint.ItemClick += this.barButtonItemPrint_ItemClick; this.barButtonItemPrintPageSettings.ItemClick += this.barButtonItemPrintPageSettings_ItemClick; this.iSystemReport.ItemClick += this.iSystemReport_ItemClick; this.barButtonItemTimeLine.ItemClick += this.barButtonItemTimeLine_ItemClick;
             this.iStatusPhoneSync.Name = "iStatusPhoneSync";
             this.iStatusNetClient.Name = "iStatusNetClient";
             this.iStatusNetClient.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.iStatusNetClient_ItemClick);
@@ -730,6 +731,10 @@ namespace Gartarel.Views
             this.schedulerStorage1.Appointments.Mappings.RecurrenceInfo = "RecurPattern";
             this.schedulerStorage1.Appointments.Mappings.ReminderInfo = "CurrentUserReminder";
             this.schedulerStorage1.Appointments.CustomFieldMappings.Add(new DevExpress.XtraScheduler.AppointmentCustomFieldMapping("IsPrivate", "IsPrivate"));
+            this.schedulerStorage1.Resources.Mappings.Caption = "ResourceDisplayName";
+            this.schedulerStorage1.Resources.Mappings.Color = "ColorOle";
+            this.schedulerStorage1.Resources.Mappings.Id = "OID";
+            this.schedulerStorage1.Resources.Mappings.Image = "Picture";
             this.schedulerStorage1.AppointmentsInserted += new DevExpress.XtraScheduler.PersistentObjectsEventHandler(this.schedulerStorage1_AppointmentsInserted);
             this.schedulerStorage1.AppointmentsChanged += new DevExpress.XtraScheduler.PersistentObjectsEventHandler(this.schedulerStorage1_AppointmentsChanged);
             this.schedulerStorage1.AppointmentsDeleted += new DevExpress.XtraScheduler.PersistentObjectsEventHandler(this.schedulerStorage1_AppointmentsDeleted);

@@ -4,7 +4,6 @@ using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Reporting;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting.Preview;
-using BLLGartarel;
 using LumenWorks.Framework.IO.Csv;
 using System.Data.Odbc;
 using DevExpress.XtraEditors;

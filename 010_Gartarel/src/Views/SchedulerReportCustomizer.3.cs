@@ -7,15 +7,11 @@ using System.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Reporting;
-using DevExpress.XtraReports.Parameters;
-using DevExpress.XtraScheduler.Services;
 using DevExpress.XtraEditors.Controls;
 
 using BLL;
 
 using Gartarel.Resources;
-using Gartarel.Globals;
-using RenvoNor.SFClient;
 using GartarelChatClient;
 
 namespace Gartarel.Views

@@ -224,6 +224,34 @@ namespace Gartarel.Views
         }
 
         /// <summary>
+        /// Shared by both week layouts, like the day and month handlers: every free cell is printed
+        /// white with black borders. The horizontal layout gives time cells, the vertical one the
+        /// cells of its week.
+        /// </summary>
+        private void weekCells_CustomDrawTimeCell(object sender, CustomDrawObjectEventArgs e)
+        {
+            try
+            {
+                DevExpress.XtraScheduler.Drawing.TimeCell timeCell = e.ObjectInfo as DevExpress.XtraScheduler.Drawing.TimeCell;
+                if (timeCell != null)
+                {
+                    timeCell.Appearance.BackColor = Color.White;
+                    timeCell.Appearance.BorderColor = Color.Black;
+                }
+                DevExpress.XtraScheduler.Drawing.SingleWeekCell weekCell = e.ObjectInfo as DevExpress.XtraScheduler.Drawing.SingleWeekCell;
+                if (weekCell != null)
+                {
+                    weekCell.Appearance.BackColor = Color.White;
+                    weekCell.Appearance.BorderColor = Color.Black;
+                }
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.ToString());
+            }
+        }
+
+        /// <summary>
         /// Rewrites the interval caption into a two-line range: full date on the first line,
         /// weekday names on the second.
         /// </summary>

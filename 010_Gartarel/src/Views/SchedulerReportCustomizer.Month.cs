@@ -10,10 +10,8 @@ using DevExpress.XtraScheduler.Reporting;
 using DevExpress.XtraScheduler.Drawing;
 using System.Drawing.Drawing2D;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.BarCode;
 using DevExpress.XtraReports.UI;
 using Gartarel.Resources;
-using Gartarel.Classes;
 namespace Gartarel.Views
 {
     public partial class SchedulerReportCustomizer : XtraForm
