@@ -49,6 +49,7 @@ namespace Gartarel
         private static ServerHost serverHost;
         private static ServiceHost syncHost;
         private static BLL.Config.ServerConfig serverConfig;
+        private static System.Threading.Timer backupTimer;
         private static readonly ManualResetEvent serviceClosed = new ManualResetEvent(false);
 
         [STAThread]
@@ -156,11 +157,11 @@ namespace Gartarel
                 binding.MaxReceivedMessageSize = int.MaxValue;
                 binding.MaxBufferSize = int.MaxValue;
                 binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
-                // The address and port that the clients are given (LocalConfig); localhost when no address is set.
+                // The address and the Gartarel sync port that the clients are given (LocalConfig); localhost when no address is set.
                 BLL.Config.LocalConfig localConfig = App.Instance.CurrentLocalConfig;
                 string address = string.IsNullOrEmpty(localConfig.ServerAddress) ? "localhost" : localConfig.ServerAddress;
                 syncHost.AddServiceEndpoint(typeof(SFService.IService1), binding,
-                    string.Format("net.tcp://{0}:{1}/", address, localConfig.ServerSyncServicePort));
+                    string.Format("net.tcp://{0}:{1}/", address, localConfig.ServerPort));
                 syncHost.Open();
                 // Under Mono, Open leaves an ambient transaction on this thread; later Firebird connections would enlist in it.
                 System.Transactions.Transaction.Current = null;
@@ -171,10 +172,14 @@ namespace Gartarel
             }
 
             serverConfig = BLL.Config.ServerConfig.Load(ServerConfigPath);
+            App.Instance.BackupCompleted += App_BackupCompleted;
+            backupTimer = new System.Threading.Timer(state => MakeBackup());
+            ScheduleBackups();
             serverHost = new ServerHost();
             serverHost.messageReceived += ServerHost_messageReceived;
             serviceClosed.WaitOne();
 
+            backupTimer.Dispose();
             serverHost.stop();
             if (syncHost != null && syncHost.State == CommunicationState.Opened)
             {
@@ -198,9 +203,36 @@ namespace Gartarel
                     return null;
                 case MessageTypes.SettingsChanged:
                     serverConfig = BLL.Config.ServerConfig.Load(ServerConfigPath);
+                    ScheduleBackups();
                     return null;
             }
             return null;
+        }
+
+        /// <summary>
+        /// The backups that the server settings ask for: every BackupInterval minutes from now on,
+        /// while DoBackups is set.
+        /// </summary>
+        private static void ScheduleBackups()
+        {
+            TimeSpan interval = TimeSpan.FromMinutes(serverConfig.BackupInterval);
+            backupTimer.Change(serverConfig.DoBackups ? interval : Timeout.InfiniteTimeSpan, interval);
+        }
+
+        private static void MakeBackup()
+        {
+            BLL.Config.ServerConfig config = serverConfig;
+            if (config.DoBackups)
+            {
+                App.Instance.CreateFullBackup(config.BackupDir, config.BackupCount, config.BackupGenerations);
+            }
+        }
+
+        // The count that CreateFullBackup raised is kept, so that the next backup takes the next of the generations.
+        private static void App_BackupCompleted(object sender, App.BackupInfo e)
+        {
+            serverConfig.BackupCount = e.backupCount;
+            serverConfig.Save(ServerConfigPath);
         }
 
         // Where the server admin (016) saves the server settings.

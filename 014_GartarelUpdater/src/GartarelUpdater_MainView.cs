@@ -507,10 +507,12 @@ namespace GartarelUpdater
                 }
 
                 // update new email db
-                string[] dirs = Directory.GetDirectories(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "talbelio\\Gartarel\\Email"), "*-*-*-*-*");
+                string emailDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "talbelio\\Gartarel\\Email");
                 // Only folders whose names contain at least four dashes count as mail stores, and
-                // only the current Windows user's Email folder is searched. A missing Email folder
-                // makes GetDirectories throw, which ends the run in MainView_Shown's catch.
+                // only the current Windows user's Email folder is searched. The Email folder is
+                // there only once the program's e-mail page was opened; without it there is no
+                // mail store to update.
+                string[] dirs = Directory.Exists(emailDir) ? Directory.GetDirectories(emailDir, "*-*-*-*-*") : new string[0];
                 foreach (string dir in dirs)
                 {
                     string dbcon = EmailModule.EmailDB.DAL.DataAccess.GetConnectionString(Path.Combine(dir, "PIMEROMAILDB.FDB"));

@@ -669,10 +669,13 @@ namespace ServerAdmin
                         }
 
                         //service starten
-                        System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix"); 
-                        // The service is started only when it is in the Stopped state.
-                        if (service.Status == System.ServiceProcess.ServiceControllerStatus.Stopped)
-                            service.Start();
+                        // The service is started only when it is registered and in the Stopped state.
+                        if (BLL.Utilities.Install.AlvaNixRegistered(ref exception))
+                        {
+                            System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix"); 
+                            if (service.Status == System.ServiceProcess.ServiceControllerStatus.Stopped)
+                                service.Start();
+                        }
 
                         DevExpress.XtraEditors.XtraMessageBox.Show(Strings.RESTORE_SUCC);
                     }

@@ -206,15 +206,20 @@ namespace ServerAdmin
                 // than Running goes straight to Start; if Start or a wait throws, the error is
                 // reported below. WaitForStatus has no timeout here, so the UI thread blocks until
                 // the state is reached.
-                ServiceController serviceController = new ServiceController("AlvaNix");
-                if (serviceController.Status == ServiceControllerStatus.Running)
+                // An unregistered service (no service manager) is restarted by hand.
+                Exception notRegistered = null;
+                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
                 {
-                    serviceController.Stop();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                }
+                    ServiceController serviceController = new ServiceController("AlvaNix");
+                    if (serviceController.Status == ServiceControllerStatus.Running)
+                    {
+                        serviceController.Stop();
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
+                    }
 
-                serviceController.Start();
-                serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                    serviceController.Start();
+                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                }
 
 
                 // Apply is hidden only after a full restart; on failure it stays visible so the
@@ -345,15 +350,20 @@ namespace ServerAdmin
                 }
 
 
-                ServiceController serviceController = new ServiceController("AlvaNix");
-                if (serviceController.Status == ServiceControllerStatus.Running)
+                // An unregistered service (no service manager) is restarted by hand.
+                Exception notRegistered = null;
+                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
                 {
-                    serviceController.Stop();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                }
+                    ServiceController serviceController = new ServiceController("AlvaNix");
+                    if (serviceController.Status == ServiceControllerStatus.Running)
+                    {
+                        serviceController.Stop();
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
+                    }
 
-                serviceController.Start();
-                serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                    serviceController.Start();
+                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                }
 
 
                 this.simpleButtonSyncGoogleApply.Visible = false;
@@ -661,15 +671,20 @@ namespace ServerAdmin
 
                 // Same stop, wait, start, wait sequence as the iPhone tab, with the same blocking
                 // and error handling.
-                ServiceController serviceController = new ServiceController("AlvaNix");
-                if (serviceController.Status == ServiceControllerStatus.Running)
+                // An unregistered service (no service manager) is restarted by hand.
+                Exception notRegistered = null;
+                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
                 {
-                    serviceController.Stop();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                }
+                    ServiceController serviceController = new ServiceController("AlvaNix");
+                    if (serviceController.Status == ServiceControllerStatus.Running)
+                    {
+                        serviceController.Stop();
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
+                    }
 
-                serviceController.Start();
-                serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                    serviceController.Start();
+                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                }
 
 
                 this.simpleButtonBBApply.Visible = false;
@@ -808,15 +823,20 @@ namespace ServerAdmin
                 }
 
                 
-                ServiceController serviceController = new ServiceController("AlvaNix");
-                if (serviceController.Status == ServiceControllerStatus.Running)
+                // An unregistered service (no service manager) is restarted by hand.
+                Exception notRegistered = null;
+                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
                 {
-                    serviceController.Stop();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                }
+                    ServiceController serviceController = new ServiceController("AlvaNix");
+                    if (serviceController.Status == ServiceControllerStatus.Running)
+                    {
+                        serviceController.Stop();
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
+                    }
 
-                serviceController.Start();
-                serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                    serviceController.Start();
+                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                }
 
 
 

@@ -127,25 +127,51 @@ namespace ServerAdmin
             }
         }
 
+        /// <summary>
+        /// False where there is no Windows service manager (Mono): reading a status throws
+        /// NotImplementedException there.
+        /// </summary>
+        private bool HasServiceManager(System.ServiceProcess.ServiceController serviceController)
+        {
+            try
+            {
+                serviceController.Status.ToString();
+                return true;
+            }
+            catch (NotImplementedException)
+            {
+                return false;
+            }
+            catch (Exception)
+            {
+                return true;
+            }
+        }
+
         private void UpdateServiceState()
         {
             try
             {
                 System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix");
                 bool running = false;
-                bool serviceInstalled = ServiceInstalled(service);
-                // Status is read only when the service exists, because reading it otherwise
-                // throws.
-                bool service2Present = serviceInstalled ? (service.Status == System.ServiceProcess.ServiceControllerStatus.Running) : false;
-
-                // When the service is not installed, the state label is left empty instead of
-                // showing a status.
-                labelControlServiceState.Text = serviceInstalled ? service.Status.ToString() : "";
-                labelControlServiceInstallState.Text = serviceInstalled ? Strings.YES : Strings.NO;
                 // The data directory comes from the service over IPC. Concat turns a null reply
                 // into an empty string.
                 labelControlServiceDataDir.Text = string.Concat(IPC.Client.SendMessage(MessageTypes.GetDataDir, null));
-                simpleButtonServiceStartStop.Enabled = serviceInstalled;
+                // Where there is no service manager (Mono), the service is known by its IPC
+                // answer alone: it counts as installed and running while it answers.
+                bool managed = HasServiceManager(service);
+                bool serviceInstalled = managed ? ServiceInstalled(service) : labelControlServiceDataDir.Text != "";
+                System.ServiceProcess.ServiceControllerStatus status = managed && serviceInstalled ? service.Status : System.ServiceProcess.ServiceControllerStatus.Running;
+                // Status is read only when the service exists, because reading it otherwise
+                // throws.
+                bool service2Present = serviceInstalled ? (status == System.ServiceProcess.ServiceControllerStatus.Running) : false;
+
+                // When the service is not installed, the state label is left empty instead of
+                // showing a status.
+                labelControlServiceState.Text = serviceInstalled ? status.ToString() : "";
+                labelControlServiceInstallState.Text = serviceInstalled ? Strings.YES : Strings.NO;
+                // Without a service manager there is nothing to start or stop it with.
+                simpleButtonServiceStartStop.Enabled = serviceInstalled && managed;
                 groupControlLicense.Enabled = serviceInstalled;
                 // Every page that needs the service is disabled while it is not installed. Only
                 // the state page stays usable.
@@ -158,11 +184,11 @@ namespace ServerAdmin
                 this.tabUndelete.Enabled = serviceInstalled;
                 if (serviceInstalled)
                 {
-                    if (service.Status == System.ServiceProcess.ServiceControllerStatus.Stopped)
+                    if (status == System.ServiceProcess.ServiceControllerStatus.Stopped)
                     {
                         simpleButtonServiceStartStop.Text = Strings.START_SERVICE;
                     }
-                    else if (service.Status == System.ServiceProcess.ServiceControllerStatus.Running)
+                    else if (status == System.ServiceProcess.ServiceControllerStatus.Running)
                     {
                         simpleButtonServiceStartStop.Text = Strings.STOP_SERVICE;
                         running = true;
@@ -263,18 +289,23 @@ namespace ServerAdmin
                     config.Save(filename);
                 }
                 // The service is restarted so that it picks up the new ports. It runs even when
-                // there was no settings file to change.
-                System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix");
-                if (service.Status == System.ServiceProcess.ServiceControllerStatus.Running)
+                // there was no settings file to change. An unregistered service (no service
+                // manager) is restarted by hand.
+                Exception notRegistered = null;
+                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
                 {
-                    service.Stop();
-                    // WaitForStatus has no timeout and blocks the UI thread until the service
-                    // reaches the state.
-                    service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
-                }
+                    System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix");
+                    if (service.Status == System.ServiceProcess.ServiceControllerStatus.Running)
+                    {
+                        service.Stop();
+                        // WaitForStatus has no timeout and blocks the UI thread until the service
+                        // reaches the state.
+                        service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+                    }
 
-                service.Start();
-                service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
+                    service.Start();
+                    service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
+                }
                 // The Apply button is hidden only when the restart succeeded. On failure it stays
                 // visible so the user can retry.
                 simpleButtonGartarelApply.Visible = false;

@@ -11,7 +11,7 @@ namespace ServerAdmin
         /// <summary>
         /// Arguments (as GuidedHelp passes them): [tab index] [administrator password] ["database
         /// file to integrate"]. A password that matches the server session's network password
-        /// opens the console without asking again.
+        /// opens the console without asking again; without it the console stays in the tray.
         /// </summary>
         [STAThread]
         static void Main(string[] args)
@@ -32,7 +32,13 @@ namespace ServerAdmin
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainView(passwordOk, passwordOk ? password : null, selectedTab, filepath));
+            MainView mainView = new MainView(passwordOk, passwordOk ? password : null, selectedTab, filepath);
+            // The console starts in the tray: its window shows at once only on the right password,
+            // else from the tray icon after the password is asked. Quit ends the loop.
+            if (passwordOk)
+                Application.Run(mainView);
+            else
+                Application.Run();
         }
     }
 }

@@ -60,7 +60,7 @@ namespace Gartarel.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(config));
             LocalConfig localConfig = LocalConfig.Load(config);
             localConfig.ServerAddress = "127.0.0.1";
-            localConfig.ServerSyncServicePort = Port;
+            localConfig.ServerPort = Port;
             localConfig.Save(config);
 
             program = Process.Start(new ProcessStartInfo("mono", "Gartarel.exe --service") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });

@@ -32,7 +32,6 @@ namespace GartarelUpdater.Tests
             string newDir = Path.Combine(dataRoot, Constants.ShortVersion);
             Directory.CreateDirectory(Path.Combine(oldDir, "Local settings"));
             Directory.CreateDirectory(newDir);
-            Directory.CreateDirectory(Path.Combine(dataRoot, "Email"));
             // The Firebird server (user firebird) writes the database files into these folders.
             Process.Start("chmod", "-R 777 " + root).WaitForExit();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", root);

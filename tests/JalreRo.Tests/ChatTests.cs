@@ -86,6 +86,8 @@ namespace JalreRo.Tests
 
             Assert.True(anna.Send("to all " + id, null));
             WaitFor(() => ben.Messages.ToArray().Any(m => m != null && m.TextMessage == "to all " + id && m.Sender == anna.UserName && m.Receiver == null));
+            // The client raises the event just after adding the message to the list.
+            WaitFor(() => unreadAtBen > 0);
             Assert.Equal(1, unreadAtBen);
 
             Assert.True(ben.Send("to anna " + id, anna.UserName));

@@ -211,7 +211,8 @@ namespace DAL
                     syncItemSql = "SELECT COUNT (*) FROM [SyncronizableItem] WHERE [GCRecord] IS NULL";
                 }
                 cmd.CommandText = syncItemSql;
-                syncItemCount = (int) cmd.ExecuteScalar();
+                // COUNT comes back as a 64-bit integer from the Firebird client: converted, not cast.
+                syncItemCount = Convert.ToInt32(cmd.ExecuteScalar());
 
                 return true;
             }

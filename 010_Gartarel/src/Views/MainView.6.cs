@@ -73,7 +73,7 @@ namespace Gartarel.Views
             LocalConfig localConfig = App.Instance.CurrentLocalConfig;
             if (localConfig.SyncWithServer)
             {
-                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerSyncServicePort, App.GetSfConnectionString(), actingUser.Login);
+                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerPort, App.GetSfConnectionString(), actingUser.Login);
                 sfClient.StartBackgroundSync(localConfig.SyncIntervall * 60);
             }
             googleClient = new BLL.GoogleSyncClient.GoogleClient(actingUser);

@@ -26,13 +26,14 @@ namespace BLL.Utilities
         private const string ServiceName = "AlvaNix";
 
         /// <summary>
-        /// The database name of this version: the version without dots before the extension,
-        /// e.g. "PIMEROSERVER.FDB" gives "PIMEROSERVER92.FDB".
+        /// The database name of this version: "_" and the version without dots before the
+        /// extension, e.g. "PIMEROSERVER.FDB" gives "PIMEROSERVER_92.FDB", the name under which
+        /// the chat server and the sync pages open the server database.
         /// </summary>
         public static string VersionateDbName(string dbName)
         {
             string extension = Path.GetExtension(dbName);
-            return dbName.Substring(0, dbName.Length - extension.Length) + Constants.ShortVersion.Replace(".", "") + extension;
+            return dbName.Substring(0, dbName.Length - extension.Length) + "_" + Constants.ShortVersion.Replace(".", "") + extension;
         }
 
         /// <summary>
@@ -82,14 +83,6 @@ namespace BLL.Utilities
                 string dbName = isServer ? DataLayer.DEFAULT_SERVER_DB_NAME
                     : FirebirdServerDataLayer.MakeSafeDatabaseName(DataLayer.DEFAULT_USER_DB_PREFIX + FirebirdServerDataLayer.MakeSafeUserName(Environment.UserName));
                 string dbFile = Path.Combine(dir, VersionateDbName(dbName));
-                if (!File.Exists(dbFile))
-                {
-                    FirebirdServerDataLayer dataLayer = new FirebirdServerDataLayer();
-                    if (!dataLayer.CreateDatabase(dbFile, string.IsNullOrEmpty(staticNetworkUser) ? "PIMEROADMIN" : staticNetworkUser, isServer))
-                        return false;
-                    dataLayer.CreateGartarelRole(dbFile);
-                }
-
                 LoginSession session = new LoginSession();
                 session.DbMode = App.DatabaseModes.FirebirdServerDB;
                 session.DbName = dbFile;
@@ -99,7 +92,16 @@ namespace BLL.Utilities
                 session.NetworkPassword = networkPassword;
                 session.AutoNetworkLogin = !string.IsNullOrEmpty(networkPassword);
                 session.WriteSessionNew(Path.Combine(dir, "session"));
+                // The data layer is made on a login session, so the session comes first.
                 App.ReloadLoginSession(dir);
+
+                if (!File.Exists(dbFile))
+                {
+                    FirebirdServerDataLayer dataLayer = new FirebirdServerDataLayer();
+                    if (!dataLayer.CreateDatabase(dbFile, string.IsNullOrEmpty(staticNetworkUser) ? "PIMEROADMIN" : staticNetworkUser, isServer))
+                        return false;
+                    dataLayer.CreateGartarelRole(dbFile);
+                }
                 return true;
             }
             catch (Exception ex)

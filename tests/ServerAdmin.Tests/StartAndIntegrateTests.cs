@@ -1,0 +1,70 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BLL;
+using BLL.Config;
+using Xunit;
+
+// The console's tests share the server session of the common data folder, one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ServerAdmin.Tests
+{
+    public class StartAndIntegrateTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture server;
+
+        public StartAndIntegrateTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        /// <summary>
+        /// Starts the console as its program does and tells whether its window comes on the
+        /// screen within three seconds of its message loop.
+        /// </summary>
+        private static bool WindowShownAtStart(params string[] args)
+        {
+            bool shown = false;
+            int ticks = 0;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                shown = Application.OpenForms.OfType<MainView>().Any(f => f.Visible);
+                if (shown || ++ticks == 15)
+                {
+                    timer.Stop();
+                    Application.ExitThread();
+                }
+            };
+            timer.Start();
+            typeof(MainView).Assembly.EntryPoint.Invoke(null, new object[] { args });
+            return shown;
+        }
+
+        [Fact]
+        public void StartsInTheTrayAndShowsOnTheRightPasswordOnly()
+        {
+            LoginSession session = LoginSession.ReadSessionFromFile(server.SessionFile);
+            session.NetworkPassword = BLL.LowLevelTools.EncryptionUtils.EncryptAdminPassword("admin1", false);
+            session.WriteSessionNew(server.SessionFile);
+
+            Assert.False(WindowShownAtStart());
+            Assert.False(WindowShownAtStart("0", "wrong"));
+            Assert.True(WindowShownAtStart("0", "admin1"));
+        }
+
+        [Fact]
+        public void IntegratePageReadsTheServerDatabase()
+        {
+            int items = server.Query("SELECT \"OID\" FROM \"SyncronizableItem\" WHERE \"GCRecord\" IS NULL").Rows.Count;
+
+            server.Call("LoadIntegrate");
+
+            Assert.True(server.Get<bool>("moduleIntegrateServerOk"));
+            Assert.Equal(items.ToString(), server.Get<DevExpress.XtraEditors.LabelControl>("labelControlServerItemCount").Text);
+        }
+    }
+}
