@@ -20,9 +20,12 @@ if (!System.IO.File.Exists(dir + "/session"))
     session.WriteSessionNew(dir + "/session");
     BLL.App.DisconnectDatabase();
     var layer = new DAL.FirebirdServerDataLayer();
-    layer.GrantAllTo("PIMEROROLE", session.DbName);
     layer.ConvertStandAloneToServer(session.DbName);
     layer.MakeDbSyncFrameworkCompatible(false, session.DbName);
+    layer.GrantAllTo("PIMEROROLE", session.DbName);
+    // Database users that the Firebird server already knows are not made again, nor put in the role, by the BLL.
+    layer.AddUserToGartarelRole(session.DbName, session.DbUserLogin);
+    layer.AddUserToGartarelRole(session.DbName, session.Sf_User);
 }
 BLL.App.Instance.LoadMasterDataAsync().Wait();
 var login = env("SERVER_USER", "bob");

@@ -119,7 +119,12 @@ namespace DevExpress.XtraTab
         public XtraTabPage SelectedTabPage
         {
             get { return SelectedTab as XtraTabPage; }
-            set { if (value != null && value.Parent == this) SelectedTab = value; }
+            set
+            {
+                if (value != null && value.Parent == this) SelectedTab = value;
+                // Before the control has its handle, TabControl selects without SelectedIndexChanged.
+                if (!updating && SelectedTabPage != lastPage) RaiseChanged();
+            }
         }
 
         public int SelectedTabPageIndex

@@ -14,18 +14,12 @@ namespace Gartarel.Tests
 {
     /// <summary>
     /// The server console (016) and the service mode's own jobs while the service mode runs, as
-    /// AlvaNix starts it, under Mono: there is no Windows service manager here.
+    /// AlvaNix starts it, under Mono: there is no Windows service manager here. (Part of
+    /// ServiceTests: one service mode per test process, since AlvaNix's stop registers its IPC
+    /// channel once a process.)
     /// </summary>
-    [Collection("program")]
-    public class ServerSideTests : IClassFixture<ServiceFixture>
+    public partial class ServiceTests
     {
-        private readonly ServiceFixture sf;
-
-        public ServerSideTests(ServiceFixture sf)
-        {
-            this.sf = sf;
-        }
-
         private static T Get<T>(ServerAdmin.MainView view, string field)
         {
             return (T)typeof(ServerAdmin.MainView).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);

@@ -92,7 +92,7 @@ namespace Gartarel.Tests
     }
 
     [Collection("program")]
-    public class ServiceTests : IClassFixture<ServiceFixture>
+    public partial class ServiceTests : IClassFixture<ServiceFixture>
     {
         private readonly ServiceFixture sf;
 

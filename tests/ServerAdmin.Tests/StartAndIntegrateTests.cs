@@ -57,14 +57,18 @@ namespace ServerAdmin.Tests
         }
 
         [Fact]
-        public void IntegratePageReadsTheServerDatabase()
+        public void IntegratePageOpenedWithADatabaseReadsBothAndOffersTheImport()
         {
             int items = server.Query("SELECT \"OID\" FROM \"SyncronizableItem\" WHERE \"GCRecord\" IS NULL").Rows.Count;
 
-            server.Call("LoadIntegrate");
-
-            Assert.True(server.Get<bool>("moduleIntegrateServerOk"));
-            Assert.Equal(items.ToString(), server.Get<DevExpress.XtraEditors.LabelControl>("labelControlServerItemCount").Text);
+            // As GuidedHelp starts the console: the integrate page and the database to integrate.
+            using (MainView view = new MainView(true, "admin1", 5, server.Db))
+            {
+                Func<string, object> field = name => typeof(MainView).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Assert.Equal(items.ToString(), ((DevExpress.XtraEditors.LabelControl)field("labelControlServerItemCount")).Text);
+                Assert.Equal(items.ToString(), ((DevExpress.XtraEditors.LabelControl)field("labelControlImportItemCount")).Text);
+                Assert.True(((DevExpress.XtraEditors.SimpleButton)field("simpleButtonStartImport")).Enabled);
+            }
         }
     }
 }

@@ -816,6 +816,9 @@ namespace DAL
             {
                 try
                 {
+                    // gbak, an outside program, takes the path with this system's separators
+                    // (under Mono "\" is mapped for the program's own file calls only).
+                    destinationPath = destinationPath.Replace('\\', Path.DirectorySeparatorChar);
                     // Trailing .fdb remove, since we execute gbak
                     if (destinationPath.ToUpper().EndsWith(".FDB"))
                         destinationPath = destinationPath.Remove(destinationPath.Length - 4);
