@@ -85,7 +85,7 @@ namespace Gartarel.Tests
             sf.Server.AddContactAndAppointment("Server");
             App.Instance.CurrentLocalConfig.SyncWithServer = true;
             App.Instance.CurrentLocalConfig.ServerAddress = "127.0.0.1";
-            App.Instance.CurrentLocalConfig.ServerSyncServicePort = sf.Port;
+            App.Instance.CurrentLocalConfig.ServerPort = sf.Port;
             string alertText = null;
             string[] shown = null;
             RunMainView((main, ticks) =>

@@ -80,7 +80,7 @@ namespace Gartarel.Views
             if (localConfig.SyncWithServer)
             {
                 // The client compares the folders' owner (a user's OID) with the acting user.
-                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerSyncServicePort, App.GetSfConnectionString(), actingUser.OidString);
+                sfClient = new SFClient.Client(localConfig.ServerAddress, localConfig.ServerPort, App.GetSfConnectionString(), actingUser.OidString);
                 sfClient.StatusChanged += sfClient_StatusChanged;
                 sfClient.SyncProgressChanged += sfClient_SyncProgressChanged;
                 sfClient.StartBackgroundSync(localConfig.SyncIntervall * 60);
