@@ -248,64 +248,6 @@ namespace Gartarel
         #endregion
 
         /// <summary>
-        /// Initializes one instance of the LocalEnvironment
-        /// </summary>
-        public void InitLocalNetworking(bool resetEnvironment)
-        {
-
-            try
-            {
-
-                // only connect to other computers if installation type is network
-                if (ConfigGlobal.InstallationType == Configuration.ConfigurationGlobal.InstallationTypes.Local)
-                    return;
-
-
-                LocalEnvironment = new Network.LocalEnvironment();
-
-                // Connect chance, that a new local server appears
-                LocalEnvironment.LocalServerChanged += new Network.LocalEnvironmentChangedDelegate(HandleLocalEnvironmentChanged);
-                LocalEnvironment.LocalServerElectionNeeded += new Network.LocalEnvironmentChangedDelegate(HandleLocalServerElectionNeeded);
-
-                // Start _LocalEnvironment and start the startup session
-                LocalEnvironment.StartLocalNetworking(resetEnvironment);
-
-                lanServer = new Network.LanServer(Model.Instance);
-                lanClient = new Network.LanClient(Model.Instance);
-                // The status handler is attached before the client can be started below, so its
-                // first status change is not missed.
-                lanClient.clientStatusChanged += new Network.LanClient.ClientStatusChangedDelegate(HandleLanClientStatusChanged);
-
-                // If the ConfigurationSettings are Server, then -> start the server
-                // else if the ConfigurationSettings are Client, then -> start the client and the startup session
-                if (ConfigGlobal.LanServerSetting == Configuration.ConfigurationGlobal.LanServerSettings.StaticServer)
-                {
-                    // The method can run again with resetEnvironment. The ServerRunning check
-                    // keeps an already running server from being started a second time.
-                    if (!lanServer.ServerRunning)
-                        lanServer.StartServer();
-                }
-                else if (ConfigGlobal.LanServerSetting == Configuration.ConfigurationGlobal.LanServerSettings.StaticClient)
-                {
-                    // A client runs the startup session and the news timer only while the startup
-                    // session is not yet completed. Any other LanServerSetting value starts
-                    // neither server nor client here.
-                    if (!LocalEnvironment.StartupSessionCompleted)
-                    {
-                        // Since the startup session is not completed yet, start the client to get news
-                        lanClient.StartStartupSession();
-                        lanClient.StartNewsGettingTimer();
-                    }
-                }
-            }
-            catch (Exception exc)
-            {
-                // Networking failures are only logged, and the application continues without a
-                // network connection.
-                Debug.WriteLogLine(exc);
-            }
-        }
-        /// <summary>
         /// Initializes the Printer class
         /// </summary>
         private void InitPrinting()

@@ -30,8 +30,6 @@ namespace Gartarel
         delegate void InitViewDelegate();
         delegate Views.ChatView InitChatViewDelegate();
         delegate void HandleModelChangedDelegate();
-        public static String dataBasedir = Application.UserAppDataPath;
-        public static DateTime programStart = DateTime.Now;
         public enum StartupPhase
         {
             KickOff = 0,

@@ -8,7 +8,7 @@ namespace Gartarel
 	/// <summary>
 	/// The static members of the older generation's Controller that its screens read. The nine
 	/// Controller pieces (its own Main and main window) stay out of the build; these declarations
-	/// are copied from Controller.cs and Controller.9.cs, the LAN statics and NetworkStatusText
+	/// are moved here from Controller.cs and Controller.9.cs, the LAN statics and NetworkStatusText
 	/// from Controller.cs and Controller.8.cs.
 	/// </summary>
 	public partial class Controller

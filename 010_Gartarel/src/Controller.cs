@@ -32,12 +32,6 @@ namespace Gartarel
 	{
 		#region Declarations
 		public static StartupPhase currentStartupPhase;
-		public static ProductInfo ProductInfo;
-		public static ConfigurationLocal ConfigLocal;
-		public static ConfigurationGlobal ConfigGlobal;
-		public static ApplicationSession ApplicationSession;
-		public static NetworkHardware networkHardware;
-		public static System.Windows.Forms.Form mainMessageLoopForm;
 		public TrayIcon trayIcon;
 		public QuickView quickView;
 		public MainView mainView;
@@ -64,14 +58,9 @@ namespace Gartarel
 		private System.Windows.Forms.Timer minuteTimer;
 		private System.Windows.Forms.Timer quickViewStateTimer;
 		private System.Windows.Forms.Timer remiderTimer;
-		public static LocalEnvironment LocalEnvironment;
-		private Host controllerKnownLanServer;
-		public static LanServer lanServer;
-		public static LanClient lanClient;
 		private SkypeWrapper skypeWrapper;
 		private ServerHost ipcServer;
 		private int lastBackupNumber;
-		private System.Threading.Timer testStaticServerReachableTimer;
 		public static StartupArgs startupArgs;
 		private int remderTimerIgnoreTicks = 2;
 		public bool ProgrammInitOk = true;
