@@ -157,7 +157,17 @@ namespace EmailModule
                 return;
             try
             {
-                DataHandling.DeleteMailAccount(account.AccountId);
+                // The account row goes last: its mails, folders, rules and sync records refer to it.
+                DataHandling.DeleteMails(account.AccountId);
+                DataHandling.DeleteFolders(account.AccountId);
+                DataHandling.DeleteLastImapSync(account.AccountId);
+                DataHandling.DeleteDownloadList(account.AccountId);
+                foreach (EmailModule.EmailDB.BLL.Rules.MailRule rule in DataHandling.getRulesOfAccount(account.AccountId))
+                    DataHandling.DeleteRule(rule.RuleId);
+                // The account's folder holds its mail files; a new account with the address makes it anew.
+                string folder = System.IO.Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress);
+                if (DataHandling.DeleteMailAccount(account.AccountId) && System.IO.Directory.Exists(folder))
+                    System.IO.Directory.Delete(folder, true);
                 EmailApp.Instance.fillAccountList();
                 fillList();
                 if (AccountDeleted != null)

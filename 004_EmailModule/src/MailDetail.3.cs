@@ -45,10 +45,11 @@ namespace EmailModule
             userLocalConfig = App.Instance.GetUserLocalConfig();  // richtiges einlesen der ini datei
             fillSignaturesMenu();
 
-            barButtonEditList.Enabled = false;
-            barButtonInsert.Enabled = false;
-            barButtonPreview.Enabled = false;
-            bbi_new_list.Enabled = false;
+            // The mail merge items serve a merged mail only.
+            barButtonEditList.Enabled = isNewMergedMail;
+            barButtonInsert.Enabled = isNewMergedMail;
+            barButtonPreview.Enabled = isNewMergedMail;
+            bbi_new_list.Enabled = isNewMergedMail;
 
             // Texte der Controls der RibbonControls werden Sprachabhängig gesetzt siehe Ticket 99
             paragraphRibbonPageGroup2.Text = ModuleStrings.MAILDETAIL_PARAGRAPH;

@@ -169,6 +169,11 @@ namespace EmailModule
             remove { mailView1.CreateContact -= value; }
         }
 
+        public event EventHandler<BLL.ModuleBase.StringDataEventArgs> OpenAttachment {
+            add { mailView1.OpenAttachment += value; }
+            remove { mailView1.OpenAttachment -= value; }
+        }
+
         public event EventHandler<BLL.ModuleBase.StringDataEventArgs> EmailAddressClicked {
             add { mailView1.EmailAddressClicked += value; }
             remove { mailView1.EmailAddressClicked -= value; }

@@ -32,24 +32,12 @@ namespace EmailModule
         private StyledTreeView styledTreeView;
 
         /// <summary>
-        /// Handlers attach to the view that is current at the moment of subscription. A later view
-        /// switch does not move them to the newly selected view.
+        /// Raised for every view (and its read windows): each view is joined to these events when
+        /// it is created, see relayViewEvents.
         /// </summary>
-        public event EventHandler<StringDataEventArgs> CreateContact
-        {
-            add { currentview.CreateContact += value; }
-            remove { currentview.CreateContact -= value; }
-        }
+        public event EventHandler<StringDataEventArgs> CreateContact;
 
-        /// <summary>
-        /// Same rule as CreateContact: the handler is bound to the view that was current when it
-        /// was added, not to the one shown later.
-        /// </summary>
-        public event EventHandler<StringDataEventArgs> OpenAttachment
-        {
-            add { currentview.OpenAttachment += value; }
-            remove { currentview.OpenAttachment -= value; }
-        }
+        public event EventHandler<StringDataEventArgs> OpenAttachment;
 
         /// <summary>
         /// Raised when the Options button is clicked. The module itself opens no options dialog;
@@ -78,6 +66,7 @@ namespace EmailModule
                         treeView = new TreeView();
                         treeView.Dock = DockStyle.Fill;
                         Controls.Add(treeView);
+                        relayViewEvents(treeView);
                     }
                     return treeView;
                 }
@@ -89,6 +78,7 @@ namespace EmailModule
                         styledTreeView = new StyledTreeView();
                         styledTreeView.Dock = DockStyle.Fill;
                         Controls.Add(styledTreeView);
+                        relayViewEvents(styledTreeView);
                     }
                     return styledTreeView;
                 }
@@ -99,9 +89,16 @@ namespace EmailModule
                     ipadView = new IpadView();
                     ipadView.Dock = DockStyle.Fill;
                     Controls.Add(ipadView);
+                    relayViewEvents(ipadView);
                 }
                 return ipadView;
             }
+        }
+
+        private void relayViewEvents(IEmailModuleView view)
+        {
+            view.CreateContact += (s, e) => { if (CreateContact != null) CreateContact(this, e); };
+            view.OpenAttachment += (s, e) => { if (OpenAttachment != null) OpenAttachment(this, e); };
         }
 
         #endregion
@@ -389,8 +386,8 @@ namespace EmailModule
             bbi_newMergedMail.SuperTip.Items.AddTitle(moduleStrings["MOD_FUNC_TTT_NEWMERGEDMAIL"]);
             bbi_newMergedMail.SuperTip.Items.Add(moduleStrings["MOD_FUNC_TT_NEWMERGEDMAIL"]);
             bbi_newMergedMail.ItemClick += bbi_newMergedMail_ItemClick;
-            // Starts disabled. enableRibbon turns it on when an account list change leaves at
-            // least one account.
+            // Starts disabled. enableRibbon turns it on when the first load or an account list
+            // change finds at least one account.
             bbi_newMergedMail.Enabled = false;
             popUpMenuNewMail.ItemLinks.Add(bbi_newMergedMail);
 
@@ -679,11 +676,11 @@ namespace EmailModule
         }
 
         /// <summary>
-        /// Attached to the "receive all" popup entry, but the body is empty, so clicking it does
-        /// nothing.
+        /// Attached to the "receive all" popup entry: fetches the mail of every account.
         /// </summary>
         private void bbi_receiveall_ItemClick(object sender, ItemClickEventArgs e)
         {
+            ReceiveAll();
         }
 
 
@@ -993,8 +990,8 @@ namespace EmailModule
 
         /// <summary>
         /// The first call performs the full setup of the current view once. Every later call only
-        /// refreshes its list. With no accounts, the account-dependent buttons are disabled right
-        /// after the first setup.
+        /// refreshes its list. Right after the first setup the account-dependent buttons are
+        /// disabled with no accounts and enabled otherwise.
         /// </summary>
         public void LoadData()
         {
@@ -1014,6 +1011,10 @@ namespace EmailModule
                     if (EmailApp.Instance.AccountList.Count == 0)
                     {
                         disableRibbon();
+                    }
+                    else
+                    {
+                        enableRibbon();
                     }
                     RefreshRibbonViewButtons();
                 }

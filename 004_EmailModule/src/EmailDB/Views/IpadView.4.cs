@@ -747,6 +747,7 @@ namespace EmailModule.EmailDB.Views
             dro.DeleteMailClicked += new EventHandler<EmailEventArgs>(mailRO_DeleteMailClicked);
             dro.EmailAddressClicked += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_EmailLinkClicked);
             dro.CreateContact += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_CreateContact);
+            dro.OpenAttachment += mailView1.RelayOpenAttachment;
         }
 
         private void mailRO_NewMailClicked(object sender, EmailEventArgs e)

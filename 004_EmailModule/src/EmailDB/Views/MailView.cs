@@ -221,6 +221,12 @@ namespace EmailModule.EmailDB.Views
             }
         }
 
+        /// <summary>Raises OpenAttachment for an attachment opened in a read window of this view.</summary>
+        internal void RelayOpenAttachment(object sender, StringDataEventArgs e)
+        {
+            raise(OpenAttachment, e.Data);
+        }
+
         private void raise(EventHandler<StringDataEventArgs> handler, string data)
         {
             if (handler != null)

@@ -32,6 +32,7 @@ namespace EmailModule.EmailDB.Views
             dro.EmailAddressClicked +=EmailAddressClicked;
             dro.DeleteMailClicked += mailRO_DeleteMailClicked;
             dro.CreateContact += new System.EventHandler<BllModuleBase.StringDataEventArgs>(mailView_CreateContact);
+            dro.OpenAttachment += mailView.RelayOpenAttachment;
             // The row with focus is marked read, not the mail passed in. This assumes the opened
             // mail is the focused one.
             MarkAsRead(this.FocusedRow);
@@ -79,6 +80,7 @@ namespace EmailModule.EmailDB.Views
             dro.DeleteMailClicked += mailRO_DeleteMailClicked;
             dro.EmailAddressClicked += EmailAddressClicked;
             dro.CreateContact += new System.EventHandler<BllModuleBase.StringDataEventArgs>(mailView_CreateContact);
+            dro.OpenAttachment += mailView.RelayOpenAttachment;
             dro.Show();
         }
 

@@ -1245,6 +1245,7 @@ namespace EmailModule.EmailDB.Views
             dro.DeleteMailClicked += delegate(object sender, EmailEventArgs e) { deleteMails(e.OriginalEmail); };
             dro.EmailAddressClicked += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_EmailAddressClicked);
             dro.CreateContact += new EventHandler<global::BLL.ModuleBase.StringDataEventArgs>(mailView_CreateContact);
+            dro.OpenAttachment += mailView.RelayOpenAttachment;
             dro.Show();
         }
         #endregion

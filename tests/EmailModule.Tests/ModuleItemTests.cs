@@ -1,0 +1,298 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using BLL.Config;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid.Views.Grid;
+using EmailModule.EmailDB.BLL;
+using EmailModule.EmailDB.BLL.Rules;
+using EmailModule.EmailDB.DAL;
+using EmailModule.EmailDB.Views;
+using EmailModule.Networking;
+using Xunit;
+using static EmailModule.Tests.MailServerTests;
+using static EmailModule.Tests.MailTestSetup;
+
+namespace EmailModule.Tests
+{
+    /// <summary>
+    /// The module's items as a user reaches them after a start: mail merge and its address lists,
+    /// deleting an account, Receive all, Save as .eml/HTML, attachments and contacts from every
+    /// view and read window, the rows of the list view.
+    /// </summary>
+    public class ModuleItemTests
+    {
+        [DllImport("libc")]
+        private static extern int umask(int mask);
+
+        /// <summary>
+        /// With an account stored, the first load of the module offers New merged mail, and the
+        /// compose window it opens (after its contact picker) offers the mail merge items.
+        /// </summary>
+        [Fact]
+        public void NewMergedMailOpensComposeWindowWithItsMergeItems()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            NewAccount(store, false);
+            bool[] mergeItems = null;
+            using (ModuleEmail module = LoadModule())
+            {
+                BarButtonItem merged = Field<BarButtonItem>(module, "bbi_newMergedMail");
+                Assert.True(merged.Enabled);
+                Answer(() =>
+                {
+                    ContactPicker picker = Shown<ContactPicker>();
+                    MailDetail md = Shown<MailDetail>();
+                    if (picker != null)
+                        picker.DialogResult = DialogResult.Cancel;
+                    else if (md != null)
+                    {
+                        mergeItems = new[] { "bbi_new_list", "barButtonEditList", "barButtonInsert", "barButtonPreview" }
+                            .Select(n => Field<BarItem>(md, n).Enabled).ToArray();
+                        md.Close();
+                        return true;
+                    }
+                    return false;
+                }, merged.PerformClick);
+            }
+            Assert.Equal(new[] { true, true, true, true }, mergeItems);
+        }
+
+        /// <summary>
+        /// An address list put into To (as the contact picker does) is found again by its name, so
+        /// the serial mail reaches its contacts.
+        /// </summary>
+        [Fact]
+        public void AddressListPutIntoToResolves()
+        {
+            NewStore();
+            string name = "team " + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(EmailApp.Instance.ConfigAdrList);
+            Utility.serializeIt(new EmailAddressList { Id = 1, Name = name }, Path.Combine(EmailApp.Instance.ConfigAdrList, "1.pal"));
+            using (EmailAddressEdit3000 to = new EmailAddressEdit3000())
+            {
+                to.AddContactList(name);
+                Assert.True(to.ContainsList);
+                Assert.Equal(name, to.AddressList?.Name);
+            }
+        }
+
+        /// <summary>
+        /// Deleting an account that has mail and a rule (Manage accounts, Delete, Yes) removes the
+        /// account, its mail and its folder.
+        /// </summary>
+        [Fact]
+        public void AccountWithMailIsDeleted()
+        {
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            Email mail = StoreMail(store, account, "inbox", "kept " + Guid.NewGuid().ToString("N"), "hello");
+            MailRule rule = new MailRule { AccountId = account.AccountId, Name = "r", Description = "r", IsActive = true, Match = MailRule.Matching.All,
+                Conditions = new System.Collections.Generic.List<MailRuleCondition>(), Actions = new System.Collections.Generic.List<MailRuleAction>() };
+            rule.Conditions.Add(new MailRuleCondition { Field = MailRuleCondition.Fields.Subject, Operator = MailRuleCondition.Operators.Contains, Value = "x" });
+            rule.Actions.Add(new MailRuleAction { Action = MailRuleAction.Actions.MarkRead });
+            rule.Create(store);
+            using (AccountList list = new AccountList(false))
+            {
+                list.Show();
+                Field<ListBox>(list, "listAccounts").SelectedItem = EmailApp.Instance.AccountList.Single(a => a.AccountId == account.AccountId);
+                Answer(() =>
+                {
+                    Form question = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                    Button yes = question == null ? null : question.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes != null)
+                        yes.PerformClick();
+                    return yes != null;
+                }, list.Controls.OfType<Button>().Single(b => b.Text == "Delete").PerformClick);
+            }
+            Assert.DoesNotContain(DataHandling.getAccountList(), a => a.AccountId == account.AccountId);
+            Assert.Null(FindMail(store, store.GetIdOfStaticFolder("inbox"), mail.Subject));
+            Assert.False(Directory.Exists(Path.Combine(EmailApp.Instance.MailDataRoot, account.MailAddress)));
+        }
+
+        /// <summary>After a start with a stored account, "Receive all accounts" brings its new mail.</summary>
+        [Fact]
+        public void ReceiveAllBringsNewMail()
+        {
+            LogIn();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", NewDir("mailhome"));
+            umask(0);
+            try
+            {
+                Start();
+                NewAccount(EmailApp.Instance.DataAccess, false);
+                Start();
+                using (ModuleEmail module = LoadModule())
+                {
+                    string subject = PutIntoMailbox("mreceiveall");
+                    Field<BarButtonItem>(module, "bbi_receiveall").PerformClick();
+                    DataAccess store = EmailApp.Instance.DataAccess;
+                    Assert.NotNull(WaitForMail(store, store.GetIdOfStaticFolder("inbox"), subject));
+                }
+            }
+            finally
+            {
+                Networking.Networking.Instance.ShutDown();
+                typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
+
+        /// <summary>Save as .eml and Save as HTML of the list view write the focused mail where the dialog says.</summary>
+        [Fact]
+        public void SaveAsEmlAndHtmlWriteTheFiles()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            string subject = "saved " + Guid.NewGuid().ToString("N");
+            StoreMail(store, account, "inbox", subject, "the minutes");
+            string dir = NewDir("saved");
+            using (ModuleEmail module = LoadModule())
+            {
+                SaveFileDialog dialog = Field<SaveFileDialog>(Field<IpadView>(module, "ipadView"), "sfdSaveMail");
+                foreach (string file in new[] { "mail.eml", "mail.html" })
+                {
+                    Answer(() =>
+                    {
+                        // The dialog's own form, name box and Save button (Mono's FileDialog).
+                        if (!DialogPart<Form>(dialog, "form").Visible)
+                            return false;
+                        DialogPart<ComboBox>(dialog, "fileNameComboBox").Text = Path.Combine(dir, file);
+                        DialogPart<Button>(dialog, "openSaveButton").PerformClick();
+                        return true;
+                    }, Field<BarButtonItem>(module, file.EndsWith("eml") ? "bbi_save_eml" : "bbi_save_html").PerformClick);
+                }
+            }
+            Assert.Contains("Subject: " + subject, File.ReadAllText(Path.Combine(dir, "mail.eml")));
+            Assert.Contains("the minutes", File.ReadAllText(Path.Combine(dir, "mail.html")));
+        }
+
+        /// <summary>
+        /// After a switch to the tree view, a mail's read window hands its attachment and its
+        /// sender's "Create contact" to the handlers subscribed to the module, as the main window
+        /// subscribes them.
+        /// </summary>
+        [Fact]
+        public void ReadWindowAfterViewSwitchReachesModuleHandlers()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            Email mail = StoreMail(store, account, "inbox", "figures " + Guid.NewGuid().ToString("N"), FiguresBody, Figures);
+            string opened = null, contact = null;
+            using (ModuleEmail module = LoadModule())
+            {
+                module.OpenAttachment += (s, e) => opened = e.Data;
+                module.CreateContact += (s, e) => contact = e.Data;
+                Field<BarCheckItem>(module, "bci_viewTree").PerformClick();
+                try
+                {
+                    Assert.NotNull(Field<EmailDB.Views.TreeView>(module, "treeView"));
+                    module.OpenMail(mail.EmailId);
+                    using (MailDetailReadOnly window = Application.OpenForms.OfType<MailDetailReadOnly>().Single())
+                    {
+                        MailView shown = Field<MailView>(window, "mailView1");
+                        ListView attachments = Field<ListView>(shown, "listAttachments");
+                        attachments.Items[0].Selected = true;
+                        typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(attachments, new object[] { EventArgs.Empty });
+                        Field<TextBox>(shown, "txtBody").ContextMenuStrip.Items[0].PerformClick();
+                    }
+                }
+                finally
+                {
+                    // The view is a setting of the user: the other tests start in the list view.
+                    Field<BarCheckItem>(module, "bci_viewList").PerformClick();
+                }
+            }
+            Assert.Equal("figures.txt", Path.GetFileName(opened));
+            Assert.Equal(account.MailAddress, contact);
+        }
+
+        /// <summary>
+        /// The list view's rows are painted by its own custom-draw handlers: the stored mail's row
+        /// shows text (dark pixels) where the grid alone would leave it blank.
+        /// </summary>
+        [Fact]
+        public void ListViewRowsShowTheirMail()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            StoreMail(store, account, "inbox", "drawn " + Guid.NewGuid().ToString("N"), "a preview of the text");
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Application.DoEvents();
+                GridView view = (GridView)typeof(IpadView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                    .GetValue(Field<IpadView>(module, "ipadView"));
+                Assert.Equal(1, view.RowCount);
+                Rectangle row = view.GridControl.GetRowDisplayRectangle(0, false);
+                using (Bitmap shot = new Bitmap(view.GridControl.Width, view.GridControl.Height))
+                {
+                    view.GridControl.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                    int dark = 0;
+                    for (int x = row.Left + 4; x < Math.Min(row.Right, shot.Width) - 4; x++)
+                        for (int y = row.Top + 2; y < row.Bottom - 2; y++)
+                        {
+                            Color c = shot.GetPixel(x, y);
+                            if (c.R < 80 && c.G < 80 && c.B < 80) dark++;
+                        }
+                    Assert.True(dark > 50, "dark pixels in the row: " + dark);
+                }
+            }
+        }
+
+        /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
+        private static void Start()
+        {
+            Networking.Networking.Instance.ShutDown();
+            typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(PopPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(EmailApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.NotNull(EmailApp.Instance);
+        }
+
+        private static T DialogPart<T>(FileDialog dialog, string name)
+        {
+            return (T)typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+        }
+
+        private static T Shown<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+        }
+
+        /// <summary>
+        /// Presses an item whose dialogs a timer answers: answer runs on each tick until it says it
+        /// is done; the messages are pumped until then.
+        /// </summary>
+        private static void Answer(Func<bool> answer, Action press)
+        {
+            bool done = false;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    if (!done && answer())
+                        done = true;
+                };
+                timer.Start();
+                press();
+                for (int i = 0; i < 150 && !done; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+            Assert.True(done);
+        }
+    }
+}
