@@ -224,7 +224,12 @@ namespace DevExpress.XtraBars.Ribbon
             page.Ribbon = this;
             TabPage tab = new TabPage(page.Text) { Tag = page };
             changing = true;
-            try { tabs.TabPages.Insert(Math.Min(index, tabs.TabPages.Count), tab); }
+            try
+            {
+                tabs.TabPages.Insert(Math.Min(index, tabs.TabPages.Count), tab);
+                // A page inserted before the selected one leaves that page selected.
+                if (selectedPage != null) tabs.SelectedTab = TabOf(selectedPage);
+            }
             finally { changing = false; }
             ShowPage(page);
             if (selectedPage == null) selectedPage = page;

@@ -163,6 +163,12 @@ namespace DevExpress.XtraBars
                 split.DropDownItems.Clear();
                 menu.AddTo(split.DropDownItems);
             };
+            // The button's hint (shown a moment after the pointer came) would lie over its open drop-down
+            // and take the click meant for the items there: no hint while it is open.
+            string hint = null;
+            split.AutoToolTip = false;
+            split.DropDownOpened += (s, e) => { hint = split.ToolTipText; split.ToolTipText = null; };
+            split.DropDownClosed += (s, e) => split.ToolTipText = hint;
             split.DropDownItems.Add(new ToolStripMenuItem());
             return split;
         }

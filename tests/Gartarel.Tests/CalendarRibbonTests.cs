@@ -18,7 +18,7 @@ namespace Gartarel.Tests
     {
         private static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, Any).GetValue(owner);
         }
@@ -29,7 +29,7 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Logs alice in and runs the steps on the main window, one a tick, until a step returns true; then closes it.</summary>
-        private static void WithMainWindow(params Func<Form, bool>[] steps)
+        internal static void WithMainWindow(params Func<Form, bool>[] steps)
         {
             int next = 0;
             StartTests.RunProgram((login, main) =>
@@ -46,7 +46,7 @@ namespace Gartarel.Tests
             Assert.Equal(steps.Length, next);
         }
 
-        private static Form Visible(string typeName)
+        internal static Form Visible(string typeName)
         {
             return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == typeName);
         }
@@ -74,7 +74,7 @@ namespace Gartarel.Tests
             return (ListView)typeof(SchedulerControl).GetField("List", Any).GetValue(control);
         }
 
-        private static Func<Form, bool> Select(string subject)
+        internal static Func<Form, bool> Select(string subject)
         {
             return main =>
             {

@@ -2343,6 +2343,10 @@ namespace BLL
 
         public FolderTaskItem GetTaskById(Guid guid)
         {
+            // A task whose folder no page has loaded yet (a due reminder at start) is looked for in the
+            // task folders the user may read.
+            if (objectStore.GetTaskById(guid) == null)
+                GetTasks(GetTaskFoldersWithReadRight().Select(f => f.OidString), false, false);
             return objectStore.GetTaskById(guid);
         }
 

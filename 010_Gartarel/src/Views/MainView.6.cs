@@ -70,7 +70,12 @@ namespace Gartarel.Views
             ApplyUserLocalConfig();
             if (userLocalConfig.StartMinimized)
             {
+                // Starts in the tray as the tray icon's left click (notifyIcon1_MouseClick) takes a window
+                // from there: hidden and off the taskbar once shown, maximized when that click shows it.
                 WindowState = FormWindowState.Minimized;
+                ShowInTaskbar = false;
+                maxWindowStateAfterTrayClick = true;
+                Shown += (s, e) => Hide();
                 ShowTrayIcon();
             }
             initializingScheduler = false;
@@ -97,6 +102,9 @@ namespace Gartarel.Views
             {
                 rssTimer.Start();
             }
+            // The agenda, made last of the pages (FindModules), is the start page: selected as a ribbon
+            // page change selects it (once the ribbon has its window), which loads its module.
+            Load += (s, e) => ribbon.SelectedPage = ribbonPageToday;
         }
 
         /// <summary>
