@@ -123,9 +123,19 @@ namespace DevExpress.XtraScheduler
             ShowEditAppointmentForm(a);
         }
 
+        /// <summary>Deletes the selected appointments; for an occurrence of a series the user chooses the occurrence or the series.</summary>
         internal void DeleteSelected()
         {
-            foreach (Appointment a in SelectedAppointments) a.Delete();
+            List<Appointment> selected = SelectedAppointments;
+            Appointment occurrence = selected.FirstOrDefault(a => a.RecurrencePattern != null);
+            if (occurrence != null)
+                using (var form = new UI.DeleteRecurrenceForm(occurrence.Subject))
+                {
+                    if (form.ShowDialog(this) != DialogResult.OK) return;
+                    if (form.Series) selected = selected.Select(a => a.RecurrencePattern ?? a).Distinct().ToList();
+                }
+            // Removals first: an occurrence's exception, once stored, has the storage read anew.
+            foreach (Appointment a in selected.OrderBy(a => a.RecurrencePattern != null)) a.Delete();
         }
 
         /// <summary>

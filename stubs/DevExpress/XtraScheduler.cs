@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraScheduler (+ .Drawing, .UI, .Xml, .Reporting):
 // holds only the members this project calls. A SchedulerStorage holds appointments (its own or
 // read from a bound data source through the mappings) and raises their add/change/delete events;
-// the SchedulerControl lists the appointments of its visible interval plainly.
+// the SchedulerControl lists the appointments of its visible interval plainly (a recurring one's
+// occurrences there: XtraScheduler.Recurrence.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,6 +78,8 @@ namespace DevExpress.XtraScheduler
         public WeekOfMonth WeekOfMonth { get; set; }
         public int DayNumber { get; set; }
         public int Month { get; set; }
+        /// <summary>The index of the occurrence that an exception (changed or deleted occurrence) stands for.</summary>
+        internal int? Index { get; set; }
     }
 
     public class Reminder
@@ -207,9 +210,18 @@ namespace DevExpress.XtraScheduler
         /// <summary>The data source row this appointment was read from (null when it has none).</summary>
         public object GetRow(ISchedulerStorageBase storage) { return Row; }
 
+        /// <summary>Removes the appointment (a pattern with its exceptions); an occurrence becomes a deleted occurrence.</summary>
         public void Delete()
         {
-            if (Storage != null) Storage.AppointmentStorage.Remove(this);
+            if (Storage == null) return;
+            if (Type == AppointmentType.Occurrence)
+                Storage.AppointmentStorage.Add(SchedulerStorageBase.ToException(this, AppointmentType.DeletedOccurrence));
+            else if (Type == AppointmentType.ChangedOccurrence)
+            {
+                Type = AppointmentType.DeletedOccurrence;
+                Changed("Type", (int)Type);
+            }
+            else Storage.AppointmentStorage.Remove(this);
         }
 
         public Appointment Copy()
@@ -343,8 +355,11 @@ namespace DevExpress.XtraScheduler
             var cancel = new PersistentObjectCancelEventArgs(appointment);
             storage.RaiseDeleting(cancel);
             if (cancel.Cancel || !items.Remove(appointment)) return;
-            storage.RaiseDeleted(new PersistentObjectsEventArgs(new[] { appointment }));
-            appointment.Storage = null;
+            var removed = new List<Appointment> { appointment };
+            removed.AddRange(items.Where(e => SchedulerStorageBase.IsExceptionOf(e, appointment)));
+            foreach (Appointment a in removed) items.Remove(a);
+            storage.RaiseDeleted(new PersistentObjectsEventArgs(removed));
+            foreach (Appointment a in removed) a.Storage = null;
         }
 
         public void Clear() { items.Clear(); }
@@ -375,6 +390,7 @@ namespace DevExpress.XtraScheduler
                 case "Label": return Mappings.Label;
                 case "Status": return Mappings.Status;
                 case "ReminderInfo": return Mappings.ReminderInfo;
+                case "Type": return Mappings.Type;
                 default:
                     var cf = CustomFieldMappings.FirstOrDefault(m => m.Name == field);
                     return cf != null ? cf.Member : null;
@@ -411,6 +427,7 @@ namespace DevExpress.XtraScheduler
                 else if (v != null) a.ResourceIds.Add(v);
                 string pattern = DataMember.Get(row, Mappings.RecurrenceInfo) as string;
                 if (!string.IsNullOrEmpty(pattern)) a.RecurrenceInfo = Xml.RecurrenceInfoXmlPersistenceHelper.ObjectFromXml(pattern);
+                if (a.IsException && a.RecurrenceInfo != null) a.RecurrenceIndex = a.RecurrenceInfo.Index ?? 0;
                 object reminder = DataMember.Get(row, Mappings.ReminderInfo);
                 object alert = reminder is DateTime ? reminder : reminder is string ? ReminderXml.AlertTime((string)reminder) : DataMember.Get(reminder, "AlertTime");
                 if (alert is DateTime) a.Reminder = new Reminder(a) { AlertTime = (DateTime)alert };
@@ -484,7 +501,14 @@ namespace DevExpress.XtraScheduler
 
         internal void RaiseInserting(PersistentObjectCancelEventArgs e) { if (AppointmentInserting != null) AppointmentInserting(this, e); }
         internal void RaiseInserted(PersistentObjectsEventArgs e) { if (AppointmentsInserted != null) AppointmentsInserted(this, e); }
-        internal void RaiseChanged(PersistentObjectsEventArgs e) { if (AppointmentsChanged != null) AppointmentsChanged(this, e); }
+        internal void RaiseChanged(PersistentObjectsEventArgs e)
+        {
+            // An occurrence that is changed becomes an exception of its pattern (a changed occurrence), which the storage adds.
+            Appointment occurrence = e.Objects.Count == 1 ? e.Objects[0] as Appointment : null;
+            if (occurrence != null && occurrence.Type == AppointmentType.Occurrence)
+                AppointmentStorage.Add(ToException(occurrence, AppointmentType.ChangedOccurrence));
+            else if (AppointmentsChanged != null) AppointmentsChanged(this, e);
+        }
         internal void RaiseDeleting(PersistentObjectCancelEventArgs e) { if (AppointmentDeleting != null) AppointmentDeleting(this, e); }
         internal void RaiseDeleted(PersistentObjectsEventArgs e) { if (AppointmentsDeleted != null) AppointmentsDeleted(this, e); }
 
@@ -495,7 +519,8 @@ namespace DevExpress.XtraScheduler
         {
             var result = new AppointmentBaseCollection();
             foreach (Appointment a in AppointmentStorage.Items)
-                if (new TimeInterval(a.Start, a.End).IntersectsWith(interval)) result.Add(a);
+                if (a.Type == AppointmentType.Pattern) result.AddRange(Occurrences(a, interval));
+                else if (!a.IsException && new TimeInterval(a.Start, a.End).IntersectsWith(interval)) result.Add(a);
             return result;
         }
 
@@ -576,6 +601,7 @@ namespace DevExpress.XtraScheduler.Xml
                 new System.Xml.Linq.XAttribute("DayNumber", info.DayNumber),
                 new System.Xml.Linq.XAttribute("Month", info.Month),
                 new System.Xml.Linq.XAttribute("WeekOfMonth", (int)info.WeekOfMonth));
+            if (info.Index.HasValue) el.Add(new System.Xml.Linq.XAttribute("Index", info.Index.Value));
             return el.ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
         }
 
@@ -598,6 +624,7 @@ namespace DevExpress.XtraScheduler.Xml
             info.DayNumber = i("DayNumber");
             info.Month = i("Month");
             info.WeekOfMonth = (WeekOfMonth)i("WeekOfMonth");
+            if (a("Index") != null) info.Index = i("Index");
             return info;
         }
     }

@@ -131,8 +131,8 @@ namespace Gartarel.Views
         /// <summary>
         /// An appointment put into the calendar from outside the store (an iCalendar or Outlook
         /// import, a new one from the calendar) is stored in the folder chosen as its resource, else
-        /// in the user's first calendar folder that takes new items; the calendar then shows it
-        /// bound to its stored item.
+        /// in the user's first calendar folder that takes new items (a changed or deleted occurrence
+        /// in its series' folders); the calendar then shows it bound to its stored item.
         /// </summary>
         private void schedulerStorage1_AppointmentsInserted(object sender, PersistentObjectsEventArgs e)
         {
@@ -149,10 +149,12 @@ namespace Gartarel.Views
                 appt.End = appointment.End;
                 appt.AllDay = appointment.AllDay;
                 appt.AppointmentType = (int)appointment.Type;
-                if (appointment.Type == AppointmentType.Pattern)
+                // A series, or an occurrence of one that was changed or deleted (its series' pattern with the occurrence's index).
+                if (appointment.Type != AppointmentType.Normal)
                     appt.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(appointment.RecurrenceInfo).ToXml();
                 appt.IsPrivate = Convert.ToBoolean(appointment.CustomFields["IsPrivate"] ?? false);
-                appt.DesiredFolderIds = appointment.ResourceId != null ? Convert.ToString(appointment.ResourceId) : DefaultApptFolderId();
+                FolderApptItem series = GetFolderApptItem(appointment.RecurrencePattern);
+                appt.DesiredFolderIds = series != null ? series.GetFoldersCSV() : appointment.ResourceId != null ? Convert.ToString(appointment.ResourceId) : DefaultApptFolderId();
                 newItems.Add(appt);
             }
             if (newItems.Count > 0)
