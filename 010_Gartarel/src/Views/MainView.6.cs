@@ -63,6 +63,7 @@ namespace Gartarel.Views
             SetMainViewLanguage(Thread.CurrentThread.CurrentCulture);
             FindModules();
             reminderView = new ReminderView(this);
+            Disposed += (s, e) => reminderView.Dispose();
 
             LoadAllApptsIntoStorage();
             FillStorage();

@@ -296,6 +296,9 @@ namespace Gartarel.Views
 
         protected override void Dispose(bool disposing)
         {
+            // The poll timer is no component of the form: it stops with the form.
+            if (disposing)
+                timer1.Dispose();
             if (disposing && (components != null))
             {
                 components.Dispose();
