@@ -10,7 +10,7 @@ namespace Gartarel.Dialogs
     /// date), the visible rows of a text and the decimals of a number. The type of an existing field
     /// (edit) stays as it is, since its stored values have that type.
     /// </summary>
-    public class CustomContactFieldDialog : DevComponents.DotNetBar.Office2007Form
+    public class CustomContactFieldDialog : FieldDialog
     {
         private static readonly Type[] fieldTypes = { typeof(string), typeof(decimal), typeof(bool), typeof(DateTime) };
 
@@ -21,14 +21,8 @@ namespace Gartarel.Dialogs
         private readonly NumericUpDown numericDecimals = new NumericUpDown();
 
         public CustomContactFieldDialog(string name, string description, Type type, int rows, byte decimals, bool edit)
+            : base(Strings.FIELD_NAME)
         {
-            Text = Strings.FIELD_NAME;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-
             comboBoxType.DropDownStyle = ComboBoxStyle.DropDownList;
             foreach (Type fieldType in fieldTypes)
                 comboBoxType.Items.Add(fieldType.Name);
@@ -42,41 +36,11 @@ namespace Gartarel.Dialogs
             numericDecimals.Value = Math.Min((byte)10, decimals);
             textBoxName.Text = name;
             textBoxDescription.Text = description;
-
-            TableLayoutPanel table = new TableLayoutPanel();
-            table.ColumnCount = 2;
-            table.AutoSize = true;
-            table.Dock = DockStyle.Fill;
-            table.Padding = new Padding(6);
-            Control[] inputs = { textBoxName, textBoxDescription, comboBoxType, numericRows, numericDecimals };
-            string[] captions = { Strings.FIELD_NAME, Strings.DESCRIPTION, Strings.FIELD_TYPE, Strings.FIELD_ROWS, "Decimals" };
-            for (int i = 0; i < inputs.Length; i++)
-            {
-                Label label = new Label();
-                label.Text = captions[i];
-                label.AutoSize = true;
-                label.Anchor = AnchorStyles.Left;
-                inputs[i].Width = 240;
-                table.Controls.Add(label, 0, i);
-                table.Controls.Add(inputs[i], 1, i);
-            }
-
-            Button buttonOk = new Button();
-            buttonOk.Text = "OK";
-            buttonOk.DialogResult = DialogResult.OK;
-            Button buttonCancel = new Button();
-            buttonCancel.Text = "Cancel";
-            buttonCancel.DialogResult = DialogResult.Cancel;
-            FlowLayoutPanel buttons = new FlowLayoutPanel();
-            buttons.AutoSize = true;
-            buttons.Dock = DockStyle.Bottom;
-            buttons.FlowDirection = FlowDirection.RightToLeft;
-            buttons.Controls.Add(buttonCancel);
-            buttons.Controls.Add(buttonOk);
-            AcceptButton = buttonOk;
-            CancelButton = buttonCancel;
-            Controls.Add(table);
-            Controls.Add(buttons);
+            AddRow(Strings.FIELD_NAME, textBoxName);
+            AddRow(Strings.DESCRIPTION, textBoxDescription);
+            AddRow(Strings.FIELD_TYPE, comboBoxType);
+            AddRow(Strings.FIELD_ROWS, numericRows);
+            AddRow("Decimals", numericDecimals);
             UpdateTypeOptions();
         }
 
