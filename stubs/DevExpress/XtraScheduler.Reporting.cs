@@ -78,13 +78,9 @@ namespace DevExpress.XtraScheduler.Drawing
 
 namespace DevExpress.XtraScheduler.Printing
 {
-    public enum SchedulerPrintStyleKind { Default, Daily, Weekly, Monthly, TriFold, CalendarDetails, Memo }
+    public enum SchedulerPrintStyleKind { Daily, Weekly, Monthly }
 
-    public class SchedulerPrintStyle
-    {
-        internal SchedulerPrintStyle(SchedulerPrintStyleKind kind) { Kind = kind; }
-        public SchedulerPrintStyleKind Kind { get; private set; }
-    }
+    public class SchedulerPrintStyle { }
 
     public class PrintStyleResourceOptions
     {
@@ -95,7 +91,7 @@ namespace DevExpress.XtraScheduler.Printing
 
     public class PrintStyleWithResourceOptions : SchedulerPrintStyle
     {
-        internal PrintStyleWithResourceOptions(SchedulerPrintStyleKind kind) : base(kind) { ResourceOptions = new PrintStyleResourceOptions(); }
+        internal PrintStyleWithResourceOptions() { ResourceOptions = new PrintStyleResourceOptions(); }
         public PrintStyleResourceOptions ResourceOptions { get; private set; }
     }
 
@@ -109,7 +105,7 @@ namespace DevExpress.XtraScheduler.Printing
             get
             {
                 SchedulerPrintStyle style;
-                if (!styles.TryGetValue(kind, out style)) styles[kind] = style = new PrintStyleWithResourceOptions(kind);
+                if (!styles.TryGetValue(kind, out style)) styles[kind] = style = new PrintStyleWithResourceOptions();
                 return style;
             }
         }
@@ -118,7 +114,7 @@ namespace DevExpress.XtraScheduler.Printing
 
 namespace DevExpress.XtraScheduler.Reporting
 {
-    public enum ColumnArrangementMode { Ascending, Descending }
+    public enum ColumnArrangementMode { Ascending }
 
     public class TextCustomizingEventArgs : EventArgs
     {

@@ -1,70 +1,56 @@
 // Stand-in for Microsoft.Office.Interop.Word (the Word object model): holds only the members this
 // project calls (010 External/MsWordInterface.cs, the mail merge). Word is not installed here:
 // creating its Application fails as COM creation fails on a machine without it, so no object of the
-// interfaces below ever exists.
-using System;
+// types below ever exists.
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdMailMergeDestination { wdSendToNewDocument = 0, wdSendToPrinter = 1, wdSendToEmail = 2 }
-    public enum WdMailMergeMailFormat { wdMailFormatPlainText = 0, wdMailFormatHTML = 1 }
-    public enum WdSaveFormat { wdFormatRTF = 6 }
-
-    public interface _Application
-    {
-        bool Visible { get; set; }
-        Documents Documents { get; }
-        Document ActiveDocument { get; }
-        void Quit(object SaveChanges = null);
-    }
-
-    [ComImport, Guid("00020970-0000-0000-C000-000000000046"), CoClass(typeof(ApplicationClass))]
-    public interface Application : _Application
-    {
-    }
+    public enum WdMailMergeDestination { wdSendToNewDocument, wdSendToPrinter, wdSendToEmail }
+    public enum WdMailMergeMailFormat { wdMailFormatPlainText, wdMailFormatHTML }
+    public enum WdSaveFormat { wdFormatRTF }
 
     /// <summary>The Word application object; Word is not installed, so creating it fails.</summary>
-    public class ApplicationClass : Application
+    public class Application
     {
-        public ApplicationClass()
+        public Application()
         {
             // What COM creation reports when the class is not registered (REGDB_E_CLASSNOTREG).
-            throw new COMException("Retrieving the COM class factory for component with CLSID {000209FF-0000-0000-C000-000000000046} failed due to the following error: 80040154 Class not registered.", unchecked((int)0x80040154));
+            throw new COMException("Class not registered", unchecked((int)0x80040154));
         }
 
-        public bool Visible { get { throw new InvalidOperationException(); } set { throw new InvalidOperationException(); } }
-        public Documents Documents { get { throw new InvalidOperationException(); } }
-        public Document ActiveDocument { get { throw new InvalidOperationException(); } }
-        public void Quit(object SaveChanges = null) { throw new InvalidOperationException(); }
+        public bool Visible { set { } }
+        public Documents Documents { get { return null; } }
+        public Document ActiveDocument { get { return null; } }
+        public void Quit(object SaveChanges) { }
     }
 
     public interface Documents
     {
-        Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null);
+        Document Open(object FileName, object ConfirmConversions, object ReadOnly);
     }
 
     public interface Document
     {
         MailMerge MailMerge { get; }
-        void SaveAs(object FileName, object FileFormat = null);
-        void Close(object SaveChanges = null);
+        void SaveAs(object FileName, object FileFormat);
+        void Close(object SaveChanges);
     }
 
     public interface MailMerge
     {
-        WdMailMergeDestination Destination { get; set; }
-        WdMailMergeMailFormat MailFormat { get; set; }
-        string MailSubject { get; set; }
-        string MailAddressFieldName { get; set; }
+        WdMailMergeDestination Destination { set; }
+        WdMailMergeMailFormat MailFormat { set; }
+        string MailSubject { set; }
+        string MailAddressFieldName { set; }
         MailMergeDataSource DataSource { get; }
         void OpenDataSource(string Name);
-        void Execute(object Pause = null);
+        void Execute(object Pause);
     }
 
     public interface MailMergeDataSource
     {
-        int FirstRecord { get; set; }
-        int LastRecord { get; set; }
+        int FirstRecord { set; }
+        int LastRecord { set; }
     }
 }
