@@ -38,6 +38,21 @@ namespace BLL
             public string Sf_DbName { get; set; }
 
             // ------------------------------------------------------------------
+            /// <summary>
+            /// The first and last entries of a session file and its cipher (key and IV).
+            /// </summary>
+            public const string Header = "--------------------Gartarel-Session--------------------";
+            public const string Trailer = "----------------------------------------------------------";
+
+            public static SymmetricAlgorithm CreateAlgorithm()
+            {
+                SymmetricAlgorithm alg = new RijndaelManaged();
+                alg.Key = new byte[]{ 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
+                alg.IV = new byte[]{ 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0 };
+                return alg;
+            }
+
+            // ------------------------------------------------------------------
             private string dbConnectionString = null;
             public string DbConnectionString {
                 get {
@@ -111,12 +126,8 @@ namespace BLL
 
                 FileStream session_file = null;
                 try {
-                    SymmetricAlgorithm alg = new RijndaelManaged();
+                    SymmetricAlgorithm alg = CreateAlgorithm();
                     alg.Padding = PaddingMode.Zeros;
-                    byte[] key = new byte[]{ 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
-                    byte[] aiv = new byte[]{ 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0 };
-                    alg.Key = key;
-                    alg.IV = aiv;
 
                     session_file = File.Open( path, FileMode.Open, FileAccess.Read );
                     ICryptoTransform enc = alg.CreateDecryptor();
@@ -130,7 +141,7 @@ namespace BLL
                     string[] data = content.Split( splitchar );
                     if ( data.Length < 6 )
                         file_ok = false;
-                    if ( data[ 0 ] != "--------------------Gartarel-Session--------------------" )
+                    if ( data[ 0 ] != Header )
                         file_ok = false;
                     if ( data[ 1 ] == string.Empty )
                         file_ok = false;
@@ -208,7 +219,7 @@ namespace BLL
                     if ( AutoUserLogin && !string.IsNullOrEmpty( UserId ) && !string.IsNullOrEmpty( UserPassword ) )
                         u = App.Instance.GetActingUser();
 
-                    string data = "--------------------Gartarel-Session--------------------";
+                    string data = Header;
                     data += "§";
                     data += ( u != null ) ? u.Login : null;
                     data += "§";
@@ -238,7 +249,7 @@ namespace BLL
                     data += "§";
                     data += SfConnectionString;
                     data += "§";
-                    data += "----------------------------------------------------------"; //This last entry prevents a readout exception of the login password if file is modified. A readout exception will cause the software to crash. 
+                    data += Trailer; //This last entry prevents a readout exception of the login password if file is modified. A readout exception will cause the software to crash. 
 
                     System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
                     string dir = System.IO.Path.GetDirectoryName( path );
@@ -248,11 +259,7 @@ namespace BLL
 
                     session_file = File.Open( path, FileMode.Create, FileAccess.Write );
 
-                    SymmetricAlgorithm alg = new RijndaelManaged();
-                    byte[] key = new byte[]{ 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
-                    byte[] aiv = new byte[]{ 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0 };
-                    alg.Key = key;
-                    alg.IV = aiv;
+                    SymmetricAlgorithm alg = CreateAlgorithm();
                     ICryptoTransform enc = alg.CreateEncryptor();
                     CryptoStream accum = new CryptoStream( session_file, enc, CryptoStreamMode.Write );
                     byte[] crypt = encoding.GetBytes( data );
@@ -277,7 +284,7 @@ namespace BLL
             {
                 FileStream session_file = null;
                 try {
-                    string data = "--------------------Gartarel-Session--------------------";
+                    string data = Header;
                     data += "§";
                     data += userId;
                     data += "§";
@@ -307,7 +314,7 @@ namespace BLL
                     data += "§";
                     data += SfConnectionString;
                     data += "§";
-                    data += "----------------------------------------------------------"; //This last entry prevents a readout exception of the login password if file is modified. A readout exception will cause the software to crash. 
+                    data += Trailer; //This last entry prevents a readout exception of the login password if file is modified. A readout exception will cause the software to crash. 
 
                     System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
                     string dir = System.IO.Path.GetDirectoryName( path );
@@ -317,11 +324,7 @@ namespace BLL
 
                     session_file = File.Open( path, FileMode.Create, FileAccess.Write );
 
-                    SymmetricAlgorithm alg = new RijndaelManaged();
-                    byte[] key = new byte[]{ 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
-                    byte[] aiv = new byte[]{ 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0 };
-                    alg.Key = key;
-                    alg.IV = aiv;
+                    SymmetricAlgorithm alg = CreateAlgorithm();
                     ICryptoTransform enc = alg.CreateEncryptor();
                     CryptoStream accum = new CryptoStream( session_file, enc, CryptoStreamMode.Write );
                     byte[] crypt = encoding.GetBytes( data );
@@ -346,7 +349,7 @@ namespace BLL
             {
                 MemoryStream session_stream = new MemoryStream();
                 try {
-                    string data = "--------------------Gartarel-Session--------------------";
+                    string data = Header;
                     data += "§";
                     data += userId;
                     data += "§";
@@ -372,15 +375,11 @@ namespace BLL
                     data += "§";
                     data += Sf_DbName;
                     data += "§";
-                    data += "----------------------------------------------------------"; //This last entry prevents a readout exception of the login password if file is modified. A readout exception will cause the software to crash. 
+                    data += Trailer; //This last entry prevents a readout exception of the login password if file is modified. A readout exception will cause the software to crash. 
 
                     System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
 
-                    SymmetricAlgorithm alg = new RijndaelManaged();
-                    byte[] key = new byte[]{ 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
-                    byte[] aiv = new byte[]{ 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0 };
-                    alg.Key = key;
-                    alg.IV = aiv;
+                    SymmetricAlgorithm alg = CreateAlgorithm();
                     ICryptoTransform enc = alg.CreateEncryptor();
                     CryptoStream accum = new CryptoStream( session_stream, enc, CryptoStreamMode.Write );
                     byte[] crypt = encoding.GetBytes( data );

@@ -2,22 +2,18 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using BLL.Config;
 using EvbeBex.ModelClasses;
 
 namespace Gartarel.Configuration
 {
 	/// <summary>
 	/// The session of the older screens: the acting user, the data for an automatic login and the
-	/// network password. Written to the file "session" in the same encrypted form as BLL's
-	/// LoginSession.
+	/// network password. Written to the file "session" in BLL's LoginSession form, and read back
+	/// by LoginSession.
 	/// </summary>
 	public class ApplicationSession
 	{
-		private const string Header = "--------------------Gartarel-Session--------------------";
-		private const string Trailer = "----------------------------------------------------------";
-		private static readonly byte[] key = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
-		private static readonly byte[] iv = { 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1, 0 };
-
 		private User actingUser;
 		private string userId;
 		private string userPassword;
@@ -61,25 +57,13 @@ namespace Gartarel.Configuration
 		public static ApplicationSession ReadSessionFromFile(string path)
 		{
 			ApplicationSession session = new ApplicationSession();
-			try
+			LoginSession stored = LoginSession.ReadSessionFromFile(path);
+			if (stored != null)
 			{
-				string content;
-				using (FileStream file = File.Open(path, FileMode.Open, FileAccess.Read))
-				using (CryptoStream crypt = new CryptoStream(file, CreateAlgorithm().CreateDecryptor(), CryptoStreamMode.Read))
-				using (StreamReader reader = new StreamReader(crypt, Encoding.UTF8))
-					content = reader.ReadToEnd();
-
-				string[] data = content.Split('§');
-				if (data.Length < 6 || data[0] != Header)
-					return session;
-				session.userId = data[1];
-				session.userPassword = data[2];
-				session.autoUserLogin = bool.Parse(data[3]);
-				session.networkPassword = data[5];
-			}
-			catch (Exception e)
-			{
-				EvbeBex.Debug.WriteLogLine(e);
+				session.userId = stored.UserId;
+				session.userPassword = stored.UserPassword;
+				session.autoUserLogin = stored.AutoUserLogin;
+				session.networkPassword = stored.NetworkPassword;
 			}
 			return session;
 		}
@@ -88,25 +72,17 @@ namespace Gartarel.Configuration
 		{
 			try
 			{
-				string data = string.Join("§", Header, userId, userPassword, autoUserLogin ? "true" : "false", "true",
-				                          networkPassword, Trailer);
+				string data = string.Join("§", LoginSession.Header, userId, userPassword, autoUserLogin ? "true" : "false", "true",
+				                          networkPassword, LoginSession.Trailer);
 				byte[] bytes = Encoding.UTF8.GetBytes(data);
 				using (FileStream file = File.Open(path, FileMode.Create, FileAccess.Write))
-				using (CryptoStream crypt = new CryptoStream(file, CreateAlgorithm().CreateEncryptor(), CryptoStreamMode.Write))
+				using (CryptoStream crypt = new CryptoStream(file, LoginSession.CreateAlgorithm().CreateEncryptor(), CryptoStreamMode.Write))
 					crypt.Write(bytes, 0, bytes.Length);
 			}
 			catch (Exception e)
 			{
 				EvbeBex.Debug.WriteLogLine(e);
 			}
-		}
-
-		private static SymmetricAlgorithm CreateAlgorithm()
-		{
-			SymmetricAlgorithm alg = new RijndaelManaged();
-			alg.Key = key;
-			alg.IV = iv;
-			return alg;
 		}
 	}
 }

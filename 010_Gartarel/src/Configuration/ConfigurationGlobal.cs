@@ -282,7 +282,7 @@ namespace Gartarel.Configuration
 				IFormatter formatter = new BinaryFormatter();
 				// The binder limits which types the stream may name; any other type aborts loading
 				// and the catch returns defaults.
-				formatter.Binder = new ConfigurationBinder();
+				formatter.Binder = new ConfigurationBinder(typeof(ConfigurationGlobal), typeof(IPAddress), typeof(AddressFamily), typeof(TimeSpan));
 				Stream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
 				conf = (ConfigurationGlobal)formatter.Deserialize(stream);
 				stream.Close();
@@ -303,9 +303,17 @@ namespace Gartarel.Configuration
 			}			
 		}
 
-		// only the types that make up the configuration may be deserialized
-		private sealed class ConfigurationBinder : SerializationBinder
+		// only the types that make up the configuration may be deserialized: the configuration
+		// class (the first type given), its nested types and the other types given
+		internal sealed class ConfigurationBinder : SerializationBinder
 		{
+			private readonly Type[] types;
+
+			public ConfigurationBinder(params Type[] types)
+			{
+				this.types = types;
+			}
+
 			public override Type BindToType(string assemblyName, string typeName)
 			{
 				Assembly own = typeof(ConfigurationGlobal).Assembly;
@@ -317,10 +325,8 @@ namespace Gartarel.Configuration
 				else
 					type = Type.GetType(typeName + ", " + assemblyName, false);
 
-				if (type != null && (type == typeof(ConfigurationGlobal) ||
-					type.DeclaringType == typeof(ConfigurationGlobal) ||
-					type == typeof(IPAddress) || type == typeof(AddressFamily) ||
-					type == typeof(TimeSpan) || type.IsPrimitive || type == typeof(string)))
+				if (type != null && (Array.IndexOf(types, type) >= 0 || type.DeclaringType == types[0] ||
+					type.IsPrimitive || type == typeof(string)))
 				{
 					return type;
 				}

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using DevComponents.DotNetBar.Rendering;
@@ -171,7 +170,8 @@ namespace Gartarel.Configuration
 			try
 			{
 				IFormatter formatter = new BinaryFormatter();
-				formatter.Binder = new ConfigurationBinder();
+				formatter.Binder = new ConfigurationGlobal.ConfigurationBinder(typeof(ConfigurationLocal),
+					typeof(Contact.ContactDisplayModes), typeof(TextRenderingHint), typeof(Color));
 				using (Stream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
 					return (ConfigurationLocal)formatter.Deserialize(stream);
 			}
@@ -180,29 +180,6 @@ namespace Gartarel.Configuration
 				// Any read or format error, including a missing file, yields the defaults.
 				EvbeBex.Debug.WriteLogLine(e);
 				return new ConfigurationLocal();
-			}
-		}
-
-		// only the types that make up the configuration may be deserialized
-		private sealed class ConfigurationBinder : SerializationBinder
-		{
-			public override Type BindToType(string assemblyName, string typeName)
-			{
-				Assembly own = typeof(ConfigurationLocal).Assembly;
-				Type type;
-				if (new AssemblyName(assemblyName).Name == own.GetName().Name)
-					type = own.GetType(typeName);
-				else
-					type = Type.GetType(typeName + ", " + assemblyName, false);
-
-				if (type != null && (type == typeof(ConfigurationLocal) ||
-					type.DeclaringType == typeof(ConfigurationLocal) ||
-					type == typeof(Contact.ContactDisplayModes) || type == typeof(TextRenderingHint) ||
-					type == typeof(Color) || type.IsPrimitive || type == typeof(string)))
-				{
-					return type;
-				}
-				throw new SerializationException("Unexpected type in configuration: " + typeName);
 			}
 		}
 	}
