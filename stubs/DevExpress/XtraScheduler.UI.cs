@@ -53,10 +53,22 @@ namespace DevExpress.XtraScheduler
 
         internal void GotoToday() { Start = DateTime.Today; }
 
-        /// <summary>Zooming in shows fewer days (weeks in the week and month views), zooming out more.</summary>
+        /// <summary>
+        /// In the day and work week views zooming in makes the time cells shorter, zooming out longer; in the others
+        /// zooming in shows fewer days (weeks in the week and month views), zooming out more.
+        /// </summary>
         internal void Zoom(bool zoomIn)
         {
             SchedulerViewBase view = ActiveView;
+            DayView dayView = view as DayView;
+            if (dayView != null)
+            {
+                int at = Array.IndexOf(DayView.TimeScales, dayView.TimeScale) + (zoomIn ? 1 : -1);
+                if (at < 0 || at >= DayView.TimeScales.Length) return;
+                dayView.TimeScale = DayView.TimeScales[at];
+                RefreshData();
+                return;
+            }
             int unit = view is WeekView ? 7 : 1;
             int count = view.Days / unit;
             count = zoomIn ? Math.Max(1, unit == 7 ? count - 1 : count / 2) : Math.Min(unit == 7 ? 12 : 62, unit == 7 ? count + 1 : count * 2);
@@ -71,12 +83,18 @@ namespace DevExpress.XtraScheduler
             OnCommandsChanged();
         }
 
-        /// <summary>The list group of an appointment: its day, or its resources.</summary>
+        /// <summary>The list group of an appointment: its day, its resources, or (ungrouped day view) its start's time cell.</summary>
         private ListViewGroup GroupOf(Appointment a)
         {
             string key;
-            if (groupType == SchedulerGroupType.Date)
+            if (groupType == SchedulerGroupType.Date || (groupType == SchedulerGroupType.None && a.AllDay))
                 key = a.Start.Date.ToLongDateString();
+            else if (groupType == SchedulerGroupType.None)
+            {
+                int scale = ((DayView)ActiveView).TimeScale;
+                DateTime cell = a.Start.Date.AddMinutes((int)a.Start.TimeOfDay.TotalMinutes / scale * scale);
+                key = cell.ToLongDateString() + "  " + cell.ToShortTimeString() + " - " + cell.AddMinutes(scale).ToShortTimeString();
+            }
             else
             {
                 var names = a.ResourceIds.Select(id => storage.Resources.Items.FirstOrDefault(r => Equals(r.Id, id))).Select(r => r != null ? r.Caption : null).Where(n => n != null).ToList();

@@ -1,8 +1,8 @@
 // Stand-in for DevExpress.XtraScheduler (+ .Drawing, .UI, .Xml, .Reporting):
 // holds only the members this project calls. A SchedulerStorage holds appointments (its own or
 // read from a bound data source through the mappings) and raises their add/change/delete events;
-// the SchedulerControl lists the appointments of its visible interval plainly (a recurring one's
-// occurrences there: XtraScheduler.Recurrence.cs).
+// the SchedulerControl lists the appointments of its visible interval plainly (in the day views under
+// their time cells; a recurring one's occurrences there: XtraScheduler.Recurrence.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -814,6 +814,9 @@ namespace DevExpress.XtraScheduler
     {
         internal DayView(SchedulerControl c) : base(c, SchedulerViewType.Day, 1) { }
         public int VisibleDayCount { get { return Days; } set { Days = Math.Max(1, value); } }
+        /// <summary>The minutes of one time cell (the list groups the appointments by cell), one of TimeScales.</summary>
+        internal int TimeScale = 30;
+        internal static readonly int[] TimeScales = { 60, 30, 15, 10, 6, 5 };
         public int VisibleDayColumnCount { get; set; }
         public int ColumnArrangement { get; set; }
     }
@@ -999,7 +1002,8 @@ namespace DevExpress.XtraScheduler
             {
                 List.Items.Clear();
                 List.Groups.Clear();
-                List.ShowGroups = groupType != SchedulerGroupType.None;
+                bool grouped = groupType != SchedulerGroupType.None || ActiveView is DayView;
+                List.ShowGroups = grouped;
                 if (storage == null) return;
                 TimeInterval visible = new TimeInterval(ActiveView.GetVisibleIntervals().Start, ActiveView.GetVisibleIntervals().End);
                 foreach (Appointment a in storage.GetAppointments(visible).OrderBy(a => a.Start))
@@ -1015,7 +1019,7 @@ namespace DevExpress.XtraScheduler
                         text.Text ?? "",
                         a.Location ?? ""
                     }) { Tag = a };
-                    if (groupType != SchedulerGroupType.None) item.Group = GroupOf(a);
+                    if (grouped) item.Group = GroupOf(a);
                     if (!viewInfo.Appearance.BackColor.IsEmpty) item.BackColor = viewInfo.Appearance.BackColor;
                     List.Items.Add(item);
                 }

@@ -116,6 +116,20 @@ namespace DevExpress.XtraTab
         public UserLookAndFeel LookAndFeel { get; private set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
+        private DefaultBoolean showTabHeader = DefaultBoolean.Default;
+
+        /// <summary>False: the pages fill the whole control, over the tab strip.</summary>
+        public DefaultBoolean ShowTabHeader
+        {
+            get { return showTabHeader; }
+            set { showTabHeader = value; foreach (TabPage p in base.TabPages) p.Bounds = DisplayRectangle; }
+        }
+
+        public override Rectangle DisplayRectangle
+        {
+            get { return showTabHeader == DefaultBoolean.False ? ClientRectangle : base.DisplayRectangle; }
+        }
+
         public XtraTabPage SelectedTabPage
         {
             get { return SelectedTab as XtraTabPage; }

@@ -148,6 +148,7 @@ namespace Gartarel.Tests
         [Fact]
         public void NavigationViewAndGroupItemsChangeTheCalendar()
         {
+            FolderApptItem appt = AddAppointment("Planning");
             WithMainWindow(main =>
             {
                 SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
@@ -180,8 +181,11 @@ namespace Gartarel.Tests
                 Assert.Equal(SchedulerGroupType.Date, calendar.GroupType);
                 Assert.True(List(main).ShowGroups);
                 Assert.False(Field<BarCheckItem>(main, "iGroupNone").Checked);
+                Click(main, "viewNavigatorTodayItem1");
                 Click(main, "barButtonItemGroupFolder");
                 Assert.Equal(SchedulerGroupType.Resource, calendar.GroupType);
+                ListViewItem planning = List(main).Items.Cast<ListViewItem>().Single(i => ((Appointment)i.Tag).Subject == "Planning");
+                Assert.Equal(appt.GetFolders().Single().ResourceDisplayName, planning.Group.Header);
                 Click(main, "iGroupNone");
                 Assert.Equal(SchedulerGroupType.None, calendar.GroupType);
                 return true;

@@ -157,6 +157,8 @@ namespace Gartarel.Tests
                 Application.DoEvents();
                 Assert.Equal(SchedulerViewType.Timeline, scheduler.ActiveViewType);
                 Assert.True(Field<Control>(main, "checkEdit1").Visible, "the time scale check boxes are hidden");
+                Field<BarItem>(main, "viewSelectorItem1").PerformClick();
+                Assert.False(Field<Control>(main, "checkEdit1").Visible, "the time scale check boxes stay");
                 main.Close();
             }
         }

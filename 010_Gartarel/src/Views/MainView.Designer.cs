@@ -600,7 +600,6 @@ namespace Gartarel.Views
             this.viewSelectorRibbonPageGroup1.ItemLinks.Add(this.viewSelectorItem2);
             this.viewSelectorRibbonPageGroup1.ItemLinks.Add(this.viewSelectorItem3);
             this.viewSelectorRibbonPageGroup1.ItemLinks.Add(this.viewSelectorItem4);
-            this.viewSelectorRibbonPageGroup1.ItemLinks.Add(this.viewSelectorItem5);
             this.bgSchedulerViewType.ItemLinks.Add(this.barButtonItemDayView);
             this.bgSchedulerViewType.ItemLinks.Add(this.barButtonItemWorkingWeek);
             this.bgSchedulerViewType.ItemLinks.Add(this.barButtonItemWeek);
@@ -699,6 +698,8 @@ namespace Gartarel.Views
             this.schedulerStorage1.Appointments.Mappings.Type = "AppointmentType";
             this.schedulerStorage1.Appointments.Mappings.RecurrenceInfo = "RecurPattern";
             this.schedulerStorage1.Appointments.Mappings.ReminderInfo = "CurrentUserReminder";
+            this.schedulerStorage1.Appointments.Mappings.ResourceId = "ResourceIds";
+            this.schedulerStorage1.Appointments.ResourceSharing = true;
             this.schedulerStorage1.Appointments.CustomFieldMappings.Add(new DevExpress.XtraScheduler.AppointmentCustomFieldMapping("IsPrivate", "IsPrivate"));
             this.schedulerStorage1.Resources.Mappings.Caption = "ResourceDisplayName";
             this.schedulerStorage1.Resources.Mappings.Color = "ColorOle";
@@ -776,6 +777,7 @@ namespace Gartarel.Views
             this.labelControlNoCalendar.Name = "labelControlNoCalendar";
             this.labelControlNoCalendar.Text = "No calendar open.";
             this.labelControlNoCalendar.Dock = System.Windows.Forms.DockStyle.Top;
+            this.labelControlNoCalendar.Visible = false;
             this.buttonEditFind.Name = "buttonEditFind";
             this.buttonEditFind.Dock = System.Windows.Forms.DockStyle.Top;
             this.buttonEditFind.Properties.NullValuePrompt = "Quick search";

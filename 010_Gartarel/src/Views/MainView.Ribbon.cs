@@ -69,6 +69,9 @@ namespace Gartarel.Views
                     userLocalConfig.SchedActiveViewType = UserLocalConfig.SchedViewTypes.Timeline;
                     break;
             }
+            // The time scale check boxes go with the timeline.
+            if (schedulerControl1.ActiveViewType != SchedulerViewType.Timeline)
+                SetTimelineChecker(false);
             ApplyDaysShown(sender, e);
         }
 

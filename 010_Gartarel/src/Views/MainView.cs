@@ -696,6 +696,8 @@ namespace Gartarel.Views
             {
                 RibbonVisibility = RibbonVisibility.Auto;
             }
+            // The page tabs stand only where the ribbon's own page tabs are hidden.
+            xtraTabControlMain.ShowTabHeader = ribbon.SelectedPage == ribbonPageToday ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
 
             SuspendLayout();
             if (ribbon.SelectedPage == ribbonPageCalendar)
