@@ -467,6 +467,7 @@ namespace DevExpress.XtraScheduler.UI
             public override string ToString() { return Appointment.Start.ToString("g") + "  " + Appointment.Subject; }
         }
 
+        /// <summary>Lists the due appointments; the selected ones stay selected (after a reload of the storage: those of the same data row).</summary>
         public void SetReminders(List<Appointment> due)
         {
             var selected = Selected();
@@ -474,7 +475,7 @@ namespace DevExpress.XtraScheduler.UI
             list.Items.Clear();
             foreach (Appointment a in due) list.Items.Add(new Entry { Appointment = a });
             for (int i = 0; i < list.Items.Count; i++)
-                if (selected.Contains(due[i]) || (selected.Count == 0 && i == 0)) list.SetSelected(i, true);
+                if (selected.Any(a => a == due[i] || (a.Row != null && a.Row == due[i].Row)) || (selected.Count == 0 && i == 0)) list.SetSelected(i, true);
             list.EndUpdate();
         }
 
