@@ -50,6 +50,7 @@ namespace StandardModules.Agenda
             foreach (AppointmentInstance instance in instances.OrderBy(i => i.Start))
             {
                 ApptInstanceViewModel row = new ApptInstanceViewModel(this, instance.BaseApptItem);
+                row.SeriesInstance = instance.SeriesInstance;
                 row.Subject = instance.Subject;
                 row.Location = instance.Location;
                 row.Description = instance.Description;

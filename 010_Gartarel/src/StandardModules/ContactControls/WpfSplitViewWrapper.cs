@@ -44,18 +44,15 @@ namespace StandardModules.ContactControls
             try
             {
                 // Only one WPF Application can exist per AppDomain, so one is created only when
-                // none exists yet. The hosted WPF controls look up their styles in
-                // Application.Current.Resources, which is why the two dictionaries are merged
-                // here. When another Application already exists, it is assumed to have loaded
-                // them.
+                // none exists yet (the Agenda page may have made it). The hosted WPF controls look
+                // up their styles in Application.Current.Resources, which is why the two
+                // dictionaries are merged here, into whichever Application stands.
                 if (System.Windows.Application.Current == null)
-                {
                     new System.Windows.Application();
-                    System.Windows.Application.Current.Resources.MergedDictionaries.Add(
-                        System.Windows.Application.LoadComponent(new Uri("WpfContactSplitView;component/ResourceDictionary_Media.xaml", UriKind.Relative)) as ResourceDictionary);
-                    System.Windows.Application.Current.Resources.MergedDictionaries.Add(
-                        System.Windows.Application.LoadComponent(new Uri("WpfContactSplitView;component/ResourceDictionaryCommonStyles.xaml", UriKind.Relative)) as ResourceDictionary);
-                }
+                System.Windows.Application.Current.Resources.MergedDictionaries.Add(
+                    System.Windows.Application.LoadComponent(new Uri("WpfContactSplitView;component/ResourceDictionary_Media.xaml", UriKind.Relative)) as ResourceDictionary);
+                System.Windows.Application.Current.Resources.MergedDictionaries.Add(
+                    System.Windows.Application.LoadComponent(new Uri("WpfContactSplitView;component/ResourceDictionaryCommonStyles.xaml", UriKind.Relative)) as ResourceDictionary);
             }
             catch (Exception ex)
             {
@@ -375,6 +372,10 @@ namespace StandardModules.ContactControls
                 pn.ContactId = item.OID;
                 App.Instance.AddPhoneNumber(pn).Wait();
             }
+            // A contact made without a folder goes to the first folder that takes new contacts, as
+            // a new contact of the table view does.
+            if (csd.Contact.Folders.Count == 0)
+                csd.Contact.Folders.AddRange(App.Instance.GetContactFoldersWithCreateRight().Take(1).Select(f => new MultiCheckItemViewModel(f.OID) { Name = f.ResourceDisplayName, IsChecked = true }));
             foreach (var folder in csd.Contact.Folders)
             {
                 ContactFolder contactFolder = (ContactFolder)App.Instance.GetFolderById(folder.OID);

@@ -20,6 +20,8 @@ namespace Gartarel.StandardModules.Agenda.ViewModels
 	public class ApptInstanceViewModel : ListItemViewModel
 	{
         internal FolderApptItem folderApptItem;
+        // Where folderApptItem is a series: the index of this row's occurrence in it.
+        internal int SeriesInstance;
 
 		#region Private
 

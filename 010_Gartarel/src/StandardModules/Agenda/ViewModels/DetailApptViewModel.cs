@@ -220,6 +220,20 @@ namespace Gartarel.StandardModules.Agenda.ViewModels
             else
             {
                 FolderApptItem folderApptItem = ApptInstanceViewModel.folderApptItem;
+                // An occurrence of a series is stored as its changed occurrence (the series' pattern
+                // with the occurrence's index, in the series' folders), so the series keeps its times.
+                if (folderApptItem.AppointmentType == 1)
+                {
+                    System.Xml.Linq.XElement pattern = System.Xml.Linq.XElement.Parse(folderApptItem.RecurPattern);
+                    pattern.SetAttributeValue("Index", ApptInstanceViewModel.SeriesInstance);
+                    FolderApptItem occurrence = ObjectFactory.CreateFolderApptItem();
+                    occurrence.AppointmentType = 3;
+                    occurrence.RecurPattern = pattern.ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
+                    occurrence.DesiredFolderIds = folderApptItem.GetFoldersCSV();
+                    occurrence.DesiredCatIds = "";
+                    App.Instance.AddAppointment(occurrence).Wait();
+                    ApptInstanceViewModel.folderApptItem = folderApptItem = occurrence;
+                }
                 folderApptItem.Start = ApptInstanceViewModel.Start;
                 folderApptItem.End = ApptInstanceViewModel.End;
                 folderApptItem.AllDay = ApptInstanceViewModel.IsAllDay;
