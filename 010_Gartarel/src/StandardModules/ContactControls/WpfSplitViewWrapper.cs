@@ -322,8 +322,9 @@ namespace StandardModules.ContactControls
             ContactSaveData csd = (ContactSaveData)csdObj;
             FolderContactItem item = ObjectFactory.CreateFolderContactItem();
             // Links the view model to the new store item, so later edits of this contact can be
-            // matched to it.
+            // matched to it (they look it up by OID).
             csd.Contact.folderContactItem = item;
+            csd.Contact.OID = item.OID;
 
             item.Birthday = csd.Contact.Birthday == null ? DateTime.MinValue : (DateTime)csd.Contact.Birthday;
             item.Firstname = csd.Contact.Firstname;
