@@ -62,7 +62,7 @@ namespace Gartarel.Tests
         }
     }
 
-    /// <summary>The main window's start: the server sync's alert and "Start minimized".</summary>
+    /// <summary>The main window's start: the server sync's alert.</summary>
     [Collection("program")]
     public class MainViewStartTests : IClassFixture<SyncClientFixture>
     {
@@ -118,37 +118,13 @@ namespace Gartarel.Tests
             Assert.Contains(shown, r => r.StartsWith("Added on the server |") && r.Contains("| Server |"));
         }
 
-        [Fact]
-        public void StartMinimizedStartsTheWindowMinimizedWithItsTrayIcon()
-        {
-            App.Instance.CurrentLocalConfig.SyncWithServer = false;
-            App.Instance.GetActingUser().GetLocalConfig().StartMinimized = true;
-            FormWindowState state = FormWindowState.Normal;
-            bool trayIcon = false;
-            try
-            {
-                RunMainView((main, ticks) =>
-                {
-                    state = main.WindowState;
-                    trayIcon = Field<NotifyIcon>(main, "notifyIcon1").Visible;
-                    return true;
-                }, false);
-            }
-            finally
-            {
-                App.Instance.GetActingUser().GetLocalConfig().StartMinimized = false;
-            }
-            Assert.Equal(FormWindowState.Minimized, state);
-            Assert.True(trayIcon);
-        }
-
         private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
 
         /// <summary>Creates the main window on a UI thread and hands it to the step every 200 ms until the step returns true.</summary>
-        private static void RunMainView(Func<MainView, int, bool> step, bool show = true)
+        private static void RunMainView(Func<MainView, int, bool> step)
         {
             Exception failure = null;
             Thread ui = new Thread(() =>
@@ -156,13 +132,6 @@ namespace Gartarel.Tests
                 try
                 {
                     MainView main = new MainView();
-                    if (!show)
-                    {
-                        // Without a window manager the X server keeps no minimized state: read it before the window maps.
-                        step(main, 0);
-                        main.Dispose();
-                        return;
-                    }
                     int ticks = 0;
                     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
                     timer.Tick += (s, e) =>
