@@ -18,6 +18,7 @@ var layer = new DAL.FirebirdServerDataLayer();
 layer.ConvertStandAloneToServer(session.DbName);
 layer.MakeDbSyncFrameworkCompatible(true, session.DbName);
 layer.GrantAllTo("PIMEROROLE", session.DbName);
-// A sync user that the Firebird server already knows is not made again, nor put in the role, by the BLL.
+// Database users that the Firebird server already knows are not made again, nor put in the role, by the BLL.
+layer.AddUserToGartarelRole(session.DbName, session.DbUserLogin);
 layer.AddUserToGartarelRole(session.DbName, session.Sf_User);
 Console.WriteLine("Client of " + config.ServerAddress + ":" + config.ServerPort + " (chat " + config.ServerChatPort + ")");

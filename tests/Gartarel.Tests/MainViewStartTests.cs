@@ -116,6 +116,7 @@ namespace Gartarel.Tests
             Assert.Contains("- Server meeting", alertText);
             Assert.Contains(shown, r => r.StartsWith("Added on the server |") && r.Contains("| Server meeting |"));
             Assert.Contains(shown, r => r.StartsWith("Added on the server |") && r.Contains("| Server |"));
+            Assert.DoesNotContain(shown, r => r.EndsWith(DateTime.MinValue.ToString())); // each row's modification time
         }
 
         [Fact]

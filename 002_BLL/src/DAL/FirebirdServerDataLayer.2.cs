@@ -271,11 +271,11 @@ namespace DAL
                         // other visible folders are still listed, with false.
                         if (readerChanged["Owner"].ToString() == actingUser)
                         {
-                            summary.ChangedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), true));                               
+                            summary.ChangedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), true) { ModificationTime = (DateTime)readerChanged["SFLASTMODIFIED"] });                               
                         }
                         else
                         {
-                            summary.ChangedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), false));  
+                            summary.ChangedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), false) { ModificationTime = (DateTime)readerChanged["SFLASTMODIFIED"] });  
                         }
                     }
 
@@ -288,11 +288,11 @@ namespace DAL
                     {
                         if (readerAdded["Owner"].ToString() == actingUser)
                         {
-                            summary.AddedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), true));
+                            summary.AddedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), true) { ModificationTime = (DateTime)readerAdded["SFLASTMODIFIED"] });
                         }
                         else
                         {
-                            summary.AddedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), false));
+                            summary.AddedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), false) { ModificationTime = (DateTime)readerAdded["SFLASTMODIFIED"] });
                         }
                     }
 
@@ -305,11 +305,11 @@ namespace DAL
                     {
                         if (readerDeleted["Owner"].ToString() == actingUser)
                         {
-                            summary.DeletedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), true));
+                            summary.DeletedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), true) { ModificationTime = (DateTime)readerDeleted["SFLASTMODIFIED"] });
                         }
                         else
                         {
-                            summary.DeletedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), false));
+                            summary.DeletedFromRemote.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), false) { ModificationTime = (DateTime)readerDeleted["SFLASTMODIFIED"] });
                         }
                     }
 
@@ -322,11 +322,11 @@ namespace DAL
                     {
                         if (readerChanged["Owner"].ToString() == actingUser)
                         {
-                            summary.ChangedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), true));
+                            summary.ChangedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), true) { ModificationTime = (DateTime)readerChanged["SFLASTMODIFIED"] });
                         }
                         else
                         {
-                            summary.ChangedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), false));
+                            summary.ChangedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerChanged["OID"].ToString(), readerChanged[collumn2].ToString(), false) { ModificationTime = (DateTime)readerChanged["SFLASTMODIFIED"] });
                         }
                     }
 
@@ -338,11 +338,11 @@ namespace DAL
                     {
                         if (readerAdded["Owner"].ToString() == actingUser)
                         {
-                            summary.AddedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), true));
+                            summary.AddedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), true) { ModificationTime = (DateTime)readerAdded["SFLASTMODIFIED"] });
                         }
                         else
                         {
-                            summary.AddedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), false));
+                            summary.AddedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerAdded["OID"].ToString(), readerAdded[collumn2].ToString(), false) { ModificationTime = (DateTime)readerAdded["SFLASTMODIFIED"] });
                         }
                     }
 
@@ -356,11 +356,11 @@ namespace DAL
                     {
                         if (readerDeleted["Owner"].ToString() == actingUser)
                         {
-                            summary.DeletedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), true));
+                            summary.DeletedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), true) { ModificationTime = (DateTime)readerDeleted["SFLASTMODIFIED"] });
                         }
                         else
                         {
-                            summary.DeletedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), false));
+                            summary.DeletedFromHere.Add(new BLL.SyncClient.ItemSummary(tablename, readerDeleted["OID"].ToString(), readerDeleted[collumn2].ToString(), false) { ModificationTime = (DateTime)readerDeleted["SFLASTMODIFIED"] });
                         }
                     }
 
