@@ -426,6 +426,7 @@ namespace ServerAdmin
         private void LoadBackupRestore()
         {
             //check ob's im backup verzeichnis was gibt
+            sconfig = BLL.Config.ServerConfig.Load(System.IO.Path.Combine(configPath, "serverConfig"));
             textEditBackupFolder.Text = sconfig.BackupDir;
             folderBrowserDialogBackup.SelectedPath = textEditBackupFolder.Text;
 

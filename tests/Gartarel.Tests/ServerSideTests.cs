@@ -15,8 +15,8 @@ namespace Gartarel.Tests
     /// <summary>
     /// The server console (016) and the service mode's own jobs while the service mode runs, as
     /// AlvaNix starts it, under Mono: there is no Windows service manager here. (Part of
-    /// ServiceTests: one service mode per test process, since AlvaNix's stop registers its IPC
-    /// channel once a process.)
+    /// ServiceTests: one service mode per test process, since its IPC host takes the machine's one
+    /// port name.)
     /// </summary>
     public partial class ServiceTests
     {

@@ -17,7 +17,8 @@ namespace Gartarel.Tests
     /// <summary>
     /// Starts the program as AlvaNix does (Gartarel.exe --service) on a server database in the
     /// service's own data folder; a client database (SFService.Tests' Side) syncs with it, and the
-    /// server admin's IPC client asks it. Stopping AlvaNix ends the program.
+    /// server admin's IPC client asks it. Stopping the service as the console's restore and the updater
+    /// do (Install.StopAlvaNix: here, without a service manager, by IPC) ends the program.
     /// </summary>
     public class ServiceFixture : IDisposable
     {
@@ -28,11 +29,6 @@ namespace Gartarel.Tests
         private readonly string[] kept;
         private readonly Process program;
         private readonly List<AppDomain> domains = new List<AppDomain>();
-
-        private class StoppableAlvaNix : AlvaNix.AlvaNix
-        {
-            public void Stop() { OnStop(); }
-        }
 
         public ServiceFixture()
         {
@@ -77,8 +73,8 @@ namespace Gartarel.Tests
 
         public void Dispose()
         {
-            new StoppableAlvaNix().Stop();
-            bool ended = program.WaitForExit(30000);
+            Exception error = null;
+            bool ended = BLL.Utilities.Install.StopAlvaNix(ref error) && program.WaitForExit(30000);
             if (!ended) program.Kill();
             foreach (AppDomain domain in domains)
                 domain.DoCallBack(FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools); // their database files are deleted below
@@ -87,7 +83,7 @@ namespace Gartarel.Tests
             foreach (string file in kept)
                 File.Move(file + ".kept", file);
             Directory.Delete(clientDir, true);
-            Assert.True(ended, "the service mode did not end on AlvaNix's stop");
+            Assert.True(ended, "the service mode did not end on the stop");
         }
     }
 

@@ -228,10 +228,15 @@ namespace ServerAdmin.Tests
                 Thread.Sleep(100);
             server.Query("DELETE FROM LOGTABLE");
 
-            // The console lists the backup folder, the user selects the backup and restores it.
+            // The backup folder saved on the Settings page is the one the Restore page then lists; the user
+            // selects the backup and restores it.
+            string configFile = Path.Combine(App.DataDir, "Server settings", "serverConfig");
+            byte[] keptConfig = File.Exists(configFile) ? File.ReadAllBytes(configFile) : null;
+            server.Get<DevExpress.XtraTab.XtraTabControl>("xtraTabControl1").SelectedTabPage = server.Get<DevExpress.XtraTab.XtraTabPage>("xtraTabPageSettings");
+            server.Get<DevExpress.XtraEditors.TextEdit>("textEditBackupDir").Text = backupDir;
+            server.Call("simpleButtonBackupUpdate_Click", null, EventArgs.Empty);
             server.Call("LoadBackupRestore");
-            server.Get<DevExpress.XtraEditors.TextEdit>("textEditBackupFolder").Text = backupDir;
-            server.Call("ListBackups");
+            if (keptConfig != null) File.WriteAllBytes(configFile, keptConfig); else File.Delete(configFile);
             App.DisconnectDatabase();
             FbConnection.ClearAllPools();
             DevExpress.XtraGrid.Views.Grid.GridView backups = server.Get<DevExpress.XtraGrid.Views.Grid.GridView>("gridView2");

@@ -2,8 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
 using System.ServiceProcess;
 using BLL.Config;
+using BLL.Shared;
 using BLL.Trace;
 using DAL;
 
@@ -205,7 +208,7 @@ namespace BLL.Utilities
             try
             {
                 if (!AlvaNixRegistered(ref exception))
-                    return exception == null;
+                    return exception == null && CloseServiceMode();
                 using (ServiceController service = new ServiceController(ServiceName))
                 {
                     if (service.Status != ServiceControllerStatus.Stopped)
@@ -220,6 +223,28 @@ namespace BLL.Utilities
             {
                 exception = ex;
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Without a service manager (Mono) the service mode is ended as AlvaNix ends it, by the IPC
+        /// message Close; true once its IPC host no longer answers (at most 30 s).
+        /// </summary>
+        private static bool CloseServiceMode()
+        {
+            if (ChannelServices.GetChannel("Install") == null)
+                ChannelServices.RegisterChannel(new IpcClientChannel("Install", new BinaryClientFormatterSinkProvider()), false);
+            ISharedMessage service = (ISharedMessage)Activator.GetObject(typeof(ISharedMessage), "ipc://MessageServer/MessageServer.rem");
+            try
+            {
+                service.SendMessage(MessageTypes.Close, "Install");
+                for (int i = 0; i < 300; i++, System.Threading.Thread.Sleep(100))
+                    service.SendMessage(MessageTypes.Unknown, "Install");
+                return false;
+            }
+            catch (Exception)
+            {
+                return true;
             }
         }
 
