@@ -657,6 +657,13 @@ namespace GartarelUpdater
                 8087,
                 false
             );
+            // The login connects as the old database user and sync account: their passwords are kept
+            // (the session is read again, since the connection strings made from it are kept).
+            App.LoginSession.DbUserPassword = oldLoginSession.DbUserPassword;
+            App.LoginSession.Sf_User = oldLoginSession.Sf_User;
+            App.LoginSession.Sf_Password = oldLoginSession.Sf_Password;
+            App.LoginSession.WriteSessionNew(Path.Combine(targetDir, "session"));
+            App.ReloadLoginSession(targetDir);
 
             Install.RestartAllFirebirdServerInstances();
 

@@ -38,12 +38,13 @@ namespace GartarelUpdater.Tests
             string conf = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fbserver", "firebird.conf")).First(l => l.StartsWith("RemoteServicePort"));
             global::DAL.FirebirdServerDataLayer.DefaulFirebirdPort = int.Parse(conf.Split('=')[1].Trim());
 
-            // The 9.1 folder: session, local settings and a database with the user alice.
+            // The 9.1 folder of a sync client: session, local settings and a database with the user alice, made
+            // syncable afterwards (the rows made before have no SFLASTMODIFIED).
             string oldDb = Path.Combine(oldDir, "PIMUSER_91.FDB");
             App.SetDataDirManually(oldDir);
             new LoginSession { DbName = oldDb, DbUserLogin = "upd_test", DbUserPassword = "dbpw1", DbMode = App.DatabaseModes.FirebirdServerDB, Sf_User = "upd_sf", Sf_Password = "sfpw1", Sf_DbName = oldDb, NetworkPassword = "net" }
                 .WriteSessionNew(Path.Combine(oldDir, "session"));
-            new LocalConfig { BackupDir = Path.Combine(root, "backup", "9.1") }.Save(Path.Combine(oldDir, "Local settings", "localConfig"));
+            new LocalConfig { BackupDir = Path.Combine(root, "backup", "9.1"), SyncWithServer = true }.Save(Path.Combine(oldDir, "Local settings", "localConfig"));
             App.ReloadLoginSession();
             global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
             Assert.True(layer.CreateDatabase(oldDb, "upd_test", false));
@@ -53,6 +54,7 @@ namespace GartarelUpdater.Tests
             App.Instance.LoadMasterDataAsync().Wait();
             App.Instance.AddUser(ObjectFactory.CreateUser("Alice", "A", "alice", "alice@example.org", "secret")).Wait();
             App.DisconnectDatabase();
+            layer.MakeDbSyncFrameworkCompatible(true, oldDb);
 
             ProcessStartInfo start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GartarelUpdater.exe")) { UseShellExecute = false };
             using (Process updater = Process.Start(start))
@@ -66,6 +68,7 @@ namespace GartarelUpdater.Tests
             App.DatabaseMode = App.DatabaseModes.FirebirdServerDB;
             App.ReloadLoginSession();
             Assert.True(App.LoginSession.DbName.StartsWith(newDir), App.LoginSession.DbName);
+            Assert.Equal(new[] { "dbpw1", "upd_sf", "sfpw1" }, new[] { App.LoginSession.DbUserPassword, App.LoginSession.Sf_User, App.LoginSession.Sf_Password });
             Assert.True(App.Instance.HasDbAccess);
             App.Instance.LoadMasterDataAsync().Wait();
             App.Instance.Login("alice", "secret");

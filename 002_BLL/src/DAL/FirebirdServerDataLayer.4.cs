@@ -708,11 +708,12 @@ namespace DAL
                             }
                         }
 
-                        // When no date can be found, the date stays DateTime.MinValue. Such a row
+                        // When no date can be found (a NULL one included: rows made before the
+                        // database became syncable), the date stays DateTime.MinValue. Such a row
                         // can only be inserted and never overwrites a server row.
                         DateTime dtImportLastModified = DateTime.MinValue;
                         // Pre sync framework tables
-                        if (importRow.Table.Columns.Contains("SFLASTMODIFIED"))
+                        if (importRow.Table.Columns.Contains("SFLASTMODIFIED") && importRow["SFLASTMODIFIED"] != DBNull.Value)
                         {
                             dtImportLastModified = (DateTime) importRow["SFLASTMODIFIED"];
                         }
