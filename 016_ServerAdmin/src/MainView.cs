@@ -69,15 +69,6 @@ namespace ServerAdmin
 			this.admin_password_was_provided = admin_password_was_provided;
             this.plainAdminPassword = plainAdminPassword;
 
-            xtraTabControl1.SelectedTabPageIndex = selectedTab;
-
-            // Only a non-empty path starts the import preview. An empty string means no database
-            // file was passed.
-            if (filepath != "")
-            {
-                textEditImportLocation.Text = filepath;
-                this.ShowFDBInfos();
-            }
 			
 			// The timer polls the service state for the whole life of the form, including while it
 			// is hidden in the tray.
@@ -108,6 +99,17 @@ namespace ServerAdmin
                 // console still opens.
                 layer = null;
                 Trace.Tracer.Instance.WriteLine(ex.ToString(), Trace.Tracer.MessageTypes.Error, "Unable to initialize Firebird Database");
+            }
+
+            // The pages load on selection and read the settings and the layer above.
+            xtraTabControl1.SelectedTabPageIndex = selectedTab;
+
+            // Only a non-empty path starts the import preview. An empty string means no database
+            // file was passed.
+            if (filepath != "")
+            {
+                textEditImportLocation.Text = filepath;
+                this.ShowFDBInfos();
             }
 
 		}
