@@ -251,6 +251,21 @@ namespace GartarelUpdater
 
 
         /// <summary>
+        /// The new session (App's, in dataDir) keeps the old database user and sync account with their
+        /// passwords, as the login connects with them; it is read again, since the connection strings
+        /// made from a session are kept.
+        /// </summary>
+        private static void KeepDatabaseUsers(LoginSession old, string dataDir)
+        {
+            App.LoginSession.DbUserLogin = old.DbUserLogin;
+            App.LoginSession.DbUserPassword = old.DbUserPassword;
+            App.LoginSession.Sf_User = old.Sf_User;
+            App.LoginSession.Sf_Password = old.Sf_Password;
+            App.LoginSession.WriteSessionNew(Path.Combine(dataDir, "session"));
+            App.ReloadLoginSession(dataDir);
+        }
+
+        /// <summary>
         /// Rebuilds server data for sources up to 9.1. It reads the old session and configs first
         /// and creates fresh data in the common folder of the current version with network access
         /// on and all four sync services enabled. It then imports the old database and carries
@@ -283,6 +298,8 @@ namespace GartarelUpdater
                 8087,
                 true
             );
+
+            KeepDatabaseUsers(ls, newServerDataPath);
 
             Exception ex = null;
             Install.StopAlvaNix(ref ex);
@@ -657,13 +674,7 @@ namespace GartarelUpdater
                 8087,
                 false
             );
-            // The login connects as the old database user and sync account: their passwords are kept
-            // (the session is read again, since the connection strings made from it are kept).
-            App.LoginSession.DbUserPassword = oldLoginSession.DbUserPassword;
-            App.LoginSession.Sf_User = oldLoginSession.Sf_User;
-            App.LoginSession.Sf_Password = oldLoginSession.Sf_Password;
-            App.LoginSession.WriteSessionNew(Path.Combine(targetDir, "session"));
-            App.ReloadLoginSession(targetDir);
+            KeepDatabaseUsers(oldLoginSession, targetDir);
 
             Install.RestartAllFirebirdServerInstances();
 
