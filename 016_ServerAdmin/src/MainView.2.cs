@@ -670,13 +670,7 @@ namespace ServerAdmin
                         }
 
                         //service starten
-                        // The service is started only when it is registered and in the Stopped state.
-                        if (BLL.Utilities.Install.AlvaNixRegistered(ref exception))
-                        {
-                            System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix"); 
-                            if (service.Status == System.ServiceProcess.ServiceControllerStatus.Stopped)
-                                service.Start();
-                        }
+                        BLL.Utilities.Install.RestartAlvaNix();
 
                         DevExpress.XtraEditors.XtraMessageBox.Show(Strings.RESTORE_SUCC);
                     }

@@ -206,20 +206,7 @@ namespace ServerAdmin
                 // than Running goes straight to Start; if Start or a wait throws, the error is
                 // reported below. WaitForStatus has no timeout here, so the UI thread blocks until
                 // the state is reached.
-                // An unregistered service (no service manager) is restarted by hand.
-                Exception notRegistered = null;
-                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
-                {
-                    ServiceController serviceController = new ServiceController("AlvaNix");
-                    if (serviceController.Status == ServiceControllerStatus.Running)
-                    {
-                        serviceController.Stop();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                    }
-
-                    serviceController.Start();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
-                }
+                BLL.Utilities.Install.RestartAlvaNix();
 
 
                 // Apply is hidden only after a full restart; on failure it stays visible so the
@@ -350,20 +337,7 @@ namespace ServerAdmin
                 }
 
 
-                // An unregistered service (no service manager) is restarted by hand.
-                Exception notRegistered = null;
-                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
-                {
-                    ServiceController serviceController = new ServiceController("AlvaNix");
-                    if (serviceController.Status == ServiceControllerStatus.Running)
-                    {
-                        serviceController.Stop();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                    }
-
-                    serviceController.Start();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
-                }
+                BLL.Utilities.Install.RestartAlvaNix();
 
 
                 this.simpleButtonSyncGoogleApply.Visible = false;
@@ -671,20 +645,7 @@ namespace ServerAdmin
 
                 // Same stop, wait, start, wait sequence as the iPhone tab, with the same blocking
                 // and error handling.
-                // An unregistered service (no service manager) is restarted by hand.
-                Exception notRegistered = null;
-                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
-                {
-                    ServiceController serviceController = new ServiceController("AlvaNix");
-                    if (serviceController.Status == ServiceControllerStatus.Running)
-                    {
-                        serviceController.Stop();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                    }
-
-                    serviceController.Start();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
-                }
+                BLL.Utilities.Install.RestartAlvaNix();
 
 
                 this.simpleButtonBBApply.Visible = false;
@@ -823,20 +784,7 @@ namespace ServerAdmin
                 }
 
                 
-                // An unregistered service (no service manager) is restarted by hand.
-                Exception notRegistered = null;
-                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
-                {
-                    ServiceController serviceController = new ServiceController("AlvaNix");
-                    if (serviceController.Status == ServiceControllerStatus.Running)
-                    {
-                        serviceController.Stop();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
-                    }
-
-                    serviceController.Start();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Running);
-                }
+                BLL.Utilities.Install.RestartAlvaNix();
 
 
 

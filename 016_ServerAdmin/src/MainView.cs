@@ -129,27 +129,6 @@ namespace ServerAdmin
             }
         }
 
-        /// <summary>
-        /// False where there is no Windows service manager (Mono): reading a status throws
-        /// NotImplementedException there.
-        /// </summary>
-        private bool HasServiceManager(System.ServiceProcess.ServiceController serviceController)
-        {
-            try
-            {
-                serviceController.Status.ToString();
-                return true;
-            }
-            catch (NotImplementedException)
-            {
-                return false;
-            }
-            catch (Exception)
-            {
-                return true;
-            }
-        }
-
         private void UpdateServiceState()
         {
             try
@@ -159,9 +138,10 @@ namespace ServerAdmin
                 // The data directory comes from the service over IPC. Concat turns a null reply
                 // into an empty string.
                 labelControlServiceDataDir.Text = string.Concat(IPC.Client.SendMessage(MessageTypes.GetDataDir, null));
-                // Where there is no service manager (Mono), the service is known by its IPC
-                // answer alone: it counts as installed and running while it answers.
-                bool managed = HasServiceManager(service);
+                // Where it is not registered with a service manager (none under Mono), the service is
+                // known by its IPC answer alone: it counts as installed and running while it answers.
+                Exception notRegistered = null;
+                bool managed = BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered);
                 bool serviceInstalled = managed ? ServiceInstalled(service) : labelControlServiceDataDir.Text != "";
                 System.ServiceProcess.ServiceControllerStatus status = managed && serviceInstalled ? service.Status : System.ServiceProcess.ServiceControllerStatus.Running;
                 // Status is read only when the service exists, because reading it otherwise
@@ -291,23 +271,8 @@ namespace ServerAdmin
                     config.Save(filename);
                 }
                 // The service is restarted so that it picks up the new ports. It runs even when
-                // there was no settings file to change. An unregistered service (no service
-                // manager) is restarted by hand.
-                Exception notRegistered = null;
-                if (BLL.Utilities.Install.AlvaNixRegistered(ref notRegistered))
-                {
-                    System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("AlvaNix");
-                    if (service.Status == System.ServiceProcess.ServiceControllerStatus.Running)
-                    {
-                        service.Stop();
-                        // WaitForStatus has no timeout and blocks the UI thread until the service
-                        // reaches the state.
-                        service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
-                    }
-
-                    service.Start();
-                    service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running);
-                }
+                // there was no settings file to change.
+                BLL.Utilities.Install.RestartAlvaNix();
                 // The Apply button is hidden only when the restart succeeded. On failure it stays
                 // visible so the user can retry.
                 simpleButtonGartarelApply.Visible = false;

@@ -227,6 +227,27 @@ namespace BLL.Utilities
         }
 
         /// <summary>
+        /// Restarts the AlvaNix service where it is registered, so that it takes changed settings; the
+        /// waits have no timeout. Without a service manager (Mono) it is restarted by hand.
+        /// </summary>
+        public static void RestartAlvaNix()
+        {
+            Exception notRegistered = null;
+            if (!AlvaNixRegistered(ref notRegistered))
+                return;
+            using (ServiceController service = new ServiceController(ServiceName))
+            {
+                if (service.Status == ServiceControllerStatus.Running)
+                {
+                    service.Stop();
+                    service.WaitForStatus(ServiceControllerStatus.Stopped);
+                }
+                service.Start();
+                service.WaitForStatus(ServiceControllerStatus.Running);
+            }
+        }
+
+        /// <summary>
         /// Without a service manager (Mono) the service mode is ended as AlvaNix ends it, by the IPC
         /// message Close; true once its IPC host no longer answers (at most 30 s).
         /// </summary>
