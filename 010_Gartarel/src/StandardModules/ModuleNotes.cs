@@ -856,6 +856,9 @@ namespace StandardModules
         {
             try
             {
+                // The text typed into the open note is kept: a ribbon item takes no focus, so the
+                // editor is not left before the new note replaces it.
+                memoDescription_Leave(memoDescription, EventArgs.Empty);
                 // Clears the quick search so that the new, empty note is not filtered out of the
                 // list.
                 buttonEditSearch.EditValue = null;
@@ -890,7 +893,7 @@ namespace StandardModules
                 App.Instance.AddNoteToFolder(folderNote, (NoteFolder)destination).Wait();
 
                 // Looks up the new note's row by reference so that it gets focus and the editor
-                // opens on it. If the note has not reached the list yet, nothing is focused.
+                // opens on it.
                 for (int i = 0; gridViewNotes.IsValidRowHandle(i); i++)
                 {
                    FolderNoteItem curNoteIterate = gridViewNotes.GetRow(i) as FolderNoteItem;

@@ -124,8 +124,13 @@ namespace Gartarel.Views
             {
                 BeginInvoke(new MethodInvoker(FillStorage));
                 // The module lists follow the store on the UI thread, once the change is in the
-                // store; raised later, so a thread that waits for the store's write never waits on them.
-                BeginInvoke(new MethodInvoker(() => App.Instance.DoStoreChangedAndIncluded(e)));
+                // store: a change made on the UI thread at once, so the code that made it finds its
+                // item in the lists; one from another thread later, so a thread that waits for the
+                // store's write never waits on them.
+                if (InvokeRequired)
+                    BeginInvoke(new MethodInvoker(() => App.Instance.DoStoreChangedAndIncluded(e)));
+                else
+                    App.Instance.DoStoreChangedAndIncluded(e);
             }
         }
 
