@@ -569,6 +569,8 @@ namespace DevExpress.XtraEditors
                 int i = combo.SelectedIndex;
                 SetValueFromInner(i >= 0 && i < rows.Count ? RepositoryItemLookUpEditBase.GetMember(rows[i], Properties.ValueMember) : null);
             };
+            // The list closes as the drop-down does: Closed, with the choice made.
+            combo.DropDownClosed += (s, e) => Properties.RaiseClosed(this, PopupCloseMode.Normal);
             return combo;
         }
 

@@ -581,6 +581,7 @@ namespace ContactControls
         void HandleStoreChangedAndIncluded(ObjectStoreChangedEventArgs e)
         {
             if (e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Contact2Folder
+                || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Contact
                 || e.Changes.StoreType == ObjectStoreChanges.ObjectStoreTypes.Folder)
             {
                 this.UpdateItemVisibility();

@@ -54,6 +54,7 @@ namespace Gartarel.Views
                         if (vcard.EMailAddresses.Count > 2)
                             contact.Email3Address = vcard.EMailAddresses[2].Value;
                         contact.DesiredFolderIds = card.Value.OidString;
+                        contact.DesiredCatIds = contact.CategoryIDsCSV;
                         contacts.Add(contact);
                     }
                     progress.Position = contacts.Count;
