@@ -102,6 +102,9 @@ namespace Gartarel
                     return;
                 }
                 MainView mainView = new MainView();
+                // The user's appointments, tasks, contacts and notes load behind the window, which
+                // has loaded its calendar and follows the store's changes from here on.
+                App.Instance.LoadInitialDataAsync();
                 if (fileToOpen != null)
                 {
                     File.WriteAllText(App.OpenExtFilePath, fileToOpen);

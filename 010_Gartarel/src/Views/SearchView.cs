@@ -48,7 +48,7 @@ namespace Gartarel.Views
             foreach (FolderItem item in items)
             {
                 FolderContactItem contact = item as FolderContactItem;
-                string title = contact != null ? contact.Fullname : item.Subject;
+                string title = contact != null ? contact.Fullname : item is FolderNoteItem ? item.Description : item.Subject;
                 if (new[] { title, item.Description }.Any(s => s != null && s.ToLower().Contains(text)))
                     listBoxResults.Items.Add(new Hit(item, title));
             }
