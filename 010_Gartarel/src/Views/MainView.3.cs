@@ -381,6 +381,8 @@ namespace Gartarel.Views
             {
                 pimImportView.ShowDialog(this);
             }
+            // The calendar loads its visible range of the folders the import opened.
+            schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
         }
 
         /// <summary>

@@ -82,6 +82,8 @@ namespace Gartarel.Views
             {
                 form.ShowDialog(this);
             }
+            // The calendar loads its visible range of the folders the import opened.
+            schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
             ReminderView.Paused = false;
             this.schedulerStorage1.EnableReminders = true;
         }
