@@ -22,6 +22,17 @@ namespace Gartarel.Views
             Size = new System.Drawing.Size(400, 570);
             Text = "Google Sync";
             ShowInTaskbar = false;
+            // Closed by the user it hides, and the next sync shows it again: disposed, its browser
+            // would shut Mono's browser engine down under the main window's idle news browser,
+            // whose refresh then fails when a dialog disables the main window.
+            FormClosing += (s, e) =>
+            {
+                if (e.CloseReason == CloseReason.UserClosing)
+                {
+                    e.Cancel = true;
+                    Hide();
+                }
+            };
         }
 
         public void setUrl(string url)

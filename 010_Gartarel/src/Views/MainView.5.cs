@@ -171,7 +171,7 @@ namespace Gartarel.Views
                     this.iStatusPhoneSync.Caption = Strings.WAIT_FOR_SERVER;
                     this.iPhoneSyncSchlotze.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                     this.iPhoneSyncSchlotze.EditValue = 0;
-                    this.GLiveView = new GoogleSyncLiveView(this.Left, this.Bottom - 570);
+                    this.GLiveView = this.GLiveView ?? new GoogleSyncLiveView(this.Left, this.Bottom - 570);
                     Thread thread = new Thread(new ThreadStart(this.SyncServerAndGoogle))
                     {
                         IsBackground = true
