@@ -67,6 +67,20 @@ namespace Gartarel.Views.Tests
         }
 
         [Fact]
+        public void GoogleSyncLiveViewClosedByTheUserShowsAgainAtTheNextStatus()
+        {
+            // Disposed, its browser shut Mono's browser engine down under the main window's news browser.
+            using (GoogleSyncLiveView live = new GoogleSyncLiveView(0, 0))
+            {
+                live.Show();
+                live.Close();
+                Assert.False(live.IsDisposed);
+                live.Visible = true;
+                Assert.True(live.Visible);
+            }
+        }
+
+        [Fact]
         public void MainWindowHandsStoreChangesToTheModulesOnItsThread()
         {
             TaskFolder folder = fx.NewFolder<TaskFolder>(FolderTypes.TaskFolder, "Handed on");
