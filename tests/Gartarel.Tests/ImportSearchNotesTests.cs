@@ -78,6 +78,7 @@ namespace Gartarel.Tests
                 "BEGIN:VCARD\r\nVERSION:3.0\r\nN:Kranich;Karl;;;\r\nFN:Karl Kranich\r\nEND:VCARD\r\n");
             string[] atOnce = null, afterRestart = null;
             VCFImportView view = null;
+            int waits = 0;
             WithMainWindow(main =>
             {
                 ContactsListed(main);
@@ -95,12 +96,12 @@ namespace Gartarel.Tests
             }, main =>
             {
                 atOnce = ContactsListed(main);
-                return atOnce.Length == 2;
+                return atOnce.Length == 2 || ++waits == 20;
             }, main =>
             {
                 // After an earlier program run in this test process the progress view's await does not come back
-                // to this thread (the program runs once a process): it is closed here.
-                foreach (Form progress in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "VCFImportProgressView").ToList())
+                // to this thread (the program runs once a process): it is closed here, as is a message of the import.
+                foreach (Form progress in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "VCFImportProgressView" || f.GetType().Name.Contains("MessageBox")).ToList())
                     progress.Close();
                 view.Close();
                 return true;
