@@ -82,6 +82,8 @@ namespace Gartarel.Views
             {
                 form.ShowDialog(this);
             }
+            // The calendar loads its visible range of the folders the import opened.
+            schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
             ReminderView.Paused = false;
             this.schedulerStorage1.EnableReminders = true;
         }
@@ -169,7 +171,7 @@ namespace Gartarel.Views
                     this.iStatusPhoneSync.Caption = Strings.WAIT_FOR_SERVER;
                     this.iPhoneSyncSchlotze.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                     this.iPhoneSyncSchlotze.EditValue = 0;
-                    this.GLiveView = new GoogleSyncLiveView(this.Left, this.Bottom - 570);
+                    this.GLiveView = this.GLiveView ?? new GoogleSyncLiveView(this.Left, this.Bottom - 570);
                     Thread thread = new Thread(new ThreadStart(this.SyncServerAndGoogle))
                     {
                         IsBackground = true
