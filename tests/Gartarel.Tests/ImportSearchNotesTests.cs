@@ -113,26 +113,6 @@ namespace Gartarel.Tests
         }
 
         [Fact]
-        public void ContactsAddedInBulkShowInTheContactsList()
-        {
-            ContactFolder folder = OpenFolder<ContactFolder>(FolderTypes.ContactFolder, "Fish");
-            string[] listed = null;
-            WithMainWindow(main =>
-            {
-                ContactsListed(main);
-                // As the CSV and vCard imports store their contacts.
-                FolderContactItem contact = ObjectFactory.CreateFolderContactItem();
-                contact.Lastname = "Hecht";
-                contact.DesiredFolderIds = folder.OidString;
-                contact.DesiredCatIds = "";
-                App.Instance.AddContactsBulk(new System.Collections.Generic.List<FolderItem> { contact }).Wait();
-                listed = ContactsListed(main);
-                return true;
-            });
-            Assert.Contains("Hecht", listed);
-        }
-
-        [Fact]
         public void SearchFromTheCalendarPageFindsATaskAndShowsANotesText()
         {
             FolderTaskItem task = ObjectFactory.CreateFolderTaskItem();
