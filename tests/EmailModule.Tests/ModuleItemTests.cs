@@ -250,6 +250,61 @@ namespace EmailModule.Tests
             }
         }
 
+        /// <summary>
+        /// The Folder view after a restart: the folder tree's state read back from the settings
+        /// (its tree is not saved) serves the tree that loads it, so the view loads its folders
+        /// and offers New merged mail.
+        /// </summary>
+        [Fact]
+        public void FolderViewLoadsWithItsStateReadBackFromTheSettings()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            NewAccount(store, false);
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = EmailModuleView.TREE;
+            config.MailFolderState = new EmailTreeListViewState(null);
+            using (ModuleEmail module = LoadModule())
+            {
+                Assert.True(Field<BarButtonItem>(module, "bbi_newMergedMail").Enabled);
+                Assert.NotEmpty(Field<DevExpress.XtraTreeList.TreeList>(Field<EmailDB.Views.TreeView>(module, "treeView"), "treeListFolders").Nodes.Cast<object>());
+            }
+        }
+
+        /// <summary>
+        /// Rules, Edit: a stored rule (subject contains, move to a folder) opens with its values
+        /// and OK saves it unchanged.
+        /// </summary>
+        [Fact]
+        public void StoredRuleOpensInEditAndSavesUnchanged()
+        {
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            int targetId = new MailFolder { FolderName = "invoices", DisplayName = "invoices", IsImap = false, AccountID = -1,
+                ParentFolderID = store.GetIdOfStaticFolder("inbox"), IsIncoming = true }.Create(store, true);
+            MailRule rule = new MailRule { AccountId = account.AccountId, Name = "invoices", Description = "invoices", IsActive = true,
+                Match = MailRule.Matching.All, Conditions = new System.Collections.Generic.List<MailRuleCondition>(), Actions = new System.Collections.Generic.List<MailRuleAction>() };
+            rule.Conditions.Add(new MailRuleCondition { Field = MailRuleCondition.Fields.Subject, Operator = MailRuleCondition.Operators.Contains, Value = "invoice" });
+            rule.Actions.Add(new MailRuleAction { Action = MailRuleAction.Actions.Move, Value = targetId });
+            rule.Create(store);
+            using (Rules.Rules rules = new Rules.Rules())
+            {
+                rules.Show();
+                Answer(() =>
+                {
+                    Rules.RuleCreator creator = Shown<Rules.RuleCreator>();
+                    if (creator == null) return false;
+                    Field<DevExpress.XtraEditors.SimpleButton>(creator, "btOK").PerformClick();
+                    return true;
+                }, () => Call(rules, "btEdit_Click", rules, EventArgs.Empty));
+            }
+            MailRule saved = DataHandling.getRulesOfAccount(account.AccountId).Single();
+            MailRuleCondition condition = saved.Conditions.Single();
+            Assert.Equal(new object[] { MailRuleCondition.Fields.Subject, MailRuleCondition.Operators.Contains, "invoice" }, new[] { condition.Field, condition.Operator, condition.Value });
+            Assert.Equal(MailRuleAction.Actions.Move, saved.Actions.Single().Action);
+            Assert.Equal(targetId.ToString(), saved.Actions.Single().Value);
+        }
+
         /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
         private static void Start()
         {

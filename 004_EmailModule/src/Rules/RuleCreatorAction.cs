@@ -211,7 +211,8 @@ namespace EmailModule.Rules
 
         public void SetAction(MailRuleAction action)
         {
-            comboAction.SelectedValue = action.Action;
+            // The list's table holds the actions as Int32; a stored folder or colour comes back as text.
+            comboAction.SelectedValue = (int)action.Action;
             // With no stored value, comboValue keeps whatever item binding selected.
             if (action.Value == null)
             {
@@ -220,7 +221,7 @@ namespace EmailModule.Rules
 
             if (action.Action == MailRuleAction.Actions.Copy || action.Action == MailRuleAction.Actions.Move)
             {
-                comboValue.SelectedValue = action.Value;
+                comboValue.SelectedValue = Convert.ToInt32(action.Value);
                 // A null SelectedValue after assignment means the stored folder no longer exists
                 // in the target list, so the error icon is shown instead of a silent default.
                 if (comboValue.SelectedValue == null)
@@ -231,7 +232,7 @@ namespace EmailModule.Rules
             }
             else if (action.Action == MailRuleAction.Actions.Categorize)
             {
-                comboValue.SelectedValue = action.Value;
+                comboValue.SelectedValue = Convert.ToInt32(action.Value);
                 // The same check applies when the stored category colour matches no current
                 // category.
                 if (comboValue.SelectedValue == null)

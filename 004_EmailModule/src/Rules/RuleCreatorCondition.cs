@@ -62,9 +62,9 @@ namespace EmailModule.Rules
         public void SetCondition(MailRuleCondition condition)
         {
             // The field is selected first because that replaces the operator list. Selecting the
-            // operator before it would be lost.
-            this.comboFields.SelectedValue = condition.Field;
-            this.comboOperators.SelectedValue = condition.Operator;
+            // operator before it would be lost. The lists' tables hold the enums as Int32.
+            this.comboFields.SelectedValue = (int)condition.Field;
+            this.comboOperators.SelectedValue = (int)condition.Operator;
             if (condition.Field == MailRuleCondition.Fields.Date)
             {
                 // Convert.ToDateTime turns a null Value into DateTime.MinValue.

@@ -668,8 +668,11 @@ namespace EmailModule.EmailDB.Views {
 		}
 
 		private void treeListFolders_NodeCollapsedOrExpanded(object sender, NodeEventArgs e) {
-			if (userLocalConfig != null && userLocalConfig.MailFolderState != null)
+			// A state read back from the settings has no tree yet: it serves the tree that loads it.
+			if (userLocalConfig != null && userLocalConfig.MailFolderState != null) {
+				userLocalConfig.MailFolderState.TreeList = treeListFolders;
 				userLocalConfig.MailFolderState.SaveState();
+			}
 		}
 
 		private void treeListFolders_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e) {
