@@ -269,6 +269,41 @@ namespace EmailModule.Tests
                 Assert.True(Field<BarButtonItem>(module, "bbi_newMergedMail").Enabled);
                 Assert.NotEmpty(Field<DevExpress.XtraTreeList.TreeList>(Field<EmailDB.Views.TreeView>(module, "treeView"), "treeListFolders").Nodes.Cast<object>());
             }
+            config.EmailSelectedView = EmailModuleView.IPAD;
+        }
+
+        /// <summary>
+        /// In the Folder view a new mail arriving at the top of the focused folder leaves the
+        /// focus on the mail that had it.
+        /// </summary>
+        [Fact]
+        public void NewMailLeavesTheFocusOnItsMailInTheFolderView()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            Email focused = StoreMail(store, account, "inbox", "focused", "x");
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = EmailModuleView.TREE;
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Application.DoEvents();
+                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
+                GridView grid = (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                grid.FocusedRowHandle = 0;
+                Assert.Equal(focused.EmailId, (int)((System.Data.DataRowView)grid.GetFocusedRow())["EMAILID"]);
+                System.Threading.Thread.Sleep(1100);
+                Email arrived = StoreMail(store, account, "inbox", "arrived", "x");
+                Networking.Networking.Instance.FireNewMailLoaded(account, arrived);
+                Application.DoEvents();
+                Assert.Equal(2, grid.RowCount);
+                Assert.Equal(focused.EmailId, (int)((System.Data.DataRowView)grid.GetFocusedRow())["EMAILID"]);
+            }
+            config.EmailSelectedView = EmailModuleView.IPAD;
         }
 
         /// <summary>

@@ -731,8 +731,8 @@ namespace EmailModule.EmailDB.Views {
 		#region Grid Data
 		/// <summary>
 		/// Loads the first 300 mails of the focused folder with the current search. With
-		/// keepFocusedRow the focus stays at the same row position; otherwise the first row is
-		/// focused.
+		/// keepFocusedRow the focus stays on the focused mail (at its row position when the mail is
+		/// gone); otherwise the first row is focused.
 		/// </summary>
 		private void RefreshDataSource(bool keepFocusedRow) {
 			int folderId = CurrentFolderId;
@@ -740,6 +740,7 @@ namespace EmailModule.EmailDB.Views {
 			// A folder id with no stored folder is virtual and lists incoming mail.
 			bool isIncoming = folder == null || folder.IsIncoming;
 			int focusedRowHandle = CurrentGridView.FocusedRowHandle;
+			DataRowView focused = CurrentGridView.GetRow(focusedRowHandle) as DataRowView;
 
 			DataSet mails = EmailApp.Instance.DataAccess.GetMails(folderId, 300, CurrentSearchOptions, isIncoming, false);
 			currentBatchCount = 1;
@@ -749,6 +750,9 @@ namespace EmailModule.EmailDB.Views {
 			gridControlMails.DataSource = dtSource;
 			ignoreFocusedChangedEvent = false;
 
+			DataRow[] kept = focused == null ? new DataRow[0] : dtSource.Select("EMAILID = " + (int)focused["EMAILID"]);
+			if (kept.Length > 0)
+				focusedRowHandle = CurrentGridView.GetRowHandle(dtSource.Rows.IndexOf(kept[0]));
 			restoreRowHandle(keepFocusedRow ? focusedRowHandle : 0, false);
 		}
 
