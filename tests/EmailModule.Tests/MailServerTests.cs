@@ -219,6 +219,37 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// Receiving with a wrong password on a POP3 and an IMAP account: once the pools give up
+        /// (after one pass here), each login failure reaches the module's error event.
+        /// </summary>
+        [Fact]
+        public void WrongPasswordOnReceiveReachesTheModulesErrors()
+        {
+            DataAccess store = NewStore();
+            List<IntStringDataEventArgs> errors = new List<IntStringDataEventArgs>();
+            EventHandler<IntStringDataEventArgs> collect = (s, e) => { lock (errors) errors.Add(e); };
+            Networking.Networking.Instance.ErrorOccurred += collect;
+            typeof(PopPool).GetField("m_iMaxTries", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(PopPool.Instance, 1);
+            typeof(ImapPool).GetField("m_iMaxTries", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ImapPool.Instance, 1);
+            List<AccountLoader> loaders = new List<AccountLoader>();
+            foreach (bool isImap in new[] { false, true })
+            {
+                MailAccount account = NewAccount(store, isImap);
+                account.InPass = "wrong";
+                AccountLoader loader = isImap ? (AccountLoader)new AccountLoader_IMAP(account) : new AccountLoader_POP(account);
+                loader.CheckManuallyNow = true;
+                loader.StartTimer();
+                loaders.Add(loader);
+            }
+            for (int i = 0; i < 60 && errors.Select(e => e.IntData).Distinct().Count() < 2; i++)
+                Thread.Sleep(500);
+            loaders.ForEach(l => l.ShutDown(true));
+            Networking.Networking.Instance.ErrorOccurred -= collect;
+            Assert.Equal(loaders.Select(l => l.Account.AccountId).OrderBy(id => id), errors.Select(e => e.IntData).Distinct().OrderBy(id => id));
+            Assert.All(errors, e => Assert.Contains(EmailModule.Res.Strings.ERR_LOGIN, e.StringData));
+        }
+
+        /// <summary>
         /// The account manager's "New..." runs the wizard (its inbox and outbox pages test the local
         /// servers, then Finish), which stores the account; "Edit..." opens it in Konto, whose
         /// changes are saved.

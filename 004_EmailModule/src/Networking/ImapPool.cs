@@ -148,7 +148,12 @@ namespace EmailModule.Networking
 			}
 			catch (Exception ex)
 			{
-				if (logError) BLL.Trace.Tracer.Instance.WriteLine(ex.ToString(), BLL.Trace.Tracer.MessageTypes.Error);
+				// The last pass's failure (a wrong password among them) goes to the module's errors.
+				if (logError)
+				{
+					BLL.Trace.Tracer.Instance.WriteLine(ex.ToString(), BLL.Trace.Tracer.MessageTypes.Error);
+					Networking.Instance.FireErrorOccurred(imap.Account, Res.Strings.ERR_ACCOUNT + imap.Account.AccountName + ": \r\n" + Res.Strings.ERR_LOGIN + "\r\n" + Res.Strings.ERR_MESSAGE + "\r\n\r\n" + ex.Message);
+				}
 				return false;
 			}
 		}

@@ -147,9 +147,11 @@ namespace EmailModule.Networking
             }
             catch (Exception e)
             {
+                // The last pass's failure (a wrong password among them) goes to the module's errors.
                 if (logError)
                 {
                     BLL.Trace.Tracer.Instance.WriteLine(e.ToString(), BLL.Trace.Tracer.MessageTypes.Error);
+                    Networking.Instance.FireErrorOccurred(pop.Account, Res.Strings.ERR_ACCOUNT + pop.Account.AccountName + ": \r\n" + Res.Strings.ERR_LOGIN + "\r\n" + Res.Strings.ERR_MESSAGE + "\r\n\r\n" + e.Message);
                 }
                 return false;
             }
