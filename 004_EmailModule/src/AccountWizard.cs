@@ -445,12 +445,10 @@ namespace EmailModule
                 createSpecialImapFolder(account);
                 account.ImapInboxFolder = inboxFolderName;
                 account.ImapTrashFolder = trashFolderName;
-
-                if (account.ImapSaveSent == true)
-                    account.ImapSentFolder = sentFolderName;
-
-                if (account.ImapSaveDrafts == true)
-                    account.ImapDraftFolder = draftFolderName;
+                // The names are kept even when no copies are saved there: the folder sync tells the
+                // outgoing folders by them (Utility.checkIsIncoming).
+                account.ImapSentFolder = sentFolderName;
+                account.ImapDraftFolder = draftFolderName;
             }
 
             return account.Create(EmailApp.Instance.DataAccess, true);

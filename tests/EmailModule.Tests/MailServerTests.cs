@@ -287,6 +287,29 @@ namespace EmailModule.Tests
             }
         }
 
+        /// <summary>
+        /// An IMAP account made by the wizard (its folders proposed when the signature page is
+        /// left, then Finish) keeps its sent and drafts folder names, so its server inbox is
+        /// stored as an incoming folder.
+        /// </summary>
+        [Fact]
+        public void WizardImapAccountStoresItsInboxAsIncoming()
+        {
+            NewStore();
+            using (AccountWizard wizard = new AccountWizard())
+            {
+                wizard.Show();
+                FillWizard(wizard, "mailtest");
+                Field<RadioGroup>(wizard, "radioGroupType").EditValue = "Imap";
+                Field<TextEdit>(wizard, "tbInboxPort").Text = "143";
+                Call(wizard, "wpSignature_PageCommit", wizard, EventArgs.Empty);
+                Call(wizard, "wizardControl1_FinishClick", wizard, new System.ComponentModel.CancelEventArgs());
+            }
+            MailAccount added = DataHandling.getAccountList().Single();
+            Assert.True(added.IsImap);
+            Assert.True(DataHandling.getFolderByName("INBOX", added.AccountId).IsIncoming);
+        }
+
         private static void FillWizard(AccountWizard wizard, string password)
         {
             Field<TextEdit>(wizard, "tbAccName").Text = "local";
