@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -16,6 +17,23 @@ namespace EmailModule.Tests
     /// </summary>
     public class ComposeTests
     {
+        /// <summary>
+        /// The merge field list that Insert opens shows each contact field that MMStrings captions
+        /// (all 35 of them) under its plain caption.
+        /// </summary>
+        [Fact]
+        public void MergeFieldListShowsTheFieldsCaptions()
+        {
+            using (MMInsert insert = new MMInsert())
+            {
+                ListBox list = Field<ListBox>(insert, "listFields");
+                var shown = list.Items.Cast<object>().ToDictionary(i => (string)i.GetType().GetProperty("Name").GetValue(i), i => list.GetItemText(i));
+                Assert.Equal(35, shown.Count);
+                Assert.Equal(new[] { "Business city", "Home post office box", "Car phone", "E-mail", "Company", "Salutation" },
+                    new[] { "BusinessAddressCity", "HomeAddressPostOfficeBox", "CarPhone", "Email1Address", "CompanyName", "Salutation" }.Select(n => shown[n]));
+            }
+        }
+
         /// <summary>
         /// A reply to a stored mail, with a file attached, goes through MailDetail's send button into
         /// the outbox and, as the views do on SentMail, out through MailSender to the SMTP server.

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace EmailModule
 {
     /// <summary>
-    /// The mail-merge field list of the compose window: the contact fields, captioned from
-    /// MMStrings (COL_&lt;FIELD&gt;) where it has one; a double click (or Insert) raises
+    /// The mail-merge field list of the compose window: the contact fields that MMStrings
+    /// captions (COL_&lt;FIELD&gt;); a double click (or Insert) raises
     /// FieldInserted with the field name.
     /// </summary>
     public class MMInsert : DevExpress.XtraEditors.XtraForm
@@ -28,8 +28,12 @@ namespace EmailModule
             {
                 if (p.GetIndexParameters().Length > 0 || !(p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)))
                     continue;
-                string caption = MailMerge.MMStrings.ResourceManager.GetString("COL_" + p.Name.ToUpperInvariant());
-                listFields.Items.Add(new Field { Name = p.Name, Caption = string.IsNullOrEmpty(caption) ? p.Name : caption });
+                // MMStrings names the fields shorter: BusinessAddressCity is COL_BS_CITY, HomePhone COL_HOME_PHONE.
+                string key = p.Name.ToUpperInvariant().Replace("ADDRESS", "").Replace("BUSINESS", "BS_").Replace("HOME", "HOME_").Replace("EMAIL1", "EMAIL")
+                    .Replace("COMPANYNAME", "COMPANY").Replace("GENDERSTRING", "GENDER").Replace("SALUTATION", "SALUTAION").Replace("BS_POSTOFFICEBOX", "BS_POSTOFFICFEBOX");
+                string caption = MailMerge.MMStrings.ResourceManager.GetString("COL_" + key);
+                if (!string.IsNullOrEmpty(caption))
+                    listFields.Items.Add(new Field { Name = p.Name, Caption = caption });
             }
             listFields.DoubleClick += (s, e) => insert();
             Button btnInsert = new Button();
