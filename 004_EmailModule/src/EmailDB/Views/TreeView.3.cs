@@ -668,8 +668,11 @@ namespace EmailModule.EmailDB.Views {
 		}
 
 		private void treeListFolders_NodeCollapsedOrExpanded(object sender, NodeEventArgs e) {
-			if (userLocalConfig != null && userLocalConfig.MailFolderState != null)
+			// A state read back from the settings has no tree yet: it serves the tree that loads it.
+			if (userLocalConfig != null && userLocalConfig.MailFolderState != null) {
+				userLocalConfig.MailFolderState.TreeList = treeListFolders;
 				userLocalConfig.MailFolderState.SaveState();
+			}
 		}
 
 		private void treeListFolders_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e) {
@@ -728,8 +731,8 @@ namespace EmailModule.EmailDB.Views {
 		#region Grid Data
 		/// <summary>
 		/// Loads the first 300 mails of the focused folder with the current search. With
-		/// keepFocusedRow the focus stays at the same row position; otherwise the first row is
-		/// focused.
+		/// keepFocusedRow the focus stays on the focused mail (at its row position when the mail is
+		/// gone); otherwise the first row is focused.
 		/// </summary>
 		private void RefreshDataSource(bool keepFocusedRow) {
 			int folderId = CurrentFolderId;
@@ -737,6 +740,7 @@ namespace EmailModule.EmailDB.Views {
 			// A folder id with no stored folder is virtual and lists incoming mail.
 			bool isIncoming = folder == null || folder.IsIncoming;
 			int focusedRowHandle = CurrentGridView.FocusedRowHandle;
+			DataRowView focused = CurrentGridView.GetRow(focusedRowHandle) as DataRowView;
 
 			DataSet mails = EmailApp.Instance.DataAccess.GetMails(folderId, 300, CurrentSearchOptions, isIncoming, false);
 			currentBatchCount = 1;
@@ -746,6 +750,9 @@ namespace EmailModule.EmailDB.Views {
 			gridControlMails.DataSource = dtSource;
 			ignoreFocusedChangedEvent = false;
 
+			DataRow[] kept = focused == null ? new DataRow[0] : dtSource.Select("EMAILID = " + (int)focused["EMAILID"]);
+			if (kept.Length > 0)
+				focusedRowHandle = CurrentGridView.GetRowHandle(dtSource.Rows.IndexOf(kept[0]));
 			restoreRowHandle(keepFocusedRow ? focusedRowHandle : 0, false);
 		}
 
