@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSpellChecker;
@@ -19,55 +18,15 @@ using static EmailModule.Tests.MailTestSetup;
 namespace EmailModule.Tests
 {
     /// <summary>
-    /// Jobs of the module as the running program reaches them: Send/Receive after a restart, later
-    /// POP3 checks with a rule, the folder dialog, the spelling check of the compose window.
+    /// Jobs of the module as the running program reaches them: later POP3 checks with a rule, the
+    /// folder dialog, the spelling check of the compose window.
     /// </summary>
     public class MailJobTests
     {
-        [DllImport("libc")]
-        private static extern int umask(int mask);
-
-        /// <summary>
-        /// After a restart (the module built anew from the user's store, as at the program's
-        /// start), Send/Receive brings the new mail of an account stored before.
-        /// </summary>
-        [Fact]
-        public void SendReceiveAfterRestartBringsNewMailOfStoredAccount()
-        {
-            LogIn();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", NewDir("mailhome"));
-            // The Firebird server (a user of its own) writes the store into the folders the module makes.
-            umask(0);
-            try
-            {
-                Start();
-                NewAccount(EmailApp.Instance.DataAccess, false);
-                Start();
-                string subject = PutIntoMailbox("mstart");
-                Networking.Networking.Instance.CheckFullServerListAllAccounts();
-                DataAccess store = EmailApp.Instance.DataAccess;
-                Assert.NotNull(WaitForMail(store, store.GetIdOfStaticFolder("inbox"), subject));
-            }
-            finally
-            {
-                Networking.Networking.Instance.ShutDown();
-                typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-        }
-
-        /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
-        private static void Start()
-        {
-            Networking.Networking.Instance.ShutDown();
-            typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(PopPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(EmailApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Assert.NotNull(EmailApp.Instance);
-        }
-
         /// <summary>
         /// A later POP3 check sees the mail that arrived after the first one, and a rule of the
-        /// account moves it into the rule's folder.
+        /// account (subject contains, move to a folder, as SimpleRuleCreator builds it) moves it
+        /// into the rule's folder; the first mail, which does not match, stays in the inbox.
         /// </summary>
         [Fact]
         public void LaterPopCheckBringsNewMailThatItsRuleMoves()
@@ -93,6 +52,7 @@ namespace EmailModule.Tests
                 string later = PutIntoMailbox("mlater invoice");
                 loader.CheckFullServer();
                 Assert.NotNull(WaitForMail(store, targetId, later));
+                Assert.Null(FindMail(store, store.GetIdOfStaticFolder("inbox"), later));
             }
             finally
             {

@@ -139,32 +139,6 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
-        /// A rule as SimpleRuleCreator builds it (subject contains, move to a folder) moves a
-        /// matching received mail into its folder; the other mail stays in the inbox.
-        /// </summary>
-        [Fact]
-        public void RuleMovesMatchingReceivedMailToFolder()
-        {
-            DataAccess store = NewStore();
-            string other = PutIntoMailbox("mrule other");
-            string subject = PutIntoMailbox("mrule invoice");
-            MailAccount account = NewAccount(store, false);
-            MailFolder target = new MailFolder { FolderName = "invoices", DisplayName = "invoices", IsImap = false, AccountID = -1,
-                ParentFolderID = store.GetIdOfStaticFolder("inbox"), IsIncoming = true };
-            int targetId = target.Create(store, true);
-
-            MailRule rule = new MailRule { AccountId = account.AccountId, Name = "invoices", Description = "invoices", IsActive = true,
-                Match = MailRule.Matching.All, Conditions = new List<MailRuleCondition>(), Actions = new List<MailRuleAction>() };
-            rule.Conditions.Add(new MailRuleCondition { Field = MailRuleCondition.Fields.Subject, Operator = MailRuleCondition.Operators.Contains, Value = "invoice" });
-            rule.Actions.Add(new MailRuleAction { Action = MailRuleAction.Actions.Move, Value = targetId });
-            rule.Create(store);
-
-            Assert.Equal(subject, ReceiveByPop(account, targetId, subject).Subject);
-            Assert.NotNull(WaitForMail(store, store.GetIdOfStaticFolder("inbox"), other));
-            Assert.Null(FindMail(store, store.GetIdOfStaticFolder("inbox"), subject));
-        }
-
-        /// <summary>
         /// ImportMailsView imports the .eml files of the chosen directory into the chosen folder,
         /// for the chosen account.
         /// </summary>
@@ -229,22 +203,34 @@ namespace EmailModule.Tests
             List<IntStringDataEventArgs> errors = new List<IntStringDataEventArgs>();
             EventHandler<IntStringDataEventArgs> collect = (s, e) => { lock (errors) errors.Add(e); };
             Networking.Networking.Instance.ErrorOccurred += collect;
-            typeof(PopPool).GetField("m_iMaxTries", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(PopPool.Instance, 1);
-            typeof(ImapPool).GetField("m_iMaxTries", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ImapPool.Instance, 1);
+            FieldInfo popTries = typeof(PopPool).GetField("m_iMaxTries", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo imapTries = typeof(ImapPool).GetField("m_iMaxTries", BindingFlags.NonPublic | BindingFlags.Instance);
+            object popDefault = popTries.GetValue(PopPool.Instance), imapDefault = imapTries.GetValue(ImapPool.Instance);
+            popTries.SetValue(PopPool.Instance, 1);
+            imapTries.SetValue(ImapPool.Instance, 1);
             List<AccountLoader> loaders = new List<AccountLoader>();
-            foreach (bool isImap in new[] { false, true })
+            try
             {
-                MailAccount account = NewAccount(store, isImap);
-                account.InPass = "wrong";
-                AccountLoader loader = isImap ? (AccountLoader)new AccountLoader_IMAP(account) : new AccountLoader_POP(account);
-                loader.CheckManuallyNow = true;
-                loader.StartTimer();
-                loaders.Add(loader);
+                foreach (bool isImap in new[] { false, true })
+                {
+                    MailAccount account = NewAccount(store, isImap);
+                    account.InPass = "wrong";
+                    AccountLoader loader = isImap ? (AccountLoader)new AccountLoader_IMAP(account) : new AccountLoader_POP(account);
+                    loader.CheckManuallyNow = true;
+                    loader.StartTimer();
+                    loaders.Add(loader);
+                }
+                for (int i = 0; i < 60 && errors.Select(e => e.IntData).Distinct().Count() < 2; i++)
+                    Thread.Sleep(500);
             }
-            for (int i = 0; i < 60 && errors.Select(e => e.IntData).Distinct().Count() < 2; i++)
-                Thread.Sleep(500);
-            loaders.ForEach(l => l.ShutDown(true));
-            Networking.Networking.Instance.ErrorOccurred -= collect;
+            finally
+            {
+                loaders.ForEach(l => l.ShutDown(true));
+                Networking.Networking.Instance.ErrorOccurred -= collect;
+                // The pools serve the other tests of this process with their own number of tries.
+                popTries.SetValue(PopPool.Instance, popDefault);
+                imapTries.SetValue(ImapPool.Instance, imapDefault);
+            }
             Assert.Equal(loaders.Select(l => l.Account.AccountId).OrderBy(id => id), errors.Select(e => e.IntData).Distinct().OrderBy(id => id));
             Assert.All(errors, e => Assert.Contains(EmailModule.Res.Strings.ERR_LOGIN, e.StringData));
         }

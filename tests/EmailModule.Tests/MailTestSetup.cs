@@ -45,8 +45,18 @@ namespace EmailModule.Tests
             return dir;
         }
 
+        /// <summary>Ends the module's networking (its account loaders); the next use builds it anew.</summary>
+        internal static void StopNetworking()
+        {
+            FieldInfo instance = typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            ((Networking.Networking)instance.GetValue(null))?.ShutDown();
+            instance.SetValue(null, null);
+        }
+
         internal static DataAccess NewStore()
         {
+            // The loaders an earlier module started poll the same mailbox: a new store starts without them.
+            StopNetworking();
             DataAccess store = new DataAccess("test", NewDir("mailnet"));
 
             // The module reaches its store through EmailApp.Instance, which the program builds after

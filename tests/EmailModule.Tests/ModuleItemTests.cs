@@ -137,8 +137,7 @@ namespace EmailModule.Tests
             }
             finally
             {
-                Networking.Networking.Instance.ShutDown();
-                typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                StopNetworking();
             }
         }
 
@@ -343,8 +342,7 @@ namespace EmailModule.Tests
         /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
         private static void Start()
         {
-            Networking.Networking.Instance.ShutDown();
-            typeof(Networking.Networking).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            StopNetworking();
             typeof(PopPool).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(EmailApp).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Assert.NotNull(EmailApp.Instance);
