@@ -163,6 +163,17 @@ namespace ServerAdmin.Tests
         }
 
         [Fact]
+        public void MobileWebApplicationStandsWhereTheIGartarelPageReadsItsVersion()
+        {
+            // The page reads NorvaTro\bin\NorvaTro.dll in ServerAdmin.exe's folder (Application.StartupPath,
+            // which in a test is the test host's); the build puts 015's assembly there.
+            string placed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NorvaTro", "bin", "NorvaTro.dll");
+            string built = Path.Combine(SyncTests.SyncServer.RepoRoot, "015_NorvaTro", "NorvaTro", "bin", "NorvaTro.dll");
+
+            Assert.Equal(File.ReadAllBytes(built), File.ReadAllBytes(placed));
+        }
+
+        [Fact]
         public void ServerLogShowsEntries()
         {
             string oid = Guid.NewGuid().ToString();
