@@ -57,6 +57,28 @@ namespace ServerAdmin.Tests
         }
 
         [Fact]
+        public void StartImportWaitsForTheChosenDatabase()
+        {
+            // The Merge data page opened without a database; the user chooses one with "Choose...".
+            using (MainView view = new MainView(true, "admin1", 5, ""))
+            {
+                Func<string, object> field = name => typeof(MainView).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                DevExpress.XtraEditors.SimpleButton start = (DevExpress.XtraEditors.SimpleButton)field("simpleButtonStartImport");
+                Assert.False(start.Enabled);
+
+                // The file dialog shows the database's name; the user presses its Open button.
+                ((OpenFileDialog)field("openFileDialogIntegrateDb")).FileName = server.Db;
+                System.Windows.Forms.Timer open = new System.Windows.Forms.Timer { Interval = 200 };
+                open.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.AcceptButton != null).ToList().ForEach(f => f.AcceptButton.PerformClick());
+                open.Start();
+                typeof(MainView).GetMethod("simpleButtonChooseImport_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, EventArgs.Empty });
+                open.Dispose();
+
+                Assert.True(start.Enabled);
+            }
+        }
+
+        [Fact]
         public void IntegratePageOpenedWithADatabaseReadsBothAndOffersTheImport()
         {
             int items = server.Query("SELECT \"OID\" FROM \"SyncronizableItem\" WHERE \"GCRecord\" IS NULL").Rows.Count;
