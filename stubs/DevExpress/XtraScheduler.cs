@@ -801,9 +801,15 @@ namespace DevExpress.XtraScheduler
         public int VisibleResourceCount { get; set; }
         public TimeInterval SelectedInterval { get { return Control.SelectedInterval; } }
 
+        /// <summary>From the start date; the week view from the first day of its week, the month view from the first of its month.</summary>
         public TimeIntervalCollection GetVisibleIntervals()
         {
-            return new TimeIntervalCollection { new TimeInterval(Control.Start, Control.Start.AddDays(Days)) };
+            DateTime start = Control.Start;
+            if (this is MonthView)
+                start = start.Date.AddDays(1 - start.Day);
+            else if (this is WeekView)
+                start = start.Date.AddDays(-(((int)start.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
+            return new TimeIntervalCollection { new TimeInterval(start, start.AddDays(Days)) };
         }
 
         public void BeginInit() { }
