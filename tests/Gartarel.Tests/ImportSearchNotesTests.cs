@@ -170,8 +170,13 @@ namespace Gartarel.Tests
             string[] shown = null;
             try
             {
-                WithMainWindow(main =>
+                // After an earlier import (its reload of the master data) a right-click on an appointment of her own
+                // calendar reads the acting user anew.
+                WithMainWindow(main => { App.Instance.LoadMasterDataAsync().Wait(); return true; }, Select("Review"), main =>
                 {
+                    SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
+                    ListView list = (ListView)typeof(SchedulerControl).GetField("List", Any).GetValue(calendar);
+                    typeof(SchedulerControl).GetMethod("ShowMenu", Any).Invoke(calendar, new object[] { list.SelectedItems[0].Bounds.Location + new System.Drawing.Size(5, 5) });
                     main.BeginInvoke((Action)(() => Field<BarItem>(main, "barButtonItem21").PerformClick()));
                     return true;
                 }, main =>

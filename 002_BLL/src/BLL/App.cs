@@ -1736,7 +1736,8 @@ namespace BLL
 
             if (GetActingUser() != null)
             {
-                return GetActingUser().GetLocalConfig();
+                // The login's config: a reload of the master data brings new user objects, which read theirs anew.
+                return userLocalConfig;
             }
             else
             {
