@@ -90,11 +90,7 @@ namespace DevExpress.XtraScheduler
             if (groupType == SchedulerGroupType.Date || (groupType == SchedulerGroupType.None && a.AllDay))
                 key = a.Start.Date.ToLongDateString();
             else if (groupType == SchedulerGroupType.None)
-            {
-                int scale = ((DayView)ActiveView).TimeScale;
-                DateTime cell = a.Start.Date.AddMinutes((int)a.Start.TimeOfDay.TotalMinutes / scale * scale);
-                key = cell.ToLongDateString() + "  " + cell.ToShortTimeString() + " - " + cell.AddMinutes(scale).ToShortTimeString();
-            }
+                return CellGroup(CellOf(a.Start));
             else
             {
                 var names = a.ResourceIds.Select(id => storage.Resources.Items.FirstOrDefault(r => Equals(r.Id, id))).Select(r => r != null ? r.Caption : null).Where(n => n != null).ToList();
@@ -103,7 +99,20 @@ namespace DevExpress.XtraScheduler
             return List.Groups[key] ?? List.Groups.Add(key, key);
         }
 
-        /// <summary>The edit form on a new appointment (or all-day event, or weekly recurring appointment) of the selected day; OK adds it to the storage.</summary>
+        /// <summary>The start of the day view's time cell that holds the time.</summary>
+        private DateTime CellOf(DateTime time)
+        {
+            int scale = ((DayView)ActiveView).TimeScale;
+            return time.Date.AddMinutes((int)time.TimeOfDay.TotalMinutes / scale * scale);
+        }
+
+        private ListViewGroup CellGroup(DateTime cell)
+        {
+            string key = cell.ToLongDateString() + "  " + cell.ToShortTimeString() + " - " + cell.AddMinutes(((DayView)ActiveView).TimeScale).ToShortTimeString();
+            return List.Groups[key] ?? List.Groups.Add(key, key);
+        }
+
+        /// <summary>The edit form on a new appointment (or all-day event, or weekly recurring appointment) of the selected time cell or day; OK adds it to the storage.</summary>
         internal void NewAppointment(bool allDay, bool recurring)
         {
             if (storage == null) return;
@@ -114,6 +123,12 @@ namespace DevExpress.XtraScheduler
                 a.AllDay = true;
                 a.Start = day;
                 a.End = day.AddDays(1);
+            }
+            else if (selectedInterval.Duration < TimeSpan.FromDays(1))
+            {
+                // The selected time cell.
+                a.Start = selectedInterval.Start;
+                a.End = selectedInterval.End;
             }
             else
             {
@@ -158,7 +173,7 @@ namespace DevExpress.XtraScheduler
 
         /// <summary>
         /// Over an appointment (selected by the click) the default menu: open, edit series (recurring ones), delete
-        /// and the items that make new appointments; over free space the cell menu of new items and Go to Today.
+        /// and the items that make new appointments; over free space or an empty time cell the cell menu of new items and Go to Today.
         /// </summary>
         private void ShowMenu(Point pt)
         {
@@ -168,6 +183,8 @@ namespace DevExpress.XtraScheduler
                 List.SelectedItems.Clear();
                 hit.Selected = true;
             }
+            // Over an empty time cell the cell menu.
+            if (hit != null && !(hit.Tag is Appointment)) hit = null;
             var menu = new SchedulerPopupMenu(hit != null ? SchedulerMenuItemId.DefaultMenu : SchedulerMenuItemId.CellMenu);
             if (hit != null)
             {

@@ -2,7 +2,7 @@
 // holds only the members this project calls. A SchedulerStorage holds appointments (its own or
 // read from a bound data source through the mappings) and raises their add/change/delete events;
 // the SchedulerControl lists the appointments of its visible interval plainly (in the day views under
-// their time cells; a recurring one's occurrences there: XtraScheduler.Recurrence.cs).
+// their time cells, an empty cell of the work time as an empty row; a recurring one's occurrences there: XtraScheduler.Recurrence.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -390,6 +390,7 @@ namespace DevExpress.XtraScheduler
                 case "Label": return Mappings.Label;
                 case "Status": return Mappings.Status;
                 case "ReminderInfo": return Mappings.ReminderInfo;
+                case "RecurrenceInfo": return Mappings.RecurrenceInfo;
                 case "Type": return Mappings.Type;
                 default:
                     var cf = CustomFieldMappings.FirstOrDefault(m => m.Name == field);
@@ -823,6 +824,8 @@ namespace DevExpress.XtraScheduler
         /// <summary>The minutes of one time cell (the list groups the appointments by cell), one of TimeScales.</summary>
         internal int TimeScale = 30;
         internal static readonly int[] TimeScales = { 60, 30, 15, 10, 6, 5 };
+        /// <summary>The work time, whose empty time cells the list shows.</summary>
+        internal static readonly TimeSpan WorkStart = TimeSpan.FromHours(9), WorkEnd = TimeSpan.FromHours(18);
         public int VisibleDayColumnCount { get; set; }
         public int ColumnArrangement { get; set; }
     }
@@ -882,10 +885,16 @@ namespace DevExpress.XtraScheduler
             PrintStyles = new Printing.SchedulerPrintStyleCollection();
             List.MouseDown += (s, e) => OnMouseDown(e);
             List.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) ShowMenu(e.Location); };
-            List.DoubleClick += (s, e) => { if (SelectedAppointments.Count > 0) ShowEditAppointmentForm(SelectedAppointments[0]); };
+            // A double click on an appointment edits it, on an empty time cell makes a new one there.
+            List.DoubleClick += (s, e) =>
+            {
+                if (SelectedAppointments.Count > 0) ShowEditAppointmentForm(SelectedAppointments[0]);
+                else if (List.SelectedItems.Count > 0) NewAppointment(false, false);
+            };
+            List.ItemSelectionChanged += (s, e) => { if (e.IsSelected && e.Item.Tag is TimeInterval) selectedInterval = (TimeInterval)e.Item.Tag; };
             List.ItemMouseHover += (s, e) =>
             {
-                if (ToolTipController != null) ToolTipController.ShowHint(List, new Drawing.AppointmentViewInfo((Appointment)e.Item.Tag), List.PointToClient(Cursor.Position));
+                if (ToolTipController != null && e.Item.Tag is Appointment) ToolTipController.ShowHint(List, new Drawing.AppointmentViewInfo((Appointment)e.Item.Tag), List.PointToClient(Cursor.Position));
             };
         }
 
@@ -898,7 +907,7 @@ namespace DevExpress.XtraScheduler
         List<string[]> DevExpress.XtraPrinting.IPrintableRows.GetPrintRows()
         {
             var rows = new List<string[]> { List.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToArray() };
-            foreach (ListViewItem i in List.Items) rows.Add(i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray());
+            foreach (ListViewItem i in List.Items.Cast<ListViewItem>().Where(i => i.Tag is Appointment)) rows.Add(i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray());
             return rows;
         }
 
@@ -997,7 +1006,7 @@ namespace DevExpress.XtraScheduler
 
         public AppointmentBaseCollection SelectedAppointments
         {
-            get { return new AppointmentBaseCollection(List.SelectedItems.Cast<ListViewItem>().Select(i => (Appointment)i.Tag)); }
+            get { return new AppointmentBaseCollection(List.SelectedItems.Cast<ListViewItem>().Select(i => i.Tag).OfType<Appointment>()); }
         }
 
         /// <summary>Lists the appointments of the visible interval anew.</summary>
@@ -1012,8 +1021,26 @@ namespace DevExpress.XtraScheduler
                 List.ShowGroups = grouped;
                 if (storage == null) return;
                 TimeInterval visible = new TimeInterval(ActiveView.GetVisibleIntervals().Start, ActiveView.GetVisibleIntervals().End);
-                foreach (Appointment a in storage.GetAppointments(visible).OrderBy(a => a.Start))
+                List<Appointment> appointments = storage.GetAppointments(visible).OrderBy(a => a.Start).ToList();
+                var rows = appointments.Select(a => new KeyValuePair<DateTime, object>(a.AllDay ? a.Start.Date : a.Start, a)).ToList();
+                // Ungrouped, the day views list a time cell of the work time that no appointment starts in as an empty row of its own.
+                DayView day = groupType == SchedulerGroupType.None ? ActiveView as DayView : null;
+                if (day != null)
                 {
+                    var used = new HashSet<DateTime>(appointments.Where(a => !a.AllDay).Select(a => CellOf(a.Start)));
+                    for (DateTime date = visible.Start.Date; date < visible.End; date = date.AddDays(1))
+                        for (DateTime cell = date + DayView.WorkStart; cell < date + DayView.WorkEnd; cell = cell.AddMinutes(day.TimeScale))
+                            if (!used.Contains(cell)) rows.Add(new KeyValuePair<DateTime, object>(cell, new TimeInterval(cell, cell.AddMinutes(day.TimeScale))));
+                }
+                foreach (var row in rows.OrderBy(r => r.Key))
+                {
+                    Appointment a = row.Value as Appointment;
+                    TimeInterval empty = row.Value as TimeInterval;
+                    if (empty != null)
+                    {
+                        List.Items.Add(new ListViewItem(new[] { empty.Start.ToString("g"), empty.End.ToString("g"), "", "" }) { Tag = empty, Group = CellGroup(empty.Start) });
+                        continue;
+                    }
                     var text = new AppointmentDisplayTextEventArgs(a, a.Subject, a.Description);
                     if (InitAppointmentDisplayText != null) InitAppointmentDisplayText(this, text);
                     var viewInfo = new Drawing.AppointmentViewInfo(a);
@@ -1063,7 +1090,7 @@ namespace DevExpress.XtraScheduler.Drawing
 
 namespace DevExpress.XtraScheduler.UI
 {
-    /// <summary>Holds a copy of an appointment while it is edited and applies it back.</summary>
+    /// <summary>Holds a copy of an appointment (its recurrence and reminder too) while it is edited and applies it back.</summary>
     public class AppointmentFormController
     {
         public AppointmentFormController(SchedulerControl control, Appointment apt)
@@ -1073,6 +1100,8 @@ namespace DevExpress.XtraScheduler.UI
             EditedAppointmentCopy = apt.Copy();
             foreach (var m in (control != null && control.Storage != null ? control.Storage.Appointments.CustomFieldMappings : new AppointmentCustomFieldMappingCollection()))
                 EditedAppointmentCopy.CustomFields.Load(m.Name, apt.CustomFields[m.Name]);
+            HasReminder = apt.HasReminder;
+            ReminderTimeBeforeStart = apt.HasReminder ? apt.Reminder.TimeBeforeStart : TimeSpan.FromMinutes(15);
         }
 
         public SchedulerControl Control { get; private set; }
@@ -1085,12 +1114,18 @@ namespace DevExpress.XtraScheduler.UI
         public DateTime Start { get { return EditedAppointmentCopy.Start; } set { EditedAppointmentCopy.Start = value; } }
         public DateTime End { get { return EditedAppointmentCopy.End; } set { EditedAppointmentCopy.End = value; } }
         public bool AllDay { get { return EditedAppointmentCopy.AllDay; } set { EditedAppointmentCopy.AllDay = value; } }
+        public RecurrenceInfo RecurrenceInfo { get { return EditedAppointmentCopy.RecurrenceInfo; } set { EditedAppointmentCopy.RecurrenceInfo = value; } }
+        public bool HasReminder { get; set; }
+        public TimeSpan ReminderTimeBeforeStart { get; set; }
+
+        private static string ToXml(RecurrenceInfo info) { return info == null ? null : new Xml.RecurrenceInfoXmlPersistenceHelper(info).ToXml(); }
 
         public virtual bool IsAppointmentChanged()
         {
             Appointment a = SourceAppointment, b = EditedAppointmentCopy;
             return a.Subject != b.Subject || a.Location != b.Location || a.Description != b.Description
-                || a.Start != b.Start || a.End != b.End || a.AllDay != b.AllDay;
+                || a.Start != b.Start || a.End != b.End || a.AllDay != b.AllDay || ToXml(a.RecurrenceInfo) != ToXml(b.RecurrenceInfo)
+                || HasReminder != a.HasReminder || HasReminder && ReminderTimeBeforeStart != a.Reminder.TimeBeforeStart;
         }
 
         protected virtual void ApplyCustomFieldsValues() { }
@@ -1103,38 +1138,104 @@ namespace DevExpress.XtraScheduler.UI
             {
                 a.Subject = b.Subject; a.Location = b.Location; a.Description = b.Description;
                 a.Start = b.Start; a.End = b.End; a.AllDay = b.AllDay;
+                if (ToXml(a.RecurrenceInfo) != ToXml(b.RecurrenceInfo))
+                {
+                    a.RecurrenceInfo = b.RecurrenceInfo;
+                    a.Changed("RecurrenceInfo", ToXml(b.RecurrenceInfo));
+                }
+                // The reminder goes to the row through the ReminderInfo mapping, as reminder XML (none: empty).
+                if (HasReminder || a.HasReminder)
+                {
+                    a.Reminder = HasReminder ? new Reminder(a) { TimeBeforeStart = ReminderTimeBeforeStart } : null;
+                    a.Changed("ReminderInfo", HasReminder ? ReminderXml.ToXml(a.Reminder) : "");
+                }
                 ApplyCustomFieldsValues();
             }
             finally { a.EndUpdate(); }
         }
     }
 
-    /// <summary>A plain form to edit an appointment's subject, location, times and description.</summary>
+    /// <summary>
+    /// A plain form to edit an appointment's subject, location, times, reminder and description; a series also its
+    /// recurrence (daily, weekly, monthly or yearly, every n, with no end, an end after n occurrences or by a date).
+    /// </summary>
     internal class AppointmentForm : Form
     {
+        private static readonly int[] ReminderMinutes = { 0, 5, 10, 15, 30, 60, 120, 1440, 2880, 10080 };
+        private static readonly string[] ReminderTexts = { "0 minutes", "5 minutes", "10 minutes", "15 minutes", "30 minutes", "1 hour", "2 hours", "1 day", "2 days", "1 week" };
+        private static readonly string[] Units = { "day(s)", "week(s)", "month(s)", "year(s)" };
+
         public AppointmentForm(SchedulerControl control, Appointment appointment)
         {
             var controller = new AppointmentFormController(control, appointment);
+            bool series = appointment.Type == AppointmentType.Pattern;
             Text = appointment.Subject;
-            Size = new Size(420, 330);
+            Size = new Size(420, series ? 470 : 330);
             var subject = new TextBox { Text = appointment.Subject, Left = 100, Top = 10, Width = 290 };
             var location = new TextBox { Text = appointment.Location, Left = 100, Top = 40, Width = 290 };
             // Mono's picker shows nothing for the standard format "g": its two patterns are spelt out.
             string format = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " + CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
             var start = new DateTimePicker { Value = appointment.Start, Left = 100, Top = 70, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = format };
             var end = new DateTimePicker { Value = appointment.End, Left = 100, Top = 100, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = format };
-            var description = new TextBox { Text = appointment.Description, Left = 100, Top = 130, Width = 290, Height = 100, Multiline = true };
-            var ok = new Button { Text = "OK", Left = 230, Top = 245, DialogResult = DialogResult.OK };
-            var cancel = new Button { Text = "Cancel", Left = 315, Top = 245, DialogResult = DialogResult.Cancel };
-            string[] labels = { "Subject", "Location", "Start", "End", "Description" };
-            for (int i = 0; i < labels.Length; i++) Controls.Add(new Label { Text = labels[i], Left = 10, Top = 13 + 30 * i, Width = 85 });
-            Controls.AddRange(new Control[] { subject, location, start, end, description, ok, cancel });
+            var reminder = new CheckBox { Text = "Reminder", Left = 10, Top = 130, Width = 85, Checked = controller.HasReminder };
+            var before = new ComboBox { Left = 100, Top = 130, Width = 150, DropDownStyle = ComboBoxStyle.DropDownList, Enabled = reminder.Checked };
+            before.Items.AddRange(ReminderTexts);
+            int minutes = (int)controller.ReminderTimeBeforeStart.TotalMinutes;
+            before.SelectedIndex = Math.Max(0, Array.FindLastIndex(ReminderMinutes, m => m <= minutes));
+            reminder.CheckedChanged += (s, e) => before.Enabled = reminder.Checked;
+            var description = new TextBox { Text = appointment.Description, Left = 100, Top = 160, Width = 290, Height = 80, Multiline = true };
+            string[] labels = { "Subject", "Location", "Start", "End", "", "Description" };
+            for (int i = 0; i < labels.Length; i++) if (labels[i] != "") Controls.Add(new Label { Text = labels[i], Left = 10, Top = 13 + 30 * i, Width = 85 });
+            Controls.AddRange(new Control[] { subject, location, start, end, reminder, before, description });
+
+            RecurrenceInfo info = appointment.RecurrenceInfo ?? new RecurrenceInfo(appointment.Start);
+            var type = new ComboBox { Left = 90, Top = 20, Width = 100, DropDownStyle = ComboBoxStyle.DropDownList };
+            type.Items.AddRange(new object[] { "Daily", "Weekly", "Monthly", "Yearly" });
+            type.SelectedIndex = Math.Min((int)info.Type, 3);
+            var every = new NumericUpDown { Left = 245, Top = 20, Width = 50, Minimum = 1, Maximum = 999, Value = Math.Max(1, Math.Min(999, info.Periodicity)) };
+            var unit = new Label { Text = Units[type.SelectedIndex], Left = 300, Top = 23, Width = 75 };
+            type.SelectedIndexChanged += (s, e) => unit.Text = Units[type.SelectedIndex];
+            var noEnd = new RadioButton { Text = "No end date", Left = 10, Top = 50, Width = 150, Checked = info.Range == RecurrenceRange.NoEndDate };
+            var after = new RadioButton { Text = "End after", Left = 10, Top = 75, Width = 85, Checked = info.Range == RecurrenceRange.OccurrenceCount };
+            var count = new NumericUpDown { Left = 100, Top = 75, Width = 60, Minimum = 1, Maximum = 999, Value = info.OccurrenceCount > 0 ? Math.Min(999, info.OccurrenceCount) : 10 };
+            var by = new RadioButton { Text = "End by", Left = 10, Top = 100, Width = 85, Checked = info.Range == RecurrenceRange.EndByDate };
+            var until = new DateTimePicker { Left = 100, Top = 100, Width = 150, Format = DateTimePickerFormat.Short, Value = info.Range == RecurrenceRange.EndByDate ? info.End : appointment.Start };
+            if (series)
+            {
+                var recurrence = new GroupBox { Text = "Recurrence", Left = 10, Top = 250, Width = 380, Height = 135 };
+                recurrence.Controls.AddRange(new Control[] { new Label { Text = "Repeat", Left = 10, Top = 23, Width = 75 }, type,
+                    new Label { Text = "every", Left = 200, Top = 23, Width = 40 }, every, unit, noEnd, after, count,
+                    new Label { Text = "occurrences", Left = 165, Top = 78, Width = 100 }, by, until });
+                Controls.Add(recurrence);
+            }
+
+            var ok = new Button { Text = "OK", Left = 230, Top = series ? 395 : 255, DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", Left = 315, Top = ok.Top, DialogResult = DialogResult.Cancel };
+            Controls.AddRange(new Control[] { ok, cancel });
             AcceptButton = ok;
             CancelButton = cancel;
             ok.Click += (s, e) =>
             {
                 controller.Subject = subject.Text; controller.Location = location.Text; controller.Description = description.Text;
                 controller.Start = start.Value; controller.End = end.Value;
+                controller.HasReminder = reminder.Checked;
+                controller.ReminderTimeBeforeStart = TimeSpan.FromMinutes(ReminderMinutes[before.SelectedIndex]);
+                if (series)
+                {
+                    // The series keeps its id (its changed and deleted occurrences name it), and its days while its kind stays.
+                    var kind = (RecurrenceType)type.SelectedIndex;
+                    bool same = kind == info.Type;
+                    controller.RecurrenceInfo = new RecurrenceInfo(start.Value)
+                    {
+                        Id = info.Id, Type = kind, Periodicity = (int)every.Value,
+                        OccurrenceCount = after.Checked ? (int)count.Value : info.OccurrenceCount, End = by.Checked ? until.Value.Date : info.End,
+                        Range = after.Checked ? RecurrenceRange.OccurrenceCount : by.Checked ? RecurrenceRange.EndByDate : RecurrenceRange.NoEndDate,
+                        WeekDays = same ? info.WeekDays : kind == RecurrenceType.Weekly ? (WeekDays)(1 << (int)start.Value.DayOfWeek) : 0,
+                        WeekOfMonth = same ? info.WeekOfMonth : WeekOfMonth.None,
+                        DayNumber = same ? info.DayNumber : start.Value.Day,
+                        Month = same ? info.Month : start.Value.Month
+                    };
+                }
                 if (controller.IsAppointmentChanged()) controller.ApplyChanges();
             };
         }

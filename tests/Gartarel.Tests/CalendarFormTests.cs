@@ -63,5 +63,64 @@ namespace Gartarel.Tests
             Assert.Contains("Week start", week);
             Assert.Contains("Month start", month);
         }
+
+        [Fact]
+        public void DoubleClickOnAnEmptyTimeCellMakesAnAppointmentThereThatReminds()
+        {
+            DateTime cell = DateTime.MinValue;
+            WithMainWindow(main => Click(main, "viewSelectorItem1"), main =>
+            {
+                for (int i = 0; i < 5; i++) Click(main, "viewNavigatorForwardItem1");
+                ListViewItem ten = List(main).Items.Cast<ListViewItem>().First(i => i.Tag is TimeInterval && ((TimeInterval)i.Tag).Start.Hour == 10);
+                cell = ((TimeInterval)ten.Tag).Start;
+                ten.Selected = true;
+                main.BeginInvoke((Action)(() => typeof(Control).GetMethod("OnDoubleClick", Any).Invoke(List(main), new object[] { EventArgs.Empty })));
+                return true;
+            }, main =>
+            {
+                Form form = Visible("AppointmentForm");
+                if (form == null) return false;
+                DateTimePicker[] times = form.Controls.OfType<DateTimePicker>().ToArray();
+                Assert.Equal(cell, times[0].Value);
+                // Made to start in two minutes, with a reminder five minutes before.
+                form.Controls.OfType<TextBox>().First().Text = "Call back";
+                times[1].Value = DateTime.Now.AddMinutes(32);
+                times[0].Value = DateTime.Now.AddMinutes(2);
+                form.Controls.OfType<CheckBox>().Single().Checked = true;
+                ComboBox before = form.Controls.OfType<ComboBox>().Single();
+                before.SelectedItem = "5 minutes";
+                ((Button)form.AcceptButton).PerformClick();
+                return true;
+            }, main =>
+            {
+                Form reminders = Visible("RemindersForm");
+                return reminders != null && reminders.Controls.OfType<ListBox>().Single().Items.Cast<object>().Any(i => i.ToString().EndsWith("Call back"));
+            });
+            Assert.False(string.IsNullOrEmpty(App.Instance.GetAppointments().Single(a => a.Subject == "Call back").CurrentUserReminder));
+        }
+
+        [Fact]
+        public void NewRecurringAppointmentDailyThreeTimesShowsThreeTimes()
+        {
+            WithMainWindow(main => Click(main, "barButtonItemMonth"), main =>
+            {
+                SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
+                calendar.PreparePopupMenu += (s, e) =>
+                    main.BeginInvoke((Action)(() => e.Menu.Items.First(i => i.Caption == "New Recurring Appointment").OnClick()));
+                typeof(SchedulerControl).GetMethod("ShowMenu", Any).Invoke(calendar, new object[] { new System.Drawing.Point(5, List(main).Height - 5) });
+                return true;
+            }, main =>
+            {
+                Form form = Visible("AppointmentForm");
+                if (form == null) return false;
+                form.Controls.OfType<TextBox>().First().Text = "Stretching";
+                GroupBox recurrence = form.Controls.OfType<GroupBox>().Single();
+                recurrence.Controls.OfType<ComboBox>().Single().SelectedItem = "Daily";
+                recurrence.Controls.OfType<RadioButton>().Single(r => r.Text == "End after").Checked = true;
+                recurrence.Controls.OfType<NumericUpDown>().Last().Value = 3;
+                ((Button)form.AcceptButton).PerformClick();
+                return true;
+            }, main => Shown(main).Count(s => s == "Stretching") == 3);
+        }
     }
 }

@@ -79,7 +79,7 @@ namespace Gartarel.Tests
             return main =>
             {
                 Field<DevExpress.XtraBars.Ribbon.RibbonControl>(main, "ribbon").SelectedPage = Field<DevExpress.XtraBars.Ribbon.RibbonPage>(main, "ribbonPageCalendar");
-                ListViewItem item = List(main).Items.Cast<ListViewItem>().FirstOrDefault(i => ((Appointment)i.Tag).Subject == subject);
+                ListViewItem item = List(main).Items.Cast<ListViewItem>().FirstOrDefault(i => (i.Tag as Appointment)?.Subject == subject);
                 if (item != null) item.Selected = true;
                 return item != null;
             };

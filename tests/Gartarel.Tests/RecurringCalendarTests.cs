@@ -19,7 +19,7 @@ namespace Gartarel.Tests
         {
             object control = CalendarRibbonTests.Field<SchedulerControl>(main, "schedulerControl1");
             var list = (ListView)typeof(SchedulerControl).GetField("List", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
-            return list.Items.Cast<ListViewItem>().Select(i => (Appointment)i.Tag).Where(a => a.Subject == subject).Select(a => a.Start).ToArray();
+            return list.Items.Cast<ListViewItem>().Select(i => i.Tag).OfType<Appointment>().Where(a => a.Subject == subject).Select(a => a.Start).ToArray();
         }
 
         private static void Click(Form main, string item)

@@ -143,6 +143,7 @@ namespace Gartarel.Views
         private void schedulerStorage1_AppointmentsInserted(object sender, PersistentObjectsEventArgs e)
         {
             List<FolderItem> newItems = new List<FolderItem>();
+            Dictionary<FolderApptItem, Reminder> reminders = new Dictionary<FolderApptItem, Reminder>();
             foreach (Appointment appointment in e.Objects)
             {
                 if (GetFolderApptItem(appointment) != null)
@@ -162,10 +163,15 @@ namespace Gartarel.Views
                 FolderApptItem series = GetFolderApptItem(appointment.RecurrencePattern);
                 appt.DesiredFolderIds = series != null ? series.GetFoldersCSV() : appointment.ResourceId != null ? Convert.ToString(appointment.ResourceId) : DefaultApptFolderId();
                 newItems.Add(appt);
+                if (appointment.HasReminder)
+                    reminders.Add(appt, appointment.Reminder);
             }
             if (newItems.Count > 0)
             {
                 App.Instance.AddAppointmentsBulk(newItems).Wait();
+                // The bulk insert stores no reminder: the one the editor gave is the acting user's.
+                foreach (KeyValuePair<FolderApptItem, Reminder> r in reminders)
+                    r.Key.CurrentUserReminder = RemindTime.GetXmlString(true, new RemindTime(-(int)r.Value.TimeBeforeStart.TotalMinutes), r.Key.Start);
                 FillStorage();
             }
         }
