@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraScheduler.Exchange, .iCalendar, .VCalendar and .Outlook: holds only
 // the members this project calls. The iCalendar importer reads the VEVENTs of an .ics file into
-// a storage; the vCalendar exporter writes a storage's appointments as a .vcs file. Outlook is not
+// a storage; the exporters write a storage's appointments as an .ics file (a series with its rule, from the
+// EWSoftware.PDI stand-in's recurrence) or a .vcs file. Outlook is not
 // installed here, so the Outlook helpers fail as they do on a machine without it.
 using System;
 using System.Collections.Generic;
@@ -375,12 +376,16 @@ namespace DevExpress.XtraScheduler.iCalendar
             return (s ?? "").Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n");
         }
 
-        /// <summary>Writes the appointments as VEVENTs (version "1.0": vCalendar, "2.0": iCalendar).</summary>
+        /// <summary>
+        /// Writes the appointments as VEVENTs (version "1.0": vCalendar, "2.0": iCalendar, where a series has its rule
+        /// and its deleted occurrences as EXDATEs); a deleted occurrence is no event of its own.
+        /// </summary>
         public static void Write(Stream stream, IEnumerable<Appointment> appointments, string version)
         {
             var sb = new StringBuilder();
             sb.Append("BEGIN:VCALENDAR\r\nVERSION:").Append(version).Append("\r\nPRODID:-//Gartarel//Scheduler//EN\r\n");
-            foreach (Appointment a in appointments)
+            List<Appointment> all = appointments.ToList();
+            foreach (Appointment a in all.Where(a => a.Type != AppointmentType.DeletedOccurrence))
             {
                 sb.Append("BEGIN:VEVENT\r\n");
                 sb.Append("UID:").Append(a.Id).Append("\r\n");
@@ -397,6 +402,14 @@ namespace DevExpress.XtraScheduler.iCalendar
                 sb.Append("SUMMARY:").Append(Escape(a.Subject)).Append("\r\n");
                 if (!string.IsNullOrEmpty(a.Location)) sb.Append("LOCATION:").Append(Escape(a.Location)).Append("\r\n");
                 if (!string.IsNullOrEmpty(a.Description)) sb.Append("DESCRIPTION:").Append(Escape(a.Description)).Append("\r\n");
+                EWSoftware.PDI.Recurrence rule = a.Type == AppointmentType.Pattern && version != "1.0" ? SchedulerStorageBase.RuleOf(a.RecurrenceInfo, a.Start) : null;
+                if (rule != null)
+                {
+                    sb.Append("RRULE:").Append(rule).Append("\r\n");
+                    foreach (Appointment d in all.Where(d => d.Type == AppointmentType.DeletedOccurrence && SchedulerStorageBase.IsExceptionOf(d, a)))
+                        sb.Append(a.AllDay ? "EXDATE;VALUE=DATE:" + d.Start.ToString("yyyyMMdd", CultureInfo.InvariantCulture)
+                            : "EXDATE:" + d.Start.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture)).Append("\r\n");
+                }
                 sb.Append("END:VEVENT\r\n");
             }
             sb.Append("END:VCALENDAR\r\n");

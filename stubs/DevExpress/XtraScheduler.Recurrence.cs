@@ -63,7 +63,7 @@ namespace DevExpress.XtraScheduler
         }
 
         /// <summary>The recurrence rule of the info from the pattern's start (null for minutely and hourly ones).</summary>
-        private static Recurrence RuleOf(RecurrenceInfo info, DateTime start)
+        internal static Recurrence RuleOf(RecurrenceInfo info, DateTime start)
         {
             if (info == null || info.Type > RecurrenceType.Yearly) return null;
             // Both name daily, weekly, monthly and yearly in that order.

@@ -122,5 +122,44 @@ namespace Gartarel.Tests
                 return true;
             }, main => Shown(main).Count(s => s == "Stretching") == 3);
         }
+
+        [Fact]
+        public void ICalendarExportWritesTheSeriesRuleWithoutItsDeletedOccurrence()
+        {
+            FolderApptItem series = ObjectFactory.CreateFolderApptItem();
+            series.Subject = "Swim";
+            series.Start = DateTime.Today.AddHours(6);
+            series.End = series.Start.AddHours(1);
+            series.AppointmentType = (int)AppointmentType.Pattern;
+            var weekly = new RecurrenceInfo(series.Start) { Type = RecurrenceType.Weekly, WeekDays = (WeekDays)(1 << (int)series.Start.DayOfWeek) };
+            series.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(weekly).ToXml();
+            series.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
+            series.DesiredCatIds = "";
+            App.Instance.AddAppointment(series).Wait();
+            string file = Path.Combine(Path.GetTempPath(), "i54-" + Guid.NewGuid().ToString("N") + ".ics");
+            WithMainWindow(Select("Swim"), main =>
+            {
+                // Delete this occurrence (the form's choice as it opens).
+                main.BeginInvoke((Action)(() => Click(main, "barButtonItemDeleteAppt")));
+                return true;
+            }, main =>
+            {
+                Form form = Visible("DeleteRecurrenceForm");
+                if (form == null) return false;
+                ((Button)form.AcceptButton).PerformClick();
+                return true;
+            }, main =>
+            {
+                if (Visible("DeleteRecurrenceForm") != null) return false;
+                // What the iCalendar export view does with the file the user chose.
+                new DevExpress.XtraScheduler.iCalendar.iCalendarExporter(Field<SchedulerStorage>(main, "schedulerStorage1")).Export(file);
+                return true;
+            });
+            string ics = File.ReadAllText(file);
+            File.Delete(file);
+            Assert.Contains("RRULE:FREQ=WEEKLY;BYDAY=", ics);
+            Assert.Contains("EXDATE:" + series.Start.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'"), ics);
+            Assert.Single(ics.Split(new[] { "SUMMARY:Swim" }, StringSplitOptions.None).Skip(1));
+        }
     }
 }
