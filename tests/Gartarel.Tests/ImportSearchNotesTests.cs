@@ -168,6 +168,7 @@ namespace Gartarel.Tests
             App.ReloadLoginSession();
 
             string[] shown = null;
+            bool clicked = false;
             try
             {
                 // After an earlier import (its reload of the master data) a right-click on an appointment of her own
@@ -177,7 +178,7 @@ namespace Gartarel.Tests
                     SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
                     ListView list = (ListView)typeof(SchedulerControl).GetField("List", Any).GetValue(calendar);
                     typeof(SchedulerControl).GetMethod("ShowMenu", Any).Invoke(calendar, new object[] { list.SelectedItems[0].Bounds.Location + new System.Drawing.Size(5, 5) });
-                    main.BeginInvoke((Action)(() => Field<BarItem>(main, "barButtonItem21").PerformClick()));
+                    main.BeginInvoke((Action)(() => { Field<BarItem>(main, "barButtonItem21").PerformClick(); clicked = true; }));
                     return true;
                 }, main =>
                 {
@@ -193,7 +194,8 @@ namespace Gartarel.Tests
                     return true;
                 }, main =>
                 {
-                    if (Visible("GartarelImportView") != null) return false;
+                    // Once the item's handler has reloaded the calendar after its window.
+                    if (!clicked) return false;
                     shown = Field<SchedulerStorage>(main, "schedulerStorage1").Appointments.Items.Select(a => a.Subject).ToArray();
                     return true;
                 });
