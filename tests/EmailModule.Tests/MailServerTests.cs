@@ -6,7 +6,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
 using DevExpress.XtraWizard;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.BLL.Rules;
@@ -133,6 +135,9 @@ namespace EmailModule.Tests
                     Assert.Contains("mailtest@localhost", Field<LinkLabel>(shown, "lblFrom").Text);
                     Assert.Contains("see the figures", Field<TextBox>(shown, "txtBody").Text);
                     Assert.Equal(new[] { "figures.txt" }, Field<ListView>(shown, "listAttachments").Items.Cast<ListViewItem>().Select(i => i.Text));
+                    // The mail fills the window under its captioned items.
+                    Assert.Equal("Reply", Field<BarButtonItem>(window, "barButtonItemReply").Caption);
+                    Assert.True(shown.Height > window.ClientSize.Height / 2 && shown.Width == window.ClientSize.Width, shown.Size.ToString());
                 }
             }
             Assert.False(DataHandling.getEmailById(received.EmailId).Unread);
@@ -250,6 +255,8 @@ namespace EmailModule.Tests
                 List<string> shown = AnsweringMessageBoxes(() => DrivingDialog<AccountWizard>(list, "New...", wizard =>
                 {
                     FillWizard(wizard, "mailtest");
+                    foreach (BaseWizardPage page in Field<WizardControl>(wizard, "wizardControl1").Pages)
+                        AssertLabelsBesideFields(page);
                     // The inbox and outbox pages test their servers when left; each passes on the
                     // second Next, once its test has succeeded.
                     foreach (string page in new[] { "wizardPage2_PageValidating", "wizardPage2_PageValidating", "wizardPage3_PageValidating", "wizardPage3_PageValidating" })
@@ -266,6 +273,14 @@ namespace EmailModule.Tests
                 Field<ListBox>(list, "listAccounts").SelectedIndex = 0;
                 DrivingDialog<Konto>(list, "Edit...", konto =>
                 {
+                    // The fields, Sync folders, OK and Cancel stand in the window.
+                    foreach (XtraTabPage page in Field<XtraTabControl>(konto, "xtraTabControl1").TabPages)
+                        AssertLabelsBesideFields(page);
+                    Control sync = Field<Control>(konto, "btSyncFolders");
+                    Assert.True(sync.Parent.ClientRectangle.Contains(sync.Bounds));
+                    Assert.True(konto.ClientRectangle.Contains(Field<XtraTabControl>(konto, "xtraTabControl1").Bounds));
+                    foreach (string button in new[] { "simpleButtonOk", "simpleButtonCandel" })
+                        Assert.True(konto.ClientRectangle.Contains(Field<Control>(konto, button).Bounds), button);
                     konto.tbAccountName.Text = "renamed";
                     Field<Button>(konto, "simpleButtonOk").PerformClick();
                 });
@@ -294,6 +309,25 @@ namespace EmailModule.Tests
             MailAccount added = DataHandling.getAccountList().Single();
             Assert.True(added.IsImap);
             Assert.True(DataHandling.getFolderByName("INBOX", added.AccountId).IsIncoming);
+        }
+
+        /// <summary>Every text box, combo box and Change button of the page has a label ending in ':' on its row, to its left.</summary>
+        private static void AssertLabelsBesideFields(Control page)
+        {
+            List<Control> all = Descendants(page).ToList();
+            List<Control> labels = all.Where(c => c is Label && c.Text.EndsWith(":")).ToList();
+            foreach (Control field in all.Where(c => c is TextEdit || (c is SimpleButton && c.Text == "Change...")))
+                Assert.True(labels.Any(l => Math.Abs(l.Top + l.Height / 2 - (field.Top + field.Height / 2)) <= 8 && l.Right <= field.Left),
+                    "no label beside " + field.Name);
+        }
+
+        private static IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in Descendants(c)) yield return d;
+            }
         }
 
         private static void FillWizard(AccountWizard wizard, string password)

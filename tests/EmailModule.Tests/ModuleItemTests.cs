@@ -324,6 +324,12 @@ namespace EmailModule.Tests
             using (Rules.Rules rules = new Rules.Rules())
             {
                 rules.Show();
+                // The list shows the rule's active mark and name, and Close and Cancel stand in the dialog.
+                GridView list = Field<GridView>(rules, "gridViewRules");
+                Assert.Equal(new[] { "Active", "Name" }, list.VisibleColumns.Select(c => c.Caption));
+                Assert.Equal("invoices", list.GetRowCellDisplayText(0, "Name"));
+                foreach (string button in new[] { "btClose", "btCancel" })
+                    Assert.True(rules.ClientRectangle.Contains(Field<Control>(rules, button).Bounds), button);
                 Answer(() =>
                 {
                     Rules.RuleCreator creator = Shown<Rules.RuleCreator>();
