@@ -106,6 +106,9 @@ namespace DevExpress.XtraNavBar
             if ((activeGroup == null || Groups.IndexOf(activeGroup) < 0) && Groups.Count > 0) picked = activeGroup = Groups[0];
             SuspendLayout();
             foreach (Control c in new ArrayList(Controls)) if (c is Button) { Controls.Remove(c); c.Dispose(); }
+            // Only the active group's container shows; a container whose group was removed stays hidden.
+            foreach (Control c in Controls)
+                if (c is NavBarGroupControlContainer && (activeGroup == null || c != activeGroup.ControlContainer)) c.Visible = false;
             int top = 0;
             int headerHeight = 24;
             int visibleGroups = 0;
@@ -131,6 +134,13 @@ namespace DevExpress.XtraNavBar
             }
             ResumeLayout();
             if (picked != null && ActiveGroupChanged != null) ActiveGroupChanged(this, new NavBarGroupEventArgs(picked));
+        }
+
+        /// <summary>The active group's container takes the control's new height.</summary>
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            LayoutChanged();
         }
     }
 }
