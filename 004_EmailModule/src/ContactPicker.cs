@@ -39,6 +39,9 @@ namespace EmailModule
             listContacts = new CheckedListBox();
             listContacts.CheckOnClick = true;
             listContacts.SetBounds(12, 32, 296, 288);
+            // The contacts as they stand now: the module's list was read once, before contacts
+            // made since then.
+            EmailApp.Instance.EmailContacts.Reload();
             foreach (EmailContact contact in EmailApp.Instance.EmailContacts)
                 listContacts.Items.Add(contact);
 
