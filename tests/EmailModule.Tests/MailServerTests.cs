@@ -93,6 +93,8 @@ namespace EmailModule.Tests
             Email found = WaitForMail(store, folderId, subject);
             loader.ShutDown(true);
             Assert.Equal(subject, found.Subject);
+            // The list's Size column shows the mail's size.
+            Assert.True(found.Size > 0);
         }
 
         /// <summary>

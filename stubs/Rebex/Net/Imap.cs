@@ -63,7 +63,7 @@ namespace Rebex.Net
         From = Envelope,
         To = Envelope,
         Date = Envelope,
-        /// <summary>The envelope and the structure (whether there are attachments).</summary>
+        /// <summary>The envelope, the size and the structure (whether there are attachments).</summary>
         ShortHeaders = 32,
         Attachments = ShortHeaders,
         /// <summary>The text and HTML bodies.</summary>
@@ -323,7 +323,7 @@ namespace Rebex.Net
                 IMailFolder folder = Selected;
                 if (uids == null ? folder.Count == 0 : uids.Count == 0) return result;
                 MessageSummaryItems items = MessageSummaryItems.UniqueId;
-                if ((fields & ImapListFields.Size) != 0) items |= MessageSummaryItems.Size;
+                if ((fields & (ImapListFields.Size | ImapListFields.ShortHeaders)) != 0) items |= MessageSummaryItems.Size;
                 if ((fields & ImapListFields.InternalDate) != 0) items |= MessageSummaryItems.InternalDate;
                 if ((fields & ImapListFields.Flags) != 0) items |= MessageSummaryItems.Flags;
                 if ((fields & (ImapListFields.Envelope | ImapListFields.ShortHeaders)) != 0) items |= MessageSummaryItems.Envelope;
