@@ -26,7 +26,8 @@ namespace EmailModule.EmailDB.DAL
 
         /// <summary>
         /// The search as an SQL fragment (" AND (...)", or empty when there is nothing to search)
-        /// with its parameters. The body is searched in the stored preview text.
+        /// with its parameters. The body is searched in the stored preview text. With no field
+        /// ticked (as the views start) the text is looked for in all of them.
         /// </summary>
         public SearchHandling GetSearchHandling()
         {
@@ -34,13 +35,12 @@ namespace EmailModule.EmailDB.DAL
             if (string.IsNullOrEmpty(SearchString))
                 return sh;
 
+            bool all = !(Sender || Receiver || Subject || Body);
             List<string> terms = new List<string>();
-            if (Sender) terms.Add("UPPER(EMAIL.FROMADDRESS) CONTAINING UPPER(@searchtext)");
-            if (Receiver) terms.Add("UPPER(EMAIL.TOADDRESS) CONTAINING UPPER(@searchtext)");
-            if (Subject) terms.Add("UPPER(EMAIL.SUBJECT) CONTAINING UPPER(@searchtext)");
-            if (Body) terms.Add("UPPER(EMAIL.PREVIEW) CONTAINING UPPER(@searchtext)");
-            if (terms.Count == 0)
-                return sh;
+            if (Sender || all) terms.Add("UPPER(EMAIL.FROMADDRESS) CONTAINING UPPER(@searchtext)");
+            if (Receiver || all) terms.Add("UPPER(EMAIL.TOADDRESS) CONTAINING UPPER(@searchtext)");
+            if (Subject || all) terms.Add("UPPER(EMAIL.SUBJECT) CONTAINING UPPER(@searchtext)");
+            if (Body || all) terms.Add("UPPER(EMAIL.PREVIEW) CONTAINING UPPER(@searchtext)");
 
             sh.Sql = " AND (" + string.Join(" OR ", terms.ToArray()) + ")";
             sh.Parameters = new FbParameter[] { new FbParameter("@searchtext", SearchString) };
