@@ -250,6 +250,126 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// After an account is added (the accounts list reloads the view, as after the wizard), the
+        /// list view shows its account's mail in one group container that fills the navigation bar,
+        /// also after the window grows.
+        /// </summary>
+        [Fact]
+        public void ListViewShowsTheMailUnderItsAccountAfterAnAccountIsAdded()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                MailAccount account = NewAccount(store, false);
+                StoreMail(store, account, "inbox", "listed " + Guid.NewGuid().ToString("N"), "x");
+                IpadView view = Field<IpadView>(module, "ipadView");
+                view.LoadData();
+                form.ClientSize = new Size(900, 700);
+                Application.DoEvents();
+                DevExpress.XtraNavBar.NavBarControl bar = Field<DevExpress.XtraNavBar.NavBarControl>(view, "navBarAccounts");
+                Control shown = bar.Controls.OfType<DevExpress.XtraNavBar.NavBarGroupControlContainer>().Single(c => c.Visible);
+                Assert.Same(bar.ActiveGroup.ControlContainer, shown);
+                Assert.Equal(bar.Height - 2 * 24, shown.Height);
+                Assert.Equal(1, ((DevExpress.XtraGrid.GridControl)shown.Controls[0]).MainView.RowCount);
+            }
+        }
+
+        /// <summary>Del after a click on a mail of the list view moves that mail to the trash.</summary>
+        [Fact]
+        public void DelDeletesTheClickedMail()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            Email mail = StoreMail(store, account, "inbox", "deleted " + Guid.NewGuid().ToString("N"), "x");
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Application.DoEvents();
+                GridView view = (GridView)typeof(IpadView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Field<IpadView>(module, "ipadView"));
+                Rectangle row = view.GridControl.GetRowDisplayRectangle(0, false);
+                // A left click as the window system sends it: button down and up over the row.
+                foreach (int message in new[] { 0x201, 0x202 })
+                {
+                    Message m = Message.Create(view.GridControl.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), (IntPtr)(((row.Top + 5) << 16) | (row.Left + 20)));
+                    typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.GridControl, new object[] { m });
+                }
+                Control focused = form.ActiveControl;
+                while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+                    focused = ((ContainerControl)focused).ActiveControl;
+                Assert.Same(view.GridControl, focused);
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(focused, new object[] { new KeyEventArgs(Keys.Delete) });
+            }
+            Assert.Equal(DataHandling.getTrashIdOfAccount(account), DataHandling.getEmailById(mail.EmailId).FolderId);
+        }
+
+        /// <summary>
+        /// The compose window's contact picker lists a contact with an address that was made after
+        /// the module first read its contacts.
+        /// </summary>
+        [Fact]
+        public void ContactPickerListsContactsMadeLater()
+        {
+            LogIn();
+            NewStore();
+            // A default contacts folder, as the first run makes it before alice logs in.
+            BLL.Folder folder = BLL.ObjectFactory.CreateFolder(BLL.FolderTypes.ContactFolder, "Contacts", null);
+            folder.IsDefaultFolder = true;
+            BLL.App.Instance.AddFolder(folder).Wait();
+            BLL.App.Instance.LoadFolderAccessMatrix();
+            Assert.Empty(EmailApp.Instance.EmailContacts);
+            BLL.FolderContactItem contact = BLL.ObjectFactory.CreateFolderContactItem();
+            contact.Firstname = "Carla";
+            contact.Lastname = "Cook";
+            contact.Email1Address = "carla@example.org";
+            BLL.App.Instance.AddContact(contact).Wait();
+            BLL.App.Instance.AddContactToFolder(contact, (BLL.ContactFolder)folder).Wait();
+            using (ContactPicker picker = new ContactPicker(null, false, false))
+                Assert.Contains(Field<CheckedListBox>(picker, "listContacts").Items.Cast<EmailContact>(), c => c.Address == "carla@example.org");
+        }
+
+        /// <summary>
+        /// In the Folder view, a word typed into the search box as it starts (no field ticked) lists
+        /// the mail whose subject holds it, in a row below the search options.
+        /// </summary>
+        [Fact]
+        public void SearchInTheFolderViewListsTheHitBelowItsOptions()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            StoreMail(store, account, "inbox", "quarterly invoice", "x");
+            StoreMail(store, account, "inbox", "team lunch", "x");
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = EmailModuleView.TREE;
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
+                Field<DevExpress.XtraEditors.ButtonEdit>(view, "buttonEditSearch").Text = "invoice";
+                Call(view, "timerSearch_Tick", view, EventArgs.Empty);
+                Application.DoEvents();
+                GridView grid = (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Assert.Equal(1, grid.RowCount);
+                Control options = Field<Control>(view, "popupControlSearchoptions");
+                Assert.True(options.Visible);
+                Assert.True(options.Bottom <= grid.GridControl.Top + grid.GridControl.GetRowDisplayRectangle(0, false).Top);
+            }
+            config.EmailSelectedView = EmailModuleView.IPAD;
+        }
+
+        /// <summary>
         /// The Folder view after a restart: the folder tree's state read back from the settings
         /// (its tree is not saved) serves the tree that loads it, so the view loads its folders
         /// and offers New merged mail.
