@@ -820,9 +820,13 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>Radio buttons for Properties.Items; EditValue is the chosen item's Value.</summary>
+    /// <summary>Radio buttons for Properties.Items; EditValue is the chosen item's Value. The chosen index is kept
+    /// apart from the value, so items that share a value (the designer's null) are still told apart.</summary>
     public class RadioGroup : BaseEdit
     {
+        private int selectedIndex = -1;
+        private int settingIndex = -1;
+
         public event EventHandler SelectedIndexChanged;
 
         public new RepositoryItemRadioGroup Properties { get { return (RepositoryItemRadioGroup)base.Properties; } }
@@ -833,8 +837,23 @@ namespace DevExpress.XtraEditors
 
         public int SelectedIndex
         {
-            get { return Properties.Items.GetItemIndexByValue(EditValue); }
-            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
+            get { return selectedIndex; }
+            set
+            {
+                int index = value >= 0 && value < Properties.Items.Count ? value : -1;
+                if (index == selectedIndex) return;
+                object item = index >= 0 ? Properties.Items[index].Value : null;
+                if (!Equals(EditValue, item))
+                {
+                    settingIndex = index;
+                    try { EditValue = item; }
+                    finally { settingIndex = -1; }
+                    return;
+                }
+                selectedIndex = index;
+                ShowValue();
+                if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
+            }
         }
 
         protected override void ApplyProperties()
@@ -847,7 +866,7 @@ namespace DevExpress.XtraEditors
             {
                 int index = i;
                 RadioButton rb = new RadioButton { Text = Properties.Items[i].Description, AutoSize = true, Enabled = Properties.Items[i].Enabled && !Properties.ReadOnly };
-                rb.CheckedChanged += (s, e) => { if (!IsShowing && rb.Checked) SetValueFromInner(Properties.Items[index].Value); };
+                rb.CheckedChanged += (s, e) => { if (!IsShowing && rb.Checked) SelectedIndex = index; };
                 panel.Controls.Add(rb);
             }
         }
@@ -861,6 +880,8 @@ namespace DevExpress.XtraEditors
 
         protected override void OnEditValueChanged()
         {
+            selectedIndex = settingIndex >= 0 ? settingIndex : Properties.Items.GetItemIndexByValue(EditValue);
+            ShowValue();
             base.OnEditValueChanged();
             if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
         }

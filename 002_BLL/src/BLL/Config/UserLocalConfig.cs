@@ -30,7 +30,7 @@ namespace BLL.Config
     public partial class UserLocalConfig : INotifyPropertyChanged
     {
         public enum ContactViewModes { Cards, Table, Split, CardView, GridView }
-        public enum ContactGroupings { ByFolder, ByCompany, ByCategory }
+        public enum ContactGroupings { None, ByCompany, ByFolder, ByCategory }
         public enum TaskGridViewModes { SingleLineGridView, MultiLineGridView, TimeLineGridView }
         public enum TaskGroupings { None, Instancy, Folder, Categories }
         public enum SchedViewTypes { Day, WorkWeek, Week, Month, Timeline, FourWeeks }
