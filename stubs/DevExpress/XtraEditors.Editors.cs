@@ -309,7 +309,8 @@ namespace DevExpress.XtraEditors
             {
                 if (!eb.Visible || (HasOwnDropDown && eb.Kind == ButtonPredefines.Combo)) continue;
                 EditorButton current = eb;
-                Button b = new Button { Text = eb.DisplayText, Image = eb.Image, Enabled = eb.Enabled, Margin = Padding.Empty, Tag = eb };
+                // (the layout in which Mono draws the glyph of an 18 px high button, as for SimpleButton)
+                Button b = new Button { Text = eb.DisplayText, Image = eb.Image, Enabled = eb.Enabled, Margin = Padding.Empty, Tag = eb, TextImageRelation = TextImageRelation.ImageBeforeText };
                 b.Size = new Size(eb.Width > 0 ? eb.Width : 20, 18);
                 b.Click += (s, e) => PerformClick(current);
                 buttonPanel.Controls.Add(b);

@@ -97,6 +97,9 @@ namespace DevExpress.XtraEditors
             Appearance.Changed += delegate { Appearance.ApplyTo(this); };
             LookAndFeel = new UserLookAndFeel(this);
             UseVisualStyleBackColor = true;
+            // The image stands left of the caption, as DevExpress places it; in this layout Mono also draws a caption
+            // taller than the face less its borders (the 20 px high buttons), which it leaves out when overlaid.
+            TextImageRelation = TextImageRelation.ImageBeforeText;
         }
 
         public new AppearanceObject Appearance { get; private set; }
