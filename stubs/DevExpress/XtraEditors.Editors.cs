@@ -656,6 +656,28 @@ namespace DevExpress.XtraEditors
             return DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out d) ? (object)d : EditValue;
         }
 
+        /// <summary>The typed text is taken as a date when the box is left or Enter is pressed, not on each key (a part
+        /// such as "12/1" would be a date already); text that is no date gives way to the value again.</summary>
+        protected override Control CreateInner()
+        {
+            DateBox box = new DateBox();
+            box.Commit = () => { SetValueFromInner(ParseText(box.Text)); ShowValue(); };
+            box.Leave += (s, e) => box.Commit();
+            return box;
+        }
+
+        /// <summary>The date's text box; Enter takes its text before the form's accept button sees the key.</summary>
+        private class DateBox : TextBox
+        {
+            public Action Commit;
+
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if (keyData == Keys.Enter) Commit();
+                return base.ProcessDialogKey(keyData);
+            }
+        }
+
         protected override Control GetPopupContent()
         {
             if (calendar == null)
@@ -723,6 +745,14 @@ namespace DevExpress.XtraEditors
         {
             NumericUpDown spin = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
             spin.ValueChanged += (s, e) => { if (!IsShowing) SetValueFromInner(spin.Value); };
+            // Mono's spin box does not always take typed text when it is left (a limited range never): it is taken here.
+            spin.Leave += (s, e) =>
+            {
+                decimal typed;
+                if (decimal.TryParse(spin.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out typed))
+                    SetValueFromInner(Math.Max(spin.Minimum, Math.Min(spin.Maximum, typed)));
+                ShowValue();
+            };
             return spin;
         }
 

@@ -470,35 +470,40 @@ namespace BLL
             tempPhoneNumbers[type] = number;
         }
 
-        private string GetTempPhoneNumber(App.PhoneNumerTypes type)
+        /// <summary>
+        /// The number of a kind given before the contact is stored, else the stored number of that kind.
+        /// </summary>
+        private string GetPhoneNumber(App.PhoneNumerTypes type)
         {
             string number;
-            return tempPhoneNumbers.TryGetValue(type, out number) ? number : null;
+            if (tempPhoneNumbers.TryGetValue(type, out number) && !string.IsNullOrEmpty(number))
+                return number;
+            return IsStoreItem ? GetPhoneNumbers().Where(n => n.PhoneNumberType != null && n.PhoneNumberType.OID == (int)type).Select(n => n.Number).FirstOrDefault() : null;
         }
 
-        // The numbers by kind, as the CSV import sets them; they are written with the contact.
+        // The numbers by kind, as the CSV import sets them (written with the contact) and the lists show them.
         [XmlIgnore]
-        public string BusinessPhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Phone, value); } }
+        public string BusinessPhone { get { return GetPhoneNumber(App.PhoneNumerTypes.Business_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Phone, value); } }
         [XmlIgnore]
-        public string BusinessPhone2 { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Phone_2); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Phone_2, value); } }
+        public string BusinessPhone2 { get { return GetPhoneNumber(App.PhoneNumerTypes.Business_Phone_2); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Phone_2, value); } }
         [XmlIgnore]
-        public string BusinessMobilePhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Mobile_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Mobile_Phone, value); } }
+        public string BusinessMobilePhone { get { return GetPhoneNumber(App.PhoneNumerTypes.Business_Mobile_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Mobile_Phone, value); } }
         [XmlIgnore]
-        public string BusinessFax { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Business_Fax); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Fax, value); } }
+        public string BusinessFax { get { return GetPhoneNumber(App.PhoneNumerTypes.Business_Fax); } set { SetPhoneNumber(App.PhoneNumerTypes.Business_Fax, value); } }
         [XmlIgnore]
-        public string HomePhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Phone, value); } }
+        public string HomePhone { get { return GetPhoneNumber(App.PhoneNumerTypes.Home_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Phone, value); } }
         [XmlIgnore]
-        public string HomePhone2 { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Phone_2); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Phone_2, value); } }
+        public string HomePhone2 { get { return GetPhoneNumber(App.PhoneNumerTypes.Home_Phone_2); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Phone_2, value); } }
         [XmlIgnore]
-        public string HomeMobilePhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Mobile_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Mobile_Phone, value); } }
+        public string HomeMobilePhone { get { return GetPhoneNumber(App.PhoneNumerTypes.Home_Mobile_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Mobile_Phone, value); } }
         [XmlIgnore]
-        public string HomeFax { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Home_Fax); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Fax, value); } }
+        public string HomeFax { get { return GetPhoneNumber(App.PhoneNumerTypes.Home_Fax); } set { SetPhoneNumber(App.PhoneNumerTypes.Home_Fax, value); } }
         [XmlIgnore]
-        public string CarPhone { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Car_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Car_Phone, value); } }
+        public string CarPhone { get { return GetPhoneNumber(App.PhoneNumerTypes.Car_Phone); } set { SetPhoneNumber(App.PhoneNumerTypes.Car_Phone, value); } }
         [XmlIgnore]
-        public string Pager { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Pager); } set { SetPhoneNumber(App.PhoneNumerTypes.Pager, value); } }
+        public string Pager { get { return GetPhoneNumber(App.PhoneNumerTypes.Pager); } set { SetPhoneNumber(App.PhoneNumerTypes.Pager, value); } }
         [XmlIgnore]
-        public string Skype { get { return GetTempPhoneNumber(App.PhoneNumerTypes.Skype); } set { SetPhoneNumber(App.PhoneNumerTypes.Skype, value); } }
+        public string Skype { get { return GetPhoneNumber(App.PhoneNumerTypes.Skype); } set { SetPhoneNumber(App.PhoneNumerTypes.Skype, value); } }
 
         /// <summary>
         /// The cards of a vCard file.

@@ -401,11 +401,16 @@ namespace DAL
                     script.Parse();
 
 
+                    // The phone number types (master data the contacts' numbers refer to) are seeded with it.
+                    FbScript numberTypes = new FbScript(BLL.DAL.SQL_RES.INSERT_NUMTYPES);
+                    numberTypes.Parse();
+
                     using (FbConnection c = new FbConnection(conString))
                     {
                         FbBatchExecution fbe = new FbBatchExecution(c);
 
                         fbe.AppendSqlStatements(script);
+                        fbe.AppendSqlStatements(numberTypes);
 
                         // All statements run on one connection. Any failure returns false, but the
                         // database file created above remains on disk.

@@ -10,15 +10,24 @@ using DevExpress.XtraScheduler;
 namespace Gartarel.Views
 {
     /// <summary>
-    /// The contact editor: name, company, job, e-mail, web page, business and home address and
-    /// notes of a contact. A new contact (null) is stored in the chosen contact folder; OK stores,
+    /// The contact editor: name, company, job, e-mail, web page, business and home address, the
+    /// phone numbers the contacts table shows and notes of a contact. A new contact (null) is stored in the chosen contact folder; OK stores,
     /// Cancel drops the edits.
     /// </summary>
     public class ContactView : XtraForm
     {
         private static readonly string[] Fields = { "Firstname", "Lastname", "CompanyName", "JobTitle", "Email1Address", "WebPage",
             "BusinessAddressStreet", "BusinessAddressPostalCode", "BusinessAddressCity", "BusinessAddressCountry",
-            "HomeAddressStreet", "HomeAddressPostalCode", "HomeAddressCity", "HomeAddressCountry" };
+            "HomeAddressStreet", "HomeAddressPostalCode", "HomeAddressCity", "HomeAddressCountry",
+            "BusinessPhone", "BusinessMobilePhone", "HomePhone", "CarPhone" };
+        private static readonly string[] Captions = { "First name", "Last name", "Company", "Job title", "E-mail", "Web page",
+            "Business street", "Business postal code", "Business city", "Business country",
+            "Home street", "Home postal code", "Home city", "Home country",
+            "Business phone", "Mobile phone", "Home phone", "Car phone" };
+        // The phone fields (the last four) and the kinds of number they are stored as.
+        private static readonly App.PhoneNumerTypes[] PhoneTypes = { App.PhoneNumerTypes.Business_Phone,
+            App.PhoneNumerTypes.Business_Mobile_Phone, App.PhoneNumerTypes.Home_Phone, App.PhoneNumerTypes.Car_Phone };
+        private static readonly int FirstPhone = Fields.Length - PhoneTypes.Length;
         private readonly FolderContactItem contact;
         private ComboBoxEdit comboBoxEditFolder = new ComboBoxEdit { Name = "comboBoxEditFolder" };
         private MemoEdit memoEditDescription = new MemoEdit { Name = "memoEditDescription" };
@@ -36,7 +45,7 @@ namespace Gartarel.Views
                 TextEdit edit = new TextEdit { Name = "textEdit" + Fields[i], Bounds = new Rectangle(150, 10 + i * 26, 298, 22) };
                 if (contact != null)
                     edit.Text = (string)typeof(FolderContactItem).GetProperty(Fields[i]).GetValue(contact);
-                Controls.Add(new LabelControl { Text = Fields[i], Bounds = new Rectangle(12, 12 + i * 26, 135, 20) });
+                Controls.Add(new LabelControl { Text = Captions[i], Bounds = new Rectangle(12, 12 + i * 26, 135, 20) });
                 Controls.Add(edit);
             }
             int y = 10 + Fields.Length * 26;
@@ -90,6 +99,37 @@ namespace Gartarel.Views
             return (TextEdit)Controls["textEdit" + field];
         }
 
+        private void SavePhoneNumbers(FolderContactItem item)
+        {
+            for (int i = 0; i < PhoneTypes.Length; i++)
+                SavePhoneNumber(item, PhoneTypes[i], Editor(Fields[FirstPhone + i]).Text.Trim());
+        }
+
+        /// <summary>
+        /// The contact's number of a kind is stored as its PhoneNumber item, as the split view's
+        /// editor stores it: added, changed, or deleted when emptied.
+        /// </summary>
+        private static void SavePhoneNumber(FolderContactItem item, App.PhoneNumerTypes type, string number)
+        {
+            item.SetPhoneNumber(type, null);
+            PhoneNumber stored = item.GetPhoneNumbers().FirstOrDefault(n => n.PhoneNumberType != null && n.PhoneNumberType.OID == (int)type);
+            if (stored == null && number != "")
+            {
+                stored = ObjectFactory.CreatePhoneNumber();
+                stored.ContactId = item.OID;
+                stored.PhoneNumberType = App.Instance.GetPhoneNumberTypeByTypeDef(type);
+                stored.Number = number;
+                App.Instance.AddPhoneNumber(stored).Wait();
+            }
+            else if (stored != null && number == "")
+                App.Instance.DeletePhoneNumber(stored).Wait();
+            else if (stored != null && stored.Number != number)
+            {
+                stored.Number = number;
+                App.Instance.SaveObject(stored).Wait();
+            }
+        }
+
         private void simpleButtonOk_Click(object sender, EventArgs e)
         {
             ContactFolder folder = comboBoxEditFolder.EditValue as ContactFolder;
@@ -107,16 +147,21 @@ namespace Gartarel.Views
             try
             {
                 FolderContactItem item = contact ?? ObjectFactory.CreateFolderContactItem();
-                foreach (string field in Fields)
+                foreach (string field in Fields.Take(FirstPhone))
                     typeof(FolderContactItem).GetProperty(field).SetValue(item, Editor(field).Text);
                 item.Description = memoEditDescription.Text;
+                // The numbers are stored before the contact's change is told, which shows them in the lists.
                 if (contact == null)
                 {
                     App.Instance.AddContact(item).Wait();
+                    SavePhoneNumbers(item);
                     App.Instance.AddContactToFolder(item, folder).Wait();
                 }
                 else
+                {
+                    SavePhoneNumbers(item);
                     App.Instance.SaveObject(item).Wait();
+                }
                 DialogResult = DialogResult.OK;
                 Close();
             }

@@ -9,7 +9,7 @@ using DevExpress.XtraEditors;
 namespace Gartarel.Views
 {
     /// <summary>
-    /// The task editor: subject, start, deadline, progress, done and the description of a task.
+    /// The task editor: subject, start, deadline, progress, priority, done and the description of a task.
     /// A new task (null) is stored in the chosen task folder; OK stores, Cancel drops the edits.
     /// </summary>
     public class TaskView4 : XtraForm
@@ -19,6 +19,7 @@ namespace Gartarel.Views
         private DateEdit dateEditStart = new DateEdit { Name = "dateEditStart" };
         private DateEdit dateEditDeadline = new DateEdit { Name = "dateEditDeadline" };
         private SpinEdit spinEditProgress = new SpinEdit { Name = "spinEditProgress" };
+        private SpinEdit spinEditPriority = new SpinEdit { Name = "spinEditPriority" };
         private CheckEdit checkEditFinished = new CheckEdit { Name = "checkEditFinished", Text = "Done" };
         private ComboBoxEdit comboBoxEditFolder = new ComboBoxEdit { Name = "comboBoxEditFolder" };
         private MemoEdit memoEditDescription = new MemoEdit { Name = "memoEditDescription" };
@@ -29,17 +30,20 @@ namespace Gartarel.Views
         {
             this.task = task;
             Text = task == null ? "New task" : task.Subject;
-            ClientSize = new Size(460, 330);
+            ClientSize = new Size(460, 360);
             StartPosition = FormStartPosition.CenterParent;
             AddRow("Subject", textEditSubject, 0);
             AddRow("Start", dateEditStart, 1);
             AddRow("Deadline", dateEditDeadline, 2);
             AddRow("Progress %", spinEditProgress, 3);
-            AddRow("Folder", comboBoxEditFolder, 4);
-            checkEditFinished.SetBounds(100, 160, 200, 20);
-            memoEditDescription.SetBounds(12, 190, 436, 95);
-            simpleButtonOk.SetBounds(292, 295, 75, 25);
-            simpleButtonCancel.SetBounds(373, 295, 75, 25);
+            AddRow("Priority", spinEditPriority, 4);
+            AddRow("Folder", comboBoxEditFolder, 5);
+            // The priority is a number from 0 to 10, as the tasks list's Priority column edits it.
+            spinEditPriority.Properties.MaxValue = 10;
+            checkEditFinished.SetBounds(100, 190, 200, 20);
+            memoEditDescription.SetBounds(12, 220, 436, 95);
+            simpleButtonOk.SetBounds(292, 325, 75, 25);
+            simpleButtonCancel.SetBounds(373, 325, 75, 25);
             Controls.AddRange(new Control[] { checkEditFinished, memoEditDescription, simpleButtonOk, simpleButtonCancel });
             AcceptButton = simpleButtonOk;
             CancelButton = simpleButtonCancel;
@@ -58,6 +62,7 @@ namespace Gartarel.Views
             dateEditStart.DateTime = task.Start;
             dateEditDeadline.DateTime = task.Deadline;
             spinEditProgress.Value = task.Progress;
+            spinEditPriority.Value = task.Priority;
             checkEditFinished.Checked = task.Finished;
             memoEditDescription.Text = task.Description;
             comboBoxEditFolder.EditValue = task.GetFolders().FirstOrDefault();
@@ -86,6 +91,7 @@ namespace Gartarel.Views
                 item.Start = dateEditStart.DateTime;
                 item.Deadline = dateEditDeadline.DateTime;
                 item.Progress = (int)spinEditProgress.Value;
+                item.Priority = (int)spinEditPriority.Value;
                 item.Finished = checkEditFinished.Checked;
                 item.Description = memoEditDescription.Text;
                 if (task == null)
