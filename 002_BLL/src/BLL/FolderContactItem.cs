@@ -437,6 +437,19 @@ namespace BLL
             return GetFoldersCSV(";");
         }
 
+        /// <summary>
+        /// A stored contact (a pasted one) is put into the folders DesiredFolderIds names.
+        /// </summary>
+        public override void SetDesiredReferences()
+        {
+            foreach (string id in DesiredFolderIds.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                System.Threading.Tasks.Task t = App.Instance.AddContactToFolder(this, (ContactFolder)App.Instance.GetFolderById(new Guid(id)));
+                if (t != null)
+                    t.Wait();
+            }
+        }
+
         public IEnumerable<ContactFolder> GetFolders()
         {
             return App.Instance.GetContactFoldersForContact(this);

@@ -39,6 +39,19 @@ namespace BLL
             return GetFoldersCSV(";");
         }
 
+        /// <summary>
+        /// A stored note (a pasted one) is put into the folders DesiredFolderIds names.
+        /// </summary>
+        public override void SetDesiredReferences()
+        {
+            foreach (string id in DesiredFolderIds.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                System.Threading.Tasks.Task t = App.Instance.AddNoteToFolder(this, (NoteFolder)App.Instance.GetFolderById(new Guid(id)));
+                if (t != null)
+                    t.Wait();
+            }
+        }
+
         public override string GetFoldersCSV(string separator = ";")
         {
             return GetFolderIDsCSV(GetFolders().Cast<Folder>(), separator);
