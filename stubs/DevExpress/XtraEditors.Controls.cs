@@ -53,11 +53,24 @@ namespace DevExpress.XtraEditors.Controls
             SuperTip = superTip;
         }
 
+        private bool visible;
+
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
         public int Width { get; set; }
         public bool Enabled { get; set; }
-        public bool Visible { get; set; }
+
+        /// <summary>A button shown or hidden later (a search box's clear button) shows so in its editor at once.</summary>
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                if (visible == value) return;
+                visible = value;
+                if (Collection != null) Collection.Changed();
+            }
+        }
         public bool IsLeft { get; set; }
         public Image Image { get; set; }
         public KeyShortcut Shortcut { get; set; }
@@ -93,15 +106,23 @@ namespace DevExpress.XtraEditors.Controls
     public class EditorButtonCollection : CollectionBase
     {
         private readonly RepositoryItem owner;
+        private EditorButton defaultButton;
 
         internal EditorButtonCollection(RepositoryItem owner) { this.owner = owner; }
 
         public EditorButton this[int index] { get { return (EditorButton)List[index]; } }
 
-        public int Add(EditorButton button) { return List.Add(button); }
+        /// <summary>The first button a collection gets is its editor's default button.</summary>
+        public int Add(EditorButton button)
+        {
+            if (defaultButton == null && Count == 0) defaultButton = button;
+            return List.Add(button);
+        }
 
+        /// <summary>The designer lists all of an editor's buttons: they take the place of the default button.</summary>
         public void AddRange(EditorButton[] buttons)
         {
+            if (Count == 1 && this[0] == defaultButton) List.RemoveAt(0);
             foreach (EditorButton b in buttons) List.Add(b);
         }
 
@@ -118,7 +139,7 @@ namespace DevExpress.XtraEditors.Controls
         protected override void OnRemoveComplete(int index, object value) { Changed(); }
         protected override void OnClearComplete() { Changed(); }
 
-        private void Changed()
+        internal void Changed()
         {
             if (owner != null) owner.OnPropertiesChanged();
         }

@@ -850,6 +850,9 @@ namespace StandardModules
             }
 
             App.Instance.DeleteNote(item);
+            // The next note takes the deleted one's row, whose handle stays the same: the grid raises no
+            // FocusedRowChanged, so the editor is moved on to the focused row's note here.
+            FocusedNote = gridViewNotes.GetRow(gridViewNotes.FocusedRowHandle) as FolderNoteItem;
         }
         // neuer Eintrag
         private void bbi_new_ItemClick(object sender, ItemClickEventArgs e)
