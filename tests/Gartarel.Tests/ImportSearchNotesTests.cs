@@ -26,7 +26,7 @@ namespace Gartarel.Tests
         private static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <summary>A folder of alice's, opened in her settings as the program opens a folder it creates.</summary>
-        private static T OpenFolder<T>(FolderTypes type, string name) where T : Folder
+        internal static T OpenFolder<T>(FolderTypes type, string name) where T : Folder
         {
             T folder = (T)ObjectFactory.CreateFolder(type, name, App.Instance.GetActingUser());
             App.Instance.AddFolder(folder).Wait();
@@ -36,7 +36,7 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Selects the module's ribbon page, which loads the module, and hands the module on.</summary>
-        private static object Module(Form main, string page)
+        internal static object Module(Form main, string page)
         {
             // The module loader looks in the entry assembly, here the test host: it is handed the program's.
             typeof(MainView).GetField("standardModuleAssembly", Any).SetValue(main, typeof(MainView).Assembly);
