@@ -309,7 +309,8 @@ namespace DevExpress.XtraEditors
             {
                 if (!eb.Visible || (HasOwnDropDown && eb.Kind == ButtonPredefines.Combo)) continue;
                 EditorButton current = eb;
-                Button b = new Button { Text = eb.DisplayText, Image = eb.Image, Enabled = eb.Enabled, Margin = Padding.Empty, Tag = eb };
+                // (the layout in which Mono draws the glyph of an 18 px high button, as for SimpleButton)
+                Button b = new Button { Text = eb.DisplayText, Image = eb.Image, Enabled = eb.Enabled, Margin = Padding.Empty, Tag = eb, TextImageRelation = TextImageRelation.ImageBeforeText };
                 b.Size = new Size(eb.Width > 0 ? eb.Width : 20, 18);
                 b.Click += (s, e) => PerformClick(current);
                 buttonPanel.Controls.Add(b);
@@ -655,6 +656,28 @@ namespace DevExpress.XtraEditors
             return DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out d) ? (object)d : EditValue;
         }
 
+        /// <summary>The typed text is taken as a date when the box is left or Enter is pressed, not on each key (a part
+        /// such as "12/1" would be a date already); text that is no date gives way to the value again.</summary>
+        protected override Control CreateInner()
+        {
+            DateBox box = new DateBox();
+            box.Commit = () => { SetValueFromInner(ParseText(box.Text)); ShowValue(); };
+            box.Leave += (s, e) => box.Commit();
+            return box;
+        }
+
+        /// <summary>The date's text box; Enter takes its text before the form's accept button sees the key.</summary>
+        private class DateBox : TextBox
+        {
+            public Action Commit;
+
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if (keyData == Keys.Enter) Commit();
+                return base.ProcessDialogKey(keyData);
+            }
+        }
+
         protected override Control GetPopupContent()
         {
             if (calendar == null)
@@ -722,6 +745,14 @@ namespace DevExpress.XtraEditors
         {
             NumericUpDown spin = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
             spin.ValueChanged += (s, e) => { if (!IsShowing) SetValueFromInner(spin.Value); };
+            // Mono's spin box does not always take typed text when it is left (a limited range never): it is taken here.
+            spin.Leave += (s, e) =>
+            {
+                decimal typed;
+                if (decimal.TryParse(spin.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out typed))
+                    SetValueFromInner(Math.Max(spin.Minimum, Math.Min(spin.Maximum, typed)));
+                ShowValue();
+            };
             return spin;
         }
 
@@ -820,9 +851,13 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>Radio buttons for Properties.Items; EditValue is the chosen item's Value.</summary>
+    /// <summary>Radio buttons for Properties.Items; EditValue is the chosen item's Value. The chosen index is kept
+    /// apart from the value, so items that share a value (the designer's null) are still told apart.</summary>
     public class RadioGroup : BaseEdit
     {
+        private int selectedIndex = -1;
+        private int settingIndex = -1;
+
         public event EventHandler SelectedIndexChanged;
 
         public new RepositoryItemRadioGroup Properties { get { return (RepositoryItemRadioGroup)base.Properties; } }
@@ -833,8 +868,23 @@ namespace DevExpress.XtraEditors
 
         public int SelectedIndex
         {
-            get { return Properties.Items.GetItemIndexByValue(EditValue); }
-            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
+            get { return selectedIndex; }
+            set
+            {
+                int index = value >= 0 && value < Properties.Items.Count ? value : -1;
+                if (index == selectedIndex) return;
+                object item = index >= 0 ? Properties.Items[index].Value : null;
+                if (!Equals(EditValue, item))
+                {
+                    settingIndex = index;
+                    try { EditValue = item; }
+                    finally { settingIndex = -1; }
+                    return;
+                }
+                selectedIndex = index;
+                ShowValue();
+                if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
+            }
         }
 
         protected override void ApplyProperties()
@@ -847,7 +897,7 @@ namespace DevExpress.XtraEditors
             {
                 int index = i;
                 RadioButton rb = new RadioButton { Text = Properties.Items[i].Description, AutoSize = true, Enabled = Properties.Items[i].Enabled && !Properties.ReadOnly };
-                rb.CheckedChanged += (s, e) => { if (!IsShowing && rb.Checked) SetValueFromInner(Properties.Items[index].Value); };
+                rb.CheckedChanged += (s, e) => { if (!IsShowing && rb.Checked) SelectedIndex = index; };
                 panel.Controls.Add(rb);
             }
         }
@@ -861,6 +911,8 @@ namespace DevExpress.XtraEditors
 
         protected override void OnEditValueChanged()
         {
+            selectedIndex = settingIndex >= 0 ? settingIndex : Properties.Items.GetItemIndexByValue(EditValue);
+            ShowValue();
             base.OnEditValueChanged();
             if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
         }
