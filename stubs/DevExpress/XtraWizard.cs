@@ -16,7 +16,19 @@ namespace DevExpress.XtraWizard
     {
         public BaseWizardPage() { Dock = DockStyle.Fill; Visible = false; }
 
-        public bool AllowNext { get; set; } = true;
+        private bool allowNext = true;
+
+        /// <summary>Whether Next is enabled while this page is shown (set at any time).</summary>
+        public bool AllowNext
+        {
+            get { return allowNext; }
+            set
+            {
+                allowNext = value;
+                WizardControl wizard = Parent == null ? null : Parent.Parent as WizardControl;
+                if (wizard != null && wizard.SelectedPage == this) wizard.UpdateButtons();
+            }
+        }
 
         public event WizardPageValidatingEventHandler PageValidating;
         public event EventHandler PageCommit;
