@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
@@ -122,24 +121,52 @@ namespace Gartarel.Views.Tests
             Assert.Equal("carla@example.org", read[1].Email1Address);
         }
 
+        /// <summary>A click on a cell of the CSV wizard's assignment grid, as the grid hands it on.</summary>
+        private static void ClickCell(DevExpress.XtraGrid.GridControl grid, string column, int row)
+        {
+            Application.DoEvents();
+            int col = grid.Columns[column].Index;
+            typeof(DataGridView).GetMethod("OnCellMouseClick", Any).Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(col, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+        }
+
         [Fact]
-        public void CsvWithHeaderRowImportsContacts()
+        public void CsvWizardImportsContactsWithTheFieldsPickedInItsGrid()
         {
             ContactFolder folder = fx.NewFolder<ContactFolder>(FolderTypes.ContactFolder, "CSV");
-            ResourceManager strings = new ResourceManager("Gartarel.Resources.Strings", typeof(CSVImportView3).Assembly);
             string file = Path.Combine(fx.Dir, "contacts.csv");
-            File.WriteAllText(file, strings.GetString("LASTNAME") + ";" + strings.GetString("FIRSTNAME") + ";" + strings.GetString("HOME_PHONE") + "\r\n"
-                                  + "Meier;Carla;0301234\r\nHuber;Jonas;0405678\r\n");
+            File.WriteAllText(file, "First name,Last name,E-mail,Company,Business phone\r\nCarla,Meier,carla@example.org,Meier AG,0301234\r\n"
+                                  + "Jonas,Huber,jonas@example.org,Huber GmbH,0405678\r\nLena,Vogt,lena@example.org,Vogt KG,0509876\r\n");
             CSVImportView3 view = new CSVImportView3();
             view.Show();
+            Func<Control, IEnumerable<Control>> all = null;
+            all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+            Func<string, Button> button = text => all(view).OfType<Button>().Single(b => b.Text == text);
+            // Next waits for a type and a file, and follows them after Back.
+            Assert.False(button("Next >").Enabled);
             view.GetType().GetField("inputFile", Any).SetValue(view, file);
             Field<ComboBoxEdit>(view, "comboBoxEditType").SelectedIndex = 1;
+            button("Next >").PerformClick();
             Field<CheckEdit>(view, "checkEditFirstLineIsHeader").Checked = true;
+            button("< Back").PerformClick();
+            Assert.True(button("Next >").Enabled);
+            button("Next >").PerformClick();
+            button("Next >").PerformClick();
+
+            // The E-mail and Company columns get the fields picked from the lookup; Business phone is not ticked.
+            var grid = Field<DevExpress.XtraGrid.GridControl>(view, "gridControlFields");
+            foreach (var pick in new[] { Tuple.Create(2, "Email address 1"), Tuple.Create(3, "Company name") })
+            {
+                ClickCell(grid, "gridColumnAssignedField", pick.Item1);
+                LookUpEdit lookup = grid.Controls.OfType<LookUpEdit>().Last();
+                lookup.ItemIndex = ((List<GartarelField>)lookup.Properties.DataSource).FindIndex(f => f.FieldDisplayName == pick.Item2);
+            }
+            ClickCell(grid, "gridColumnImport", 4);
+            button("Next >").PerformClick();
             LookUpEdit target = Field<LookUpEdit>(view, "lookUpEditTargetFolder");
             target.EditValue = ((List<Folder>)target.Properties.DataSource).Single(f => f.OID == folder.OID);
             AnsweringMessageBoxes(() =>
             {
-                Call(view, "wizardControl1_FinishClick", view, new System.ComponentModel.CancelEventArgs());
+                button("Finish").PerformClick();
                 // The form closes itself when the import is done.
                 for (int i = 0; i < 600 && !view.IsDisposed; i++)
                 {
@@ -149,9 +176,10 @@ namespace Gartarel.Views.Tests
             });
             Assert.True(view.IsDisposed);
             List<FolderContactItem> read = ContactsIn(folder);
-            Assert.Equal(new[] { "Huber", "Meier" }, read.Select(c => c.Lastname));
-            Assert.Equal("Carla", read[1].Firstname);
-            Assert.Contains(read[1].GetPhoneNumbers(), p => p.Number == "0301234");
+            Assert.Equal(new[] { "Huber", "Meier", "Vogt" }, read.Select(c => c.Lastname));
+            Assert.Equal(new[] { "jonas@example.org", "carla@example.org", "lena@example.org" }, read.Select(c => c.Email1Address));
+            Assert.Equal(new[] { "Huber GmbH", "Meier AG", "Vogt KG" }, read.Select(c => c.CompanyName));
+            Assert.Empty(read.SelectMany(c => c.GetPhoneNumbers()));
         }
 
         [Fact]
