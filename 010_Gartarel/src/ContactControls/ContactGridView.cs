@@ -53,7 +53,7 @@ namespace ContactControls
             this.LoadLayout(pathToUserSettingsDir);
             // A saved card-view mode only takes effect if the grid view still holds focus after
             // the layout has loaded.
-            if (userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.CardView && 
+            if (userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.Cards && 
                 this.gridControlContacts.FocusedView == this.gridViewContacts)
             {
                     this.gridControlContacts.MainView = cardViewContacts;
@@ -929,14 +929,14 @@ namespace ContactControls
             }
             else if (e.PropertyName == "ContactViewMode")
             {
-                if (this.userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.CardView)
+                if (this.userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.Cards)
                 {
                     // Group and expand state is saved before the card view takes over, and
                     // restored below when the grid comes back.
                     this.gridViewContactGroupsHelper.SaveViewInfo();
                     this.gridControlContacts.MainView = cardViewContacts;
                 }
-                else if (this.userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.GridView)
+                else if (this.userLocalConfig.ContactViewMode == UserLocalConfig.ContactViewModes.Table)
                 {
                     this.gridControlContacts.MainView = this.gridViewContacts;
                     this.gridViewContactGroupsHelper.LoadViewInfo();
