@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BLL;
 using BLL.Config;
@@ -60,6 +61,35 @@ namespace Gartarel.Modules.Tests
             Click(page, "Table");
             Assert.IsType<GridView>(cards.MainView);
             System.Threading.Tasks.Task[] deleting = { App.Instance.DeleteTask(task), App.Instance.DeleteContact(contact) };
+            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+        }
+
+        [Fact]
+        public void AClickOnATaskColumnHeaderSortsTheTasksAndAGroupingSetInCodeShowsAtOnce()
+        {
+            FolderTaskItem[] added = { NewTask("Write report", ""), NewTask("Call Carla", ""), NewTask("Order paper", "") };
+            RibbonPage page;
+            IRibbonPage tasks = Load("ModuleTasks", out page);
+            GridControl grid = Field<GridControl>(tasks, "gridControlTasks");
+            GridView view = Field<GridView>(tasks, "gridViewTasks");
+            MethodInfo headerClick = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", Any);
+            int subject = grid.Columns["gridColumnTSubject"].Index;
+            var click = new DataGridViewCellMouseEventArgs(subject, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            headerClick.Invoke(grid, new object[] { click });
+            Assert.Equal(new object[] { added[1], added[2], added[0] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow).Where(r => added.Contains(r)));
+            headerClick.Invoke(grid, new object[] { click });
+            Assert.Equal(new object[] { added[0], added[2], added[1] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow).Where(r => added.Contains(r)));
+
+            // Grouping the contacts by company (as its radio item does) puts them in the companies' order at once.
+            FolderContactItem abel = NewContact("Abel", "Zeta AG"), zorn = NewContact("Zorn", "Alpha AG");
+            IRibbonPage contacts = Load("ModuleContacts", out page);
+            GridView table = Field<GridView>(Field<object>(contacts, "currentView"), "gridViewContacts");
+            UserLocalConfig config = App.Instance.GetUserLocalConfig();
+            UserLocalConfig.ContactGroupings grouping = config.ContactGrouping;
+            config.ContactGrouping = UserLocalConfig.ContactGroupings.ByCompany;
+            Assert.Equal(new object[] { zorn, abel }, Enumerable.Range(0, table.RowCount).Select(table.GetRow).Where(r => r == abel || r == zorn));
+            config.ContactGrouping = grouping;
+            var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteContact(abel), App.Instance.DeleteContact(zorn) }).ToList();
             Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
         }
     }
