@@ -1,0 +1,96 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BLL;
+using BLL.Config;
+using BLL.ModuleBase;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Card;
+using DevExpress.XtraGrid.Views.Grid;
+using Xunit;
+
+namespace Gartarel.Modules.Tests
+{
+    public partial class ModuleTests
+    {
+        private FolderTaskItem NewTask(string subject, string description)
+        {
+            FolderTaskItem task = ObjectFactory.CreateFolderTaskItem();
+            task.Subject = subject;
+            task.Description = description;
+            task.DesiredFolderIds = fx.Tasks.OidString;
+            App.Instance.AddTask(task).Wait();
+            return task;
+        }
+
+        private FolderContactItem NewContact(string lastname, string company)
+        {
+            FolderContactItem contact = ObjectFactory.CreateFolderContactItem();
+            contact.Lastname = lastname;
+            contact.CompanyName = company;
+            App.Instance.AddContact(contact).Wait();
+            App.Instance.AddContactToFolder(contact, fx.Contacts).Wait();
+            return contact;
+        }
+
+        private static int RowOf(GridView view, object row)
+        {
+            return Enumerable.Range(0, view.RowCount).Single(h => view.GetRow(h) == row);
+        }
+
+        [Fact]
+        public void MultipleLinesShowsTheTasksDescriptionsAndCardsShowsTheContactsAsCards()
+        {
+            FolderTaskItem task = NewTask("Order paper", "Two boxes\r\nfrom the shop\r\nbefore Friday");
+            FolderContactItem contact = NewContact("Berg", "Berg AG");
+            RibbonPage page;
+            IRibbonPage tasks = Load("ModuleTasks", out page);
+            GridControl grid = Field<GridControl>(tasks, "gridControlTasks");
+            GridView view = Field<GridView>(tasks, "gridViewTasks");
+            int height = grid.Rows[RowOf(view, task)].Height;
+            Click(page, "Multiple Lines");
+            // The task's row grows by its description's three lines.
+            Assert.True(grid.Rows[RowOf(view, task)].Height >= height + 3 * grid.Font.Height);
+            Click(page, "Single Line");
+
+            IRibbonPage contacts = Load("ModuleContacts", out page);
+            Click(page, "Cards");
+            GridControl cards = Field<GridControl>(Field<object>(contacts, "currentView"), "gridControlContacts");
+            Assert.IsType<CardView>(cards.MainView);
+            Click(page, "Table");
+            Assert.IsType<GridView>(cards.MainView);
+            System.Threading.Tasks.Task[] deleting = { App.Instance.DeleteTask(task), App.Instance.DeleteContact(contact) };
+            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+        }
+
+        [Fact]
+        public void AClickOnATaskColumnHeaderSortsTheTasksAndAGroupingSetInCodeShowsAtOnce()
+        {
+            FolderTaskItem[] added = { NewTask("Write report", ""), NewTask("Call Carla", ""), NewTask("Order paper", "") };
+            RibbonPage page;
+            IRibbonPage tasks = Load("ModuleTasks", out page);
+            GridControl grid = Field<GridControl>(tasks, "gridControlTasks");
+            GridView view = Field<GridView>(tasks, "gridViewTasks");
+            MethodInfo headerClick = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", Any);
+            int subject = grid.Columns["gridColumnTSubject"].Index;
+            var click = new DataGridViewCellMouseEventArgs(subject, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            headerClick.Invoke(grid, new object[] { click });
+            Assert.Equal(new object[] { added[1], added[2], added[0] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow).Where(r => added.Contains(r)));
+            headerClick.Invoke(grid, new object[] { click });
+            Assert.Equal(new object[] { added[0], added[2], added[1] }, Enumerable.Range(0, view.RowCount).Select(view.GetRow).Where(r => added.Contains(r)));
+
+            // Grouping the contacts by company (as its radio item does) puts them in the companies' order at once.
+            FolderContactItem abel = NewContact("Abel", "Zeta AG"), zorn = NewContact("Zorn", "Alpha AG");
+            IRibbonPage contacts = Load("ModuleContacts", out page);
+            GridView table = Field<GridView>(Field<object>(contacts, "currentView"), "gridViewContacts");
+            UserLocalConfig config = App.Instance.GetUserLocalConfig();
+            UserLocalConfig.ContactGroupings grouping = config.ContactGrouping;
+            config.ContactGrouping = UserLocalConfig.ContactGroupings.ByCompany;
+            Assert.Equal(new object[] { zorn, abel }, Enumerable.Range(0, table.RowCount).Select(table.GetRow).Where(r => r == abel || r == zorn));
+            config.ContactGrouping = grouping;
+            var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteContact(abel), App.Instance.DeleteContact(zorn) }).ToList();
+            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+        }
+    }
+}
