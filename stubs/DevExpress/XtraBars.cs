@@ -154,23 +154,48 @@ namespace DevExpress.XtraBars
         internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
         {
             PopupMenu menu = DropDownControl as PopupMenu;
-            if (menu == null || inMenu) return base.CreateToolStripItem(link, inMenu);
-            ToolStripSplitButton split = new ToolStripSplitButton();
-            Bind(split, link, false);
-            split.ButtonClick += (s, e) => PerformClick(link);
-            split.DropDownOpening += (s, e) =>
+            if (menu == null) return base.CreateToolStripItem(link, inMenu);
+            // In a menu the item opens its sub-menu and is clicked as a whole.
+            ToolStripDropDownItem drop = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new SplitButton();
+            Bind(drop, link, inMenu);
+            drop.DropDownOpening += (s, e) =>
             {
-                split.DropDownItems.Clear();
-                menu.AddTo(split.DropDownItems);
+                drop.DropDownItems.Clear();
+                menu.AddTo(drop.DropDownItems);
             };
+            drop.DropDownItems.Add(new ToolStripMenuItem());
+            if (inMenu)
+            {
+                drop.Click += (s, e) => PerformClick(link);
+                return drop;
+            }
+            ToolStripSplitButton split = (ToolStripSplitButton)drop;
+            split.ButtonClick += (s, e) => PerformClick(link);
             // The button's hint (shown a moment after the pointer came) would lie over its open drop-down
             // and take the click meant for the items there: no hint while it is open.
             string hint = null;
             split.AutoToolTip = false;
             split.DropDownOpened += (s, e) => { hint = split.ToolTipText; split.ToolTipText = null; };
             split.DropDownClosed += (s, e) => split.ToolTipText = hint;
-            split.DropDownItems.Add(new ToolStripMenuItem());
             return split;
+        }
+
+        /// <summary>
+        /// Mono keeps the arrow part's bounds (DropDownButtonBounds) on a tool strip's first row, so a
+        /// press on the arrow of an item on a later row of a Flow layout falls in neither part: it
+        /// opens (or closes) the drop-down here.
+        /// </summary>
+        private class SplitButton : ToolStripSplitButton
+        {
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                if (Bounds.Contains(e.Location) && !ButtonBounds.Contains(e.Location) && !DropDownButtonBounds.Contains(e.Location))
+                {
+                    if (DropDown.Visible) HideDropDown(); else ShowDropDown();
+                    return;
+                }
+                base.OnMouseDown(e);
+            }
         }
 
         protected override void UpdateToolStripItem(ToolStripItem item)
@@ -604,20 +629,24 @@ namespace DevExpress.XtraBars
         public void AddItem(BarItem item) { ItemLinks.Add(item); }
         public void AddItems(BarItem[] items) { foreach (BarItem i in items) ItemLinks.Add(i); }
 
-        internal void AddTo(ToolStripItemCollection target) { ItemLinks.AddTo(target, true); }
+        /// <summary>Adds the menu's items as it opens: BeforePopup first (false: it cancelled), Popup after.</summary>
+        internal bool AddTo(ToolStripItemCollection target)
+        {
+            CancelEventArgs e = new CancelEventArgs();
+            if (BeforePopup != null) BeforePopup(this, e);
+            if (e.Cancel) return false;
+            ItemLinks.AddTo(target, true);
+            if (Popup != null) Popup(this, EventArgs.Empty);
+            return true;
+        }
 
         /// <summary>Shows the menu at a screen point.</summary>
         public void ShowPopup(Point screenPoint)
         {
-            CancelEventArgs e = new CancelEventArgs();
-            if (BeforePopup != null) BeforePopup(this, e);
-            if (e.Cancel) return;
             HidePopup();
             strip = new ContextMenuStrip();
             if (ShowCaption && !string.IsNullOrEmpty(MenuCaption)) strip.Items.Add(new ToolStripLabel(MenuCaption));
-            AddTo(strip.Items);
-            if (Popup != null) Popup(this, EventArgs.Empty);
-            strip.Show(screenPoint);
+            if (AddTo(strip.Items)) strip.Show(screenPoint);
         }
 
         public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }

@@ -339,6 +339,65 @@ namespace EmailModule.Tests
             Assert.Equal(targetId.ToString(), saved.Actions.Single().Value);
         }
 
+        /// <summary>
+        /// A press on the arrow of "Select view", which a narrow window puts on the ribbon's second
+        /// row, opens its menu with the current view checked; Folder view there switches to it.
+        /// </summary>
+        [Fact]
+        public void SelectViewOpensOnItsArrowWithTheCurrentViewChecked()
+        {
+            LogIn();
+            NewAccount(NewStore(), false);
+            using (Form form = new Form { ClientSize = new Size(700, 500) })
+            using (ModuleEmail module = LoadModule())
+            {
+                DevExpress.XtraBars.Ribbon.RibbonControl ribbon = Field<DevExpress.XtraBars.Ribbon.RibbonPage>(module, "ribbonPage").Ribbon;
+                form.Controls.Add(ribbon);
+                form.Show();
+                Application.DoEvents();
+                ToolStrip strip = (ToolStrip)((TabControl)ribbon.Controls[0]).SelectedTab.Controls[0];
+                ToolStripSplitButton selectView = strip.Items.OfType<ToolStripSplitButton>().Single(i => i.Text == Field<BarButtonItem>(module, "bbi_viewMode").Caption);
+                Assert.True(selectView.Bounds.Top >= strip.Items[0].Bounds.Bottom);
+                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, selectView.Bounds.Right - 4, selectView.Bounds.Top + selectView.Height / 2, 0);
+                foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                    typeof(ToolStrip).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { press });
+                Assert.True(selectView.DropDown.Visible);
+                Assert.True(Field<BarCheckItem>(module, "bci_viewList").Checked);
+                try
+                {
+                    selectView.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == Field<BarCheckItem>(module, "bci_viewTree").Caption).PerformClick();
+                    Assert.NotNull(Field<EmailDB.Views.TreeView>(module, "treeView"));
+                }
+                finally
+                {
+                    BLL.App.Instance.GetUserLocalConfig().EmailSelectedView = EmailModuleView.IPAD;
+                }
+            }
+        }
+
+        /// <summary>Move in the list view's context menu offers the folders and moves the mail into the one chosen.</summary>
+        [Fact]
+        public void MoveInTheMailsContextMenuMovesIt()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            string subject = "moved " + Guid.NewGuid().ToString("N");
+            StoreMail(store, NewAccount(store, false), "inbox", subject, "x");
+            int archive = store.GetIdOfStaticFolder("archive");
+            using (ModuleEmail module = LoadModule())
+            {
+                IpadView view = Field<IpadView>(module, "ipadView");
+                GridView grid = (GridView)typeof(IpadView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(view);
+                Call(view, "grv_RowClick", grid, new RowClickEventArgs(new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0), 0));
+                ContextMenuStrip menu = Field<ContextMenuStrip>(Field<PopupMenu>(view, "popupMenuEmail"), "strip");
+                ToolStripMenuItem move = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == Field<BarButtonItem>(view, "bbi_moveMails").Caption);
+                move.ShowDropDown();
+                move.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == DataHandling.getFolderById(archive).DisplayName).PerformClick();
+                menu.Close();
+            }
+            Assert.NotNull(FindMail(store, archive, subject));
+        }
+
         /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
         private static void Start()
         {
