@@ -562,10 +562,11 @@ namespace DevExpress.XtraTreeList
 
         public void DeleteNode(TreeListNode node) { if (node != null) node.Remove(); }
 
-        /// <summary>Builds the nodes anew from the data source, keeping the focused record.</summary>
+        /// <summary>Builds the nodes anew from the data source, keeping the focused record and the expanded ones.</summary>
         public void RefreshDataSource()
         {
             object focusedRecord = FocusedNode == null ? null : FocusedNode.Record;
+            var expanded = new HashSet<object>(AllNodes().Where(n => n.IsExpanded && n.Record != null).Select(RecordKey));
             BeginUpdate();
             try
             {
@@ -584,8 +585,13 @@ namespace DevExpress.XtraTreeList
                 }
             }
             finally { EndUpdate(); }
+            // Parents come first, so a virtual node's children are loaded before they are visited.
+            foreach (TreeListNode n in AllNodes().Where(n => n.Record != null && expanded.Contains(RecordKey(n)))) n.Expand();
             if (focusedRecord != null) FocusedNode = AllNodes().FirstOrDefault(n => Equals(n.Record, focusedRecord));
         }
+
+        /// <summary>A record's key value (the record itself where it has none).</summary>
+        private object RecordKey(TreeListNode node) { return ValueOf(node.Record, KeyFieldName) ?? node.Record; }
 
         private void Build(List<object> records)
         {

@@ -375,6 +375,33 @@ namespace EmailModule.Tests
             }
         }
 
+        /// <summary>In the Folder view a mail marked as read leaves the folder tree's nodes expanded.</summary>
+        [Fact]
+        public void FolderTreeKeepsItsExpandedNodesWhenAMailIsRead()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            Email mail = StoreMail(store, NewAccount(store, false), "inbox", "read", "x");
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Field<BarCheckItem>(module, "bci_viewTree").PerformClick();
+                try
+                {
+                    DevExpress.XtraTreeList.TreeList tree = Field<DevExpress.XtraTreeList.TreeList>(Field<EmailDB.Views.TreeView>(module, "treeView"), "treeListFolders");
+                    module.MarkAsRead(mail.EmailId);
+                    Assert.All(tree.Nodes.Where(n => n.HasChildren), n => Assert.True(n.Expanded, n.Text));
+                }
+                finally
+                {
+                    Field<BarCheckItem>(module, "bci_viewList").PerformClick();
+                }
+            }
+        }
+
         /// <summary>Move in the list view's context menu offers the folders and moves the mail into the one chosen.</summary>
         [Fact]
         public void MoveInTheMailsContextMenuMovesIt()
