@@ -402,6 +402,33 @@ namespace EmailModule.Tests
             }
         }
 
+        /// <summary>Print as text of the list view previews the pages of the focused mail (here without a printer).</summary>
+        [Fact]
+        public void PrintAsTextPreviewShowsTheMail()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            StoreMail(store, NewAccount(store, false), "inbox", "printed", "the printed words");
+            int dark = 0;
+            using (ModuleEmail module = LoadModule())
+                Answer(() =>
+                {
+                    Form preview = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                    if (preview == null) return false;
+                    Control pages = (Control)preview.Controls.OfType<DevExpress.XtraPrinting.Control.PrintControl>().FirstOrDefault() ?? preview;
+                    using (Bitmap shot = new Bitmap(pages.Width, pages.Height))
+                    {
+                        pages.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                        for (int x = 0; x < shot.Width; x++)
+                            for (int y = 0; y < shot.Height; y++)
+                                if (shot.GetPixel(x, y).GetBrightness() < 0.3) dark++;
+                    }
+                    preview.Close();
+                    return true;
+                }, Field<BarButtonItem>(Field<IpadView>(module, "ipadView"), "bbi_printAsText").PerformClick);
+            Assert.True(dark > 50, "dark pixels in the preview: " + dark);
+        }
+
         /// <summary>Move in the list view's context menu offers the folders and moves the mail into the one chosen.</summary>
         [Fact]
         public void MoveInTheMailsContextMenuMovesIt()
