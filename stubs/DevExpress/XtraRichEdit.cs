@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraRichEdit (+ .API.Native, .UI, .Design, .Services, .Export, .Import):
 // holds only the members this project calls. A RichEditControl is a RichTextBox; its Document
 // reads and changes the text by character positions, and keeps the HTML it was given (plain text
-// is written as HTML once it has been edited).
+// is written as HTML once it has been edited). An inserted picture stands in the text as one mark
+// character (the box draws no pictures) and is written as an image into the HTML.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -121,6 +122,14 @@ namespace DevExpress.XtraRichEdit
             if (args.Menu != null) args.Menu.ShowPopup(this, e.Location);
         }
 
+        /// <summary>Inserts a picture chosen in a file dialog at the caret.</summary>
+        internal void InsertPicture()
+        {
+            using (var dialog = new OpenFileDialog { Filter = "Pictures|*.png;*.jpg;*.jpeg;*.gif;*.bmp" })
+                if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
+                    using (Image file = Image.FromFile(dialog.FileName)) Document.InsertImage(new Bitmap(file));
+        }
+
         public void LoadDocument(string fileName, DocumentFormat format)
         {
             using (Stream s = File.OpenRead(fileName)) LoadDocument(s, format);
@@ -228,6 +237,7 @@ namespace DevExpress.XtraRichEdit.API.Native
     public class Document
     {
         private readonly RichTextBox box;
+        private readonly Dictionary<char, Image> images = new Dictionary<char, Image>();
         private string html;
         private string textOfHtml;
 
@@ -270,7 +280,7 @@ namespace DevExpress.XtraRichEdit.API.Native
         /// <summary>The HTML the document was loaded from while its text is unchanged; else its text written as HTML.</summary>
         public string HtmlText
         {
-            get { return html != null && textOfHtml == box.Text ? html : TextToHtml(box.Text); }
+            get { return GetHtmlText(Range, null); }
             set
             {
                 box.Text = HtmlToText(value ?? "");
@@ -288,9 +298,32 @@ namespace DevExpress.XtraRichEdit.API.Native
             return box.Text.Substring(start, Math.Max(0, Math.Min(range.Length, box.TextLength - start)));
         }
 
+        /// <summary>The range as HTML, its pictures under the provider's URIs (without one, inline as data).</summary>
         public string GetHtmlText(DocumentRange range, Services.IUriProvider provider)
         {
-            return range.Start.ToInt() == 0 && range.End.ToInt() >= box.TextLength ? HtmlText : TextToHtml(GetText(range));
+            string text = GetText(range);
+            if (html != null && text == textOfHtml) return html;
+            string body = TextToHtml(text);
+            foreach (KeyValuePair<char, Image> picture in images)
+                body = body.Replace(WebUtility.HtmlEncode(picture.Key.ToString()), "<img src=\"" + (provider != null ? provider.CreateImageUri("", picture.Value, "") : DataUri(picture.Value)) + "\">");
+            return body;
+        }
+
+        private static string DataUri(Image image)
+        {
+            using (var png = new MemoryStream())
+            {
+                image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                return "data:image/png;base64," + Convert.ToBase64String(png.ToArray());
+            }
+        }
+
+        /// <summary>Puts the picture's mark (a character of the private use area) in place of the selection.</summary>
+        internal void InsertImage(Image image)
+        {
+            char mark = (char)(0xE000 + images.Count);
+            images.Add(mark, image);
+            box.SelectedText = mark.ToString();
         }
 
         public DocumentRange InsertText(DocumentPosition pos, string text)
@@ -411,7 +444,22 @@ namespace DevExpress.XtraRichEdit.UI
         public RichEditControl RichEditControl { get; set; }
         public List<DevExpress.XtraBars.BarItem> BarItems { get; private set; }
         public void BeginInit() { }
-        public void EndInit() { }
+
+        /// <summary>Joins the items to the editor joined at the time of a click (none: they do nothing).</summary>
+        public void EndInit()
+        {
+            foreach (DevExpress.XtraBars.BarItem item in BarItems) item.ItemClick += (s, e) => Run(item);
+        }
+
+        private void Run(DevExpress.XtraBars.BarItem item)
+        {
+            RichEditControl editor = RichEditControl;
+            if (editor == null) return;
+            if (item is CutItem) editor.Cut();
+            else if (item is CopyItem) editor.Copy();
+            else if (item is PasteItem) editor.Paste();
+            else if (item is InsertPictureItem) editor.InsertPicture();
+        }
     }
 
     public class ClipboardRibbonPageGroup : DevExpress.XtraBars.Ribbon.RibbonPageGroup { }

@@ -1,9 +1,13 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraRichEdit;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.DAL;
 using Xunit;
@@ -72,17 +76,61 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// In a new HTML mail, Paste pastes the clipboard's text and Insert picture the file chosen
+        /// in its dialog; the picture goes out with the mail as an image its HTML shows.
+        /// </summary>
+        [Fact]
+        public void PictureInsertedInANewHtmlMailArrivesAndPastePastes()
+        {
+            LogIn();
+            MailAccount account = NewAccount(NewStore(), false);
+            account.UseHtml = true;
+            string subject = "picture " + Guid.NewGuid().ToString("N");
+            string picture = Path.Combine(Path.GetTempPath(), "picture-" + Guid.NewGuid().ToString("N") + ".png");
+            using (Bitmap image = new Bitmap(8, 8)) image.Save(picture, ImageFormat.Png);
+
+            string arrived = Sent(new MailDetail(account, false), subject, md =>
+            {
+                Field<EmailAddressEdit3000>(md, "emailAddressEditTo").SetText(account.MailAddress);
+                Field<TextEdit>(md, "textEditSubject").Text = subject;
+                // The user goes into the text (a header field holds the items back from it).
+                RichEditControl text = Field<RichEditControl>(md, "richEditControl1");
+                text.Focus();
+                Clipboard.SetText("pasted words");
+                Field<BarItem>(md, "pasteItem1").PerformClick();
+                Assert.Equal("pasted words", text.Text);
+                ModuleItemTests.Answer(() =>
+                {
+                    // The form of the dialog (Mono's CommonDialog.DialogForm) knows its dialog.
+                    OpenFileDialog dialog = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "DialogForm")
+                        .Select(f => Field<CommonDialog>(f, "owner")).OfType<OpenFileDialog>().FirstOrDefault();
+                    if (dialog == null) return false;
+                    ModuleItemTests.DialogPart<ComboBox>(dialog, "fileNameComboBox").Text = picture;
+                    ModuleItemTests.DialogPart<Button>(dialog, "openSaveButton").PerformClick();
+                    return true;
+                }, Field<BarItem>(md, "insertPictureItem1").PerformClick);
+            });
+            Assert.Contains("Content-Type: image/png", arrived);
+            Assert.Contains("<img src='cid:", arrived);
+        }
+
+        /// <summary>
         /// Opens the original in the compose window for the action, lets fill complete the mail,
         /// sends it and returns it as it arrived in the mailbox under the subject.
         /// </summary>
         private static string Sent(MailAccount account, Email original, MailDetail.Actions action, string subject, Action<MailDetail> fill)
+        {
+            return Sent(new MailDetail(account, original, DataHandling.getFolderById(original.FolderId), action), subject, fill);
+        }
+
+        private static string Sent(MailDetail window, string subject, Action<MailDetail> fill)
         {
             MailSender sender = new MailSender();
             ManualResetEvent done = new ManualResetEvent(false);
             string error = null;
             sender.ErrorOccurred += (s, e) => error = e.Data;
             sender.SendingComplete += (s, e) => done.Set();
-            using (MailDetail md = new MailDetail(account, original, DataHandling.getFolderById(original.FolderId), action))
+            using (MailDetail md = window)
             {
                 md.SentMail += (s, e) => sender.Send();
                 md.Show();

@@ -461,7 +461,7 @@ namespace EmailModule.Tests
             Assert.NotNull(EmailApp.Instance);
         }
 
-        private static T DialogPart<T>(FileDialog dialog, string name)
+        internal static T DialogPart<T>(FileDialog dialog, string name)
         {
             return (T)typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
         }
@@ -475,7 +475,7 @@ namespace EmailModule.Tests
         /// Presses an item whose dialogs a timer answers: answer runs on each tick until it says it
         /// is done; the messages are pumped until then.
         /// </summary>
-        private static void Answer(Func<bool> answer, Action press)
+        internal static void Answer(Func<bool> answer, Action press)
         {
             bool done = false;
             using (Timer timer = new Timer { Interval = 200 })
