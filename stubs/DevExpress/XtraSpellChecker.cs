@@ -45,6 +45,7 @@ namespace DevExpress.XtraSpellChecker
         }
 
         public virtual bool HasWord(string word) { return words.Contains(word); }
+        public virtual IEnumerable<string> Suggest(string word) { return Enumerable.Empty<string>(); }
         public void AddWord(string word) { words.Add(word); }
     }
 
@@ -64,6 +65,7 @@ namespace DevExpress.XtraSpellChecker
         protected override void LoadFiles() { wordList = WeCantSpell.Hunspell.WordList.CreateFromFiles(DictionaryPath, GrammarPath); }
 
         public override bool HasWord(string word) { return (wordList != null && wordList.Check(word)) || base.HasWord(word); }
+        public override IEnumerable<string> Suggest(string word) { return wordList == null ? base.Suggest(word) : wordList.Suggest(word); }
     }
 
     public class SpellCheckerCustomDictionary : SpellCheckerDictionaryBase
@@ -85,20 +87,32 @@ namespace DevExpress.XtraSpellChecker
         public SpellCheckMode SpellCheckMode { get; set; }
         public SpellingFormType SpellingFormType { get; set; }
 
+        private List<SpellCheckerDictionaryBase> Used
+        {
+            get { return Dictionaries.Where(d => d.Loaded && (Culture == null || Culture.Equals(CultureInfo.InvariantCulture) || Equals(d.Culture, Culture))).ToList(); }
+        }
+
         /// <summary>The words of the text that no loaded dictionary of the checker's culture holds.</summary>
         public List<string> GetMisspelledWords(string text)
         {
-            var dicts = Dictionaries.Where(d => d.Loaded && (Culture == null || Culture.Equals(CultureInfo.InvariantCulture) || Equals(d.Culture, Culture))).ToList();
+            var dicts = Used;
             if (dicts.Count == 0) return new List<string>();
             return Regex.Matches(text ?? "", @"\b[^\W\d_]+\b").Cast<Match>().Select(m => m.Value)
                 .Where(w => !dicts.Any(d => d.HasWord(w))).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
         }
 
-        /// <summary>Checks the control's text and tells the unknown words.</summary>
+        /// <summary>What the dictionaries of the checker's culture offer for a word.</summary>
+        private List<string> GetSuggestions(string word)
+        {
+            return Used.SelectMany(d => d.Suggest(word)).Distinct().ToList();
+        }
+
+        /// <summary>Checks the control's text and tells the unknown words, each with its suggestions.</summary>
         public void Check(Control control)
         {
             List<string> wrong = GetMisspelledWords(control.Text);
-            MessageBox.Show(wrong.Count == 0 ? "The spelling check is complete." : "Not in the dictionary:\n" + string.Join(", ", wrong.ToArray()),
+            MessageBox.Show(wrong.Count == 0 ? "The spelling check is complete." : "Not in the dictionary:\n" +
+                string.Join("\n", wrong.Select(w => w + ": " + string.Join(", ", GetSuggestions(w).Take(5).ToArray())).ToArray()),
                 "Spelling", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }

@@ -91,10 +91,11 @@ namespace EmailModule.Tests
 
         /// <summary>
         /// With the en_US dictionary installed where SpellDictionaries looks (README, .ci/run), the
-        /// compose window's checker takes it for its language and marks only the misspelt word.
+        /// compose window's checker takes it for its language and marks only the misspelt word;
+        /// Check spelling offers the dictionary's suggestions for it.
         /// </summary>
         [Fact]
-        public void ComposeWindowsSpellCheckMarksTheMisspeltWord()
+        public void ComposeWindowsSpellCheckMarksTheMisspeltWordAndSuggests()
         {
             LogIn();
             DataAccess store = NewStore();
@@ -110,6 +111,18 @@ namespace EmailModule.Tests
                     System.Threading.Thread.Sleep(100);
                 }
                 Assert.Equal(new[] { "recieved" }, checker.GetMisspelledWords("The invoices were mailed, but the recieved amount is wrong."));
+                Field<DevExpress.XtraRichEdit.RichEditControl>(md, "richEditControl1").Text = "the recieved amount";
+                string told = null;
+                ModuleItemTests.Answer(() =>
+                {
+                    // Mono's message box form keeps its text in msgbox_text.
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box == null) return false;
+                    told = Field<string>(box, "msgbox_text");
+                    box.Close();
+                    return true;
+                }, Field<DevExpress.XtraBars.BarItem>(md, "bbi_check").PerformClick);
+                Assert.Matches(@"recieved: .*\breceived\b", told);
             }
         }
     }
