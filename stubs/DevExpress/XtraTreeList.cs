@@ -562,7 +562,7 @@ namespace DevExpress.XtraTreeList
 
         public void DeleteNode(TreeListNode node) { if (node != null) node.Remove(); }
 
-        /// <summary>Builds the nodes anew from the data source, keeping the focused record and the expanded ones.</summary>
+        /// <summary>Builds the nodes anew from the data source, keeping the focused record (and, of a bound tree, the expanded ones).</summary>
         public void RefreshDataSource()
         {
             object focusedRecord = FocusedNode == null ? null : FocusedNode.Record;
@@ -581,25 +581,26 @@ namespace DevExpress.XtraTreeList
                 else
                 {
                     IEnumerable rows = dataSource is IListSource ? ((IListSource)dataSource).GetList() : dataSource as IEnumerable;
-                    if (rows != null) Build(rows.Cast<object>().ToList());
+                    if (rows != null) Build(rows.Cast<object>().ToList(), expanded);
                 }
             }
             finally { EndUpdate(); }
-            // Parents come first, so a virtual node's children are loaded before they are visited.
-            foreach (TreeListNode n in AllNodes().Where(n => n.Record != null && expanded.Contains(RecordKey(n)))) n.Expand();
             if (focusedRecord != null) FocusedNode = AllNodes().FirstOrDefault(n => Equals(n.Record, focusedRecord));
         }
 
         /// <summary>A record's key value (the record itself where it has none).</summary>
         private object RecordKey(TreeListNode node) { return ValueOf(node.Record, KeyFieldName) ?? node.Record; }
 
-        private void Build(List<object> records)
+        private void Build(List<object> records, HashSet<object> expanded)
         {
             var byKey = new Dictionary<object, TreeListNode>();
             var nodes = new List<TreeListNode>();
             foreach (object record in records)
             {
                 TreeListNode node = new TreeListNode { Id = lastId++, Record = record };
+                // Still without children and outside the tree, the node takes the state without expand
+                // events and without making the tree's window (Mono's Expand of a node in the tree does).
+                if (expanded.Contains(RecordKey(node))) node.Expand();
                 nodes.Add(node);
                 object key = ValueOf(record, KeyFieldName);
                 if (key != null && !byKey.ContainsKey(key)) byKey.Add(key, node);
