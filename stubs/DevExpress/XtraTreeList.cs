@@ -562,10 +562,11 @@ namespace DevExpress.XtraTreeList
 
         public void DeleteNode(TreeListNode node) { if (node != null) node.Remove(); }
 
-        /// <summary>Builds the nodes anew from the data source, keeping the focused record.</summary>
+        /// <summary>Builds the nodes anew from the data source, keeping the focused record (and, of a bound tree, the expanded ones).</summary>
         public void RefreshDataSource()
         {
             object focusedRecord = FocusedNode == null ? null : FocusedNode.Record;
+            var expanded = new HashSet<object>(AllNodes().Where(n => n.IsExpanded && n.Record != null).Select(RecordKey));
             BeginUpdate();
             try
             {
@@ -580,20 +581,26 @@ namespace DevExpress.XtraTreeList
                 else
                 {
                     IEnumerable rows = dataSource is IListSource ? ((IListSource)dataSource).GetList() : dataSource as IEnumerable;
-                    if (rows != null) Build(rows.Cast<object>().ToList());
+                    if (rows != null) Build(rows.Cast<object>().ToList(), expanded);
                 }
             }
             finally { EndUpdate(); }
             if (focusedRecord != null) FocusedNode = AllNodes().FirstOrDefault(n => Equals(n.Record, focusedRecord));
         }
 
-        private void Build(List<object> records)
+        /// <summary>A record's key value (the record itself where it has none).</summary>
+        private object RecordKey(TreeListNode node) { return ValueOf(node.Record, KeyFieldName) ?? node.Record; }
+
+        private void Build(List<object> records, HashSet<object> expanded)
         {
             var byKey = new Dictionary<object, TreeListNode>();
             var nodes = new List<TreeListNode>();
             foreach (object record in records)
             {
                 TreeListNode node = new TreeListNode { Id = lastId++, Record = record };
+                // Still without children and outside the tree, the node takes the state without expand
+                // events and without making the tree's window (Mono's Expand of a node in the tree does).
+                if (expanded.Contains(RecordKey(node))) node.Expand();
                 nodes.Add(node);
                 object key = ValueOf(record, KeyFieldName);
                 if (key != null && !byKey.ContainsKey(key)) byKey.Add(key, node);

@@ -465,6 +465,119 @@ namespace EmailModule.Tests
             Assert.Equal(targetId.ToString(), saved.Actions.Single().Value);
         }
 
+        /// <summary>
+        /// A press on the arrow of "Select view", which a narrow window puts on the ribbon's second
+        /// row, opens its menu with the current view checked; Folder view there switches to it.
+        /// </summary>
+        [Fact]
+        public void SelectViewOpensOnItsArrowWithTheCurrentViewChecked()
+        {
+            LogIn();
+            NewAccount(NewStore(), false);
+            using (Form form = new Form { ClientSize = new Size(700, 500) })
+            using (ModuleEmail module = LoadModule())
+            {
+                DevExpress.XtraBars.Ribbon.RibbonControl ribbon = Field<DevExpress.XtraBars.Ribbon.RibbonPage>(module, "ribbonPage").Ribbon;
+                form.Controls.Add(ribbon);
+                form.Show();
+                Application.DoEvents();
+                ToolStrip strip = (ToolStrip)((TabControl)ribbon.Controls[0]).SelectedTab.Controls[0];
+                ToolStripSplitButton selectView = strip.Items.OfType<ToolStripSplitButton>().Single(i => i.Text == Field<BarButtonItem>(module, "bbi_viewMode").Caption);
+                Assert.True(selectView.Bounds.Top >= strip.Items[0].Bounds.Bottom);
+                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, selectView.Bounds.Right - 4, selectView.Bounds.Top + selectView.Height / 2, 0);
+                foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+                    typeof(ToolStrip).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { press });
+                Assert.True(selectView.DropDown.Visible);
+                Assert.True(Field<BarCheckItem>(module, "bci_viewList").Checked);
+                try
+                {
+                    selectView.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == Field<BarCheckItem>(module, "bci_viewTree").Caption).PerformClick();
+                    Assert.NotNull(Field<EmailDB.Views.TreeView>(module, "treeView"));
+                }
+                finally
+                {
+                    BLL.App.Instance.GetUserLocalConfig().EmailSelectedView = EmailModuleView.IPAD;
+                }
+            }
+        }
+
+        /// <summary>In the Folder view a mail marked as read leaves the folder tree's nodes expanded.</summary>
+        [Fact]
+        public void FolderTreeKeepsItsExpandedNodesWhenAMailIsRead()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            Email mail = StoreMail(store, NewAccount(store, false), "inbox", "read", "x");
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Field<BarCheckItem>(module, "bci_viewTree").PerformClick();
+                try
+                {
+                    DevExpress.XtraTreeList.TreeList tree = Field<DevExpress.XtraTreeList.TreeList>(Field<EmailDB.Views.TreeView>(module, "treeView"), "treeListFolders");
+                    module.MarkAsRead(mail.EmailId);
+                    Assert.All(tree.Nodes.Where(n => n.HasChildren), n => Assert.True(n.Expanded, n.Text));
+                }
+                finally
+                {
+                    Field<BarCheckItem>(module, "bci_viewList").PerformClick();
+                }
+            }
+        }
+
+        /// <summary>Print as text of the list view previews the pages of the focused mail (here without a printer).</summary>
+        [Fact]
+        public void PrintAsTextPreviewShowsTheMail()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            StoreMail(store, NewAccount(store, false), "inbox", "printed", "the printed words");
+            int dark = 0;
+            using (ModuleEmail module = LoadModule())
+                Answer(() =>
+                {
+                    Form preview = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                    if (preview == null) return false;
+                    Control pages = (Control)preview.Controls.OfType<DevExpress.XtraPrinting.Control.PrintControl>().FirstOrDefault() ?? preview;
+                    using (Bitmap shot = new Bitmap(pages.Width, pages.Height))
+                    {
+                        pages.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                        for (int x = 0; x < shot.Width; x++)
+                            for (int y = 0; y < shot.Height; y++)
+                                if (shot.GetPixel(x, y).GetBrightness() < 0.3) dark++;
+                    }
+                    preview.Close();
+                    return true;
+                }, Field<BarButtonItem>(Field<IpadView>(module, "ipadView"), "bbi_printAsText").PerformClick);
+            Assert.True(dark > 50, "dark pixels in the preview: " + dark);
+        }
+
+        /// <summary>Move in the list view's context menu offers the folders and moves the mail into the one chosen.</summary>
+        [Fact]
+        public void MoveInTheMailsContextMenuMovesIt()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            string subject = "moved " + Guid.NewGuid().ToString("N");
+            StoreMail(store, NewAccount(store, false), "inbox", subject, "x");
+            int archive = store.GetIdOfStaticFolder("archive");
+            using (ModuleEmail module = LoadModule())
+            {
+                IpadView view = Field<IpadView>(module, "ipadView");
+                GridView grid = (GridView)typeof(IpadView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(view);
+                Call(view, "grv_RowClick", grid, new RowClickEventArgs(new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0), 0));
+                ContextMenuStrip menu = Field<ContextMenuStrip>(Field<PopupMenu>(view, "popupMenuEmail"), "strip");
+                ToolStripMenuItem move = menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == Field<BarButtonItem>(view, "bbi_moveMails").Caption);
+                move.ShowDropDown();
+                move.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == DataHandling.getFolderById(archive).DisplayName).PerformClick();
+                menu.Close();
+            }
+            Assert.NotNull(FindMail(store, archive, subject));
+        }
+
         /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
         private static void Start()
         {
@@ -474,7 +587,7 @@ namespace EmailModule.Tests
             Assert.NotNull(EmailApp.Instance);
         }
 
-        private static T DialogPart<T>(FileDialog dialog, string name)
+        internal static T DialogPart<T>(FileDialog dialog, string name)
         {
             return (T)typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
         }
@@ -488,7 +601,7 @@ namespace EmailModule.Tests
         /// Presses an item whose dialogs a timer answers: answer runs on each tick until it says it
         /// is done; the messages are pumped until then.
         /// </summary>
-        private static void Answer(Func<bool> answer, Action press)
+        internal static void Answer(Func<bool> answer, Action press)
         {
             bool done = false;
             using (Timer timer = new Timer { Interval = 200 })
