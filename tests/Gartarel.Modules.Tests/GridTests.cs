@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -6,8 +8,10 @@ using BLL.Config;
 using BLL.ModuleBase;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Xunit;
 
 namespace Gartarel.Modules.Tests
@@ -32,6 +36,15 @@ namespace Gartarel.Modules.Tests
             App.Instance.AddContact(contact).Wait();
             App.Instance.AddContactToFolder(contact, fx.Contacts).Wait();
             return contact;
+        }
+
+        private static Category NewCategory(string name)
+        {
+            Category category = ObjectFactory.CreateCategory();
+            category.Name = name;
+            category.FolderType = FolderTypes.Appointments;
+            App.Instance.AddCategorie(category).Wait();
+            return category;
         }
 
         private static int RowOf(GridView view, object row)
@@ -90,6 +103,56 @@ namespace Gartarel.Modules.Tests
             Assert.Equal(new object[] { zorn, abel }, Enumerable.Range(0, table.RowCount).Select(table.GetRow).Where(r => r == abel || r == zorn));
             config.ContactGrouping = grouping;
             var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteContact(abel), App.Instance.DeleteContact(zorn) }).ToList();
+            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+        }
+
+        [Fact]
+        public void ContactsGroupedByCompanyShowEachCompanysGroupRowAboveItsContacts()
+        {
+            FolderContactItem abel = NewContact("Abel", "Zeta AG"), kurz = NewContact("Kurz", "Zeta AG"), zorn = NewContact("Zorn", "Alpha AG");
+            RibbonPage page;
+            IRibbonPage contacts = Load("ModuleContacts", out page);
+            GridView table = Field<GridView>(Field<object>(contacts, "currentView"), "gridViewContacts");
+            UserLocalConfig config = App.Instance.GetUserLocalConfig();
+            UserLocalConfig.ContactGroupings grouping = config.ContactGrouping;
+            config.ContactGrouping = UserLocalConfig.ContactGroupings.ByCompany;
+            // The group rows as the grid draws them (after the module's own CustomDrawGroupRow handler).
+            var drawn = new List<string>();
+            table.CustomDrawGroupRow += (s, e) => drawn.Add(((GridGroupRowInfo)e.Info).GroupText);
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (Bitmap shot = new Bitmap(900, 600))
+            {
+                ((Control)contacts).Dock = DockStyle.Fill;
+                form.Controls.Add((Control)contacts);
+                form.Show();
+                table.GridControl.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+            }
+            config.ContactGrouping = grouping;
+            Assert.Equal(new[] { "Company name: Alpha AG", "Company name: Zeta AG" }, drawn.Where(t => t.EndsWith(" AG")));
+            var deleting = new[] { abel, kurz, zorn }.Select(App.Instance.DeleteContact).ToList();
+            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+        }
+
+        [Fact]
+        public void TheTasksFoldersAndCategoriesColumnsShowTheirNamesAndTheTasksGroupByCategory()
+        {
+            Category alpha = NewCategory("Alpha"), beta = NewCategory("Beta");
+            FolderTaskItem[] added = { NewTask("Call Carla", ""), NewTask("Write report", ""), NewTask("Order paper", "") };
+            added[0].AddCategoryToItem(beta);
+            added[1].AddCategoryToItem(alpha);
+            added[2].AddCategoryToItem(beta);
+            RibbonPage page;
+            IRibbonPage tasks = Load("ModuleTasks", out page);
+            GridView view = Field<GridView>(tasks, "gridViewTasks");
+            Assert.Equal("Tasks", view.GetRowCellDisplayText(RowOf(view, added[0]), Field<GridColumn>(tasks, "gridColumnTFolders")));
+            Assert.Equal("Beta", view.GetRowCellDisplayText(RowOf(view, added[0]), Field<GridColumn>(tasks, "gridColumnTCategories")));
+            UserLocalConfig config = App.Instance.GetUserLocalConfig();
+            UserLocalConfig.TaskGroupings grouping = config.TaskGrouping;
+            config.TaskGrouping = UserLocalConfig.TaskGroupings.Categories;
+            List<object> rows = Enumerable.Range(0, view.RowCount).Select(view.GetRow).Where(r => added.Contains(r)).ToList();
+            config.TaskGrouping = grouping;
+            Assert.Equal(new object[] { added[1] }, rows.Take(1));
+            var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteCategory(alpha), App.Instance.DeleteCategory(beta) }).ToList();
             Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
         }
     }

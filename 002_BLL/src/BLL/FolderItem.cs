@@ -398,6 +398,14 @@ namespace BLL
             }
         }
 
+        /// <summary>
+        /// The item's OID under the names that the lists' Folders and Categories columns bind: their editors take
+        /// it and show the item's folder and category names.
+        /// </summary>
+        public Guid OIDCopy { get { return base.OID; } }
+
+        public Guid OIDCopy2 { get { return base.OID; } }
+
         public System.Drawing.Image CategoryImage
         {
             get
