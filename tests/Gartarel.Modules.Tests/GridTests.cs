@@ -155,5 +155,29 @@ namespace Gartarel.Modules.Tests
             var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteCategory(alpha), App.Instance.DeleteCategory(beta) }).ToList();
             Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
         }
+
+        [Fact]
+        public void ARightClickOnATaskColumnHeaderOffersThePriorityColumnWhichThenShowsTheTasksPriority()
+        {
+            FolderTaskItem task = ObjectFactory.CreateFolderTaskItem();
+            task.Subject = "Fix the door";
+            task.Priority = 7;
+            task.DesiredFolderIds = fx.Tasks.OidString;
+            App.Instance.AddTask(task).Wait();
+            RibbonPage page;
+            IRibbonPage tasks = Load("ModuleTasks", out page);
+            GridControl grid = Field<GridControl>(tasks, "gridControlTasks");
+            GridView view = Field<GridView>(tasks, "gridViewTasks");
+            Assert.False(grid.Columns.Contains("gridColumnTPrio"));
+            var click = new DataGridViewCellMouseEventArgs(grid.Columns["gridColumnTSubject"].Index, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+            typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", Any).Invoke(grid, new object[] { click });
+            ToolStripDropDown chooser = Field<ToolStripDropDown>(view, "columnChooser");
+            CheckedListBox columns = (CheckedListBox)((ToolStripControlHost)chooser.Items[0]).Control;
+            columns.SetItemChecked(columns.Items.IndexOf("Priority"), true);
+            chooser.Close();
+            Assert.Equal("7", grid.Rows[RowOf(view, task)].Cells["gridColumnTPrio"].Value);
+            System.Threading.Tasks.Task deleting = App.Instance.DeleteTask(task);
+            Assert.True(Pumping(() => deleting.IsCompleted));
+        }
     }
 }
