@@ -57,7 +57,7 @@ namespace BLL.Config
         private Dictionary<string, string> m_BlockMessagesFromUsers = new Dictionary<string, string>();
         private List<AgendaViewConfig> m_AgendaViews = new List<AgendaViewConfig>();
         private ContactViewModes m_ContactViewMode = ContactViewModes.Split;
-        private ContactGroupings m_ContactGrouping = ContactGroupings.ByFolder;
+        private ContactGroupings m_ContactGrouping = ContactGroupings.None;
         private TaskGridViewModes m_TaskGridViewMode = TaskGridViewModes.SingleLineGridView;
         private TaskGroupings m_TaskGrouping = TaskGroupings.None;
         private bool m_TaskFilterShowFinished = true;
