@@ -293,8 +293,33 @@ namespace DevExpress.XtraBars
             editor.EditValue = editValue;
             editor.Width = Width > 0 ? Width : 120;
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
-            Changed += (s, e) => editor.EditValue = editValue;
-            return new ToolStripControlHost(editor) { Text = Caption, AutoSize = false, Width = editor.Width };
+            // The editor holds only its value; the caption stands left of it, where DevExpress shows
+            // it: in a ribbon and a menu, and in a bar when the paint style names the caption.
+            bool captioned = inMenu || Manager is Ribbon.RibbonBarManager || PaintStyle == BarItemPaintStyle.Caption || PaintStyle == BarItemPaintStyle.CaptionGlyph;
+            Label label = new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft };
+            int editorWidth = editor.Width;
+            editor.Dock = DockStyle.Fill;
+            // A plain control: Mono's tool strip sizes a hosted Panel to its children's preferred size.
+            Control box = new Control { Height = editor.Height };
+            box.Controls.Add(editor);
+            box.Controls.Add(label);
+            ToolStripControlHost host = new ToolStripControlHost(box) { AutoSize = false };
+            // The label grows with the strip's font: the host grows with it.
+            EventHandler fit = (s, e) => host.Size = new Size((label.Text.Length > 0 ? label.Width : 0) + editorWidth, box.Height);
+            label.SizeChanged += fit;
+            EventHandler update = (s, e) =>
+            {
+                editor.EditValue = editValue;
+                label.Text = captioned ? Caption : "";
+                label.Visible = label.Text != "";
+                fit(null, EventArgs.Empty);
+                host.Enabled = Enabled;
+                host.Visible = Visible;
+            };
+            update(null, EventArgs.Empty);
+            Changed += update;
+            host.Disposed += (s, e) => Changed -= update;
+            return host;
         }
     }
 

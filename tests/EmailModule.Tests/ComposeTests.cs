@@ -115,6 +115,39 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// The language chosen on the compose window's Spelling page (English beside a German one, as
+        /// a second dictionary folder adds it) is the one the next compose window starts with, and
+        /// opening the window logs no error of the language box.
+        /// </summary>
+        [Fact]
+        public void ComposeWindowKeepsTheChosenLanguage()
+        {
+            LogIn();
+            MailAccount account = NewAccount(NewStore(), false);
+            SpellCulture german = new SpellCulture { DirectoryName = "de_DE", Culture = new System.Globalization.CultureInfo("de-DE") };
+            SpellDictionaries.Instance.spellCultures.Add(german);
+            try
+            {
+                SpellCulture english = SpellDictionaries.Instance.spellCultures.First(c => c.Culture != null && c.Culture.Name == "en-US");
+                object shown = null;
+                foreach (bool choose in new[] { true, false })
+                    using (MailDetail md = new MailDetail(account, false))
+                    {
+                        md.Show();
+                        Application.DoEvents();
+                        BarEditItem language = Field<BarEditItem>(md, "bbi_Language");
+                        if (choose) language.EditValue = english; else shown = language.EditValue;
+                    }
+                Assert.Same(english, shown);
+                Assert.DoesNotContain("bbi_Language", File.ReadAllText(BLL.Trace.Tracer.Instance.LogFile));
+            }
+            finally
+            {
+                SpellDictionaries.Instance.spellCultures.Remove(german);
+            }
+        }
+
+        /// <summary>
         /// Opens the original in the compose window for the action, lets fill complete the mail,
         /// sends it and returns it as it arrived in the mailbox under the subject.
         /// </summary>

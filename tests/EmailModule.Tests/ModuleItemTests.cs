@@ -370,6 +370,39 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// In the list view, where a new user starts, a word typed into the search box as it
+        /// starts lists the mail whose subject holds it, in a row the search options leave free.
+        /// </summary>
+        [Fact]
+        public void SearchInTheListViewListsTheHitVisibly()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            StoreMail(store, account, "inbox", "quarterly budget", "x");
+            StoreMail(store, account, "inbox", "team lunch", "x");
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                IpadView view = Field<IpadView>(module, "ipadView");
+                ToolStrip bar = Field<Control>(view, "barDockControlTop").Controls.OfType<ToolStrip>().Single();
+                DevExpress.XtraEditors.ButtonEdit search = bar.Items.OfType<ToolStripControlHost>().Select(h => h.Control)
+                    .SelectMany(c => c.Controls.Cast<Control>().Concat(new[] { c })).OfType<DevExpress.XtraEditors.ButtonEdit>().Single();
+                search.Text += "budget";
+                Call(view, "timerEmail_Tick", view, EventArgs.Empty);
+                Application.DoEvents();
+                GridView grid = (GridView)typeof(IpadView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Assert.Equal(1, grid.RowCount);
+                Rectangle row = grid.GridControl.RectangleToScreen(grid.GridControl.GetRowDisplayRectangle(0, false));
+                Control options = Field<Control>(view, "popupControlSearchoptions");
+                Assert.False(options.Visible && options.RectangleToScreen(options.ClientRectangle).IntersectsWith(row));
+            }
+        }
+
+        /// <summary>
         /// The Folder view after a restart: the folder tree's state read back from the settings
         /// (its tree is not saved) serves the tree that loads it, so the view loads its folders
         /// and offers New merged mail.
