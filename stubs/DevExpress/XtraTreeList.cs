@@ -486,11 +486,22 @@ namespace DevExpress.XtraTreeList
             get { return Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList(); }
         }
 
+        /// <summary>A bound list that tells of its changes (an added, removed or changed record) shows them at once.</summary>
         public object DataSource
         {
             get { return dataSource; }
-            set { dataSource = value; RefreshDataSource(); }
+            set
+            {
+                IBindingList old = dataSource as IBindingList;
+                if (old != null) old.ListChanged -= OnListChanged;
+                dataSource = value;
+                IBindingList list = value as IBindingList;
+                if (list != null) list.ListChanged += OnListChanged;
+                RefreshDataSource();
+            }
         }
+
+        private void OnListChanged(object sender, ListChangedEventArgs e) { RefreshDataSource(); }
 
         internal static object ValueOf(object record, string field)
         {

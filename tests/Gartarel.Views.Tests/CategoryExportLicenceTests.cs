@@ -103,6 +103,28 @@ namespace Gartarel.Views.Tests
             Assert.DoesNotContain("Seminar", stored());
         }
 
+        /// <summary>In one opening of the categories editor, its tree shows an added, renamed and deleted category at once.</summary>
+        [Fact]
+        public void CategoriesTreeShowsEachChangeAtOnce()
+        {
+            using (CategoryView view = new CategoryView(false))
+            {
+                view.Show();
+                TreeList tree = Field<TreeList>(view, "treeListCategoriesAppt");
+                Func<string, string> shown = name => tree.FindNodeByFieldValue("Name", name)?.Text;
+                Answering(Filling<CategoryDetailView>(d => d.Catname = "Offsite"),
+                    () => Call(view, "simpleButtonAdd_Click", Field<SimpleButton>(view, "simpleButtonAddAppt"), EventArgs.Empty));
+                Assert.Equal("Offsite", shown("Offsite"));
+                Focus(tree, "Offsite");
+                Answering(Filling<CategoryDetailView>(d => d.Catname = "Retreat"),
+                    () => Call(view, "simpleButtonEdit_Click", Field<SimpleButton>(view, "simpleButtonEditAppt"), EventArgs.Empty));
+                Assert.Equal("Retreat", shown("Retreat"));
+                Focus(tree, "Retreat");
+                Call(view, "simpleButtonDelete_Click", Field<SimpleButton>(view, "simpleButtonDeleteAppt"), EventArgs.Empty);
+                Assert.Null(shown("Retreat"));
+            }
+        }
+
         [Fact]
         public void VCalendarExportImportsBack()
         {
