@@ -55,6 +55,14 @@ namespace DevExpress.XtraEditors.Registrator
                 return name != null && items.TryGetValue(name, out info) ? info : null;
             }
         }
+
+        /// <summary>The registration whose settings type is the given one, or null.</summary>
+        internal EditorClassInfo ForProperties(Type propertiesType)
+        {
+            foreach (EditorClassInfo info in items.Values)
+                if (info.PropertiesType == propertiesType) return info;
+            return null;
+        }
     }
 
     public class EditorRegistrationInfo

@@ -40,7 +40,15 @@ namespace DevExpress.XtraEditors.Repository
 
         /// <summary>The editor this item belongs to (null for an item used by a grid column).</summary>
         public BaseEdit OwnerEdit { get; internal set; }
-        public virtual string EditorTypeName { get { return GetType().Name.Replace("RepositoryItem", ""); } }
+        /// <summary>The registered editor name of these settings (RepositoryItemComboBox: ComboBoxEdit).</summary>
+        public virtual string EditorTypeName
+        {
+            get
+            {
+                EditorClassInfo info = EditorRegistrationInfo.Default.Editors.ForProperties(GetType());
+                return info != null ? info.Name : GetType().Name.Replace("RepositoryItem", "");
+            }
+        }
         public string Name { get; set; }
         public object Tag { get; set; }
         public bool AutoHeight { get; set; }
