@@ -319,6 +319,13 @@ namespace DevExpress.XtraBars
             update(null, EventArgs.Empty);
             Changed += update;
             host.Disposed += (s, e) => Changed -= update;
+            if (Edit != null)
+            {
+                // Settings changed later (a combo's items filled by the code) reach the editor made from them.
+                EventHandler assign = (s, e) => { editor.Properties.Assign(Edit); editor.EditValue = editValue; };
+                Edit.PropertiesChanged += assign;
+                host.Disposed += (s, e) => Edit.PropertiesChanged -= assign;
+            }
             return host;
         }
     }

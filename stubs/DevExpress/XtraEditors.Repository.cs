@@ -82,11 +82,15 @@ namespace DevExpress.XtraEditors.Repository
             OnPropertiesChanged();
         }
 
+        /// <summary>Raised when the settings change, for an editor made from them (a bar item's).</summary>
+        public event EventHandler PropertiesChanged;
+
         /// <summary>Tells the owning editor that settings changed, so it shows them.</summary>
         protected internal virtual void OnPropertiesChanged()
         {
             if (lockUpdate > 0) return;
             if (OwnerEdit != null) OwnerEdit.OnPropertiesChanged();
+            if (PropertiesChanged != null) PropertiesChanged(this, EventArgs.Empty);
         }
 
         /// <summary>Called once, when the owning editor's control is created.</summary>
