@@ -221,5 +221,19 @@ namespace Gartarel.Tests
             Assert.Equal(UserLocalConfig.ContactGroupings.None, config.ContactGrouping);
             Assert.Equal(UserLocalConfig.TaskGroupings.Folder, config.TaskGrouping);
         }
+
+        [Fact]
+        public void GroupingRadiosLieApartFromTheBoxesBesideThemAtTheStartSize()
+        {
+            List<string> over = new List<string>();
+            Action<object, string> check = (module, radios) =>
+            {
+                Control group = Field<Control>(module, radios);
+                over.AddRange(group.Parent.Controls.Cast<Control>().Where(c => c != group && c.Visible && c.Bounds.IntersectsWith(group.Bounds)).Select(c => radios + " on " + c.Name));
+            };
+            WithMainWindow(main => { Module(main, "ribbonPageTasks"); return true; }, main => { check(Module(main, "ribbonPageTasks"), "radioGroupTaskGrouping"); return true; },
+                main => { Module(main, "ribbonPageContacts"); return true; }, main => { check(Module(main, "ribbonPageContacts"), "radioGroupContactGropuping"); return true; });
+            Assert.Empty(over);
+        }
     }
 }

@@ -791,8 +791,8 @@ namespace Gartarel.Views
             this.dockManager1.Form = this;
             this.dockPanelDateNavigator.Name = "dockPanelDateNavigator";
             this.dockPanelDateNavigator.Text = "Calendar";
-            this.dockPanelDateNavigator.Dock = System.Windows.Forms.DockStyle.Left;
-            this.dockPanelDateNavigator.Width = 200;
+            this.dockPanelDateNavigator.Dock = System.Windows.Forms.DockStyle.Top;
+            this.dockPanelDateNavigator.Height = 23;
             this.dockPanelDateNavigator.Controls.Add(this.buttonAgenda);
             this.dockPanelFolders.Name = "dockPanelFolders";
             this.dockPanelFolders.Text = "View";
@@ -801,6 +801,7 @@ namespace Gartarel.Views
             this.dockPanelFolders.Controls.Add(this.panel6);
             this.dockPanelFolders.Controls.Add(this.labelControlNoCalendar);
             this.dockPanelFolders.Controls.Add(this.buttonEditFind);
+            this.dockPanelFolders.Controls.Add(this.dockPanelDateNavigator);
             this.dockPanelRss.Name = "dockPanelRss";
             this.dockPanelRss.Text = "News";
             this.dockPanelRss.Dock = System.Windows.Forms.DockStyle.Right;
@@ -840,13 +841,14 @@ namespace Gartarel.Views
             this.Controls.Add(this.xtraTabControlMain);
             this.Controls.Add(this.dockPanelRss);
             this.Controls.Add(this.dockPanelFolders);
-            this.Controls.Add(this.dockPanelDateNavigator);
             this.Controls.Add(this.ribbonStatusBar);
             this.Controls.Add(this.ribbon);
             this.Name = "MainView";
             this.Ribbon = this.ribbon;
             this.StatusBar = this.ribbonStatusBar;
             this.Text = "Gartarel";
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         }
 
         private DevExpress.XtraBars.Ribbon.RibbonControl ribbon;
