@@ -32,7 +32,9 @@ namespace BLL
 
         private List<string> apptsRangeFolders = new List<string>();
         private Dictionary<Guid, FolderApptItem> appts = new Dictionary<Guid, FolderApptItem>();
-        private bool apptLoaderLock = false;
+        // Held while appointments load: a load asked for on another thread meanwhile waits for it, then loads what is
+        // still missing.
+        private readonly object apptLoaderLock = new object();
         private DateTime apptRangeStart = DateTime.MinValue;
         private DateTime apptRangeEnd = DateTime.MinValue;
         private List<Tuple<Guid, Guid>> appts2folders = new List<Tuple<Guid, Guid>>();
@@ -1210,11 +1212,9 @@ namespace BLL
             apptChanges = new ObjectStoreChanges(ObjectStoreChanges.ObjectStoreTypes.Appt);
             appt2FolderChanges = new ObjectStoreChanges(ObjectStoreChanges.ObjectStoreTypes.Appt2Folder);
             appt2CatChanges = new ObjectStoreChanges(ObjectStoreChanges.ObjectStoreTypes.Appt2Cat);
-            if (apptLoaderLock)
-                return;
+            System.Threading.Monitor.Enter(apptLoaderLock);
             try
             {
-                apptLoaderLock = true;
                 end = end.AddSeconds(-1);
 
                 List<string> loadFolderItemsForFolders = new List<string>();
@@ -1416,7 +1416,7 @@ namespace BLL
             }
             finally
             {
-                apptLoaderLock = false;
+                System.Threading.Monitor.Exit(apptLoaderLock);
             }
             t.Stop();
         }        
@@ -1426,11 +1426,9 @@ namespace BLL
             apptChanges = new ObjectStoreChanges(ObjectStoreChanges.ObjectStoreTypes.Appt);
             appt2FolderChanges = new ObjectStoreChanges(ObjectStoreChanges.ObjectStoreTypes.Appt2Folder);
             appt2CatChanges = new ObjectStoreChanges(ObjectStoreChanges.ObjectStoreTypes.Appt2Cat);
-            if (apptLoaderLock)
-                return;
+            System.Threading.Monitor.Enter(apptLoaderLock);
             try
             {
-                apptLoaderLock = true;
                 var folderApptItems = this.database.LoadFolderApptItems(apptsRangeFolders, apptRangeStart, apptRangeEnd, null, null);
                 var a2f = this.database.LoadApptItems2Folders(apptsRangeFolders, apptRangeStart, apptRangeEnd, null, null);
                 var a2c = this.database.LoadApptItems2Cats(apptsRangeFolders, apptRangeStart, apptRangeEnd, null, null);
@@ -1501,7 +1499,7 @@ namespace BLL
             }
             finally
             {
-                apptLoaderLock = false;
+                System.Threading.Monitor.Exit(apptLoaderLock);
             }
         }
 

@@ -381,8 +381,10 @@ namespace Gartarel.Views
             {
                 pimImportView.ShowDialog(this);
             }
-            // The calendar loads its visible range of the folders the import opened.
+            // The calendar loads its visible range of the folders the import opened, and shows what the store then
+            // holds: also what a load on another thread (the start's) brought of them meanwhile.
             schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
+            FillStorage();
         }
 
         /// <summary>

@@ -82,8 +82,10 @@ namespace Gartarel.Views
             {
                 form.ShowDialog(this);
             }
-            // The calendar loads its visible range of the folders the import opened.
+            // The calendar loads its visible range of the folders the import opened, and shows what the store then
+            // holds (as after the Gartarel data import).
             schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
+            FillStorage();
             ReminderView.Paused = false;
             this.schedulerStorage1.EnableReminders = true;
         }
