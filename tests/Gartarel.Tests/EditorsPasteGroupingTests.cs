@@ -108,6 +108,24 @@ namespace Gartarel.Tests
         }
 
         [Fact]
+        public void ContactImportedWithABusinessPhoneShowsItAfterARestart()
+        {
+            ContactFolder folder = OpenFolder<ContactFolder>(FolderTypes.ContactFolder, "Imported");
+            // As the CSV import stores a row whose Business phone column is assigned: the number by kind, then the bulk add.
+            FolderContactItem contact = ObjectFactory.CreateFolderContactItem();
+            contact.Lastname = "Vogt";
+            contact.BusinessPhone = "+49 50 9876";
+            contact.DesiredFolderIds = folder.OidString;
+            contact.DesiredCatIds = "";
+            App.Instance.AddContactsBulk(new List<FolderItem> { contact }).Wait();
+            string shown = null;
+            int waits = 0;
+            WithMainWindow(main => (shown = ((IEnumerable)Field<GridControl>(Field<object>(Module(main, "ribbonPageContacts"), "gridView"), "gridControlContacts").DataSource)
+                .Cast<FolderContactItem>().Where(c => c.Lastname == "Vogt").Select(c => c.BusinessPhone).FirstOrDefault()) != null || ++waits > 10);
+            Assert.Equal("+49 50 9876", shown);
+        }
+
+        [Fact]
         public void TaskGetsAPriorityAndATypedStartDateInItsEditor()
         {
             TaskFolder folder = OpenFolder<TaskFolder>(FolderTypes.TaskFolder, "Chores");
