@@ -122,10 +122,11 @@ namespace DevExpress.XtraRichEdit
             if (args.Menu != null) args.Menu.ShowPopup(this, e.Location);
         }
 
-        /// <summary>Inserts a picture chosen in a file dialog at the caret.</summary>
+        /// <summary>Inserts a picture chosen in a file dialog (opening in the user's folder) at the caret.</summary>
         internal void InsertPicture()
         {
-            using (var dialog = new OpenFileDialog { Filter = "Pictures|*.png;*.jpg;*.jpeg;*.gif;*.bmp" })
+            // Mono's dialog otherwise opens on ~/Desktop, and where there is none it stops at a message first.
+            using (var dialog = new OpenFileDialog { Filter = "Pictures|*.png;*.jpg;*.jpeg;*.gif;*.bmp", InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal) })
                 if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
                     using (Image file = Image.FromFile(dialog.FileName)) Document.InsertImage(new Bitmap(file));
         }
