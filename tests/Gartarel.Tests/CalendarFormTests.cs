@@ -126,16 +126,7 @@ namespace Gartarel.Tests
         [Fact]
         public void ICalendarExportWritesTheSeriesRuleWithoutItsDeletedOccurrence()
         {
-            FolderApptItem series = ObjectFactory.CreateFolderApptItem();
-            series.Subject = "Swim";
-            series.Start = DateTime.Today.AddHours(6);
-            series.End = series.Start.AddHours(1);
-            series.AppointmentType = (int)AppointmentType.Pattern;
-            var weekly = new RecurrenceInfo(series.Start) { Type = RecurrenceType.Weekly, WeekDays = (WeekDays)(1 << (int)series.Start.DayOfWeek) };
-            series.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(weekly).ToXml();
-            series.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
-            series.DesiredCatIds = "";
-            App.Instance.AddAppointment(series).Wait();
+            FolderApptItem series = RecurringCalendarTests.AddWeeklySeries("Swim", 6);
             string file = Path.Combine(Path.GetTempPath(), "i54-" + Guid.NewGuid().ToString("N") + ".ics");
             WithMainWindow(Select("Swim"), main =>
             {

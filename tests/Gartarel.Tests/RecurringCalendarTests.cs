@@ -27,12 +27,12 @@ namespace Gartarel.Tests
             CalendarRibbonTests.Field<BarItem>(main, item).PerformClick();
         }
 
-        [Fact]
-        public void WeeklySeriesShowsInLaterWeeksWithoutItsDeletedOccurrence()
+        /// <summary>Stores a weekly series of an hour, starting today at the hour given, in the first calendar folder.</summary>
+        internal static FolderApptItem AddWeeklySeries(string subject, int hour)
         {
             FolderApptItem series = ObjectFactory.CreateFolderApptItem();
-            series.Subject = "Yoga";
-            series.Start = DateTime.Today.AddHours(7);
+            series.Subject = subject;
+            series.Start = DateTime.Today.AddHours(hour);
             series.End = series.Start.AddHours(1);
             series.AppointmentType = (int)AppointmentType.Pattern;
             var weekly = new RecurrenceInfo(series.Start) { Type = RecurrenceType.Weekly, WeekDays = (WeekDays)(1 << (int)series.Start.DayOfWeek) };
@@ -40,6 +40,13 @@ namespace Gartarel.Tests
             series.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
             series.DesiredCatIds = "";
             App.Instance.AddAppointment(series).Wait();
+            return series;
+        }
+
+        [Fact]
+        public void WeeklySeriesShowsInLaterWeeksWithoutItsDeletedOccurrence()
+        {
+            FolderApptItem series = AddWeeklySeries("Yoga", 7);
             DateTime next = series.Start.AddDays(7);
 
             CalendarRibbonTests.WithMainWindow(
