@@ -38,24 +38,12 @@ namespace Gartarel.Tests
             return true;
         }
 
-        private static FolderApptItem Add(string subject, DateTime start)
-        {
-            FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
-            appt.Subject = subject;
-            appt.Start = start;
-            appt.End = start.AddHours(1);
-            appt.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
-            appt.DesiredCatIds = "";
-            App.Instance.AddAppointment(appt).Wait();
-            return appt;
-        }
-
         [Fact]
         public void WeekAndMonthViewsAfterARestartStartAtTheirWeekAndMonth()
         {
             DateTime today = DateTime.Today;
-            Add("Week start", today.AddDays(-(((int)today.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7)).AddHours(8));
-            Add("Month start", today.AddDays(1 - today.Day).AddHours(8));
+            AddAppointment("Week start", start: today.AddDays(-(((int)today.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7)).AddHours(8));
+            AddAppointment("Month start", start: today.AddDays(1 - today.Day).AddHours(8));
             string[] week = null, month = null;
             WithMainWindow(main => Click(main, "viewSelectorItem3"));
             WithMainWindow(main => { week = Shown(main); return Click(main, "barButtonItemMonth"); });

@@ -85,12 +85,18 @@ namespace Gartarel.Tests
             };
         }
 
-        private static FolderApptItem AddAppointment(string subject, string reminder = null)
+        /// <summary>Stores an appointment of an hour (today at 12:00 unless a start is given) in the first calendar folder, a series where a recurrence is given.</summary>
+        internal static FolderApptItem AddAppointment(string subject, string reminder = null, DateTime? start = null, RecurrenceInfo recurrence = null)
         {
             FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
             appt.Subject = subject;
-            appt.Start = DateTime.Today.AddHours(12);
-            appt.End = DateTime.Today.AddHours(13);
+            appt.Start = start ?? DateTime.Today.AddHours(12);
+            appt.End = appt.Start.AddHours(1);
+            if (recurrence != null)
+            {
+                appt.AppointmentType = (int)AppointmentType.Pattern;
+                appt.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(recurrence).ToXml();
+            }
             appt.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
             appt.DesiredCatIds = "";
             appt.CurrentUserReminder = reminder;

@@ -44,15 +44,8 @@ namespace Gartarel.Tests
         [Fact]
         public void EditSeriesInTheEditDropDownOpensTheSeries()
         {
-            FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
-            appt.Subject = "Weekly sync";
-            appt.Start = DateTime.Today.AddHours(15);
-            appt.End = DateTime.Today.AddHours(16);
-            appt.AppointmentType = (int)AppointmentType.Pattern;
-            appt.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(new RecurrenceInfo(appt.Start) { Type = RecurrenceType.Weekly }).ToXml();
-            appt.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
-            appt.DesiredCatIds = "";
-            App.Instance.AddAppointment(appt).Wait();
+            DateTime start = DateTime.Today.AddHours(15);
+            FolderApptItem appt = AddAppointment("Weekly sync", start: start, recurrence: new RecurrenceInfo(start) { Type = RecurrenceType.Weekly });
 
             string hintWhileOpen = "?";
             WithMainWindow(Select("Weekly sync"), main =>

@@ -30,17 +30,9 @@ namespace Gartarel.Tests
         /// <summary>Stores a weekly series of an hour, starting today at the hour given, in the first calendar folder.</summary>
         internal static FolderApptItem AddWeeklySeries(string subject, int hour)
         {
-            FolderApptItem series = ObjectFactory.CreateFolderApptItem();
-            series.Subject = subject;
-            series.Start = DateTime.Today.AddHours(hour);
-            series.End = series.Start.AddHours(1);
-            series.AppointmentType = (int)AppointmentType.Pattern;
-            var weekly = new RecurrenceInfo(series.Start) { Type = RecurrenceType.Weekly, WeekDays = (WeekDays)(1 << (int)series.Start.DayOfWeek) };
-            series.RecurPattern = new DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper(weekly).ToXml();
-            series.DesiredFolderIds = App.Instance.GetFolders().OfType<ApptFolder>().First().OidString;
-            series.DesiredCatIds = "";
-            App.Instance.AddAppointment(series).Wait();
-            return series;
+            DateTime start = DateTime.Today.AddHours(hour);
+            return CalendarRibbonTests.AddAppointment(subject, start: start,
+                recurrence: new RecurrenceInfo(start) { Type = RecurrenceType.Weekly, WeekDays = (WeekDays)(1 << (int)start.DayOfWeek) });
         }
 
         [Fact]
