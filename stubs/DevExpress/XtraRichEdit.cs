@@ -122,11 +122,10 @@ namespace DevExpress.XtraRichEdit
             if (args.Menu != null) args.Menu.ShowPopup(this, e.Location);
         }
 
-        /// <summary>Inserts a picture chosen in a file dialog (opening in the user's folder) at the caret.</summary>
+        /// <summary>Inserts a picture chosen in a file dialog at the caret.</summary>
         internal void InsertPicture()
         {
-            // Mono's dialog otherwise opens on ~/Desktop, and where there is none it stops at a message first.
-            using (var dialog = new OpenFileDialog { Filter = "Pictures|*.png;*.jpg;*.jpeg;*.gif;*.bmp", InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal) })
+            using (var dialog = new OpenFileDialog { Filter = "Pictures|*.png;*.jpg;*.jpeg;*.gif;*.bmp" })
                 if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
                     using (Image file = Image.FromFile(dialog.FileName)) Document.InsertImage(new Bitmap(file));
         }
