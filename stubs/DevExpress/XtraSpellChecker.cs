@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraSpellChecker: holds only the members this project calls.
 // Dictionaries read the word lists of their files (an OpenOffice/hunspell dictionary with its
-// affix rules, through the NuGet package WeCantSpell.Hunspell); the checker lists the words of a
-// control's text that no dictionary of its culture holds.
+// affix rules, through the NuGet package WeCantSpell.Hunspell); Check goes through the words of a
+// text box that no dictionary of its culture holds in a spelling dialog: each with its suggestions,
+// Change (puts the chosen one in its place), Ignore and Cancel.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -92,28 +93,64 @@ namespace DevExpress.XtraSpellChecker
             get { return Dictionaries.Where(d => d.Loaded && (Culture == null || Culture.Equals(CultureInfo.InvariantCulture) || Equals(d.Culture, Culture))).ToList(); }
         }
 
-        /// <summary>The words of the text that no loaded dictionary of the checker's culture holds.</summary>
-        public List<string> GetMisspelledWords(string text)
-        {
-            var dicts = Used;
-            if (dicts.Count == 0) return new List<string>();
-            return Regex.Matches(text ?? "", @"\b[^\W\d_]+\b").Cast<Match>().Select(m => m.Value)
-                .Where(w => !dicts.Any(d => d.HasWord(w))).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-        }
-
         /// <summary>What the dictionaries of the checker's culture offer for a word.</summary>
         private List<string> GetSuggestions(string word)
         {
             return Used.SelectMany(d => d.Suggest(word)).Distinct().ToList();
         }
 
-        /// <summary>Checks the control's text and tells the unknown words, each with its suggestions.</summary>
+        /// <summary>Shows each word of the text box that no dictionary of the checker's culture holds, selected, in
+        /// the spelling dialog: Change puts the chosen suggestion in its place, Ignore goes on, Cancel stops.</summary>
         public void Check(Control control)
         {
-            List<string> wrong = GetMisspelledWords(control.Text);
-            MessageBox.Show(wrong.Count == 0 ? "The spelling check is complete." : "Not in the dictionary:\n" +
-                string.Join("\n", wrong.Select(w => w + ": " + string.Join(", ", GetSuggestions(w).Take(5).ToArray())).ToArray()),
-                "Spelling", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            var box = (TextBoxBase)control;
+            var dicts = Used;
+            var word = new Regex(@"\b[^\W\d_]+\b");
+            int next = 0;
+            for (Match m = word.Match(box.Text); m.Success && dicts.Count > 0; m = word.Match(box.Text, next))
+            {
+                next = m.Index + m.Length;
+                if (dicts.Any(d => d.HasWord(m.Value))) continue;
+                box.Select(m.Index, m.Length);
+                using (var dialog = new SpellingForm(m.Value, GetSuggestions(m.Value)))
+                {
+                    DialogResult answer = dialog.ShowDialog(control.FindForm());
+                    if (answer == DialogResult.Cancel) return;
+                    if (answer != DialogResult.OK) continue;
+                    box.SelectedText = dialog.Change;
+                    next = m.Index + dialog.Change.Length;
+                }
+            }
+            MessageBox.Show("The spelling check is complete.", "Spelling", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
+    }
+
+    /// <summary>The spelling dialog: the unknown word, its suggestions, Change (OK), Ignore and Cancel.</summary>
+    internal class SpellingForm : Form
+    {
+        private readonly ListBox suggestions = new ListBox { Location = new System.Drawing.Point(12, 48), Size = new System.Drawing.Size(220, 108), IntegralHeight = false };
+
+        public SpellingForm(string word, List<string> offered)
+        {
+            Text = "Spelling";
+            ClientSize = new System.Drawing.Size(340, 168);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            Controls.Add(new Label { Text = "Not in dictionary: " + word, Location = new System.Drawing.Point(12, 12), AutoSize = true });
+            Controls.Add(new Label { Text = "Suggestions:", Location = new System.Drawing.Point(12, 30), AutoSize = true });
+            suggestions.Items.AddRange(offered.Cast<object>().ToArray());
+            if (offered.Count > 0) suggestions.SelectedIndex = 0;
+            Controls.Add(suggestions);
+            var change = new Button { Text = "Change", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(244, 48), Size = new System.Drawing.Size(84, 25), Enabled = offered.Count > 0 };
+            var ignore = new Button { Text = "Ignore", DialogResult = DialogResult.Ignore, Location = new System.Drawing.Point(244, 79), Size = new System.Drawing.Size(84, 25) };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(244, 131), Size = new System.Drawing.Size(84, 25) };
+            suggestions.DoubleClick += (s, e) => change.PerformClick();
+            Controls.AddRange(new Control[] { change, ignore, cancel });
+            AcceptButton = offered.Count > 0 ? change : ignore;
+            CancelButton = cancel;
+        }
+
+        /// <summary>The suggestion chosen to take the word's place.</summary>
+        public string Change { get { return (string)suggestions.SelectedItem; } }
     }
 }

@@ -90,12 +90,27 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
-        /// With the en_US dictionary installed where SpellDictionaries looks (README, .ci/run), the
-        /// compose window's checker takes it for its language and marks only the misspelt word;
-        /// Check spelling offers the dictionary's suggestions for it.
+        /// The IMAP folder picker (the account wizard's Change...) shows its "New folder..." caption in full.
         /// </summary>
         [Fact]
-        public void ComposeWindowsSpellCheckMarksTheMisspeltWordAndSuggests()
+        public void ImapFolderPickerShowsNewFolderWhole()
+        {
+            using (SelectImapFolderView picker = new SelectImapFolderView())
+            {
+                SimpleButton newFolder = Field<SimpleButton>(picker, "btNewFolder");
+                // The caption's width with the button's border on either side.
+                int needed = TextRenderer.MeasureText(newFolder.Text, newFolder.Font).Width + 8;
+                Assert.True(needed <= newFolder.Width, needed + " px in " + newFolder.Width);
+            }
+        }
+
+        /// <summary>
+        /// With the en_US dictionary installed where SpellDictionaries looks (README, .ci/run), Check
+        /// spelling in the compose window shows each misspelt word with the dictionary's suggestions;
+        /// Change on the right one puts it into the text, and the check ends with its message.
+        /// </summary>
+        [Fact]
+        public void CheckSpellingChangesTheMisspeltWords()
         {
             LogIn();
             DataAccess store = NewStore();
@@ -110,19 +125,28 @@ namespace EmailModule.Tests
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(100);
                 }
-                Assert.Equal(new[] { "recieved" }, checker.GetMisspelledWords("The invoices were mailed, but the recieved amount is wrong."));
-                Field<DevExpress.XtraRichEdit.RichEditControl>(md, "richEditControl1").Text = "the recieved amount";
+                DevExpress.XtraRichEdit.RichEditControl text = Field<DevExpress.XtraRichEdit.RichEditControl>(md, "richEditControl1");
+                text.Text = "Thiss is a tset";
                 string told = null;
                 ModuleItemTests.Answer(() =>
                 {
+                    Form shown = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                    if (shown == null) return false;
+                    if (shown.GetType().Name == "SpellingForm")
+                    {
+                        ListBox suggestions = shown.Controls.OfType<ListBox>().Single();
+                        suggestions.SelectedItem = suggestions.Items.Cast<string>().First(w => w == "This" || w == "test");
+                        shown.Controls.OfType<Button>().Single(b => b.Text == "Change").PerformClick();
+                        return false;
+                    }
+                    if (shown.GetType().Name != "MessageBoxForm") return false;
                     // Mono's message box form keeps its text in msgbox_text.
-                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                    if (box == null) return false;
-                    told = Field<string>(box, "msgbox_text");
-                    box.Close();
+                    told = Field<string>(shown, "msgbox_text");
+                    shown.Close();
                     return true;
                 }, Field<DevExpress.XtraBars.BarItem>(md, "bbi_check").PerformClick);
-                Assert.Matches(@"recieved: .*\breceived\b", told);
+                Assert.Equal("The spelling check is complete.", told);
+                Assert.Equal("This is a test", text.Text);
             }
         }
     }
