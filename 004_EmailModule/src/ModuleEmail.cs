@@ -686,20 +686,19 @@ namespace EmailModule
 
 
         /// <summary>
-        /// The current view is unloaded before the early return, so choosing the already active
-        /// view still unloads it without reloading it. Assigning the setting triggers
-        /// userLocalConfig_PropertyChanged, which reloads, and only after that does currentview
-        /// resolve to the tree view for AfterViewChanged.
+        /// Choosing the already active view leaves it as it is. Otherwise the current view is
+        /// unloaded; assigning the setting triggers userLocalConfig_PropertyChanged, which reloads,
+        /// and only after that does currentview resolve to the tree view for AfterViewChanged.
         /// </summary>
         private void bbi_viewTree_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
-                currentview.UnloadView();
                 if (userLocalConfig.EmailSelectedView == EmailModuleView.TREE)
                 {
                     return;
                 }
+                currentview.UnloadView();
                 userLocalConfig.EmailSelectedView = EmailModuleView.TREE;
                 currentview.AfterViewChanged();
             }
@@ -710,18 +709,18 @@ namespace EmailModule
         }
 
         /// <summary>
-        /// Same order as the folder view handler: unload the old view, switch the setting (which
-        /// reloads through PropertyChanged), then notify the newly current view.
+        /// Same order as the folder view handler: unless it is already active, unload the old view,
+        /// switch the setting (which reloads through PropertyChanged), then notify the newly current view.
         /// </summary>
         private void bci_viewStyledTree_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
-                currentview.UnloadView();
                 if (userLocalConfig.EmailSelectedView == EmailModuleView.STYLED_TREE)
                 {
                     return;
                 }
+                currentview.UnloadView();
                 userLocalConfig.EmailSelectedView = EmailModuleView.STYLED_TREE;
                 currentview.AfterViewChanged();                
             }
@@ -733,18 +732,19 @@ namespace EmailModule
         }
 
         /// <summary>
-        /// Unloads the current view, then switches the setting to IPAD, which reloads through
-        /// PropertyChanged. Unlike the other two view handlers, no AfterViewChanged call follows.
+        /// Unless it is already active, unloads the current view, then switches the setting to IPAD,
+        /// which reloads through PropertyChanged. Unlike the other two view handlers, no
+        /// AfterViewChanged call follows.
         /// </summary>
         private void bbi_viewList_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
-                currentview.UnloadView();
                 if (userLocalConfig.EmailSelectedView == EmailModuleView.IPAD)
                 {
                     return;
                 }
+                currentview.UnloadView();
                 userLocalConfig.EmailSelectedView = EmailModuleView.IPAD;
             }
             catch (Exception x)
