@@ -459,6 +459,80 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// Select view, Folder view while the Folder view is shown leaves it loaded: a mail fetched
+        /// afterwards shows in the open inbox.
+        /// </summary>
+        [Fact]
+        public void ChoosingTheShownFolderViewAgainKeepsShowingNewMail()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            StoreMail(store, account, "inbox", "first", "x");
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = EmailModuleView.TREE;
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Application.DoEvents();
+                Field<BarCheckItem>(module, "bci_viewTree").PerformClick();
+                System.Threading.Thread.Sleep(1100);
+                Networking.Networking.Instance.FireNewMailLoaded(account, StoreMail(store, account, "inbox", "arrived", "x"));
+                Application.DoEvents();
+                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
+                Assert.Equal(2, ((GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).RowCount);
+            }
+            config.EmailSelectedView = EmailModuleView.IPAD;
+        }
+
+        /// <summary>
+        /// In the Folder view's list an unread mail's row is drawn bold: its subject has more dark
+        /// pixels than the same subject of a read mail (a third mail holds the focus).
+        /// </summary>
+        [Fact]
+        public void UnreadMailIsBoldInTheFolderView()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            Email[] mails = Enumerable.Range(0, 3).Select(i => StoreMail(store, account, "inbox", "Quarterly figures", "x")).ToArray();
+            MailCentral.Instance.SetReadStatus(mails[1], true);
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = EmailModuleView.TREE;
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Application.DoEvents();
+                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
+                GridView grid = (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                Func<Email, int> handle = m => Enumerable.Range(0, grid.RowCount).Single(h => (int)((System.Data.DataRowView)grid.GetRow(h))["EMAILID"] == m.EmailId);
+                grid.FocusedRowHandle = handle(mails[0]);
+                int subject = grid.GridControl.Columns.Cast<DataGridViewColumn>().Single(c => (c.Tag as DevExpress.XtraGrid.Columns.GridColumn)?.FieldName == "SUBJECT").Index;
+                using (Bitmap shot = new Bitmap(grid.GridControl.Width, grid.GridControl.Height))
+                {
+                    grid.GridControl.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                    Func<Email, int> dark = m =>
+                    {
+                        Rectangle cell = grid.GridControl.GetCellDisplayRectangle(subject, handle(m), false);
+                        int n = 0;
+                        for (int x = cell.Left; x < cell.Right; x++)
+                            for (int y = cell.Top; y < cell.Bottom; y++)
+                                if (shot.GetPixel(x, y).GetBrightness() < 0.3) n++;
+                        return n;
+                    };
+                    Assert.True(dark(mails[1]) > dark(mails[2]) * 5 / 4, "dark pixels, unread " + dark(mails[1]) + ", read " + dark(mails[2]));
+                }
+            }
+            config.EmailSelectedView = EmailModuleView.IPAD;
+        }
+
+        /// <summary>
         /// Rules, Edit: a stored rule (subject contains, move to a folder) opens with its values
         /// and OK saves it unchanged.
         /// </summary>

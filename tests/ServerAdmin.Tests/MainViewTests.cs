@@ -185,6 +185,9 @@ namespace ServerAdmin.Tests
             DataTable shown = (DataTable)server.Get<DevExpress.XtraGrid.GridControl>("gridControlLogTable").DataSource;
             DataRow row = shown.Rows.Cast<DataRow>().Single(r => r["OID"].ToString() == oid);
             Assert.Equal("Appointment", row["FOLDERTYPE"]);
+            // The grid's columns (with an UnboundType) show the log table's fields.
+            DevExpress.XtraGrid.Views.Grid.GridView grid = server.Get<DevExpress.XtraGrid.Views.Grid.GridView>("gridView1");
+            Assert.Equal("alice", grid.GetRowCellDisplayText(Enumerable.Range(0, grid.RowCount).Single(h => grid.GetRowCellDisplayText(h, "OID") == oid), "USERNAME"));
         }
 
         [Fact]
