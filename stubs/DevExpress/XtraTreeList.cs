@@ -1,7 +1,8 @@
 // Stand-in for DevExpress.XtraTreeList (+ .Nodes, .Columns, .Data): holds only the
 // members this project calls. A TreeList is a TreeView whose nodes carry the values of their
 // data record: bound (DataSource with KeyFieldName/ParentFieldName), virtual (the
-// VirtualTreeGet* events) or filled by AppendNode. Each node shows its first visible column.
+// VirtualTreeGet* events) or filled by AppendNode. Each node shows its first visible column, after
+// the images of its visible picture and colour columns.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -674,6 +675,23 @@ namespace DevExpress.XtraTreeList
             var e = new GetNodeDisplayValueEventArgs(node, column, GetNodeValue(node, column));
             if (GetNodeDisplayValue != null) GetNodeDisplayValue(this, e);
             node.Text = Convert.ToString(e.Value);
+            // The visible picture and colour columns show before the text: a picture's image, a colour's swatch.
+            TreeListColumn[] pictures = VisibleColumns.Where(c => c.ColumnEdit is RepositoryItemPictureEdit || c.ColumnEdit is RepositoryItemColorEdit).ToArray();
+            if (pictures.Length > 0)
+            {
+                if (ImageList == null) ImageList = new ImageList { ColorDepth = ColorDepth.Depth32Bit, ImageSize = new Size(18 * pictures.Length, 16) };
+                Bitmap image = new Bitmap(ImageList.ImageSize.Width, 16);
+                using (Graphics g = Graphics.FromImage(image))
+                    for (int i = 0; i < pictures.Length; i++)
+                    {
+                        object value = GetNodeValue(node, pictures[i]);
+                        if (value is Image) g.DrawImage((Image)value, new Rectangle(18 * i, 0, 16, 16));
+                        if (value is Color) using (Brush brush = new SolidBrush((Color)value)) g.FillRectangle(brush, 18 * i + 2, 2, 12, 12);
+                    }
+                ImageList.Images.RemoveByKey(node.Id.ToString());
+                ImageList.Images.Add(node.Id.ToString(), image);
+                node.ImageKey = node.SelectedImageKey = node.Id.ToString();
+            }
             if (GetStateImage != null)
             {
                 var s = new GetStateImageEventArgs(node, -1);

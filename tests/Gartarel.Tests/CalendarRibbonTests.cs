@@ -194,6 +194,30 @@ namespace Gartarel.Tests
         }
 
         [Fact]
+        public void CategoryGivenByRightClickColoursTheAppointmentAtOnce()
+        {
+            AddAppointment("Workshop");
+            Category category = ObjectFactory.CreateCategory();
+            category.Name = "Training";
+            category.Color = System.Drawing.Color.Orange;
+            category.FolderType = FolderTypes.Appointments;
+            App.Instance.AddCategorie(category).Wait();
+            var menus = new List<SchedulerPopupMenu>();
+            System.Drawing.Color shown = System.Drawing.Color.Empty;
+            WithMainWindow(Select("Workshop"), main =>
+            {
+                SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
+                calendar.PreparePopupMenu += (s, e) => menus.Add(e.Menu);
+                typeof(SchedulerControl).GetMethod("ShowMenu", Any).Invoke(calendar, new object[] { List(main).SelectedItems[0].Bounds.Location + new System.Drawing.Size(5, 5) });
+                // Category → Training, as the user's click on it.
+                menus[0].Items.OfType<DevExpress.Utils.Menu.DXSubMenuItem>().SelectMany(m => m.Items).OfType<DevExpress.Utils.Menu.DXMenuCheckItem>().Single(i => i.Caption == "Training").OnClick();
+                shown = List(main).Items.Cast<ListViewItem>().Single(i => (i.Tag as Appointment)?.Subject == "Workshop").BackColor;
+                return true;
+            });
+            Assert.Equal(System.Drawing.Color.Orange.ToArgb(), shown.ToArgb());
+        }
+
+        [Fact]
         public void DueReminderOfAnAppointmentPopsUpAndIsDismissed()
         {
             FolderApptItem appt = AddAppointment("Standup", RemindTime.GetXmlString(true, new RemindTime(-1440), DateTime.Today.AddHours(12)));

@@ -556,6 +556,9 @@ namespace Gartarel.Views
                     fai.OnPropertyChanged("CategoryIDsCSV");
                 }
             }
+            // The calendar draws its appointments anew, in their categories' colours: a category given to an item
+            // tells no change of the store, which would fill the calendar again (FillStorage).
+            schedulerControl1.RefreshData();
         }
 
         #region AppointmentColor
