@@ -188,6 +188,33 @@ namespace Gartarel.Tests
         }
 
         [Fact]
+        public void CutContactIsPastedWithItsPhoneNumber()
+        {
+            ContactFolder folder = OpenFolder<ContactFolder>(FolderTypes.ContactFolder, "Clients");
+            FolderContactItem contact = ObjectFactory.CreateFolderContactItem();
+            contact.Lastname = "Schere";
+            contact.BusinessPhone = "+49 40 5555";
+            contact.DesiredFolderIds = folder.OidString;
+            contact.DesiredCatIds = "";
+            App.Instance.AddContactsBulk(new List<FolderItem> { contact }).Wait();
+            string listed = null;
+            WithMainWindow(main =>
+            {
+                object module = Module(main, "ribbonPageContacts");
+                GridView grid = Field<GridView>(Field<object>(module, "gridView"), "gridViewContacts");
+                for (int i = 0; i < grid.RowCount; i++)
+                    if (((FolderContactItem)grid.GetRow(i)).Lastname == "Schere") grid.FocusedRowHandle = i;
+                Field<BarItem>(module, "bbi_cut").PerformClick();
+                Field<BarItem>(module, "bbi_paste").PerformClick();
+                listed = ((IEnumerable)Field<GridControl>(Field<object>(module, "gridView"), "gridControlContacts").DataSource)
+                    .Cast<FolderContactItem>().Where(c => c.Lastname == "Schere").Select(c => c.BusinessPhone).Single();
+                return true;
+            });
+            Assert.NotEqual(contact.OID, App.Instance.GetContacts(new[] { folder.OidString }).Single(c => c.Lastname == "Schere").OID);
+            Assert.Equal("+49 40 5555", listed);
+        }
+
+        [Fact]
         public void AfterANotesDeleteTheEditorShowsAnotherNoteAndTheSearchBoxClears()
         {
             NoteFolder folder = OpenFolder<NoteFolder>(FolderTypes.NoteFolder, "Diary");

@@ -47,7 +47,8 @@ namespace Gartarel.Views
                 {
                     try
                     {
-                        FolderContactItem copyItem = FolderContactItem.FromMimeString(s, "text/xml");
+                        string[] lines = s.Split('\n');
+                        FolderContactItem copyItem = FolderContactItem.FromMimeString(lines[0], "text/xml");
                         if (!userHasCreationRightForDesiredFolders(copyItem.DesiredFolderIds))
                             continue;
                         FolderContactItem contact = ObjectFactory.CreateFolderContactItem();
@@ -56,6 +57,16 @@ namespace Gartarel.Views
                         // two separate records rather than overwriting the source.
                         contact.OID = Guid.NewGuid();
                         BLL.App.Instance.AddContact(contact).Wait();
+                        // Its phone numbers (the lines after its XML), stored as the contact editor stores
+                        // them: before the contact is put into its folders, which shows it in the lists.
+                        foreach (string[] number in lines.Skip(1).Select(l => l.Split(new[] { '\t' }, 2)))
+                        {
+                            PhoneNumber stored = ObjectFactory.CreatePhoneNumber();
+                            stored.ContactId = contact.OID;
+                            stored.PhoneNumberType = BLL.App.Instance.GetPhoneNumberTypeByOID(int.Parse(number[0]));
+                            stored.Number = number[1];
+                            BLL.App.Instance.AddPhoneNumber(stored).Wait();
+                        }
                         // References are set only after AddContact has finished (Wait), so the
                         // stored object exists before it is linked to its desired folders.
                         contact.SetDesiredReferences();

@@ -374,7 +374,10 @@ namespace Gartarel.Views
                 else
                 {
                     SetDesiredFolderIds(item);
-                    strings.Add(item.ToMimeString("text/xml"));
+                    // A contact's phone numbers are not in its XML: each follows it on a line of its own, its kind and number.
+                    FolderContactItem contact = item as FolderContactItem;
+                    strings.Add(item.ToMimeString("text/xml") + (contact == null ? "" : string.Concat(contact.GetPhoneNumbers()
+                        .Where(n => n.PhoneNumberType != null).Select(n => "\n" + n.PhoneNumberType.OID + "\t" + n.Number))));
                 }
             }
             if (strings.Count > 0)
