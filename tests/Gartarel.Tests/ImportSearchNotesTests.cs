@@ -143,26 +143,36 @@ namespace Gartarel.Tests
             Assert.Equal(new[] { "Note: plumber's number", "Task: Call the plumber" }, found.OrderBy(s => s));
         }
 
-        [Fact]
-        public void AppointmentsOfAnImportedDataFolderShowAtOnce()
+        /// <summary>An older data folder of alice, left open: her own database with a calendar and the appointment today at 11:00.</summary>
+        private static string OldDataFolder(string subject, out string oldDb)
         {
-            // An older data folder of alice: her own database with a calendar and an appointment today.
             string oldDir = Path.Combine(Path.GetTempPath(), "i48-old-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(oldDir);
             System.Diagnostics.Process.Start("chmod", "777 " + oldDir).WaitForExit();
-            string oldDb = Path.Combine(oldDir, "OLD.FDB");
+            oldDb = Path.Combine(oldDir, "OLD.FDB");
             App.DisconnectDatabase();
             App.SetDataDirManually(oldDir);
             User oldAlice = TestSupport.TestDatabase.CreateWithAlice(oldDb, "i48_old");
-            ApptFolder oldFolder = (ApptFolder)ObjectFactory.CreateFolder(FolderTypes.AppointmentFolder, "Old calendar", App.Instance.GetUserById(oldAlice.OID));
-            App.Instance.AddFolder(oldFolder).Wait();
-            FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
-            appt.Subject = "Imported meeting";
-            appt.Start = DateTime.Today.AddHours(11);
-            appt.End = DateTime.Today.AddHours(12);
-            appt.DesiredFolderIds = oldFolder.OidString;
-            appt.DesiredCatIds = "";
-            App.Instance.AddAppointment(appt).Wait();
+            App.Instance.AddFolder(ObjectFactory.CreateFolder(FolderTypes.AppointmentFolder, "Old calendar", App.Instance.GetUserById(oldAlice.OID))).Wait();
+            AddAppointment(subject, null, DateTime.Today.AddHours(11));
+            return oldDir;
+        }
+
+        /// <summary>alice's session in the data folder (null: the program's own), as the program's start opens it.</summary>
+        private static void UseDataFolder(string dir)
+        {
+            App.DisconnectDatabase();
+            if (dir == null) App.DataDirMode = App.DataDirModes.WindowsUser; else App.SetDataDirManually(dir);
+            App.ReloadLoginSession();
+            App.Instance.LoadMasterDataAsync().Wait();
+            App.Instance.Login("alice", "secret");
+        }
+
+        [Fact]
+        public void AppointmentsOfAnImportedDataFolderShowAtOnce()
+        {
+            string oldDb;
+            string oldDir = OldDataFolder("Imported meeting", out oldDb);
             App.DisconnectDatabase();
             App.DataDirMode = App.DataDirModes.WindowsUser;
             App.ReloadLoginSession();
@@ -205,6 +215,55 @@ namespace Gartarel.Tests
                 new global::DAL.FirebirdServerDataLayer().DropDatabase(oldDb);
             }
             Assert.Contains("Imported meeting", shown);
+        }
+
+        [Fact]
+        public void AppointmentImportedAgainIntoAShownCalendarShowsAtOnce()
+        {
+            string oldDb;
+            string oldDir = OldDataFolder("Kick-off", out oldDb);
+            // Imported once, as the import window does it: its calendar is open in alice's window.
+            UseDataFolder(null);
+            System.Collections.Generic.HashSet<Guid> before = new System.Collections.Generic.HashSet<Guid>(App.Instance.GetFolders().Select(f => f.OID));
+            BLL.Utilities.Install.ImportClientDatabase(oldDir, 0m);
+            App.Instance.LoadMasterDataAsync().Wait();
+            typeof(ProgressView).GetMethod("OpenImportedFolders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { before });
+            App.Instance.GetUserLocalConfig().Save();
+            // Then a second appointment there, imported from the window that shows the first.
+            UseDataFolder(oldDir);
+            AddAppointment("Follow-up", null, DateTime.Today.AddHours(14));
+            App.DisconnectDatabase();
+            App.DataDirMode = App.DataDirModes.WindowsUser;
+            App.ReloadLoginSession();
+
+            string[] shown = null;
+            int waits = 0;
+            try
+            {
+                WithMainWindow(Select("Kick-off"), main =>
+                {
+                    main.BeginInvoke((Action)(() => Field<BarItem>(main, "barButtonItem21").PerformClick()));
+                    return true;
+                }, main =>
+                {
+                    Form import = Visible("GartarelImportView");
+                    if (import == null) return false;
+                    // What its Import button does (see the test above).
+                    BLL.Utilities.Install.ImportClientDatabase(oldDir, 0m);
+                    App.Instance.LoadMasterDataAsync().Wait();
+                    import.Close();
+                    return true;
+                }, main =>
+                {
+                    shown = Field<SchedulerStorage>(main, "schedulerStorage1").Appointments.Items.Select(a => a.Subject).ToArray();
+                    return shown.Contains("Follow-up") || ++waits == 50;
+                });
+            }
+            finally
+            {
+                new global::DAL.FirebirdServerDataLayer().DropDatabase(oldDb);
+            }
+            Assert.Contains("Follow-up", shown);
         }
     }
 }

@@ -393,9 +393,11 @@ namespace Gartarel.Views
                 pimImportView.ShowDialog(this);
             }
             // The calendar loads its visible range of the folders the import opened, and shows what the store then
-            // holds: also what a load on another thread (the start's) brought of them meanwhile.
+            // holds: also what a load on another thread (the start's) brought of them meanwhile. The store reloads
+            // what it holds already, so the items imported into folders already loaded show too.
             schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
             FillStorage();
+            BLL.App.Instance.ReloadDatabaseAsync();
         }
 
         /// <summary>

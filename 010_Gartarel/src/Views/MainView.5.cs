@@ -83,9 +83,10 @@ namespace Gartarel.Views
                 form.ShowDialog(this);
             }
             // The calendar loads its visible range of the folders the import opened, and shows what the store then
-            // holds (as after the Gartarel data import).
+            // holds, also after its reload (as after the Gartarel data import).
             schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
             FillStorage();
+            BLL.App.Instance.ReloadDatabaseAsync();
             ReminderView.Paused = false;
             this.schedulerStorage1.EnableReminders = true;
         }

@@ -122,6 +122,9 @@ namespace Gartarel.Views
         {
             if (IsHandleCreated)
             {
+                // A change the store found (its reload) is taken into it on the UI thread, before it is shown.
+                if (!e.IsSelfMadeChange)
+                    BeginInvoke(new MethodInvoker(() => App.Instance.IncludeStoreChangesFromGUIThread(e.Changes)));
                 BeginInvoke(new MethodInvoker(FillStorage));
                 // The module lists follow the store on the UI thread, once the change is in the
                 // store: a change made on the UI thread at once, so the code that made it finds its
