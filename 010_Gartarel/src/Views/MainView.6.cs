@@ -122,6 +122,9 @@ namespace Gartarel.Views
         {
             if (IsHandleCreated)
             {
+                // A change the store found (its reload) is taken into it on the UI thread, before it is shown.
+                if (!e.IsSelfMadeChange)
+                    BeginInvoke(new MethodInvoker(() => App.Instance.IncludeStoreChangesFromGUIThread(e.Changes)));
                 BeginInvoke(new MethodInvoker(FillStorage));
                 // The module lists follow the store on the UI thread, once the change is in the
                 // store: a change made on the UI thread at once, so the code that made it finds its
@@ -374,7 +377,10 @@ namespace Gartarel.Views
                 else
                 {
                     SetDesiredFolderIds(item);
-                    strings.Add(item.ToMimeString("text/xml"));
+                    // A contact's phone numbers are not in its XML: each follows it on a line of its own, its kind and number.
+                    FolderContactItem contact = item as FolderContactItem;
+                    strings.Add(item.ToMimeString("text/xml") + (contact == null ? "" : string.Concat(contact.GetPhoneNumbers()
+                        .Where(n => n.PhoneNumberType != null).Select(n => "\n" + n.PhoneNumberType.OID + "\t" + n.Number))));
                 }
             }
             if (strings.Count > 0)
