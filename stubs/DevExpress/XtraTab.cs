@@ -135,8 +135,8 @@ namespace DevExpress.XtraTab
             get { return SelectedTab as XtraTabPage; }
             set
             {
-                if (value != null && value.Parent == this) SelectedTab = value;
-                // Before the control has its handle, TabControl selects without SelectedIndexChanged.
+                // Before the control has its handle, TabControl selects without Selecting and SelectedIndexChanged.
+                if (value != null && value.Parent == this && value != SelectedTab && (IsHandleCreated || updating || Changing(value))) SelectedTab = value;
                 if (!updating && SelectedTabPage != lastPage) RaiseChanged();
             }
         }
@@ -182,9 +182,15 @@ namespace DevExpress.XtraTab
         {
             base.OnSelecting(e);
             if (updating || e.Cancel) return;
-            TabPageChangingEventArgs a = new TabPageChangingEventArgs(lastPage, e.TabPage as XtraTabPage);
+            e.Cancel = !Changing(e.TabPage as XtraTabPage);
+        }
+
+        /// <summary>Raises SelectedPageChanging; false: a handler cancelled the change.</summary>
+        private bool Changing(XtraTabPage page)
+        {
+            TabPageChangingEventArgs a = new TabPageChangingEventArgs(lastPage, page);
             if (SelectedPageChanging != null) SelectedPageChanging(this, a);
-            e.Cancel = a.Cancel;
+            return !a.Cancel;
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)

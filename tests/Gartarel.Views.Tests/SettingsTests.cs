@@ -29,6 +29,8 @@ namespace Gartarel.Views.Tests
                 Field<TextEdit>(view, "textEditRssUrl").Text = "http://127.0.0.1/feed.xml";
                 Field<SpinEdit>(view, "spinEditApptDuration").Value = 45;
                 Field<ComboBoxEdit>(view, "comboBoxEditTimeRangeStart").SelectedIndex = 7;
+                Field<ComboBoxEdit>(view, "comboBoxEditDefaultReminder").SelectedItem = "1 hour";
+                Field<ComboBoxEdit>(view, "comboBoxEditPartition").SelectedItem = "15";
                 Field<SimpleButton>(view, "simpleButtonOk").PerformClick();
             }
             // What MainView does after OK.
@@ -42,6 +44,21 @@ namespace Gartarel.Views.Tests
                 Assert.Equal("http://127.0.0.1/feed.xml", Field<TextEdit>(view, "textEditRssUrl").Text);
                 Assert.Equal(45, (int)Field<SpinEdit>(view, "spinEditApptDuration").Value);
                 Assert.Equal(7, Field<ComboBoxEdit>(view, "comboBoxEditTimeRangeStart").SelectedIndex);
+                Assert.Equal("1 hour", Field<ComboBoxEdit>(view, "comboBoxEditDefaultReminder").SelectedItem);
+                Assert.Equal("15", Field<ComboBoxEdit>(view, "comboBoxEditPartition").SelectedItem);
+            }
+        }
+
+        [Fact]
+        public void GooglePageOpenedInCodeWithoutAServerOffersNoConnect()
+        {
+            using (UserLocalConfigView view = new UserLocalConfigView(App.Instance.GetActingUser().GetLocalConfig(), new DefaultLookAndFeel(), false))
+            {
+                // As MainView's Google sync button does.
+                view.GotoGoogleConfig();
+                view.Show();
+                Assert.False(Field<TextEdit>(view, "textEditXGAccount").Enabled);
+                Assert.False(Field<SimpleButton>(view, "simpleButtonXGConnect").Enabled);
             }
         }
     }

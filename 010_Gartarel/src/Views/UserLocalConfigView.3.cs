@@ -583,8 +583,17 @@ namespace Gartarel.Views
 			this.comboBoxEditDefaultReminder.Properties.AutoHeight = (bool) resources.GetObject ( "comboBoxEditDefaultReminder.Properties.AutoHeight" );
 			this.comboBoxEditDefaultReminder.Properties.Buttons.AddRange ( new DevExpress.XtraEditors.Controls.EditorButton [ ] {
 				new DevExpress.XtraEditors.Controls.EditorButton ( (DevExpress.XtraEditors.Controls.ButtonPredefines) resources.GetObject ( "comboBoxEditDefaultReminder.Properties.Buttons" ) ) } );
-			// The default-reminder combo gets no items here, so its list stays empty until code
-			// fills it at runtime.
+			this.comboBoxEditDefaultReminder.Properties.Items.AddRange ( new object [ ] {
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items1" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items2" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items3" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items4" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items5" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items6" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items7" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items8" ),
+				resources.GetString ( "comboBoxEditDefaultReminder.Properties.Items9" ) } );
 			this.comboBoxEditDefaultReminder.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
 			// 
 			// labelControl9
@@ -810,7 +819,13 @@ namespace Gartarel.Views
 			this.comboBoxEditPartition.Properties.AutoHeight = (bool) resources.GetObject ( "comboBoxEditPartition.Properties.AutoHeight" );
 			this.comboBoxEditPartition.Properties.Buttons.AddRange ( new DevExpress.XtraEditors.Controls.EditorButton [ ] {
 				new DevExpress.XtraEditors.Controls.EditorButton ( (DevExpress.XtraEditors.Controls.ButtonPredefines) resources.GetObject ( "comboBoxEditPartition.Properties.Buttons" ) ) } );
-			// The partition combo is also empty at design time and has no change handler.
+			this.comboBoxEditPartition.Properties.Items.AddRange ( new object [ ] {
+				resources.GetString ( "comboBoxEditPartition.Properties.Items" ),
+				resources.GetString ( "comboBoxEditPartition.Properties.Items1" ),
+				resources.GetString ( "comboBoxEditPartition.Properties.Items2" ),
+				resources.GetString ( "comboBoxEditPartition.Properties.Items3" ),
+				resources.GetString ( "comboBoxEditPartition.Properties.Items4" ),
+				resources.GetString ( "comboBoxEditPartition.Properties.Items5" ) } );
 			this.comboBoxEditPartition.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
 			// 
 			// labelControl3
