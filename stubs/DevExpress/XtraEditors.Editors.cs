@@ -266,6 +266,14 @@ namespace DevExpress.XtraEditors
             MaskBox.WordWrap = Properties.WordWrap;
         }
 
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            // Mono's multiline TextBox goes back to the height last set on it (not by docking) when its handle or font
+            // is made: it is given the editor's height, so that it fills the editor.
+            MaskBox.Height = ClientSize.Height;
+            base.OnLayout(e);
+        }
+
         public string[] Lines { get { return MaskBox.Lines; } set { EditValue = string.Join(Environment.NewLine, value); } }
     }
 

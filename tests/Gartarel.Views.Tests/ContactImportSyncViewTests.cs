@@ -35,6 +35,17 @@ namespace Gartarel.Views.Tests
         }
 
         [Fact]
+        public void ContactViewsDescriptionKeepsItsLines()
+        {
+            using (ContactView view = new ContactView(null, null, null))
+            {
+                view.Show();
+                MemoEdit description = Field<MemoEdit>(view, "memoEditDescription");
+                Assert.Equal(description.Height, description.MaskBox.Height);
+            }
+        }
+
+        [Fact]
         public void ICalendarImportButtonFollowsTheChoiceOfACalendar()
         {
             ApptFolder folder = fx.NewFolder<ApptFolder>(FolderTypes.AppointmentFolder, "Chosen calendar");
