@@ -1222,9 +1222,10 @@ namespace DevExpress.XtraScheduler.UI
                 controller.ReminderTimeBeforeStart = TimeSpan.FromMinutes(ReminderMinutes[before.SelectedIndex]);
                 if (series)
                 {
-                    // The series keeps its id (its changed and deleted occurrences name it), and its days while its kind stays.
+                    // The series keeps its id (its changed and deleted occurrences name it), and its days while its kind stays
+                    // (and, but for a daily one, its start's day): a series moved to another day lies on the day it starts.
                     var kind = (RecurrenceType)type.SelectedIndex;
-                    bool same = kind == info.Type;
+                    bool same = kind == info.Type && (kind == RecurrenceType.Daily || start.Value.Date == appointment.Start.Date);
                     controller.RecurrenceInfo = new RecurrenceInfo(start.Value)
                     {
                         Id = info.Id, Type = kind, Periodicity = (int)every.Value,

@@ -38,6 +38,32 @@ namespace Gartarel.Tests
             return true;
         }
 
+        /// <summary>"New Recurring Appointment" from the month view's menu; the form (a weekly series) gets the subject, then the changes, and OK.</summary>
+        private static Func<Form, bool>[] NewRecurring(string subject, Action<Form> change)
+        {
+            return new Func<Form, bool>[]
+            {
+                main => Click(main, "barButtonItemMonth"),
+                main =>
+                {
+                    SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
+                    calendar.PreparePopupMenu += (s, e) =>
+                        main.BeginInvoke((Action)(() => e.Menu.Items.First(i => i.Caption == "New Recurring Appointment").OnClick()));
+                    typeof(SchedulerControl).GetMethod("ShowMenu", Any).Invoke(calendar, new object[] { new System.Drawing.Point(5, List(main).Height - 5) });
+                    return true;
+                },
+                main =>
+                {
+                    Form form = Visible("AppointmentForm");
+                    if (form == null) return false;
+                    form.Controls.OfType<TextBox>().First().Text = subject;
+                    change(form);
+                    ((Button)form.AcceptButton).PerformClick();
+                    return true;
+                }
+            };
+        }
+
         [Fact]
         public void WeekAndMonthViewsAfterARestartStartAtTheirWeekAndMonth()
         {
@@ -90,25 +116,27 @@ namespace Gartarel.Tests
         [Fact]
         public void NewRecurringAppointmentDailyThreeTimesShowsThreeTimes()
         {
-            WithMainWindow(main => Click(main, "barButtonItemMonth"), main =>
+            WithMainWindow(NewRecurring("Stretching", form =>
             {
-                SchedulerControl calendar = Field<SchedulerControl>(main, "schedulerControl1");
-                calendar.PreparePopupMenu += (s, e) =>
-                    main.BeginInvoke((Action)(() => e.Menu.Items.First(i => i.Caption == "New Recurring Appointment").OnClick()));
-                typeof(SchedulerControl).GetMethod("ShowMenu", Any).Invoke(calendar, new object[] { new System.Drawing.Point(5, List(main).Height - 5) });
-                return true;
-            }, main =>
-            {
-                Form form = Visible("AppointmentForm");
-                if (form == null) return false;
-                form.Controls.OfType<TextBox>().First().Text = "Stretching";
                 GroupBox recurrence = form.Controls.OfType<GroupBox>().Single();
                 recurrence.Controls.OfType<ComboBox>().Single().SelectedItem = "Daily";
                 recurrence.Controls.OfType<RadioButton>().Single(r => r.Text == "End after").Checked = true;
                 recurrence.Controls.OfType<NumericUpDown>().Last().Value = 3;
-                ((Button)form.AcceptButton).PerformClick();
-                return true;
-            }, main => Shown(main).Count(s => s == "Stretching") == 3);
+            }).Concat(new Func<Form, bool>[] { main => Shown(main).Count(s => s == "Stretching") == 3 }).ToArray());
+        }
+
+        [Fact]
+        public void NewWeeklySeriesMovedToAnotherDayInTheFormLiesOnThatDay()
+        {
+            WithMainWindow(NewRecurring("Choir", form =>
+            {
+                DateTimePicker[] times = form.Controls.OfType<DateTimePicker>().ToArray();
+                times[1].Value = times[1].Value.AddDays(3);
+                times[0].Value = times[0].Value.AddDays(3);
+            }));
+            FolderApptItem stored = App.Instance.GetAppointments().Single(a => a.Subject == "Choir");
+            RecurrenceInfo info = DevExpress.XtraScheduler.Xml.RecurrenceInfoXmlPersistenceHelper.ObjectFromXml(stored.RecurPattern);
+            Assert.Equal((WeekDays)(1 << (int)stored.Start.DayOfWeek), info.WeekDays);
         }
 
         [Fact]
