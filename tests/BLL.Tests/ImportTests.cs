@@ -39,10 +39,12 @@ namespace BLL.Tests
             Assert.Equal("UPDATE", logged["DOINGACTION"]);
             Assert.Equal("BLL.FolderApptItem", logged["FOLDERTYPE"]);
 
-            // A second database from the same create path takes the first one in.
+            // A server database from the same create path, made syncable as server-setup.csx does, takes the first
+            // one in and keeps its own rows (the number types seeded before it became syncable).
             string target = Path.Combine(db.Dir, "TARGET.FDB");
             global::DAL.FirebirdServerDataLayer targetLayer = new global::DAL.FirebirdServerDataLayer();
             Assert.True(targetLayer.CreateDatabase(target, "bll_test", true));
+            targetLayer.ConvertStandAloneToServer(target);
             string summary = targetLayer.ImportDatabase(target, db.Db);
             Assert.DoesNotContain("Exception", summary);
             using (FbConnection conn = new FbConnection(targetLayer.GetRootConnectionString_UTF8(target)))
@@ -51,6 +53,7 @@ namespace BLL.Tests
                 FbCommand cmd = new FbCommand("SELECT \"Subject\" FROM \"FolderItem\" WHERE OID = @oid", conn);
                 cmd.Parameters.AddWithValue("@oid", appt.OidString);
                 Assert.Equal("Review (moved)", cmd.ExecuteScalar());
+                Assert.Equal(11, Convert.ToInt32(new FbCommand("SELECT COUNT(*) FROM \"PhoneNumberType\"", conn).ExecuteScalar()));
             }
             targetLayer.DropDatabase(target);
         }

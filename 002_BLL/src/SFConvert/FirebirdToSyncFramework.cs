@@ -183,6 +183,9 @@ END");
             string tombstone = TombstoneName(table);
             if (!TableExists(tombstone))
                 Execute("CREATE TABLE \"" + tombstone + "\" (OID CHAR(36) NOT NULL, SFLASTMODIFIED TIMESTAMP, SYNC_SOURCE INTEGER" + (link ? ", ITEMS CHAR(36), FOLDERS CHAR(36)" : "") + ")");
+            // Rows stored before the table became syncable (the number types seeded with the database) get the
+            // change dates that the trigger below gives a row inserted now.
+            Execute("UPDATE \"" + table + "\" SET SFCREATIONDATE = CURRENT_TIMESTAMP, SFLASTMODIFIED = CURRENT_TIMESTAMP, SFLASTEDITDATE = DATEADD(SECOND, 1, CURRENT_TIMESTAMP), SYNC_SOURCE = 0 WHERE SFLASTMODIFIED IS NULL");
 
             Execute("CREATE OR ALTER TRIGGER LASTEDITDATE_INSERT" + number + " FOR \"" + table + @""" BEFORE INSERT OR UPDATE
 AS
