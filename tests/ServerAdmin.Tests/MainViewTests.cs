@@ -188,6 +188,18 @@ namespace ServerAdmin.Tests
         }
 
         [Fact]
+        public void StateAndRestoreValuesHaveTheirCaptionsBeside()
+        {
+            foreach (string value in new[] { "listBoxLicensedProducts", "listBoxInstalledProducts", "textEditDestinationDatabase", "labelControlInfo" })
+            {
+                Control control = server.Get<Control>(value);
+                Assert.Contains(control.Parent.Controls.OfType<DevExpress.XtraEditors.LabelControl>(), l => l.Top == control.Top && l.Left < control.Left && l.Text != "");
+            }
+            // Its handler shows the network password (ShowPwdForm).
+            Assert.Equal("Show network password", server.Get<DevExpress.XtraEditors.SimpleButton>("simpleButtonNetPwd").Text);
+        }
+
+        [Fact]
         public void DeletedAppointmentIsUndeleted()
         {
             FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
