@@ -80,7 +80,7 @@ namespace Gartarel.Tests
         }
 
         [Fact]
-        public void SyncBringingServerChangesShowsAlertWhoseInfoButtonOpensItemUpdateView()
+        public void SyncBringingServerChangesShowsAlertWhoseInfoButtonOpensItemUpdateViewAndTheCalendarShowsThem()
         {
             sf.Server.AddContactAndAppointment("Server");
             App.Instance.CurrentLocalConfig.SyncWithServer = true;
@@ -88,6 +88,7 @@ namespace Gartarel.Tests
             App.Instance.CurrentLocalConfig.ServerPort = sf.Port;
             string alertText = null;
             string[] shown = null;
+            bool inCalendar = false;
             RunMainView((main, ticks) =>
             {
                 SFClient.Client client = Field<SFClient.Client>(main, "sfClient");
@@ -96,12 +97,15 @@ namespace Gartarel.Tests
                     ThreadPool.QueueUserWorkItem(s => client.Sync()); // as the background sync does
                     return false;
                 }
+                inCalendar = inCalendar || Field<DevExpress.XtraScheduler.SchedulerStorage>(main, "schedulerStorage1").Appointments.Items.Any(a => a.Subject == "Server meeting");
                 DevExpress.XtraBars.Alerter.AlertControl alert = Field<DevExpress.XtraBars.Alerter.AlertControl>(main, "alertControlSyncMsg");
                 ItemUpdateView view = Application.OpenForms.OfType<ItemUpdateView>().FirstOrDefault();
                 if (view != null)
                 {
                     var grid = view.Controls.OfType<DevExpress.XtraGrid.GridControl>().Single();
                     shown = grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+                    if (!inCalendar)
+                        return ticks > 100;
                     client.SuspendBackgroundSync();
                     return true;
                 }
@@ -114,6 +118,7 @@ namespace Gartarel.Tests
                 return ticks > 100;
             });
             Assert.Contains("- Server meeting", alertText);
+            Assert.True(inCalendar);
             Assert.Contains(shown, r => r.StartsWith("Added on the server |") && r.Contains("| Server meeting |"));
             Assert.Contains(shown, r => r.StartsWith("Added on the server |") && r.Contains("| Server |"));
             Assert.DoesNotContain(shown, r => r.EndsWith(DateTime.MinValue.ToString())); // each row's modification time
@@ -133,6 +138,7 @@ namespace Gartarel.Tests
                 try
                 {
                     MainView main = new MainView();
+                    App.Instance.LoadInitialDataAsync(); // as Program.Main does
                     int ticks = 0;
                     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
                     timer.Tick += (s, e) =>

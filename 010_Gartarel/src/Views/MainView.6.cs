@@ -298,7 +298,9 @@ namespace Gartarel.Views
 
         /// <summary>
         /// The server sync's state shows in the status bar; a sync that brought changes to the
-        /// user's folders shows the sync alert (its buttons open the update view or discard).
+        /// user's folders shows the sync alert (its buttons open the update view or discard). A
+        /// sync that brought items reloads the store, whose changes the modules show; the calendar
+        /// then loads, as at the start, the user's rights and the items of folders new to it.
         /// </summary>
         private void sfClient_StatusChanged(object sender, EventArgs e)
         {
@@ -314,6 +316,18 @@ namespace Gartarel.Views
                     && stats.AddedFromRemoteForMe().Count + stats.ChangedFromRemoteForMe().Count + stats.DeletedFromRemoteForMe().Count > 0)
                 {
                     alertControlSyncMsg.Show(this, status, stats.GetSummaryTextActingUser());
+                }
+                if (state == SFClient.Client.ClientStates.CompleteSuccess && stats != null
+                    && stats.AddedFromRemote.Count + stats.ChangedFromRemote.Count + stats.DeletedFromRemote.Count > 0)
+                {
+                    EventHandler reloaded = null;
+                    reloaded = (s, a) =>
+                    {
+                        App.Instance.ReloadDatabaseCompleted -= reloaded;
+                        BeginInvoke(new MethodInvoker(() => { App.Instance.LoadFolderAccessMatrix(); LoadAllApptsIntoStorage(); FillStorage(); }));
+                    };
+                    App.Instance.ReloadDatabaseCompleted += reloaded;
+                    App.Instance.ReloadDatabaseAsync();
                 }
             }));
         }
