@@ -348,25 +348,17 @@ namespace EmailModule.Tests
             MailAccount account = NewAccount(store, false);
             StoreMail(store, account, "inbox", "quarterly invoice", "x");
             StoreMail(store, account, "inbox", "team lunch", "x");
-            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
-            config.EmailSelectedView = EmailModuleView.TREE;
-            using (Form form = new Form { ClientSize = new Size(900, 600) })
-            using (ModuleEmail module = LoadModule())
+            InFolderView((module, view) =>
             {
-                module.Dock = DockStyle.Fill;
-                form.Controls.Add(module);
-                form.Show();
-                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
                 Field<DevExpress.XtraEditors.ButtonEdit>(view, "buttonEditSearch").Text = "invoice";
                 Call(view, "timerSearch_Tick", view, EventArgs.Empty);
                 Application.DoEvents();
-                GridView grid = (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                GridView grid = FolderList(view);
                 Assert.Equal(1, grid.RowCount);
                 Control options = Field<Control>(view, "popupControlSearchoptions");
                 Assert.True(options.Visible);
                 Assert.True(options.Bottom <= grid.GridControl.Top + grid.GridControl.GetRowDisplayRectangle(0, false).Top);
-            }
-            config.EmailSelectedView = EmailModuleView.IPAD;
+            });
         }
 
         /// <summary>
@@ -435,17 +427,9 @@ namespace EmailModule.Tests
             DataAccess store = NewStore();
             MailAccount account = NewAccount(store, false);
             Email focused = StoreMail(store, account, "inbox", "focused", "x");
-            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
-            config.EmailSelectedView = EmailModuleView.TREE;
-            using (Form form = new Form { ClientSize = new Size(900, 600) })
-            using (ModuleEmail module = LoadModule())
+            InFolderView((module, view) =>
             {
-                module.Dock = DockStyle.Fill;
-                form.Controls.Add(module);
-                form.Show();
-                Application.DoEvents();
-                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
-                GridView grid = (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                GridView grid = FolderList(view);
                 grid.FocusedRowHandle = 0;
                 Assert.Equal(focused.EmailId, (int)((System.Data.DataRowView)grid.GetFocusedRow())["EMAILID"]);
                 System.Threading.Thread.Sleep(1100);
@@ -454,8 +438,7 @@ namespace EmailModule.Tests
                 Application.DoEvents();
                 Assert.Equal(2, grid.RowCount);
                 Assert.Equal(focused.EmailId, (int)((System.Data.DataRowView)grid.GetFocusedRow())["EMAILID"]);
-            }
-            config.EmailSelectedView = EmailModuleView.IPAD;
+            });
         }
 
         /// <summary>
@@ -469,23 +452,14 @@ namespace EmailModule.Tests
             DataAccess store = NewStore();
             MailAccount account = NewAccount(store, false);
             StoreMail(store, account, "inbox", "first", "x");
-            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
-            config.EmailSelectedView = EmailModuleView.TREE;
-            using (Form form = new Form { ClientSize = new Size(900, 600) })
-            using (ModuleEmail module = LoadModule())
+            InFolderView((module, view) =>
             {
-                module.Dock = DockStyle.Fill;
-                form.Controls.Add(module);
-                form.Show();
-                Application.DoEvents();
                 Field<BarCheckItem>(module, "bci_viewTree").PerformClick();
                 System.Threading.Thread.Sleep(1100);
                 Networking.Networking.Instance.FireNewMailLoaded(account, StoreMail(store, account, "inbox", "arrived", "x"));
                 Application.DoEvents();
-                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
-                Assert.Equal(2, ((GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).RowCount);
-            }
-            config.EmailSelectedView = EmailModuleView.IPAD;
+                Assert.Equal(2, FolderList(view).RowCount);
+            });
         }
 
         /// <summary>
@@ -500,17 +474,9 @@ namespace EmailModule.Tests
             MailAccount account = NewAccount(store, false);
             Email[] mails = Enumerable.Range(0, 3).Select(i => StoreMail(store, account, "inbox", "Quarterly figures", "x")).ToArray();
             MailCentral.Instance.SetReadStatus(mails[1], true);
-            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
-            config.EmailSelectedView = EmailModuleView.TREE;
-            using (Form form = new Form { ClientSize = new Size(900, 600) })
-            using (ModuleEmail module = LoadModule())
+            InFolderView((module, view) =>
             {
-                module.Dock = DockStyle.Fill;
-                form.Controls.Add(module);
-                form.Show();
-                Application.DoEvents();
-                EmailDB.Views.TreeView view = Field<EmailDB.Views.TreeView>(module, "treeView");
-                GridView grid = (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                GridView grid = FolderList(view);
                 Func<Email, int> handle = m => Enumerable.Range(0, grid.RowCount).Single(h => (int)((System.Data.DataRowView)grid.GetRow(h))["EMAILID"] == m.EmailId);
                 grid.FocusedRowHandle = handle(mails[0]);
                 int subject = grid.GridControl.Columns.Cast<DataGridViewColumn>().Single(c => (c.Tag as DevExpress.XtraGrid.Columns.GridColumn)?.FieldName == "SUBJECT").Index;
@@ -528,8 +494,7 @@ namespace EmailModule.Tests
                     };
                     Assert.True(dark(mails[1]) > dark(mails[2]) * 5 / 4, "dark pixels, unread " + dark(mails[1]) + ", read " + dark(mails[2]));
                 }
-            }
-            config.EmailSelectedView = EmailModuleView.IPAD;
+            });
         }
 
         /// <summary>
@@ -686,6 +651,29 @@ namespace EmailModule.Tests
         }
 
         /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
+        /// <summary>The module in a form, showing the Folder view (the setting goes back to the list view after the test).</summary>
+        private static void InFolderView(Action<ModuleEmail, EmailDB.Views.TreeView> test)
+        {
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = EmailModuleView.TREE;
+            using (Form form = new Form { ClientSize = new Size(900, 600) })
+            using (ModuleEmail module = LoadModule())
+            {
+                module.Dock = DockStyle.Fill;
+                form.Controls.Add(module);
+                form.Show();
+                Application.DoEvents();
+                test(module, Field<EmailDB.Views.TreeView>(module, "treeView"));
+            }
+            config.EmailSelectedView = EmailModuleView.IPAD;
+        }
+
+        /// <summary>The Folder view's list of the open folder.</summary>
+        private static GridView FolderList(EmailDB.Views.TreeView view)
+        {
+            return (GridView)typeof(EmailDB.Views.TreeView).GetProperty("CurrentGridView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        }
+
         private static void Start()
         {
             StopNetworking();
