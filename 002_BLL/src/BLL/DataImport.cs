@@ -185,7 +185,7 @@ namespace BLL
             try
             {
                 bool installed = false;
-                Microsoft.Office.Interop.Outlook.Application application = (Microsoft.Office.Interop.Outlook.Application) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046")));
+                Microsoft.Office.Interop.Outlook.Application application = new Microsoft.Office.Interop.Outlook.Application();
                 Microsoft.Office.Interop.Outlook.NameSpace ns = application.GetNamespace("MAPI");
                 ns.Logon("", null, null, null);
                 string version = application.Version;
@@ -215,7 +215,7 @@ namespace BLL
             List<OutlookFolder> foundFolders = new List<OutlookFolder>();
             try
             {
-                Microsoft.Office.Interop.Outlook.Application application = (Microsoft.Office.Interop.Outlook.Application) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046")));
+                Microsoft.Office.Interop.Outlook.Application application = new Microsoft.Office.Interop.Outlook.Application();
                 Microsoft.Office.Interop.Outlook.NameSpace ns = application.GetNamespace("MAPI");
                 ns.Logon("", null, null, null);
                 foreach (MAPIFolder folder in ns.Folders)
@@ -246,7 +246,7 @@ namespace BLL
                 {
                     this.statusUpdateHandler(ImportStates.OpeningFiles, 0);
                 }
-                application = (Microsoft.Office.Interop.Outlook.Application) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046")));
+                application = new Microsoft.Office.Interop.Outlook.Application();
                 nameSpace = application.GetNamespace("MAPI");
                 Tracer.Instance.WriteLine("  Outlook.ApplicationClass found, Version " + application.Version, Tracer.MessageTypes.Information, null);
                 // Passing true, true shows the profile dialog and opens a new session, so this
