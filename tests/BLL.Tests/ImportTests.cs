@@ -19,7 +19,7 @@ namespace BLL.Tests
         }
 
         [Fact]
-        public async Task ChangeIsLoggedAndImportTakesInAppointment()
+        public async Task ChangesAreLoggedWithTheirTypeAndImportTakesInAppointment()
         {
             ApptFolder folder = db.NewFolder<ApptFolder>(FolderTypes.AppointmentFolder, "Calendar");
             FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
@@ -28,16 +28,29 @@ namespace BLL.Tests
             appt.End = DateTime.Today.AddHours(10);
             appt.DesiredFolderIds = folder.OidString;
             await App.Instance.AddAppointment(appt);
+            // A contact stored on its own and one stored in a bulk (the CSV import's path).
+            ContactFolder contacts = db.NewFolder<ContactFolder>(FolderTypes.ContactFolder, "Contacts");
+            FolderContactItem single = ObjectFactory.CreateFolderContactItem(), bulk = ObjectFactory.CreateFolderContactItem();
+            await App.Instance.AddContact(single);
+            bulk.DesiredFolderIds = contacts.OidString;
+            bulk.DesiredCatIds = "";
+            await App.Instance.AddContactsBulk(new System.Collections.Generic.List<FolderItem> { bulk });
 
             // With logging switched on, a change is written to the log that the server console reads.
             global::DAL.FirebirdServerDataLayer layer = (global::DAL.FirebirdServerDataLayer)App.Instance.DataLayer;
             layer.SwitchLogging(true);
             appt.Subject = "Review (moved)";
             await App.Instance.SaveObject(appt);
+            single.JobTitle = bulk.JobTitle = "Buyer";
+            await App.Instance.SaveObject(single);
+            await App.Instance.SaveObject(bulk);
             layer.SwitchLogging(false);
-            DataRow logged = layer.GetLogtable().Rows.Cast<DataRow>().Single(r => string.Equals(r["OID"].ToString(), appt.OidString, StringComparison.OrdinalIgnoreCase));
-            Assert.Equal("UPDATE", logged["DOINGACTION"]);
-            Assert.Equal("BLL.FolderApptItem", logged["FOLDERTYPE"]);
+            DataTable log = layer.GetLogtable();
+            Func<FolderItem, DataRow> logged = item => log.Rows.Cast<DataRow>().Single(r => string.Equals(r["OID"].ToString(), item.OidString, StringComparison.OrdinalIgnoreCase));
+            Assert.Equal("UPDATE", logged(appt)["DOINGACTION"]);
+            Assert.Equal("BLL.FolderApptItem", logged(appt)["FOLDERTYPE"]);
+            Assert.Equal("BLL.FolderContactItem", logged(single)["FOLDERTYPE"]);
+            Assert.Equal("BLL.FolderContactItem", logged(bulk)["FOLDERTYPE"]);
 
             // A server database from the same create path, made syncable as server-setup.csx does, takes the first
             // one in and keeps its own rows (the number types seeded before it became syncable).

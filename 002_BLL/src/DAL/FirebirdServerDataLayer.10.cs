@@ -57,7 +57,7 @@ namespace DAL
                                 // ObjectType is a fixed type code for contact records.
                                 // OptimisticLockField starts at 1 and is not touched again on
                                 // later updates here.
-                                rowSynctable["ObjectType"] = 13;
+                                rowSynctable["ObjectType"] = 14;
                                 rowSynctable["UPDATE_ORIGINATOR_ID"] = 0;
                                 rowSynctable["OptimisticLockField"] = 1;
                             }

@@ -600,7 +600,7 @@ namespace DAL
                                                                 dr_si["Created"] = (DateTime)contact.Created;
                                                                 dr_si["LastModified"] = (DateTime)contact.LastModified;
                                                                 dr_si["OptimisticLockField"] = 1;
-                                                                dr_si["ObjectType"] = 13;// AppointmentItem = 13
+                                                                dr_si["ObjectType"] = 14;// FolderContactItem = 14
                                                                 dr_si["UPDATE_ORIGINATOR_ID"] = 0;
                                                                 ds_si.Tables[0].Rows.Add(dr_si);
 
