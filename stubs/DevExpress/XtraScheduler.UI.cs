@@ -63,9 +63,9 @@ namespace DevExpress.XtraScheduler
             DayView dayView = view as DayView;
             if (dayView != null)
             {
-                int at = Array.IndexOf(DayView.TimeScales, dayView.TimeScale) + (zoomIn ? 1 : -1);
+                int at = Array.IndexOf(DayView.TimeScales, (int)dayView.TimeScale.TotalMinutes) + (zoomIn ? 1 : -1);
                 if (at < 0 || at >= DayView.TimeScales.Length) return;
-                dayView.TimeScale = DayView.TimeScales[at];
+                dayView.TimeScale = TimeSpan.FromMinutes(DayView.TimeScales[at]);
                 RefreshData();
                 return;
             }
@@ -102,13 +102,13 @@ namespace DevExpress.XtraScheduler
         /// <summary>The start of the day view's time cell that holds the time.</summary>
         private DateTime CellOf(DateTime time)
         {
-            int scale = ((DayView)ActiveView).TimeScale;
+            int scale = (int)((DayView)ActiveView).TimeScale.TotalMinutes;
             return time.Date.AddMinutes((int)time.TimeOfDay.TotalMinutes / scale * scale);
         }
 
         private ListViewGroup CellGroup(DateTime cell)
         {
-            string key = cell.ToLongDateString() + "  " + cell.ToShortTimeString() + " - " + cell.AddMinutes(((DayView)ActiveView).TimeScale).ToShortTimeString();
+            string key = cell.ToLongDateString() + "  " + cell.ToShortTimeString() + " - " + (cell + ((DayView)ActiveView).TimeScale).ToShortTimeString();
             return List.Groups[key] ?? List.Groups.Add(key, key);
         }
 

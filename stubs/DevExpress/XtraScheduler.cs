@@ -2,7 +2,9 @@
 // holds only the members this project calls. A SchedulerStorage holds appointments (its own or
 // read from a bound data source through the mappings) and raises their add/change/delete events;
 // the SchedulerControl lists the appointments of its visible interval plainly (in the day views under
-// their time cells, an empty cell of the work time as an empty row; a recurring one's occurrences there: XtraScheduler.Recurrence.cs).
+// their time cells, an empty cell of the work time as an empty row, under "work time only" no appointment
+// outside it; the work week view only its work days, the month view without weekend no Saturday and Sunday;
+// a recurring one's occurrences there: XtraScheduler.Recurrence.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -198,7 +200,12 @@ namespace DevExpress.XtraScheduler
         public AppointmentResourceIdCollection ResourceIds { get; private set; }
         public RecurrenceInfo RecurrenceInfo { get; set; }
         public Reminder Reminder { get; set; }
-        public bool HasReminder { get { return Reminder != null; } }
+        /// <summary>Set, the appointment gets a reminder (15 minutes before its start) unless it has one.</summary>
+        public bool HasReminder
+        {
+            get { return Reminder != null; }
+            set { Reminder = !value ? null : Reminder ?? new Reminder(this) { TimeBeforeStart = TimeSpan.FromMinutes(15) }; }
+        }
         public CustomFieldCollection CustomFields { get; private set; }
         public int RecurrenceIndex { get; internal set; }
         public Appointment RecurrencePattern { get; internal set; }
@@ -802,16 +809,26 @@ namespace DevExpress.XtraScheduler
         public int VisibleResourceCount { get; set; }
         public TimeInterval SelectedInterval { get { return Control.SelectedInterval; } }
 
-        /// <summary>From the start date; the week view from the first day of its week, the month view from the first of its month.</summary>
+        /// <summary>
+        /// From the start date; the week and work week views from the first day of its week, the month view from the first
+        /// of its month: the days it shows, one interval for each run of them (all, where it would show none).
+        /// </summary>
         public TimeIntervalCollection GetVisibleIntervals()
         {
             DateTime start = Control.Start;
             if (this is MonthView)
                 start = start.Date.AddDays(1 - start.Day);
-            else if (this is WeekView)
+            else if (this is WeekView || this is WorkWeekView)
                 start = start.Date.AddDays(-(((int)start.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
-            return new TimeIntervalCollection { new TimeInterval(start, start.AddDays(Days)) };
+            var shown = new TimeIntervalCollection();
+            for (DateTime day = start; day < start.AddDays(Days); day = day.AddDays(1))
+                if (!Shows(day.DayOfWeek)) continue;
+                else if (shown.Count > 0 && shown[shown.Count - 1].End == day) shown[shown.Count - 1].End = day.AddDays(1);
+                else shown.Add(new TimeInterval(day, day.AddDays(1)));
+            return shown.Count > 0 ? shown : new TimeIntervalCollection { new TimeInterval(start, start.AddDays(Days)) };
         }
+
+        internal virtual bool Shows(DayOfWeek day) { return true; }
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -821,18 +838,31 @@ namespace DevExpress.XtraScheduler
     {
         internal DayView(SchedulerControl c) : base(c, SchedulerViewType.Day, 1) { }
         public int VisibleDayCount { get { return Days; } set { Days = Math.Max(1, value); } }
-        /// <summary>The minutes of one time cell (the list groups the appointments by cell), one of TimeScales.</summary>
-        internal int TimeScale = 30;
+        /// <summary>One time cell (the list groups the appointments by cell); zoom steps through TimeScales (minutes).</summary>
+        public TimeSpan TimeScale { get; set; } = TimeSpan.FromMinutes(30);
         internal static readonly int[] TimeScales = { 60, 30, 15, 10, 6, 5 };
-        /// <summary>The work time, whose empty time cells the list shows.</summary>
-        internal static readonly TimeSpan WorkStart = TimeSpan.FromHours(9), WorkEnd = TimeSpan.FromHours(18);
+        /// <summary>The work time, whose empty time cells the list shows; under ShowWorkTimeOnly only what meets it (and all-day ones).</summary>
+        public TimeOfDayInterval WorkTime { get; set; } = new TimeOfDayInterval { Start = TimeSpan.FromHours(9), End = TimeSpan.FromHours(18) };
+        public bool ShowWorkTimeOnly { get; set; }
+        public bool ShowAllDayArea { get; set; } = true;
+        public bool ShowDayHeaders { get; set; } = true;
         public int VisibleDayColumnCount { get; set; }
         public int ColumnArrangement { get; set; }
+
+        /// <summary>The work time of each day of the intervals.</summary>
+        internal IEnumerable<TimeInterval> WorkTimes(TimeIntervalCollection days)
+        {
+            foreach (TimeInterval interval in days)
+                for (DateTime day = interval.Start.Date; day < interval.End; day = day.AddDays(1))
+                    yield return new TimeInterval(day + WorkTime.Start, day + WorkTime.End);
+        }
     }
 
+    /// <summary>The work days (Control.WorkDays) of the week.</summary>
     public class WorkWeekView : DayView
     {
-        internal WorkWeekView(SchedulerControl c) : base(c) { Days = 5; }
+        internal WorkWeekView(SchedulerControl c) : base(c) { Days = 7; }
+        internal override bool Shows(DayOfWeek day) { return (Control.WorkDays.Days & (WeekDays)(1 << (int)day)) != 0; }
     }
 
     public class WeekView : SchedulerViewBase
@@ -846,6 +876,17 @@ namespace DevExpress.XtraScheduler
     public class MonthView : WeekView
     {
         internal MonthView(SchedulerControl c) : base(c) { Days = 35; }
+        public bool ShowWeekend { get; set; } = true;
+        public bool CompressWeekend { get; set; } = true;
+        internal override bool Shows(DayOfWeek day) { return ShowWeekend || day != DayOfWeek.Saturday && day != DayOfWeek.Sunday; }
+    }
+
+    /// <summary>The days of the week that the work week view shows.</summary>
+    public class WorkDaysCollection
+    {
+        internal WeekDays Days = WeekDays.WorkDays;
+        public void Clear() { Days = 0; }
+        public void Add(WeekDays days) { Days |= days; }
     }
 
     public class TimelineView : SchedulerViewBase
@@ -926,6 +967,7 @@ namespace DevExpress.XtraScheduler
         public WeekView WeekView { get; private set; }
         public MonthView MonthView { get; private set; }
         public TimelineView TimelineView { get; private set; }
+        public WorkDaysCollection WorkDays { get; } = new WorkDaysCollection();
         public SchedulerGroupType GroupType
         {
             get { return groupType; }
@@ -1020,17 +1062,21 @@ namespace DevExpress.XtraScheduler
                 bool grouped = groupType != SchedulerGroupType.None || ActiveView is DayView;
                 List.ShowGroups = grouped;
                 if (storage == null) return;
-                TimeInterval visible = new TimeInterval(ActiveView.GetVisibleIntervals().Start, ActiveView.GetVisibleIntervals().End);
-                List<Appointment> appointments = storage.GetAppointments(visible).OrderBy(a => a.Start).ToList();
+                TimeIntervalCollection days = ActiveView.GetVisibleIntervals();
+                DayView dayView = ActiveView as DayView;
+                // The appointments that meet a day shown; in a day view under "work time only" (all-day ones aside) its work time.
+                var times = dayView != null && dayView.ShowWorkTimeOnly ? dayView.WorkTimes(days).ToList() : days.ToList();
+                List<Appointment> appointments = storage.GetAppointments(new TimeInterval(days.Start, days.End))
+                    .Where(a => (a.AllDay ? days : times).Any(i => new TimeInterval(a.Start, a.End).IntersectsWith(i))).OrderBy(a => a.Start).ToList();
                 var rows = appointments.Select(a => new KeyValuePair<DateTime, object>(a.AllDay ? a.Start.Date : a.Start, a)).ToList();
                 // Ungrouped, the day views list a time cell of the work time that no appointment starts in as an empty row of its own.
-                DayView day = groupType == SchedulerGroupType.None ? ActiveView as DayView : null;
+                DayView day = groupType == SchedulerGroupType.None ? dayView : null;
                 if (day != null)
                 {
                     var used = new HashSet<DateTime>(appointments.Where(a => !a.AllDay).Select(a => CellOf(a.Start)));
-                    for (DateTime date = visible.Start.Date; date < visible.End; date = date.AddDays(1))
-                        for (DateTime cell = date + DayView.WorkStart; cell < date + DayView.WorkEnd; cell = cell.AddMinutes(day.TimeScale))
-                            if (!used.Contains(cell)) rows.Add(new KeyValuePair<DateTime, object>(cell, new TimeInterval(cell, cell.AddMinutes(day.TimeScale))));
+                    foreach (TimeInterval work in day.WorkTimes(days))
+                        for (DateTime cell = work.Start; cell < work.End; cell = cell + day.TimeScale)
+                            if (!used.Contains(cell)) rows.Add(new KeyValuePair<DateTime, object>(cell, new TimeInterval(cell, cell + day.TimeScale)));
                 }
                 foreach (var row in rows.OrderBy(r => r.Key))
                 {

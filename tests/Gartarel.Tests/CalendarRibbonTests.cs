@@ -5,8 +5,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using BLL;
 using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
 using Xunit;
+using static Gartarel.Tests.EditorsPasteGroupingTests;
 
 namespace Gartarel.Tests
 {
@@ -215,6 +217,36 @@ namespace Gartarel.Tests
                 return true;
             });
             Assert.Equal(System.Drawing.Color.Orange.ToArgb(), shown.ToArgb());
+        }
+
+        [Fact]
+        public void CalendarSettingsGiveTheDayViewItsCellsAndANewAppointmentItsReminder()
+        {
+            TimeInterval[] cells = null;
+            var steps = new List<Func<Form, bool>>(Opening("iOptions", "UserLocalConfigView", form =>
+            {
+                Field<ComboBoxEdit>(form, "comboBoxEditTimeRangeStart").SelectedIndex = 8;
+                Field<ComboBoxEdit>(form, "comboBoxEditTimeRangeEnd").SelectedIndex = 17;
+                Field<ComboBoxEdit>(form, "comboBoxEditPartition").SelectedItem = "15";
+                Field<ComboBoxEdit>(form, "comboBoxEditDefaultReminder").SelectedItem = "1 hour";
+                Field<SimpleButton>(form, "simpleButtonOk").PerformClick();
+            }));
+            steps.Add(main =>
+            {
+                // The empty time cells of a day to come, in the day view.
+                Click(main, "viewSelectorItem1");
+                for (int i = 0; i < 5; i++) Click(main, "viewNavigatorForwardItem1");
+                cells = List(main).Items.Cast<ListViewItem>().Select(i => i.Tag).OfType<TimeInterval>().GroupBy(c => c.Start.Date).Last().ToArray();
+                return true;
+            });
+            steps.AddRange(EditWith("barButtonItemNewCalItem", "Planning call"));
+            WithMainWindow(steps.ToArray());
+            Assert.Equal(36, cells.Length);
+            Assert.Equal(TimeSpan.FromHours(8), cells.First().Start.TimeOfDay);
+            Assert.Equal(TimeSpan.FromHours(17), cells.Last().End.TimeOfDay);
+            Assert.All(cells, c => Assert.Equal(TimeSpan.FromMinutes(15), c.Duration));
+            FolderApptItem stored = App.Instance.GetAppointments().Single(a => a.Subject == "Planning call");
+            Assert.Equal(RemindTime.GetXmlString(true, new RemindTime(-60), stored.Start), stored.CurrentUserReminder);
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace Gartarel.Tests
         }
 
         /// <summary>Presses the main window's item (as the message loop would) and hands on the window it opens.</summary>
-        private static Func<Form, bool>[] Opening(string item, string window, Action<Form> check)
+        internal static Func<Form, bool>[] Opening(string item, string window, Action<Form> check)
         {
             return new Func<Form, bool>[]
             {

@@ -100,30 +100,37 @@ namespace Gartarel.Views
         void barCheckItemCalendarWSunday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekSunday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemCalendarWSaturday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekSaturday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemCalendarWFriday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekFriday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemCalendarWThursday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekThursday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemCalendarWWednesday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekWednesday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemCalendarWTuesday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekTuesday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemCalendarWMonday_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.WorkingWeekMonday = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemWeekCompressed_CheckedChanged(object sender, ItemClickEventArgs e)
         {
@@ -169,22 +176,27 @@ namespace Gartarel.Views
         void barCheckItemWeekShowAllDay_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.ShowAllDayArea = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemWeekShowDayHeaders_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.ShowDayHeaders = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemWeekShowTimeOnly_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.ShowWorkTimeOnly = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemMonthShowWeekend_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.SchedMonthShowWE = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barCheckItemMonthCompressWeekend_CheckedChanged(object sender, ItemClickEventArgs e)
         {
             userLocalConfig.SchedMonthCompressedWE = ((BarCheckItem)sender).Checked;
+            ApplyCalendarSettings();
         }
         void barButtonExportToCSV_ItemClick(object sender, ItemClickEventArgs e)
         {

@@ -293,6 +293,11 @@ namespace Gartarel.Views
             {
                 e.Appointment.Duration = TimeSpan.FromMinutes(this.userLocalConfig.DefaultApptDuration);
             }
+            if (this.userLocalConfig.DefaultReminder && this.userLocalConfig.DefaultReminderIndex >= 0 && this.userLocalConfig.DefaultReminderIndex < ReminderMinutes.Length)
+            {
+                e.Appointment.HasReminder = true;
+                e.Appointment.Reminder.TimeBeforeStart = TimeSpan.FromMinutes(ReminderMinutes[this.userLocalConfig.DefaultReminderIndex]);
+            }
         }
 
         private void barButton_GoogleInfo_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

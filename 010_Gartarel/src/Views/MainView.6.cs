@@ -221,9 +221,52 @@ namespace Gartarel.Views
         private void ApplyUserLocalConfig()
         {
             userLocalConfig = actingUser.GetLocalConfig();
+            barCheckItemCalendarWMonday.Checked = userLocalConfig.WorkingWeekMonday;
+            barCheckItemCalendarWTuesday.Checked = userLocalConfig.WorkingWeekTuesday;
+            barCheckItemCalendarWWednesday.Checked = userLocalConfig.WorkingWeekWednesday;
+            barCheckItemCalendarWThursday.Checked = userLocalConfig.WorkingWeekThursday;
+            barCheckItemCalendarWFriday.Checked = userLocalConfig.WorkingWeekFriday;
+            barCheckItemCalendarWSaturday.Checked = userLocalConfig.WorkingWeekSaturday;
+            barCheckItemCalendarWSunday.Checked = userLocalConfig.WorkingWeekSunday;
+            barCheckItemWeekShowAllDay.Checked = userLocalConfig.ShowAllDayArea;
+            barCheckItemWeekShowDayHeaders.Checked = userLocalConfig.ShowDayHeaders;
+            barCheckItemWeekShowTimeOnly.Checked = userLocalConfig.ShowWorkTimeOnly;
+            barCheckItemMonthShowWeekend.Checked = userLocalConfig.SchedMonthShowWE;
+            barCheckItemMonthCompressWeekend.Checked = userLocalConfig.SchedMonthCompressedWE;
+            ApplyCalendarSettings();
             ApplyDaysShown(this, EventArgs.Empty);
             schedulerControl1_VisibleIntervalChanged(schedulerControl1, EventArgs.Empty);
             dockPanelRss.Visible = App.Instance.CurrentLocalConfig.AllowRssRead && !string.IsNullOrEmpty(userLocalConfig.RssUrl);
+        }
+
+        private static readonly int[] TimeScaleMinutes = { 60, 30, 15, 10, 6, 5 };
+        private static readonly int[] ReminderMinutes = { 0, 5, 10, 15, 30, 60, 120, 1440, 2880, 10080 };
+
+        /// <summary>
+        /// The calendar settings (the Settings window's Calendar page, the ribbon's view menus) on the calendar: the
+        /// day views' time scale, work time and parts, the work days, the month view's weekend.
+        /// </summary>
+        private void ApplyCalendarSettings()
+        {
+            foreach (DayView view in new DayView[] { schedulerControl1.DayView, schedulerControl1.WorkWeekView })
+            {
+                if (userLocalConfig.SelectedPartitionIndex >= 0 && userLocalConfig.SelectedPartitionIndex < TimeScaleMinutes.Length)
+                    view.TimeScale = TimeSpan.FromMinutes(TimeScaleMinutes[userLocalConfig.SelectedPartitionIndex]);
+                if (userLocalConfig.SchedulerStartTimeIndex >= 0 && userLocalConfig.SchedulerEndTimeIndex > userLocalConfig.SchedulerStartTimeIndex)
+                    view.WorkTime = new TimeOfDayInterval { Start = TimeSpan.FromHours(userLocalConfig.SchedulerStartTimeIndex), End = TimeSpan.FromHours(userLocalConfig.SchedulerEndTimeIndex) };
+                view.ShowWorkTimeOnly = userLocalConfig.ShowWorkTimeOnly;
+                view.ShowAllDayArea = userLocalConfig.ShowAllDayArea;
+                view.ShowDayHeaders = userLocalConfig.ShowDayHeaders;
+            }
+            schedulerControl1.WorkDays.Clear();
+            schedulerControl1.WorkDays.Add((userLocalConfig.WorkingWeekMonday ? WeekDays.Monday : 0) | (userLocalConfig.WorkingWeekTuesday ? WeekDays.Tuesday : 0)
+                | (userLocalConfig.WorkingWeekWednesday ? WeekDays.Wednesday : 0) | (userLocalConfig.WorkingWeekThursday ? WeekDays.Thursday : 0)
+                | (userLocalConfig.WorkingWeekFriday ? WeekDays.Friday : 0) | (userLocalConfig.WorkingWeekSaturday ? WeekDays.Saturday : 0)
+                | (userLocalConfig.WorkingWeekSunday ? WeekDays.Sunday : 0));
+            schedulerControl1.MonthView.ShowWeekend = userLocalConfig.SchedMonthShowWE;
+            schedulerControl1.MonthView.CompressWeekend = userLocalConfig.SchedMonthCompressedWE;
+            schedulerControl1.RefreshData();
+            UpdateActiveIntervallLabel();
         }
 
         private void SaveUserLocalSettings()
