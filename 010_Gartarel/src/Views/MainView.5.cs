@@ -188,7 +188,7 @@ namespace Gartarel.Views
                         form.ApplyButtonClickedHandler += new ApplyButtonClicked(this.ApplyUserLocalConfig);
                         form.GotoGoogleConfig();
 
-                        if (form.ShowDialog() == DialogResult.Cancel)
+                        if (form.ShowDialog(this) == DialogResult.Cancel)
                         {
                             return;
                         }

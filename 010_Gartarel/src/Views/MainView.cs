@@ -619,7 +619,7 @@ namespace Gartarel.Views
                     ulcView.ApplyButtonClickedHandler += new ApplyButtonClicked(ApplyUserLocalConfig);
                     ulcView.tabControlUserLocalConfig.SelectedTabPage = ulcView.xtraTabPageEmail;
                     // Settings are saved and applied only when the dialog does not return Cancel.
-                    if (ulcView.ShowDialog() == DialogResult.Cancel)
+                    if (ulcView.ShowDialog(this) == DialogResult.Cancel)
                     {
                         return;
                     }
