@@ -188,7 +188,7 @@ namespace Gartarel.Views
                         form.ApplyButtonClickedHandler += new ApplyButtonClicked(this.ApplyUserLocalConfig);
                         form.GotoGoogleConfig();
 
-                        if (form.ShowDialog() == DialogResult.Cancel)
+                        if (form.ShowDialog(this) == DialogResult.Cancel)
                         {
                             return;
                         }
@@ -292,6 +292,11 @@ namespace Gartarel.Views
             if (this.userLocalConfig.DefaultApptDuration > 0)
             {
                 e.Appointment.Duration = TimeSpan.FromMinutes(this.userLocalConfig.DefaultApptDuration);
+            }
+            if (this.userLocalConfig.DefaultReminder && this.userLocalConfig.DefaultReminderIndex >= 0 && this.userLocalConfig.DefaultReminderIndex < ReminderMinutes.Length)
+            {
+                e.Appointment.HasReminder = true;
+                e.Appointment.Reminder.TimeBeforeStart = TimeSpan.FromMinutes(ReminderMinutes[this.userLocalConfig.DefaultReminderIndex]);
             }
         }
 
