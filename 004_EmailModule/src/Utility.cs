@@ -72,8 +72,9 @@ namespace EmailModule
             //Strippt alles beginnend bei der MailAdresse ab (bei MailAdresse+\)
             int i = fullpath.IndexOf(mailAddress);
             // Expects fullpath to contain mailAddress; if it does not, IndexOf gives -1 and
-            // Substring throws.
-            string temp = fullpath.Substring(i);
+            // Substring throws. A / (the picker's path under Mono) counts as \, so the result
+            // keeps the \ form that the callers turn into the server's delimiter.
+            string temp = fullpath.Substring(i).Replace('/', '\\');
 
             i = temp.IndexOf("\\");
             string lastpart = temp.Substring(i + 1);

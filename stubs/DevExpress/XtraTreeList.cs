@@ -354,6 +354,7 @@ namespace DevExpress.XtraTreeList
         private object dataSource;
         private int lastId;
         private TreeListNode focused;
+        private TreeListNode kept;
         private int unboundLoad;
 
         public TreeList()
@@ -401,10 +402,14 @@ namespace DevExpress.XtraTreeList
         public void BeginInit() { }
         public void EndInit() { }
 
+        /// <summary>
+        /// Without its window (a closed dialog's tree) Mono's TreeView gives the node selected before
+        /// the window was made, so the node focused last is kept for that time.
+        /// </summary>
         public TreeListNode FocusedNode
         {
-            get { return SelectedNode as TreeListNode; }
-            set { SelectedNode = value; }
+            get { return IsHandleCreated ? SelectedNode as TreeListNode : kept; }
+            set { kept = value; SelectedNode = value; }
         }
 
         public TreeListColumn FocusedColumn
@@ -419,7 +424,7 @@ namespace DevExpress.XtraTreeList
         {
             base.OnAfterSelect(e);
             TreeListNode old = focused;
-            focused = e.Node as TreeListNode;
+            focused = kept = e.Node as TreeListNode;
             if (old != focused && FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(old, focused));
         }
 

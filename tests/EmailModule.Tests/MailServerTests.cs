@@ -9,10 +9,12 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
+using DevExpress.XtraTreeList;
 using DevExpress.XtraWizard;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.BLL.Rules;
 using EmailModule.EmailDB.DAL;
+using EmailModule.EmailDB.UserControls;
 using EmailModule.EmailDB.Views;
 using EmailModule.Networking;
 using Rebex.Net;
@@ -301,16 +303,34 @@ namespace EmailModule.Tests
             NewStore();
             using (AccountWizard wizard = new AccountWizard())
             {
-                wizard.Show();
-                FillWizard(wizard, "mailtest");
-                Field<RadioGroup>(wizard, "radioGroupType").EditValue = "Imap";
-                Field<TextEdit>(wizard, "tbInboxPort").Text = "143";
-                Call(wizard, "wpSignature_PageCommit", wizard, EventArgs.Empty);
+                ImapWizardAtItsFolders(wizard);
                 Call(wizard, "wizardControl1_FinishClick", wizard, new System.ComponentModel.CancelEventArgs());
             }
             MailAccount added = DataHandling.getAccountList().Single();
             Assert.True(added.IsImap);
             Assert.True(DataHandling.getFolderByName("INBOX", added.AccountId).IsIncoming);
+        }
+
+        /// <summary>
+        /// On the wizard's IMAP folders page, Change... beside Trash opens the folder picker; the
+        /// folder chosen there and Ok give the folder's name on the server, not its local path from
+        /// the address on.
+        /// </summary>
+        [Fact]
+        public void WizardFolderPickerGivesTheChosenServerName()
+        {
+            NewStore();
+            using (AccountWizard wizard = new AccountWizard())
+            {
+                ImapWizardAtItsFolders(wizard);
+                DrivingDialog<SelectImapFolderView>(wizard, "btChangeTrash", picker =>
+                {
+                    TreeList folders = Field<TreeList>(Field<imapFolderBrowser>(picker, "ifbAccount"), "tlImapFolders");
+                    folders.FocusedNode = folders.Nodes.Single(n => n.GetValue("Name").Equals("INBOX"));
+                    Field<SimpleButton>(picker, "btOk").PerformClick();
+                });
+                Assert.Equal("INBOX", Field<LabelControl>(wizard, "lblTrashFolderPath").Text);
+            }
         }
 
         /// <summary>Every text box, combo box and Change button of the page has a label ending in ':' on its row, to its left.</summary>
@@ -343,7 +363,18 @@ namespace EmailModule.Tests
             Field<TextEdit>(wizard, "tbSmtpServer").Text = "localhost";
         }
 
-        /// <summary>Clicks the owner's button that opens a dialog of type T and drives that dialog while it shows.</summary>
+        /// <summary>The wizard shown and filled for the test mailbox over IMAP, its signature page left: the IMAP folders proposed and mirrored, their page shown.</summary>
+        private static void ImapWizardAtItsFolders(AccountWizard wizard)
+        {
+            wizard.Show();
+            FillWizard(wizard, "mailtest");
+            Field<RadioGroup>(wizard, "radioGroupType").EditValue = "Imap";
+            Field<TextEdit>(wizard, "tbInboxPort").Text = "143";
+            Call(wizard, "wpSignature_PageCommit", wizard, EventArgs.Empty);
+            Field<WizardControl>(wizard, "wizardControl1").SelectedPage = Field<BaseWizardPage>(wizard, "wpImapSettings");
+        }
+
+        /// <summary>Clicks the owner's button (by caption or name) that opens a dialog of type T and drives that dialog while it shows.</summary>
         private static void DrivingDialog<T>(Form owner, string button, Action<T> drive) where T : Form
         {
             bool driven = false;
@@ -357,7 +388,7 @@ namespace EmailModule.Tests
                     drive(dialog);
                 };
                 timer.Start();
-                Buttons(owner).Single(b => b.Text == button).PerformClick();
+                Buttons(owner).Single(b => b.Text == button || b.Name == button).PerformClick();
             }
             Assert.True(driven);
         }

@@ -100,13 +100,14 @@ namespace EmailModule.EmailDB.Views
 
         /// <summary>
         /// Drops everything up to the first "@" and then up to the first backslash after it, so
-        /// "x@host\Inbox\Sub" gives "Inbox\Sub". If either character is missing, IndexOf returns -1
-        /// and that step keeps the whole string.
+        /// "x@host\Inbox\Sub" gives "Inbox\Sub"; a / (the path under Mono) counts as a backslash, so
+        /// "x@host/Inbox/Sub" gives "Inbox\Sub" too. If either character is missing, IndexOf
+        /// returns -1 and that step keeps the whole string.
         /// </summary>
         internal static string stripImapFolderName(string fullpath)
         {
             var atpos = fullpath.IndexOf("@");
-            var retValue = fullpath.Substring(atpos + 1);
+            var retValue = fullpath.Substring(atpos + 1).Replace('/', '\\');
             var slashpos = retValue.IndexOf("\\");
             retValue = retValue.Substring(slashpos + 1);
             return retValue;
