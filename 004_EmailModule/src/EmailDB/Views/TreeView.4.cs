@@ -350,6 +350,7 @@ namespace EmailModule.EmailDB.Views
         private void MarkAsRead()
         {
             MailCentral.Instance.SetReadStatus(SelectedRows, false);
+            RefreshList();
         }
 
         private void MarkAsRead(Email mail)
@@ -371,6 +372,7 @@ namespace EmailModule.EmailDB.Views
         private void MarkAsUnread()
         {
             MailCentral.Instance.SetReadStatus(SelectedRows, true);
+            RefreshList();
             this.timer.Stop();
 
         }
