@@ -102,8 +102,8 @@ namespace Gartarel.Modules.Tests
             config.ContactGrouping = UserLocalConfig.ContactGroupings.ByCompany;
             Assert.Equal(new object[] { zorn, abel }, Enumerable.Range(0, table.RowCount).Select(table.GetRow).Where(r => r == abel || r == zorn));
             config.ContactGrouping = grouping;
-            var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteContact(abel), App.Instance.DeleteContact(zorn) }).ToList();
-            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+            DeleteEach(App.Instance.DeleteTask, added);
+            DeleteEach(App.Instance.DeleteContact, abel, zorn);
         }
 
         [Fact]
@@ -129,8 +129,7 @@ namespace Gartarel.Modules.Tests
             }
             config.ContactGrouping = grouping;
             Assert.Equal(new[] { "Company name: Alpha AG", "Company name: Zeta AG" }, drawn.Where(t => t.EndsWith(" AG")));
-            var deleting = new[] { abel, kurz, zorn }.Select(App.Instance.DeleteContact).ToList();
-            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+            DeleteEach(App.Instance.DeleteContact, abel, kurz, zorn);
         }
 
         [Fact]
@@ -152,8 +151,8 @@ namespace Gartarel.Modules.Tests
             List<object> rows = Enumerable.Range(0, view.RowCount).Select(view.GetRow).Where(r => added.Contains(r)).ToList();
             config.TaskGrouping = grouping;
             Assert.Equal(new object[] { added[1] }, rows.Take(1));
-            var deleting = added.Select(App.Instance.DeleteTask).Concat(new[] { App.Instance.DeleteCategory(alpha), App.Instance.DeleteCategory(beta) }).ToList();
-            Assert.True(Pumping(() => deleting.All(d => d.IsCompleted)));
+            DeleteEach(App.Instance.DeleteTask, added);
+            DeleteEach(App.Instance.DeleteCategory, alpha, beta);
         }
 
         [Fact]

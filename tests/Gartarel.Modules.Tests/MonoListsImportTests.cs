@@ -28,6 +28,16 @@ namespace Gartarel.Modules.Tests
             return condition();
         }
 
+        /// <summary>Deletes the items one after another, as the program does: the store takes one change at a time.</summary>
+        private static void DeleteEach<T>(Func<T, System.Threading.Tasks.Task> delete, params T[] items)
+        {
+            foreach (T item in items)
+            {
+                System.Threading.Tasks.Task deleting = delete(item);
+                Assert.True(Pumping(() => deleting.IsCompleted));
+            }
+        }
+
         [Fact]
         public void ContactsModuleShowsTheTableWhereTheSplitViewCannotLoadAndItsButtonsRunThere()
         {
