@@ -1443,7 +1443,7 @@ namespace EmailModule
 
                 Rebex.Net.Imap imap = getImap(); //neue IMAP-Instanz
 
-                EmailModule.EmailDB.Views.SelectImapFolderView view = new EmailModule.EmailDB.Views.SelectImapFolderView(EmailDB.Views.SelectImapFolderView.proposedPathType.sent, imap, wurzel);
+                EmailModule.EmailDB.Views.SelectImapFolderView view = new EmailModule.EmailDB.Views.SelectImapFolderView(EmailDB.Views.SelectImapFolderView.proposedPathType.inbox, imap, wurzel);
                 view.ProposedPath = angezeigt; //Soll-Pfad geben (Eigener Vorschlag des Treppelbaumansichtsformulars (einklappen des Pfades außer letztes Element)
                 view.Delimiter = this.delimiter;
                 view.ShowFolders();
