@@ -51,7 +51,7 @@ namespace DevExpress.XtraScheduler
                 Start = start.AddDays(direction * (activeViewType == SchedulerViewType.WorkWeek ? 7 : ActiveView.Days));
         }
 
-        internal void GotoToday() { Start = DateTime.Today; }
+        internal void GotoToday() { Start = DateTime.Today; selectedInterval = new TimeInterval(DateTime.Today, DateTime.Today.AddDays(1)); }
 
         /// <summary>
         /// In the day and work week views zooming in makes the time cells shorter, zooming out longer; in the others

@@ -1010,7 +1010,9 @@ namespace DevExpress.XtraScheduler
             {
                 if (start == value) return;
                 start = value;
-                selectedInterval = new TimeInterval(value, value.AddDays(1));
+                // The selection stays where it lies within the days still shown, else it moves to the new start's day.
+                if (!ActiveView.GetVisibleIntervals().Any(i => i.Start <= selectedInterval.Start && selectedInterval.End <= i.End))
+                    selectedInterval = new TimeInterval(value, value.AddDays(1));
                 RefreshData();
                 if (VisibleIntervalChanged != null) VisibleIntervalChanged(this, EventArgs.Empty);
             }
@@ -1223,6 +1225,9 @@ namespace DevExpress.XtraScheduler.UI
             string format = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " " + CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
             var start = new DateTimePicker { Value = appointment.Start, Left = 100, Top = 70, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = format };
             var end = new DateTimePicker { Value = appointment.End, Left = 100, Top = 100, Width = 290, Format = DateTimePickerFormat.Custom, CustomFormat = format };
+            // Moving the start takes the end with it, by the same length; an end changed by hand stays as typed.
+            DateTime shownStart = start.Value;
+            start.ValueChanged += (s, e) => { end.Value += start.Value - shownStart; shownStart = start.Value; };
             var reminder = new CheckBox { Text = "Reminder", Left = 10, Top = 130, Width = 85, Checked = controller.HasReminder };
             var before = new ComboBox { Left = 100, Top = 130, Width = 150, DropDownStyle = ComboBoxStyle.DropDownList, Enabled = reminder.Checked };
             before.Items.AddRange(ReminderTexts);
