@@ -79,10 +79,9 @@ namespace SyncService.Classes
                 objConn = new FbConnection(connsstr);
                 objConn.Open();
 
-                // Rows with a NULL CONFIRMED are the ones loaded for the schema fill. They merge
-                // into dsSyncRes by primary key, if the table has one, before FbCommandBuilder
-                // builds the commands.
-                string strSQL = "SELECT * FROM SYNCRES_" + type + " WHERE CONFIRMED IS NULL";
+                // The WHERE clause is never true, so the schema fill loads no rows into dsSyncRes
+                // before FbCommandBuilder builds the commands.
+                string strSQL = "SELECT * FROM SYNCRES_" + type + " WHERE 1 = 0";
 
                 using (FbDataAdapter dAdapter = new FbDataAdapter(strSQL, objConn))
                 {
