@@ -32,6 +32,7 @@ namespace SyncService.Classes
         private static string[] splitterInnerProperty = new string[] { "{<&&>}" };
         private static string[] splitterInnerValue = new string[] { "{<==>}" };
         private static string[] splitterIds = new string[] { "{==}" };
+        private static readonly object colNamesLock = new object();
         private DataTable dtObjectTypes;
         private HttpRequest Request;
         private string userId;
@@ -83,6 +84,10 @@ namespace SyncService.Classes
                 throw new ArgumentException("Error while reading appointment scope (SCOPEFROM/SCOPETO).");
             }
 
+            lock (colNamesLock)
+            {
+            if (colNamesSync2Remote == null)
+            {
             colNamesSync2Remote = new Dictionary<string, string>();
             colNamesSync2Remote.Add("RID", "id");
             colNamesSync2Remote.Add("RSTART", "sd");
@@ -138,6 +143,8 @@ namespace SyncService.Classes
             convertibleColTypesLocal = new Dictionary<string, string>();
             convertibleColTypesLocal.Add("Start", "DateTime");
             convertibleColTypesLocal.Add("End", "DateTime");
+            }
+            }
 
             hash = new Hash();
             valueConverter = new ValueConverter();
@@ -801,7 +808,7 @@ namespace SyncService.Classes
         {
             foreach (string apptProp in apptProps)
             {
-                string[] nsRID = apptProp.Split(splitterProperty, StringSplitOptions.None);
+                string[] nsRID = HttpUtility.UrlDecode(apptProp).Split(splitterProperty, StringSplitOptions.None);
                 if (nsRID[0] == "id") return nsRID[1];
             }
             return null;
