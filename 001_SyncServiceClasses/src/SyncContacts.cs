@@ -42,12 +42,12 @@ namespace SyncService.Classes
 
 		int bbversion;
 
-		private static Dictionary<string, string> colNamesSync2Remote = null;
-		private static Dictionary<string, string> colNamesRemote2Sync = null;
-		private static Dictionary<string, string> colNamesSync2Local = null;
-		private static Dictionary<string, string> colNamesLocal2Sync = null;
-		private static Dictionary<string, string> convertibleColTypesRemote = null;
-		private static Dictionary<string, string> convertibleColTypesLocal = null;
+		private Dictionary<string, string> colNamesSync2Remote = null;
+		private Dictionary<string, string> colNamesRemote2Sync = null;
+		private Dictionary<string, string> colNamesSync2Local = null;
+		private Dictionary<string, string> colNamesLocal2Sync = null;
+		private Dictionary<string, string> convertibleColTypesRemote = null;
+		private Dictionary<string, string> convertibleColTypesLocal = null;
 		private static string[] splitterValue = new[] { "{--}" };
 		private static string[] splitterProperty = new[] { "{__}" };
 		private static string[] splitterInnerItem = new[] { "{<-->}" };
@@ -1315,7 +1315,7 @@ namespace SyncService.Classes
 			return dtCompare;
 		}
 
-		private static void AppendRemoteColumns(DataTable dtCompare)
+		private void AppendRemoteColumns(DataTable dtCompare)
 		{
 			foreach (string remoteColumn in colNamesRemote2Sync.Values)
 			{
