@@ -663,7 +663,7 @@ namespace SyncService.Classes
         {
             foreach (string memoprop in noteProps)
             {
-                string[] memoentry = memoprop.Split(splitterProperty, StringSplitOptions.None);
+                string[] memoentry = HttpUtility.UrlDecode(memoprop).Split(splitterProperty, StringSplitOptions.None);
                 if (memoentry[0] == "id")
                 {
                     return memoentry[1];
