@@ -18,8 +18,8 @@ namespace SyncService.Classes
     public class SyncTasks
     {
         /// <summary>
-        /// These maps are static but rebuilt by every constructor, so all instances share the
-        /// latest copy. The key sets must match the posted property names and the local column
+        /// These maps are static and filled once, under a lock, by the first constructor, so all
+        /// instances share one copy. The key sets must match the posted property names and the local column
         /// names exactly, or the lookups below throw KeyNotFoundException.
         /// </summary>
         static Dictionary<string, string> colNamesSync2Remote = null;
@@ -29,6 +29,7 @@ namespace SyncService.Classes
 
         static Dictionary<string, string> convertibleColTypesRemote = null;
         static Dictionary<string, string> convertibleColTypesLocal = null;
+        static readonly object colNamesLock = new object();
 
         /// <summary>
         /// Wire separators: "{--}" splits one posted task into properties, "{__}" splits a property
@@ -80,6 +81,10 @@ namespace SyncService.Classes
 
             this.syncFolder = this.Request["folderId"];
 
+            lock (colNamesLock)
+            {
+            if (convertibleColTypesLocal == null)
+            {
             colNamesSync2Remote = new Dictionary<string, string>();
             colNamesSync2Remote.Add("RID", "id");
             colNamesSync2Remote.Add("RSUBJECT", "summary");
@@ -122,6 +127,8 @@ namespace SyncService.Classes
             convertibleColTypesLocal = new Dictionary<string,string>();
             // Deadline is the only local column that gets a type conversion into sync format.
             convertibleColTypesLocal.Add("Deadline", "DateTime");
+            }
+            }
 
             this.hash = new Hash();
             this.valueConverter = new ValueConverter();
