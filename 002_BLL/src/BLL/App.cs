@@ -404,15 +404,17 @@ namespace BLL
                 if (app == null)
                 {
                     app = new App();
+                    try
+                    {
                     app.InitializationTime = System.DateTime.Now;
 
 
-                    // The method returns null here while the static app field has already been
-                    // assigned. A later call therefore gets back a half-initialized instance with
-                    // no data layer.
+                    // The method returns null here and clears the static app field, so a later
+                    // call tries the initialization again.
                     if (LoginSession == null || String.IsNullOrEmpty(LoginSession.NetworkPassword))
                     {
                         BLL.Trace.Tracer.Instance.WriteLine("No login session or empty network password in login session. (New configuration?)", BLL.Trace.Tracer.MessageTypes.Error);
+                        app = null;
                         return null;
                     }
 
@@ -449,7 +451,12 @@ namespace BLL
                     {
                         app.HasUsers = app.dataLayer.HasUsers();
                     }
-
+                    }
+                    catch
+                    {
+                        app = null;
+                        throw;
+                    }
                 }
                 return app;
             }
@@ -1610,7 +1617,7 @@ namespace BLL
 
                 // The local config and the access matrix must be loaded before ActingUserChanged
                 // is raised, because handlers read them.
-                userLocalConfig = GetCurrentUserLocalConfig();
+                userLocalConfig = u.GetLocalConfig();
 
                 LoadFolderAccessMatrix();
 
@@ -2155,6 +2162,7 @@ namespace BLL
             catch (Exception Ex)
             {
                 Tracer.Instance.WriteLine(Ex.ToString(), BLL.Trace.Tracer.MessageTypes.Error);
+                throw;
             }
         }
 
