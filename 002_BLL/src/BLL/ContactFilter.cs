@@ -31,7 +31,7 @@ namespace BLL
 				SetPropertyValue(
 					"Name",
 					ref this.name,
-					Truncate400(value)
+					Truncate300(value)
 				);
 			}
 		}
@@ -45,7 +45,7 @@ namespace BLL
 				SetPropertyValue(
 					"Description",
 					ref this.description,
-					Truncate400(value)
+					Truncate300(value)
 				);
 			}
 		}
