@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using System.Globalization;
 using System.IO;
 using BLL.LowLevelTools;
 using BLL.Trace;
@@ -69,7 +70,8 @@ namespace BLL
                         {
                             // decimal.Parse, bool.Parse and DateTime.Parse use the current
                             // culture. Text written under one culture may fail here under another.
-                            decimal ret = decimal.Parse(internalValue);
+                            // Decimals are read without group separators, so such text is not misread.
+                            decimal ret = decimal.Parse(internalValue, NumberStyles.Float);
                             return ret;
                         }
                         else if (cf.FieldType == typeof(bool))
