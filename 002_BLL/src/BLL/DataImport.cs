@@ -106,17 +106,17 @@ namespace BLL
             {
                 qualifier = null;
             }
-            // The scan stops one character short of the end, so a delimiter in the last position
-            // is never split on. The tail is picked up by the check after the loop.
-            for (int i = 0; i < (expression.Length - 1); i++)
+            // The scan covers every character, so a delimiter in the last position is split on.
+            // The tail is picked up by the check after the loop.
+            for (int i = 0; i < expression.Length; i++)
             {
-                if ((qualifier != null) && (string.Compare(expression.Substring(i, qualifier.Length), qualifier, ignoreCase) == 0))
+                if ((qualifier != null) && (string.Compare(expression, i, qualifier, 0, qualifier.Length, ignoreCase) == 0))
                 {
                     insideQualifier = !insideQualifier;
                 }
                 else if (!insideQualifier & !(delimiter == null))
                 {
-                    if (string.Compare(expression.Substring(i, delimiter.Length), delimiter, ignoreCase) == 0)
+                    if (string.Compare(expression, i, delimiter, 0, delimiter.Length, ignoreCase) == 0)
                     {
                         parts.Add(expression.Substring(startIndex, i - startIndex));
                         // The + 1 means that only single-character delimiters are skipped
@@ -127,7 +127,7 @@ namespace BLL
             }
             // The remainder after the last delimiter becomes the final part. Empty input gives an
             // empty array.
-            if (startIndex < expression.Length)
+            if ((startIndex < expression.Length) || (startIndex > 0))
             {
                 parts.Add(expression.Substring(startIndex, expression.Length - startIndex));
             }
@@ -358,11 +358,14 @@ namespace BLL
                                     item = ObjectFactory.CreateFolderContactItem();
                                 }
                                 item.LocalOutlookEntryId = outlookContact.EntryID;
-                                item.Anniversary = outlookContact.Anniversary;
+                                if (outlookContact.Anniversary < new DateTime(0xfa0, 1, 1))
+                                {
+                                    item.Anniversary = outlookContact.Anniversary;
+                                }
                                 item.AssistantName = outlookContact.AssistantName;
                                 // Outlook reports "no birthday" as a far-future date, so only
-                                // dates before year 4000 are copied. Anniversary is copied without
-                                // this check.
+                                // dates before year 4000 are copied. Anniversary is copied with
+                                // the same check.
                                 if (outlookContact.Birthday < new DateTime(0xfa0, 1, 1))
                                 {
                                     item.Birthday = outlookContact.Birthday;
@@ -480,6 +483,10 @@ namespace BLL
                 }
                 application = null;
                 GC.Collect();
+                if (this.statusUpdateHandler != null)
+                {
+                    this.statusUpdateHandler(ImportStates.Error, 0);
+                }
             }
         }
 
