@@ -229,7 +229,7 @@ namespace BLL
 		public string SortName {
 			get {
 				if (IsPublic)
-					return "0 " + name;
+					return "0 " + Name;
 				else
 					return ResourceDisplayName;
 			}
@@ -527,16 +527,14 @@ namespace BLL
 			}
 		}
 
-		private static XmlSerializer xmlSerializer = null;
 		public virtual string ToXMLString() {
 			try {
-				// The serializer is created for the runtime type on first use and then shared
-				// statically, so later calls on a different subclass reuse it.
-				if( xmlSerializer == null )
-					xmlSerializer = new System.Xml.Serialization.XmlSerializer( this.GetType() );
+				// The serializer is created for the runtime type on each call, so every subclass
+				// is serialized with a serializer built for its own type.
+				XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer( this.GetType() );
 
 				TextWriter sw = new StringWriter();
-				xmlSerializer.Serialize( sw, this );
+				serializer.Serialize( sw, this );
 
 				string strXml = sw.ToString();
 				// The XML is returned Base64-encoded; any failure is traced and returns null.
