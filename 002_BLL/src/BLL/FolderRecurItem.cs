@@ -108,9 +108,9 @@ namespace BLL
             set
             {
                 base.SetPropertyValue<string>("RecurPattern", ref this.recurPattern, value);
-                // Any non-null pattern, including the empty default, marks the item as recurring.
-                // Only null clears the flag.
-                this.IsRecurrening = value != null;
+                // Any non-empty pattern marks the item as recurring.
+                // Null or the empty default clears the flag.
+                this.IsRecurrening = !string.IsNullOrEmpty(value);
             }
         }
 
