@@ -77,6 +77,7 @@ namespace BLL
             public void ResetDbConnectionString()
             {
                 dbConnectionString = "";
+                sfConnectionString = "";
             }
 
             // ------------------------------------------------------------------
