@@ -62,7 +62,7 @@ namespace BLL
         private List<Tuple<Guid, Guid>> tasks2cats = new List<Tuple<Guid, Guid>>();
         private bool taskRangeFinishedAndCancelled = false;
 
-        private Dictionary<Guid, CustomValue> customValuesForTasks;
+        private Dictionary<Guid, CustomValue> customValuesForTasks = new Dictionary<Guid, CustomValue>();
         private bool customValuesForTasksLoaded = false;
 
         public ObjectStore(FirebirdServerDataLayer database)
@@ -1274,12 +1274,12 @@ namespace BLL
                 FbDataReader folderApptItems2 = null;
                 FbDataReader a2f2 = null;
                 FbDataReader a2c2 = null;
-                if (loadFolderItemsForFolders.Count > 0 && low2From != DateTime.MinValue && up2From != DateTime.MinValue)
+                if (apptsRangeFolders.Count > 0 && low2From != DateTime.MinValue && up2From != DateTime.MinValue)
                 {
 
-                    folderApptItems2 = this.database.LoadFolderApptItems(loadFolderItemsForFolders, low2From, low2To, up2From, up2To);
-                    a2f2 = this.database.LoadApptItems2Folders(loadFolderItemsForFolders, low2From, low2To, up2From, up2To);
-                    a2c2 = this.database.LoadApptItems2Cats(loadFolderItemsForFolders, low2From, low2To, up2From, up2To);
+                    folderApptItems2 = this.database.LoadFolderApptItems(apptsRangeFolders, low2From, low2To, up2From, up2To);
+                    a2f2 = this.database.LoadApptItems2Folders(apptsRangeFolders, low2From, low2To, up2From, up2To);
+                    a2c2 = this.database.LoadApptItems2Cats(apptsRangeFolders, low2From, low2To, up2From, up2To);
                     if (low2From < apptRangeStart)
                         apptRangeStart = low2From;
                     if (up2To > apptRangeEnd)
@@ -2210,6 +2210,9 @@ namespace BLL
                         taskRangeFinishedAndCancelled = true;
                     }
                 }
+
+                if (loadFinishedAndCancelled)
+                    this.taskRangeFinishedAndCancelled = true;
 
                 var allTasks = new List<FolderTaskItem>();
                 if (folderTaskItems != null)
