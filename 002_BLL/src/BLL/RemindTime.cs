@@ -79,7 +79,8 @@ namespace BLL
 
         /// <summary>
         /// Parses text produced by ToString. All digits are joined, the unit is detected by
-        /// localized word, and the sign is lost, so "5 minutes before" becomes +5. Any parse
+        /// localized word, and the before suffix gives a negative value, so "5 minutes before"
+        /// becomes -5. Any parse
         /// failure gives 0.
         /// </summary>
         public static RemindTime FromString(string timeSpanText)
@@ -112,6 +113,11 @@ namespace BLL
                 else //minutes
                 {
                     min = i;
+                }
+
+                if (timeSpanText.EndsWith(BLL.Resources.Strings.REMINDER_BEFORE))
+                {
+                    min = -min;
                 }
 
                 return new RemindTime(min);
