@@ -35,8 +35,12 @@ namespace BLL.SyncClient
         {
             get
             {
-                // Throws if Type is null, which happens when the constructor got an unrecognised
+                // Empty if Type is null, which happens when the constructor got an unrecognised
                 // type string.
+                if (Type == null)
+                {
+                    return string.Empty;
+                }
                 return SyncronizableItem.LocalizedName(Type.FullName);
             }
         }
