@@ -468,7 +468,7 @@ namespace BLL
                     try
                     {
                         AddRowSubHeader( "Session" );
-                        AddRow( "Checksum", App.LoginSession.NetworkPassword.Substring(App.LoginSession.NetworkPassword.Length / 2) == null ? "" : App.LoginSession.NetworkPassword.Substring(App.LoginSession.NetworkPassword.Length / 2) );
+                        AddRow( "Checksum", App.LoginSession.NetworkPassword == null ? "" : "********" );
 
                         AddRow( "Auto Network Login", App.LoginSession.AutoNetworkLogin + "" );
                         AddRow( "Auto User Login", App.LoginSession.AutoUserLogin + "" );
