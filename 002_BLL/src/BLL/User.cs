@@ -28,6 +28,7 @@ namespace BLL
             return FullName;
         }
 
+        [XmlIgnore]
         public Image Picture
         {
             get
