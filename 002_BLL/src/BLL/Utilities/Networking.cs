@@ -109,17 +109,17 @@ namespace BLL.Utilities
 
                 IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);
                 UdpClient c = new UdpClient();
+                c.Client.ReceiveTimeout = 5000;
                 c.Connect(ipEndPoint);
                 c.Send(data, data.Length);
 
                 data = c.Receive(ref ipEndPoint);
 
                 // Bytes 32 to 35 hold the seconds of the receive timestamp in big-endian order and
-                // are reversed here for BitConverter; masking the top bit keeps the value below
-                // 2^31.
+                // are reversed here for BitConverter.
                 uint rcvTime = BitConverter.ToUInt32(
                     new byte[] { 
-                        (byte)(data[35] & 0x7F),
+                        data[35],
                         data[34],
                         data[33],
                         data[32] 
