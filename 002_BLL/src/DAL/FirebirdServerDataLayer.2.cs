@@ -19,23 +19,25 @@ namespace DAL
     {
         /// <summary>
         /// Foreign keys are dropped first so the tables can be emptied in any order, then restored
-        /// from the returned descriptors. An exception is only traced, never rethrown, so callers
-        /// get no signal that some tables may still hold data.
+        /// from the returned descriptors. An exception is traced, the dropped keys are restored and
+        /// the exception is rethrown, so callers learn that some tables may still hold data.
         /// </summary>
         public override void DeleteAllTableData()
         {
+            List<ForeignKeyDescriptor> fksToReadd = null;
+            FbConnection db = null;
             try
             {
                 Tracer.Instance.WriteLine("FirebirdServerDataLayer::DeleteAllTableData()", Tracer.MessageTypes.Warning);
 
                 // The dropped keys must be kept until the end; AddForeignKeys re-creates exactly
                 // these.
-                List<ForeignKeyDescriptor> fksToReadd = DropAllForeignKeys();
+                fksToReadd = DropAllForeignKeys();
 
                 string sql;
                 string tableName;
 
-                FbConnection db = new FbConnection(GetRootConnectionString_UTF8(this.userDatabase));
+                db = new FbConnection(GetRootConnectionString_UTF8(this.userDatabase));
 
                 db.Open();
 
@@ -72,12 +74,21 @@ namespace DAL
                 db.Close();
 
                 // Runs only after the connection is closed; on an exception before this point the
-                // keys are not restored.
+                // keys are restored in the catch block.
                 AddForeignKeys(fksToReadd);
             }
             catch (Exception e)
             {
                 Tracer.Instance.WriteLine(e.ToString(), Tracer.MessageTypes.Error);
+                if (db != null)
+                {
+                    db.Close();
+                }
+                if (fksToReadd != null)
+                {
+                    AddForeignKeys(fksToReadd);
+                }
+                throw;
             }
         }
 
@@ -428,14 +439,14 @@ namespace DAL
                 string sql = "SELECT * FROM (SELECT OID,Lastname,Firstname,Birthday FROM (SELECT \"SyncronizableItem\".OID AS OID, \"FolderContactItem\".\"Lastname\" AS Lastname, \"FolderContactItem\".\"Firstname\" AS Firstname, \"FolderContactItem\".\"Birthday\" AS Birthday FROM \"FolderContactItem\" INNER JOIN \"SyncronizableItem\" ON (\"FolderContactItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderContactItemItems_E07C250E\" ON (\"SyncronizableItem\".OID = \"FolderContactItemItems_E07C250E\".\"Items\") " +
                     "INNER JOIN \"Folder\" ON ( \"FolderContactItemItems_E07C250E\".\"Folders\" = \"Folder\".OID) " +
                     "WHERE (\"SyncronizableItem\".\"GCRecord\" IS NULL AND ( " +
-                    "(extract(day from \"FolderContactItem\".\"Birthday\") >= {0} or extract(day from \"FolderContactItem\".\"Birthday\") <= {2}) " +
-                    "and (extract(month from \"FolderContactItem\".\"Birthday\") >= {1} and extract(month from \"FolderContactItem\".\"Birthday\") <= {3}) " +
+                    "((extract(month from \"FolderContactItem\".\"Birthday\") * 100 + extract(day from \"FolderContactItem\".\"Birthday\")) >= {0} {1} " +
+                    "(extract(month from \"FolderContactItem\".\"Birthday\") * 100 + extract(day from \"FolderContactItem\".\"Birthday\")) <= {2}) " +
                     ") AND ((\"Folder\".\"IsDefaultFolder\") = 1 OR \"Folder\".\"Owner\" = @owner OR ( " + rightsString + " )))) " +
                     "GROUP BY OID,Firstname,Lastname,Birthday) ORDER BY Birthday";
 
-                // Fills {0} to {3} with start day, start month, end day, end month; the values are
-                // integers.
-                string sql2 = string.Format(sql, start.Day, start.Month, end.Day, end.Month, rightsString);
+                // Fills {0} and {2} with start and end as month * 100 + day; {1} joins them with
+                // "or" when the range crosses the year end.
+                string sql2 = string.Format(sql, start.Month * 100 + start.Day, (start.Month * 100 + start.Day) <= (end.Month * 100 + end.Day) ? "and" : "or", end.Month * 100 + end.Day, rightsString);
 
                 dataAdapter = new FbDataAdapter(sql2, db);
 
@@ -622,7 +633,7 @@ namespace DAL
 
                 cmd.Parameters.AddWithValue("@owner", App.Instance.GetActingUser().OidString);
 
-                int count = (int)cmd.ExecuteScalar();
+                int count = Convert.ToInt32(cmd.ExecuteScalar());
 
                 return count;
             }
@@ -641,8 +652,8 @@ namespace DAL
         }
 
         /// <summary>
-        /// Counts visible contacts whose last name contains the given text; here the column is
-        /// compared without UPPER, so the pattern keeps the caller's case.
+        /// Counts visible contacts whose last name contains the given text, compared in upper case
+        /// on both sides like GetContactsByRangeAndLetter.
         /// </summary>
         public override int GetContactItemCountLetter(string letter)
         {
@@ -670,16 +681,16 @@ namespace DAL
                     "ON ( \"FolderContactItemItems_E07C250E\".\"Folders\" = \"Folder\".OID) " +
                     "WHERE (\"SyncronizableItem\".\"GCRecord\" IS NULL AND ((\"Folder\".\"IsDefaultFolder\") = 1 OR \"Folder\".\"Owner\""
                     + " = @owner" + ")) " +
-                     "AND \"FolderContactItem\".\"Lastname\" LIKE @letter) " +
+                     "AND UPPER(\"FolderContactItem\".\"Lastname\") LIKE @letter) " +
                     "GROUP BY OID,Salutation,Lastname,Firstname,Picture) ";
 
                 FbCommand cmd = new FbCommand(sql, db);
 
                 cmd.Parameters.AddWithValue("@owner", App.Instance.GetActingUser().OidString);
                 // The wildcards on both sides let the text match anywhere in the last name.
-                cmd.Parameters.AddWithValue("@letter", "%" + letter + "%");
+                cmd.Parameters.AddWithValue("@letter", "%" + letter.ToUpper() + "%");
 
-                int count = (int)cmd.ExecuteScalar();
+                int count = Convert.ToInt32(cmd.ExecuteScalar());
 
                 return count;
             }
