@@ -81,9 +81,10 @@ namespace DAL
             }
             catch (Exception e)
             {
-                // Save errors are only logged, so the caller cannot tell whether the save
-                // succeeded.
+                // Save errors are logged and then rethrown, so the caller can tell whether the
+                // save succeeded.
                 BLL.Trace.Tracer.Instance.WriteLine(e.ToString(), BLL.Trace.Tracer.MessageTypes.Error);                
+                throw;
             }
             finally
             {
