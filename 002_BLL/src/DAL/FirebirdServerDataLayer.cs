@@ -176,8 +176,8 @@ namespace DAL
                     iniFileLines = iniFileContent.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string iniLine in iniFileLines)
                     {
-                        // The first line that contains the key anywhere decides the port.
-                        if (iniLine.Contains("RemoteServicePort"))
+                        // The first uncommented line that contains the key decides the port.
+                        if (iniLine.Contains("RemoteServicePort") && !iniLine.TrimStart().StartsWith("#"))
                         {
                             string[] splittedLine = iniLine.Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -479,11 +479,11 @@ namespace DAL
                     // The user is deleted first so that the following add starts from a clean
                     // state. The exit code of the delete is not checked, so a user that does not
                     // exist yet does not stop the add.
-                    p.StartInfo.Arguments = ("-database \"127.0.0.1/" + dbPort + ":" + SecurityFdbPath + "\"" + " -user SYSDBA -password masterkey" + " -del " + QuoteProcessArgument(dbUserLogin));
+                    p.StartInfo.Arguments = ("-database \"127.0.0.1/" + dbPort + ":" + SecurityFdbPath + "\"" + " -user " + QuoteProcessArgument(rootLogin) + " -password " + QuoteProcessArgument(rootPassword) + " -del " + QuoteProcessArgument(dbUserLogin));
                     p.Start();
                     p.WaitForExit();
 
-                    p.StartInfo.Arguments = ("-database \"127.0.0.1/" + dbPort + ":" + SecurityFdbPath + "\"" + " -user SYSDBA -password masterkey" + " -role PIMEROROLE" + " -add " + QuoteProcessArgument(dbUserLogin) + " -pw " + QuoteProcessArgument(pwd));
+                    p.StartInfo.Arguments = ("-database \"127.0.0.1/" + dbPort + ":" + SecurityFdbPath + "\"" + " -user " + QuoteProcessArgument(rootLogin) + " -password " + QuoteProcessArgument(rootPassword) + " -role PIMEROROLE" + " -add " + QuoteProcessArgument(dbUserLogin) + " -pw " + QuoteProcessArgument(pwd));
                     p.Start();
                     p.WaitForExit();
 
@@ -706,8 +706,11 @@ namespace DAL
                     // Drop fks
                     if (backUp != null && backUp.Count > 0)
                     {
+                        HashSet<string> droppedConstraints = new HashSet<string>();
                         foreach (ForeignKeyDescriptor fk in backUp)
                         {
+                            if (!droppedConstraints.Add(fk.constraint_name))
+                                continue;
                             query = "ALTER TABLE \"" + fk.table_name + "\" drop CONSTRAINT \"" + fk.constraint_name + "\"";
                             FbCommand dropConstraintCmd = new FbCommand(query, fbcon);
                             dropConstraintCmd.ExecuteNonQuery();
@@ -877,8 +880,8 @@ namespace DAL
                     int dbPort = FindFirebirdPort();
                     // -REP replaces an existing database at the destination, and -c creates it
                     // from the backup. The exit code decides the result; 0 is the only success.
-                    process.StartInfo.Arguments = (String.Format (@"-REP -c -v -user SYSDBA -password masterkey " + "\"{0}\" \"127.0.0.1/" + dbPort + ":{1}\"",
-                                                    backupSource, destinationDatabase));
+                    process.StartInfo.Arguments = (String.Format (@"-REP -c -v -user {2} -password {3} " + "\"{0}\" \"127.0.0.1/" + dbPort + ":{1}\"",
+                                                    backupSource, destinationDatabase, QuoteProcessArgument(rootLogin), QuoteProcessArgument(rootPassword)));
 
                     process.Start();
                     process.WaitForExit ();
