@@ -34,6 +34,10 @@ namespace EmailModule
         /// cancelled.
         /// </summary>
         private BackgroundWorker backgroundWorker;
+        /// <summary>
+        /// Guards access to Requests between the caller's thread and the worker.
+        /// </summary>
+        private readonly object requestsLock = new object();
         public DownloadLocation()
         {
             Requests = new Queue<DownloadRequest>();
@@ -52,6 +56,8 @@ namespace EmailModule
         internal void AddRequest(string mailServerId, string storagePath)
         {
             //find duplicate requests
+            lock (requestsLock)
+            {
             DownloadRequest dr = Requests.Where(r => (r.MailServerId == mailServerId && r.StoragePath == storagePath)).FirstOrDefault();
             // A request equal in both server id and path to one still queued is dropped; once the
             // worker has taken it, the same pair can be queued again.
@@ -61,6 +67,7 @@ namespace EmailModule
                 dr.MailServerId = mailServerId;
                 dr.StoragePath = storagePath;
                 Requests.Enqueue(dr);
+            }
             }
 
 
@@ -76,11 +83,15 @@ namespace EmailModule
                 if (Requests.Count > 0)
                 {
                     //Clone the array
-                    DownloadRequest[] reqs = new DownloadRequest[Requests.Count];
+                    DownloadRequest[] reqs;
                     // The snapshot and the Clear that follows empty the queue in one step, so
-                    // requests are taken once; anything enqueued between these two calls is lost.
-                    Requests.CopyTo(reqs, 0);
-                    Requests.Clear();
+                    // requests are taken once.
+                    lock (requestsLock)
+                    {
+                        reqs = new DownloadRequest[Requests.Count];
+                        Requests.CopyTo(reqs, 0);
+                        Requests.Clear();
+                    }
 
                     //do the imap stuff
                     MailAccount mailAccount = DataHandling.getAccountById(AccountId);
