@@ -95,7 +95,7 @@ namespace EmailModule
                 string sub2 = textEdit1.Text.Substring(textEdit1.SelectionStart);
                 if (sub2.IndexOfAny(dividerAsChar) > 0)
                 {
-                    endpos = sub2.IndexOfAny(dividerAsChar);
+                    endpos = textEdit1.SelectionStart + sub2.IndexOfAny(dividerAsChar);
                 }
                 else
                 {
