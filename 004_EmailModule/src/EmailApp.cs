@@ -95,8 +95,7 @@ namespace EmailModule
 			{
 				// Creation runs under the lock so concurrent first callers build one instance. If
 				// any step throws, the getter logs and returns null, and the half-built object
-				// stays in the static field, so the next call returns it without retrying the
-				// setup.
+				// is discarded from the static field, so the next call retries the setup.
 				lock (initLocke)
                 {
                     try
@@ -133,6 +132,7 @@ namespace EmailModule
                     catch (Exception e)
                     {
                         Tracer.Instance.WriteLine("Failed to initialize EmailApp Instance: " + e, Tracer.MessageTypes.Error);
+                        instance = null;
                         return null;
                     }
                 }
