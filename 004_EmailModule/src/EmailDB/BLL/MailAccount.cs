@@ -517,6 +517,11 @@ namespace EmailModule.EmailDB.BLL
             // used for the account folder differs.
             int newId;
 
+            if (createFolder && System.IO.Directory.Exists(System.IO.Path.Combine(EmailModule.EmailApp.Instance.MailDataRoot, mailAddress)))
+            {
+                throw new EmailModule.EmailDB.ExceptionHandling.PublicException(20010, new Object[] { this.mailAddress });
+            }
+
             // An id of 0 marks a fresh object; any other id is passed on with the extra flag so
             // the data layer treats it as an existing row.
             if (this.accountId == 0)
@@ -528,8 +533,8 @@ namespace EmailModule.EmailDB.BLL
                 newId = dac.InsertMailAccount(this, true);     // namentlich: to-be update
             }
 
-            // The folder is created only after the database call has returned, so an existing
-            // folder throws while the row is already written.
+            // The folder is created only after the database call has returned; an existing
+            // folder is rejected before the row is written.
             if (createFolder)
             {
                 // The folder is named after the mail address, so two accounts with the same
