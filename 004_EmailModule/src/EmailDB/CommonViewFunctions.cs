@@ -734,10 +734,13 @@ namespace EmailModule.EmailDB
 							{
 								fold = DataHandling.getFolderById(folderId);
 							}
-							imapConnection.SelectFolder(fold.FolderName);
+							using (Imap retryConnection = Networking.ImapPool.Instance.GetConnection(account))
+							{
+								retryConnection.SelectFolder(fold.FolderName);
 
-							string id = (string)row["EMAILIDSERVER"];
-							msg = imapConnection.GetMailMessage(id);
+								string id = (string)row["EMAILIDSERVER"];
+								msg = retryConnection.GetMailMessage(id);
+							}
 						}
 						catch (ImapException exImap)
 						{
