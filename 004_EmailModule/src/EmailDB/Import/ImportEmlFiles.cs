@@ -79,6 +79,11 @@ namespace EmailModule.EmailDB.Import
                     {
                         //Filename of .eml file
                         eml_filename = Path.GetFileName(emlFileNames[i]);
+                        int nameSuffix = 1;
+                        while (File.Exists(Path.Combine(Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME), eml_filename)))
+                        {
+                            eml_filename = Path.GetFileNameWithoutExtension(emlFileNames[i]) + "_" + nameSuffix++ + ".eml";
+                        }
 
                         //create email from smlfile and save in file system and db
                         Email email = new Email();
@@ -90,8 +95,8 @@ namespace EmailModule.EmailDB.Import
 
                         //Where to put
                         filename = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
-                        // The target keeps the source file name, so two source folders holding the
-                        // same name make File.Copy throw, because it does not overwrite.
+                        // The target uses the source file name, with a numbered suffix when that name
+                        // is already taken in the import folder, because File.Copy does not overwrite.
                         filename = Path.Combine(filename, eml_filename);
 
                         //copy file
