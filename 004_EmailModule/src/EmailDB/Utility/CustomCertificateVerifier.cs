@@ -90,7 +90,7 @@ namespace EmailModule.EmailDB.Utility
 
                 if (domain1.Equals(domain2, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    return TlsCertificateAcceptance.Accept;
+                    return TlsCertificateAcceptance.Reject;
                 }
             }
 
