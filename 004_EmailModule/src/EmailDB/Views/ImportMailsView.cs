@@ -223,6 +223,11 @@ namespace EmailModule.EmailDB.Views
             // Runs for finished, cancelled or failed runs alike; the count shows only the files
             // completed before the stop.
             lblMessage.Text = string.Format(Strings.IMPORT_FINISHED, imported);
+            if (e.Error != null)
+            {
+                lblMessage.Text = e.Error.Message;
+                XtraMessageBox.Show(e.Error.Message, Strings.IMPORT_NOTPOSSIBLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             btClose.Enabled = true;
             btSelectFolder.Enabled = true;
             comboAccount.Enabled = true;
