@@ -92,7 +92,7 @@ namespace EmailModule.EmailDB.Views
             if (userLocalConfig.EmailMarkAsReadTime < 0)
                 timer.Interval = int.MaxValue;
             else
-                timer.Interval = userLocalConfig.EmailMarkAsReadTime;
+                timer.Interval = Math.Max(1, userLocalConfig.EmailMarkAsReadTime);
             timer.Tick += new EventHandler(timer_Tick);
 
             attachEvents();
@@ -105,7 +105,7 @@ namespace EmailModule.EmailDB.Views
                 if (userLocalConfig.EmailMarkAsReadTime < 0)
                     timer.Interval = int.MaxValue;
                 else
-                    timer.Interval = userLocalConfig.EmailMarkAsReadTime;
+                    timer.Interval = Math.Max(1, userLocalConfig.EmailMarkAsReadTime);
             }
             else if (e.PropertyName == "EmailTreeWidth")
             {
@@ -295,9 +295,10 @@ namespace EmailModule.EmailDB.Views
 
         void grv_MeasurePreviewHeight(object sender, DevExpress.XtraGrid.Views.Grid.RowHeightEventArgs e)
         {
-            Graphics g = CreateGraphics();
+            SizeF size;
             // The height of "H" in the preview font serves as one text line.
-            SizeF size = g.MeasureString("H", PaintingMaster.fontPreview);
+            using (Graphics g = CreateGraphics())
+                size = g.MeasureString("H", PaintingMaster.fontPreview);
 
             // -1 gives one line, 0 gives three, n gives n + 1 (one extra line for the subject).
             // With a 13 px line and EmailPreviewLines 2, the row is 39 px.
@@ -451,7 +452,8 @@ namespace EmailModule.EmailDB.Views
                 Font fromFont = (unread == "1") ? PaintingMaster.fontFrom : PaintingMaster.fontFromNotUnread;
 
                 if (e.RowHandle == grv.FocusedRowHandle || grv.IsRowSelected(e.RowHandle))
-                    e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(222, 224, 229)), e.Bounds);
+                    using (SolidBrush brushFillSelect = new SolidBrush(Color.FromArgb(222, 224, 229)))
+                        e.Graphics.FillRectangle(brushFillSelect, e.Bounds);
                 else
                     e.Graphics.FillRectangle(PaintingMaster.brushRegularBackground, e.Bounds);
 
@@ -779,17 +781,19 @@ namespace EmailModule.EmailDB.Views
                 if (e.RowHandle == grv.FocusedRowHandle || grv.IsRowSelected(e.RowHandle))
                 {
                     Color selectionColor = Color.FromArgb(222, 224, 229);
-                    SolidBrush brushFillSelect = new SolidBrush(selectionColor);
-                    e.Graphics.FillRectangle(brushFillSelect, e.Bounds);
+                    using (SolidBrush brushFillSelect = new SolidBrush(selectionColor))
+                        e.Graphics.FillRectangle(brushFillSelect, e.Bounds);
                     e.Graphics.DrawString(subject, subFont, PaintingMaster.brushFocusedText, subRect);
                     e.Graphics.DrawString(preview, PaintingMaster.fontPreview, PaintingMaster.brushFocusedText, previewRect);
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                    e.Graphics.FillRectangle(Brushes.White, e.Bounds);
                     e.Graphics.DrawString(subject, subFont, subjectBrush, subRect);
                     e.Graphics.DrawString(preview, PaintingMaster.fontPreview, subjectBrush, previewRect);
                 }
+                if (subjectBrush != PaintingMaster.brushRegularText)
+                    subjectBrush.Dispose();
 
                 if (unreadOrReply)
                     e.Graphics.DrawImage(statusBitmap, statusRect);
@@ -808,6 +812,7 @@ namespace EmailModule.EmailDB.Views
                         Size sizeLeft = new Size(3, e.Bounds.Height);
                         Rectangle rectLeft = new Rectangle(zeroPoint, sizeLeft);
                         e.Graphics.FillRectangle(brushLeft, rectLeft);
+                        brushLeft.Dispose();
                     }
                 }
             }
