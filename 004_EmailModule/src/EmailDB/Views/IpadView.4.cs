@@ -370,7 +370,7 @@ namespace EmailModule.EmailDB.Views
 						//update server
 						mSet.Add(serverKey);
 					}
-                    using (Imap inbox = Networking.ImapPool.Instance.GetConnection(CurrentAccount))
+                    using (Imap inbox = Networking.ImapPool.Instance.GetConnection(getCurrentAccount(mail.AccountId)))
                     {
                         MailFolder bobsBox = DataHandling.getFolderById(mail.FolderId);
                         inbox.SelectFolder(bobsBox.FolderName);
