@@ -203,6 +203,7 @@ namespace EmailModule.EmailDB.Views
         /// </summary>
         private void print()
         {
+			if (FocusedEmail == null) return;
 			BLL.Email mail = FocusedEmail;
 			MailAccount account = getCurrentAccount(mail.AccountId);
 			MailMessage message = this.getMailMessage(mail, account);
@@ -900,7 +901,7 @@ namespace EmailModule.EmailDB.Views
 					targetFilename = Path.Combine(targetFilename, item.Filename);
                 using (Imap imap = ImapPool.Instance.GetConnection(item.Account))
                 {
-                   if (item.FolderName != currentFolderName || item.Account.AccountId != currentAccountId)
+                   if (imap.CurrentFolder == null || imap.CurrentFolder.Name != item.FolderName)
                    {
                       imap.SelectFolder(item.FolderName);
                       currentAccountId = item.Account.AccountId;
