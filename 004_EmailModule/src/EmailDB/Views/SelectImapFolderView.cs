@@ -137,6 +137,9 @@ namespace EmailModule.EmailDB.Views
                         // select the folder just added.
                         this.proposedPath = newFolderName;
                         this.ShowFolders();
+                    } else {
+                        this.Cursor = Cursors.Default;
+                        XtraMessageBox.Show(this, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
             }
