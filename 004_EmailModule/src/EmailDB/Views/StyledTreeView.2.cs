@@ -25,6 +25,8 @@ using Rebex.Net;
 
 namespace EmailModule.EmailDB.Views {
     public partial class StyledTreeView : UserControl, IEmailModuleView {
+        private bool imapSaverRunning = false;
+
         #region Grid
 
         private void gridViewMails_CustomDrawRowPreview(System.Object sender, DevExpress.XtraGrid.Views.Base.RowObjectCustomDrawEventArgs e) {
@@ -608,7 +610,9 @@ namespace EmailModule.EmailDB.Views {
             if (account.IsImap) {
                 mailView.viewHtmlPage();
                 if (row != null) {
-                    EmailApp.Instance.rowStack.Push(row);
+                    lock (EmailApp.Instance.rowStack) {
+                        EmailApp.Instance.rowStack.Push(row);
+                    }
                 }
                 // When the worker is already running, the row stays on the stack and the running
                 // loop picks it up. Because of this, the push must come before this check.
@@ -668,11 +672,14 @@ namespace EmailModule.EmailDB.Views {
             string currentFolderName = "";
 
             try {
-                if (imapMessagesToDownload.Count == 0) {
-                    return;
+                ImapMessageSaverItem first;
+                lock (imapMessagesToDownload) {
+                    if (imapMessagesToDownload.Count == 0) {
+                        imapSaverRunning = false;
+                        return;
+                    }
+                    first = imapMessagesToDownload.Peek();
                 }
-
-                ImapMessageSaverItem first = imapMessagesToDownload.Peek();
 
                 // One pooled connection serves the whole queue. It is disposed when the queue is
                 // empty or an error stops the loop. An error ends the processing of all remaining
@@ -682,11 +689,18 @@ namespace EmailModule.EmailDB.Views {
                     currentAccountID = first.Account.AccountId;
                     currentFolderName = first.FolderName;
 
-                    while (imapMessagesToDownload.Count > 0) {
+                    while (true) {
                         // Pop takes the newest queued download first. A folder is selected again
                         // only when the account or folder differs from the previous item, so runs
                         // of items from one folder share a single selection.
-                        ImapMessageSaverItem next = imapMessagesToDownload.Pop();
+                        ImapMessageSaverItem next;
+                        lock (imapMessagesToDownload) {
+                            if (imapMessagesToDownload.Count == 0) {
+                                imapSaverRunning = false;
+                                break;
+                            }
+                            next = imapMessagesToDownload.Pop();
+                        }
                         if (next.FolderName != currentFolderName || next.Account.AccountId != currentAccountID) {
                             imap.SelectFolder(next.FolderName);
                             currentAccountID = next.Account.AccountId;
@@ -717,6 +731,9 @@ namespace EmailModule.EmailDB.Views {
             }
             catch (Exception ex) {
                 Tracer.Instance.WriteLine("EmailModule::StyledTreeView::ImapMessageSaver_DoWork::EX: " + ex.ToString());
+                lock (imapMessagesToDownload) {
+                    imapSaverRunning = false;
+                }
             }
         }
 
@@ -893,8 +910,18 @@ namespace EmailModule.EmailDB.Views {
 
                             ImapMessageSaverItem isItem = new ImapMessageSaverItem(popId, fileName, folder.FolderName, account, emailId);
                             isItem.FolderId = folder.FolderID;
-                            imapMessagesToDownload.Push(isItem);
-                            if (!ImapMessageSaver.IsBusy) {
+                            bool startSaver = false;
+                            lock (imapMessagesToDownload) {
+                                imapMessagesToDownload.Push(isItem);
+                                if (!imapSaverRunning) {
+                                    imapSaverRunning = true;
+                                    startSaver = true;
+                                }
+                            }
+                            if (startSaver) {
+                                while (ImapMessageSaver.IsBusy) {
+                                    System.Threading.Thread.Sleep(10);
+                                }
                                 ImapMessageSaver.RunWorkerAsync();
                             }
 
@@ -992,6 +1019,11 @@ namespace EmailModule.EmailDB.Views {
             }
             catch (Exception ex) {
                 Tracer.Instance.WriteLine("EmailModule::StyledTreeView::MailHandler_Completed: " + ex.ToString());
+            }
+            lock (EmailApp.Instance.rowStack) {
+                if (EmailApp.Instance.rowStack.Count > 0 && !MailHandler.IsBusy) {
+                    MailHandler.RunWorkerAsync();
+                }
             }
         }
 
