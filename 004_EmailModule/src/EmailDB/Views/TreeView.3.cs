@@ -184,12 +184,10 @@ namespace EmailModule.EmailDB.Views {
 					aInfo.Paint.FillRectangle(e.Graphics, e.Appearance.GetBackBrush(e.Cache), e.Bounds);
 					aInfo.Paint.DrawLine(e.Graphics, greyPen, groupPoint, lineEndPoint);
 
-					DataRowView row = view.GetRow(e.RowHandle) as DataRowView;
-
 					// The date group row shows a readable label built from the DATEGROUPING value
 					// instead of the raw value.
 					if (aInfo.Column.FieldName == "DATEGROUPING") {
-						aInfo.GroupText = getStringFormGroup(row["DATEGROUPING"].ToString());
+						aInfo.GroupText = getStringFormGroup(aInfo.EditValue.ToString());
 					}
 
 					// The whole row is drawn here, then marked handled so the grid does not paint
