@@ -832,6 +832,8 @@ namespace EmailModule.EmailDB.Views
             int a = this.saveCurrentRowHandle();
 
             this.CurrentGridView.BeginDataUpdate();
+            try
+            {
 
             // Selected mails are grouped by account, then by folder. Each account has its own
             // trash, and server calls are made per folder.
@@ -891,8 +893,12 @@ namespace EmailModule.EmailDB.Views
             // each removed row would trigger that handling for a row that is being deleted.
             ignoreFocusedChangedEvent = true;
             this.CurrentGridView.DeleteSelectedRows();
-            this.CurrentGridView.EndDataUpdate();
-            ignoreFocusedChangedEvent = false;
+            }
+            finally
+            {
+                this.CurrentGridView.EndDataUpdate();
+                ignoreFocusedChangedEvent = false;
+            }
 
             // The focus is restored after the rows are gone and the grid update has ended.
             restoreRowHandle(a, true);
