@@ -345,9 +345,9 @@ namespace EmailModule
                 ImapException ie = ex as ImapException;
 
                 BLL.Trace.Tracer.Instance.WriteLine("ModuleEmail::ImapHandler::moveMails::EX: " + ex.Message, BLL.Trace.Tracer.MessageTypes.Error);
-                // An IMAP-level failure counts as success for the caller.
+                // An IMAP-level failure counts as failure for the caller.
                 if (ie != null)
-                    return true;
+                    return false;
                 return false;
 
             }
