@@ -511,6 +511,8 @@ namespace EmailModule
                             new IntStringDataEventArgs(acc.AccountId, Res.Strings.SENDRECEIVE_STATUS_INPROGRESS));
                     }
 
+                    try
+                    {
                     ImapFolderCollection allMailFolders = Utility.safeGetImapFolderColliction(imap);
                     int totalFoldersCnt = allMailFolders.Count;
                     int currentFolders = 0;
@@ -632,6 +634,19 @@ namespace EmailModule
                     {
                         e.Cancel = true;
                         return;
+                    }
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            imap.Disconnect();
+                        }
+                        catch (Exception ex)
+                        {
+                            Trace.Tracer.WriteLine("ImapSlave_SynchronizeBodies_Disconnect: " + ex.Message,
+                                Trace.Tracer.MessageTypes.ERROR);
+                        }
                     }
                 }
             }
