@@ -670,7 +670,13 @@ namespace EmailModule {
         /// not cancel closing, and do not raise ImapFolderSynched.
         /// </summary>
         private void checkImapFolder() {
-            if (this.folderSyncRequired()) {
+            bool syncRequired = false;
+            try {
+                syncRequired = this.folderSyncRequired();
+            } catch (Exception ex) {
+                BLL.Trace.Tracer.Instance.WriteLine("EmailModule::AccountInfo::SyncFolders::EX: " + ex.ToString(), BLL.Trace.Tracer.MessageTypes.Error);
+            }
+            if (syncRequired) {
                 this.Cursor = Cursors.WaitCursor;
                 try {
                     Utility.synchronizeFolders(this.account.AccountId);
@@ -698,6 +704,7 @@ namespace EmailModule {
             string trash = this.tbImapTrashFolder.Text.Replace("\\", account.ImapDelimiter);
             
             Networking.ImapEx Imap = null;
+            try {
             
             if(!inbox.Equals(this.orgInboxFolder)) {
                 if (DataHandling.getFolderByName(inbox, account.AccountId) == null) {
@@ -743,8 +750,10 @@ namespace EmailModule {
                 }                
                 result = true;
             }
-            if (Imap != null) {
-                Imap.Dispose();
+            } finally {
+                if (Imap != null) {
+                    Imap.Dispose();
+                }
             }
             return result;
         }
@@ -1497,6 +1506,7 @@ namespace EmailModule {
             resources.ApplyResources(this.tbInboxPass, "tbInboxPass");
             this.tbInboxPass.Name = "tbInboxPass";
             this.tbInboxPass.Properties.PasswordChar = '*';
+            this.tbInboxPass.EditValueChanged += new System.EventHandler(this.tbPopPass_TextChanged);
             // 
             // lblPopPass
             // 
