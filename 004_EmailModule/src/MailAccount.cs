@@ -411,9 +411,12 @@ namespace EmailModule
                 catch { smtpSecure = false; }
                 try { isImap = bool.Parse(variables[23]); }
                 catch { isImap = false; }
-                imapServer = variables[24];
-                imapUsername = variables[25];
-                imapPassword = variables[26];
+                try { imapServer = variables[24]; }
+                catch { imapServer = ""; }
+                try { imapUsername = variables[25]; }
+                catch { imapUsername = ""; }
+                try { imapPassword = variables[26]; }
+                catch { imapPassword = ""; }
                 try { imapPort = int.Parse(variables[27]); }
                 catch { imapPort = 143; }
                 try { imapSynchAuto = bool.Parse(variables[28]); }
@@ -428,11 +431,11 @@ namespace EmailModule
                 catch { imapSaveSentOnServer = false; }
 
                 #region Orderordner
-                if (!string.IsNullOrEmpty(variables[33])) imapDraftFolderName = variables[33];
+                if (variables.Length > 33 && !string.IsNullOrEmpty(variables[33])) imapDraftFolderName = variables[33];
                 else imapDraftFolderName = DefaultImapDraftsFolder;
-                if (!string.IsNullOrEmpty(variables[34])) imapSentFolderName = variables[34];
+                if (variables.Length > 34 && !string.IsNullOrEmpty(variables[34])) imapSentFolderName = variables[34];
                 else imapSentFolderName = DefaultImapSentFolder;
-                if (!string.IsNullOrEmpty(variables[35])) imapDelFolderName = variables[35];
+                if (variables.Length > 35 && !string.IsNullOrEmpty(variables[35])) imapDelFolderName = variables[35];
                 else imapDelFolderName = DefaultImapDeletedFolder;
                 #endregion
 
