@@ -133,19 +133,21 @@ namespace EmailModule {
         Task<MCEmail> loadingMailTask = null;
         MCEmail nextMailToLoad = null;
         bool loadingMail = false;
+        readonly object loadLock = new object();
 
         public void LoadCompleteEmail(string serverMailId, int localMailId, int accountId, int folderId, string fileName) {
 
+            lock (loadLock) {
             if (loadingMail) {
-                nextMailToLoad = new MCEmail(accountId, folderId, localMailId, "", fileName);
+                nextMailToLoad = new MCEmail(accountId, folderId, localMailId, serverMailId, fileName);
             } else {
+                loadingMail = true;
                 // The load runs as a thread-pool task. The continuation starts the queued request
                 // before raising MailCompletelyLoaded for this mail, so handlers can run while the
                 // next load is underway.
                 loadingMailTask = Task<MCEmail>.Factory.StartNew(
                         () => {
                             try {
-                                loadingMail = true;
                                 MCEmail email = new MCEmail(accountId, folderId, localMailId, serverMailId, fileName);
                                 DoLoadCompleteEmail(email);
                                 loadingMail = false;
@@ -153,13 +155,16 @@ namespace EmailModule {
                             } finally {
                                 // Cleared in finally so an exception cannot leave later requests
                                 // waiting in the queue forever.
-                                loadingMail = false;
+                                lock (loadLock) {
+                                    loadingMail = false;
+                                }
                             }
                         }
                      ).ContinueWith(
                             (t) => {
                                 // t.Result rethrows as an AggregateException if the task faulted.
                                 MCEmail loadEmail = t.Result;
+                                lock (loadLock) {
                                 if (nextMailToLoad != null) {
                                     var serverId = nextMailToLoad.serverId;
                                     var localId = nextMailToLoad.localId;
@@ -170,10 +175,12 @@ namespace EmailModule {
 
                                     LoadCompleteEmail(serverId, localId, accId, folderid, filename);
                                 }
+                                }
                                 FireMailCompletelyLoaded(loadEmail);
                                 return loadEmail;
                             }
                     );
+            }
             }
         }
 
