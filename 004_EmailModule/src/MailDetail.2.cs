@@ -526,8 +526,11 @@ namespace EmailModule
                 }
                 msg.From.Add(new MailAddress(acc.MailAddress, acc.OwnerName));
                 msg.Subject = textEditSubject.Text;
-                // Only Email1Address is used. A contact without one makes the trim or the
-                // MailAddress call throw and stops the loop at that contact.
+                // Only Email1Address is used. A contact without one is skipped.
+                if (string.IsNullOrWhiteSpace(contact.Email1Address))
+                {
+                    continue;
+                }
                 msg.To.Add(new MailAddress(contact.Email1Address.Trim(Utility.BadCharsInMailAddressesToTrim)));
 
                 //add attachments
