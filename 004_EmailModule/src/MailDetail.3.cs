@@ -98,9 +98,8 @@ namespace EmailModule
             // Lade die Vorgänger Nachricht
             Rebex.Mail.MailMessage mm = null;
             // For every action except a new mail the previous message is loaded from disk; if its
-            // file exists in neither the account folder nor the import folder, Load returns here
-            // and skips the recipient defaults, signature, address editors, HTML mode and spell
-            // checker set up below.
+            // file exists in neither the account folder nor the import folder, no previous message
+            // is loaded and the set up below still runs.
             if (this.currentAction != Actions.NewMail)
             {
                 string path;
@@ -124,14 +123,17 @@ namespace EmailModule
                         this.originalMail.Filename);
                     if (!File.Exists(path))
                     {
-                        return;
+                        path = null;
                     }
                 }
 
-                mm = new Rebex.Mail.MailMessage();
-                mm.Load(path);
+                if (path != null)
+                {
+                    mm = new Rebex.Mail.MailMessage();
+                    mm.Load(path);
 
-                LoadPreviousMail(mm);
+                    LoadPreviousMail(mm);
+                }
             }
 
             // Predefined recipients, subject and body are applied only to new mails and forwards;
@@ -415,6 +417,7 @@ namespace EmailModule
             if (this.unsafedChanges)
             {
                 CreateMailObject(CreationType.draft);
+                this.unsafedChanges = false;
             }
             this.Close();
             return;
@@ -584,10 +587,17 @@ namespace EmailModule
             {
                 Image im = Clipboard.GetImage();
 
-                // The name counts current attachments, so removing one and pasting again can reuse
-                // an existing file name and overwrite it in the temp folder.
-                string imageName = "attachment_" + attachments.Count + ".png";
+                // The name starts from the count of current attachments and is increased until no
+                // file of that name exists in the temp folder.
+                int imageIndex = attachments.Count;
+                string imageName = "attachment_" + imageIndex + ".png";
                 string path = Path.Combine(Path.GetTempPath(), imageName);
+                while (File.Exists(path))
+                {
+                    imageIndex++;
+                    imageName = "attachment_" + imageIndex + ".png";
+                    path = Path.Combine(Path.GetTempPath(), imageName);
+                }
                 im.Save(path, ImageFormat.Png);
 
                 AttachFile(path);
