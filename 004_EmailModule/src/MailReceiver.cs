@@ -113,6 +113,8 @@ namespace EmailModule
             }
             downLoadedMails = 0;
             cancelled = false;
+            // Marked busy before the worker starts, so a second call meanwhile is queued, not run.
+            Busy = true;
 
             // A thread that has finished cannot be started again, so a fresh one is created and
             // given the caller's culture for translated status text.
