@@ -89,13 +89,14 @@ namespace EmailModule
         #region Methods
 
         /// <summary>
-        /// If any account is still flagged busy, the request is only remembered; DoSend runs itself
+        /// If any account is still flagged busy or the worker is still running, the request is only
+        /// remembered; DoSend runs itself
         /// again once its current pass ends, so no second worker thread is started while one is
         /// sending.
         /// </summary>
         public void Send()
         {
-            if (Busy == true)
+            if (Busy == true || (worker != null && worker.IsAlive))
             {
                 moreWorkToDo = true;
                 return;
@@ -212,26 +213,30 @@ namespace EmailModule
 
                                     System.IO.FileInfo mailInfo = new System.IO.FileInfo(path);
                                     // A MaxMailSize of zero means the server gave no limit. A
-                                    // larger file is not sent and is not moved to the sent folder;
-                                    // only the incredibleMailSize flag is set.
+                                    // larger file is not sent, counted or moved to the sent folder;
+                                    // the incredibleMailSize flag is set and an error is reported.
                                     if (smtp.MaxMailSize > 0 && mailInfo.Length > smtp.MaxMailSize)
                                     {
                                         incredibleMailSize = true;
+                                        if (ErrorOccurred != null)
+                                        {
+                                            this.ErrorOccurred(this, new ModuleBase.StringDataEventArgs(Res.Strings.ERR_ACCOUNT + account.AccountName + ": \r\n" + Res.Strings.ERR_SEND));
+                                        }
                                     }
                                     else
                                     {
                                         smtp.Send(path);
                                         EmailApp.Instance.DataAccess.MoveMailToSentFolder(sentFolder, email);
-                                    }
 
-                                    sent++;   
+                                        sent++;   
 
-                                    //upload to imap
-                                    uploadImapMail(accountId, path);
+                                        //upload to imap
+                                        uploadImapMail(accountId, path);
 
-                                    if (EmailSent != null)
-                                    {
-                                        EmailSent(this, new IntStringDataEventArgs(accountId, path));
+                                        if (EmailSent != null)
+                                        {
+                                            EmailSent(this, new IntStringDataEventArgs(accountId, path));
+                                        }
                                     }
 
                                     // Cancellation is checked only after a mail has been handled.
@@ -296,6 +301,7 @@ namespace EmailModule
             if (moreWorkToDo == true)
             {
                 moreWorkToDo = false;
+                cancelled = false;
                 DoSend();
             }
 
