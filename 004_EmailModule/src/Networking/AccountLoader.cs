@@ -61,7 +61,7 @@ namespace EmailModule.Networking
         {
             try
             {
-                if (m_HeaderChecker == null)
+                if (m_HeaderChecker == null || m_HeaderChecker.IsCompleted)
                 {
                     StartTaskHeaderChecker();
                 }
@@ -217,7 +217,7 @@ namespace EmailModule.Networking
         internal void CheckFullServer()
         {
             m_lastFullListDownload = DateTime.MinValue;
-            if (m_HeaderChecker == null)
+            if (m_HeaderChecker == null || m_HeaderChecker.IsCompleted)
             {
                 StartTaskHeaderChecker();
             }
