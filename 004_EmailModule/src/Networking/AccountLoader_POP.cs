@@ -58,7 +58,12 @@ namespace EmailModule.Networking
                         // Without an inbox record nothing can be queued. The loop starts over
                         // without updating the last-download time, so the list is retried on the
                         // next pass.
-                        if (inbox == null) { continue; }
+                        if (inbox == null)
+                        {
+                            Status.IsCheckingFullServerLists = false;
+                            Thread.Sleep(10000);
+                            continue;
+                        }
 
                         // Messages are compared by the POP3 unique ID, not the sequence number,
                         // because sequence numbers change between sessions.
@@ -148,8 +153,8 @@ namespace EmailModule.Networking
                                 lock (m_BodylessMails)
                                 {
                                     // The mail is removed only after its download was attempted. A
-                                    // mail with no sequence number stays in the queue and is tried
-                                    // again in the next batch.
+                                    // mail with no sequence number is no longer on the server and
+                                    // is dropped from the queue.
                                     if (m_BodylessMails.Contains(mail))
                                         m_BodylessMails.Remove(mail);
                                 }
@@ -159,6 +164,11 @@ namespace EmailModule.Networking
                             else
                             {
                                 Tracer.Instance.WriteLine("Can't get sequence number for mail", Tracer.MessageTypes.FehlerNichtKritisch);
+                                lock (m_BodylessMails)
+                                {
+                                    if (m_BodylessMails.Contains(mail))
+                                        m_BodylessMails.Remove(mail);
+                                }
                             }
                         }
                     }
