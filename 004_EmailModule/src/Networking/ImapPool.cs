@@ -42,6 +42,8 @@ namespace EmailModule.Networking
 			// and a one-second sleep, a caller can wait about a minute before getting null.
 			for (int i = 0; i < m_iMaxTries; i++)
 			{
+				lock (m_Pool)
+				{
 				ImapEx imap = null;
 				// a connection that is NOT lend and connected and authenticated is borrowed
 				imap =
@@ -94,6 +96,9 @@ namespace EmailModule.Networking
 						m_Pool.Add(imap);
 						return imap;
 					}
+					try { imap.Disconnect(); }
+					catch (Exception) { }
+				}
 				}
 				System.Threading.Thread.Sleep(1000);
 			}
@@ -119,13 +124,13 @@ namespace EmailModule.Networking
 			{
 				// InSecure means implicit TLS from the first byte, with the certificate checked
 				// against InServer.
-				if (imap.Account.InSecure)
+				if (imap.Account.InSecure && imap.State != ImapState.Connected)
 				{
 					var tls = new TlsParameters();
 					tls.CertificateVerifier = new EmailDB.Utility.CustomCertificateVerifier(imap.Account.InServer);
 					imap.Connect(imap.Account.InServer, imap.Account.InPort, tls, ImapSecurity.Implicit);
 				}
-				else
+				else if (imap.State != ImapState.Connected)
 				{
 					imap.Connect(imap.Account.InServer, imap.Account.InPort);
 				}
