@@ -114,6 +114,8 @@ namespace EmailModule.Rules
             // SelectedValue is cast straight to Actions, so this relies on comboAction being bound
             // with ValueMember "Action".
             ComboBox cb = sender as ComboBox;
+            if (cb.SelectedValue == null)
+                return;
             MailRuleAction.Actions newAction = (MailRuleAction.Actions)cb.SelectedValue;
             
             if (newAction == MailRuleAction.Actions.Move || newAction == MailRuleAction.Actions.Copy)
