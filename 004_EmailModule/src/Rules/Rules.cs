@@ -404,6 +404,9 @@ namespace EmailModule.Rules
 
         public event System.EventHandler ruleExecuted;
 
+        // Copy of the worker's result, readable in RunWorkerCompleted even after a cancel.
+        private bool workerFwdEnabled;
+
         internal class ExecuteRuleWorkerArgument
         {
             public BLL.Rules.MailRule rule { get; set; }
@@ -471,6 +474,8 @@ namespace EmailModule.Rules
                 ExecuteImapRule(e, worker, folder, rule, acc);
             else
                 ExecutePopRule(e, worker, folder, rule, acc);
+
+            workerFwdEnabled = (bool)e.Result;
         }
 
         private void ExecutePopRule(DoWorkEventArgs e, BackgroundWorker worker, BLL.MailFolder folder, BLL.Rules.MailRule rule, BLL.MailAccount acc)
@@ -688,8 +693,8 @@ namespace EmailModule.Rules
                     ruleExecuted(null, null);
 
                 // Result is a bool in every DoWork path; if DoWork threw, reading Result rethrows
-                // that error, which the catch below logs.
-                bool fwdEnabled = (bool)e.Result;
+                // that error, which the catch below logs. After a cancel the copied value is used.
+                bool fwdEnabled = e.Cancelled ? workerFwdEnabled : (bool)e.Result;
                 if (fwdEnabled)
                     EmailApp.Instance.MailSender.Send();
             }
