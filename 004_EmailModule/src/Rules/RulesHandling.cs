@@ -449,6 +449,14 @@ namespace EmailModule.Rules
             {
                 return false;
             }
+            // A stored mail keeps its sender as one string ("Name <address>"); it is split into
+            // address and name as in a received mail.
+            if (string.IsNullOrEmpty(header.Contacts[0].Name) && !string.IsNullOrEmpty(header.Contacts[0].Address))
+            {
+                Rebex.Mime.Headers.MailAddress parsed = new Rebex.Mime.Headers.MailAddress(header.Contacts[0].Address);
+                header = new EmailAddressField();
+                header.Contacts.Add(new EmailContact(parsed.Address, parsed.DisplayName));
+            }
             if (c.Operator == MailRuleCondition.Operators.Is)
             {
                 success = false;
@@ -472,14 +480,14 @@ namespace EmailModule.Rules
             {
                 success = false;
                 string headerValue = header.Contacts[0].ToString().ToLower();
-                if (headerValue != input)
+                if (headerValue == input)
                 {
-                    success = true;
+                    success = false;
                 }
                 else
                 {
-                    if ((!string.IsNullOrEmpty(header.Contacts[0].Address) && header.Contacts[0].Address.ToLower() != input) ||
-                        (!string.IsNullOrEmpty(header.Contacts[0].Name) && header.Contacts[0].Name.ToLower() != input))
+                    if ((string.IsNullOrEmpty(header.Contacts[0].Address) || header.Contacts[0].Address.ToLower() != input) &&
+                        (string.IsNullOrEmpty(header.Contacts[0].Name) || header.Contacts[0].Name.ToLower() != input))
                     {
                         success = true;
                     }
@@ -507,14 +515,14 @@ namespace EmailModule.Rules
             {
                 success = false;
                 string headerValue = header.Contacts[0].ToString().ToLower();
-                if (!headerValue.Contains(input))
+                if (headerValue.Contains(input))
                 {
-                    success = true;
+                    success = false;
                 }
                 else
                 {
-                    if ((!string.IsNullOrEmpty(header.Contacts[0].Address) && !header.Contacts[0].Address.ToLower().Contains(input)) ||
-                        (!string.IsNullOrEmpty(header.Contacts[0].Name) && !header.Contacts[0].Name.ToLower().Contains(input)))
+                    if ((string.IsNullOrEmpty(header.Contacts[0].Address) || !header.Contacts[0].Address.ToLower().Contains(input)) &&
+                        (string.IsNullOrEmpty(header.Contacts[0].Name) || !header.Contacts[0].Name.ToLower().Contains(input)))
                     {
                         success = true;
                     }
