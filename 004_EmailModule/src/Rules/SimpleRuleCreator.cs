@@ -95,9 +95,9 @@ namespace EmailModule.Rules
 			if (this.chkSent.Checked)
 			{
 				MailRuleCondition MailRuleCondition3 = new MailRuleCondition();
-				// The Sent condition also tests the From field, comparing it with the chosen own
+				// The Sent condition tests the To field, comparing it with the chosen own
 				// address rather than the sender of this mail.
-				MailRuleCondition3.Field = MailRuleCondition.Fields.From;
+				MailRuleCondition3.Field = MailRuleCondition.Fields.To;
 				MailRuleCondition3.Operator = MailRuleCondition.Operators.Is;
 				MailRuleCondition3.Value = this.comboAddress.SelectedValue;
 				MailRule.Conditions.Add(MailRuleCondition3);
