@@ -357,10 +357,9 @@ namespace EmailModule
         }
 
         /// <summary>
-        /// Greedy and single-line: from the first "&lt;meta " to the last "/&gt;" on the same line,
-        /// so text between several tags is removed too.
+        /// Matches a single self-closing meta tag, from "&lt;meta " to its own "/&gt;".
         /// </summary>
-        private static Regex reMeta = new Regex("<meta .*/>");
+        private static Regex reMeta = new Regex("<meta [^>]*/>");
 
         public static string stripMetaTag(string html)
         {
