@@ -10,6 +10,8 @@ namespace mshtml {
 	[ComImport()]
 	public interface IHTMLDocument2 : IHTMLDocument {
 		
+		void _VtblGap1_14();
+		
 		[DispId(1017)]
 		IHTMLSelectionObject selection {
 			[DispId(1017)]
