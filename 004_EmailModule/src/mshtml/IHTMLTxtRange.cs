@@ -7,6 +7,8 @@ namespace mshtml {
 	[ComImport()]
 	public interface IHTMLTxtRange {
 		
+		void _VtblGap1_1();
+		
 		/// <summary>
 		/// Plain text of the range without markup; setting it replaces the selected content.
 		/// </summary>
