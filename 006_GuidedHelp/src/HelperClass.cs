@@ -160,21 +160,22 @@ namespace GuidedHelp
         {
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"talbelio\Gartarel");
             string[] versions = Directory.GetDirectories(path);
-            double maxVersion = 0.0;
+            Version maxVersion = new Version(0, 0);
+            string resultVersion = "0";
             foreach (string dir in versions)
             {
                 string version = dir.Substring(path.Length + 1);
-                double res = 0.0;
+                Version res;
 
-                if (double.TryParse(version, NumberStyles.AllowDecimalPoint, CultureInfo.GetCultureInfo("en-US"), out res))
+                if (Version.TryParse(version.Contains(".") ? version : version + ".0", out res))
                 {
                     if (res > maxVersion)
                     {
                         maxVersion = res;
+                        resultVersion = version;
                     }
                 }
             }
-            string resultVersion = maxVersion.ToString(CultureInfo.GetCultureInfo("en-US"));
 
             var fullpath = Path.Combine(path, resultVersion);
             fullpath = GetFileName(fullpath, resultVersion);
