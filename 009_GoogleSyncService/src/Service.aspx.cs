@@ -299,6 +299,7 @@ namespace GoogleSyncService
             catch (ThreadAbortException) { /* ignore thread interruption, comes from Response.End() in other function*/ }
             catch(Google.GData.Client.GDataRequestException abcd)
             {
+                if(gss.logger == null) gss.startLogger();
                 gss.logger.WriteException(abcd);
                 OutputHelper.WriteMessage(Response, Resources.Strings.GOOGLE_ERROR+"\r\n"+abcd.ResponseString+"\r\n");
                 gss.endLogger();
