@@ -260,8 +260,8 @@ namespace GoogleSyncService
 
             // Define parameters of request.
             EventsResource.ListRequest listRequest = service.Events.List(gsettings.googleCalendarFolder);
-            // Only one Execute call is made and NextPageToken is never read. The number of events
-            // returned is whatever the service gives back for this single request.
+            // Pages are requested in turn via NextPageToken until the service returns no further
+            // token, and the events of all pages are collected.
             listRequest.MaxResults = 100000;
             // Scope limits apply only when their "no scope" flag is off. The same limits are
             // passed to the local query below, so both sides cover the same date window.
@@ -270,10 +270,17 @@ namespace GoogleSyncService
 
             // List events.
             Events calFeed = listRequest.Execute();
+            List<Event> feedItems = new List<Event>(calFeed.Items);
+            while (!String.IsNullOrEmpty(calFeed.NextPageToken))
+            {
+                listRequest.PageToken = calFeed.NextPageToken;
+                calFeed = listRequest.Execute();
+                feedItems.AddRange(calFeed.Items);
+            }
             
             DataRow dRow;
 
-            foreach (Event feedItem in calFeed.Items)
+            foreach (Event feedItem in feedItems)
             {
                 // Recurring events and events without a start or end are skipped completely. A
                 // stored pair whose Google event is skipped here ends up with a null RHASH, which

@@ -128,6 +128,7 @@ namespace Google.Apis.Calendar.v3
             internal ListRequest(EventsResource r, string calendarId) { this.r = r; this.calendarId = calendarId; }
 
             public virtual int? MaxResults { get; set; }
+            public virtual string PageToken { get; set; }
             /// <summary>Lower bound (exclusive) for an event's end time.</summary>
             public virtual DateTime? TimeMin { get; set; }
             /// <summary>Upper bound (exclusive) for an event's start time.</summary>
@@ -215,6 +216,7 @@ namespace Google.Apis.Calendar.v3.Data
     public class Events
     {
         [JsonProperty("items")] public virtual IList<Event> Items { get; set; }
+        [JsonProperty("nextPageToken")] public virtual string NextPageToken { get; set; }
     }
 
     public class Event
