@@ -424,7 +424,11 @@ namespace Gartarel.CalendarComponents
                 }
 
                 g.Dispose();
-                if (!externalOnly) this.bitmap = bmp;
+                if (!externalOnly)
+                {
+                    if (this.bitmap != null) this.bitmap.Dispose();
+                    this.bitmap = bmp;
+                }
                 return bmp;
             }
             catch (Exception ex)
