@@ -169,6 +169,7 @@ namespace Gartarel.CalendarComponents
             {
                 if (Controller.ConfigLocal != null)
                 {
+                    this.timeLineGradientBrush = new LinearGradientBrush(new Point(0, 0), new Point(20, 0), Color.Wheat, Color.Violet);
                     this.detailedBackBrush = new SolidBrush(ConfigurationLocal.ColorTable.Menu.Background.End);
                     this.detailedWeekendBackBrush = new SolidBrush(Controller.ConfigLocal.veryLightBackColor);
                     this.culture = Controller.ConfigLocal.CurrentCulture;
@@ -437,7 +438,8 @@ namespace Gartarel.CalendarComponents
             {
                 // WeekCount is at least 1, so this never divides by zero. Each week row is at
                 // least 250 px tall, even if that pushes the total past the visible height.
-                return Math.Max(this.MainAreaDayPanelVisibleHeight / this.WeekCount, 250);
+                int visibleHeight = this.UserCalendars.Count > 0 ? this.MainAreaDayPanelVisibleHeight : 0;
+                return Math.Max(visibleHeight / this.WeekCount, 250);
             }
         }
 
@@ -708,7 +710,7 @@ namespace Gartarel.CalendarComponents
             }
             else if (this.vScrollBar.Value - delta + this.vScrollBar.LargeChange > this.vScrollBar.Maximum)
             {
-                this.vScrollBar.Value = this.vScrollBar.Maximum-this.vScrollBar.LargeChange;
+                this.vScrollBar.Value = Math.Max(this.vScrollBar.Minimum, this.vScrollBar.Maximum-this.vScrollBar.LargeChange);
             }
             else
             {
