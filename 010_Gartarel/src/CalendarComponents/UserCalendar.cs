@@ -481,7 +481,7 @@ namespace Gartarel.CalendarComponents
                 // part, so the printed calendar shows the whole day even when the view is
                 // scrolled.
                 Bitmap bmp = new Bitmap(this.Width, this.NameHeaderHeight + this.DayNameHeaderHeight + areaAllDay.Height + MainAreaVirtualHeight);
-                this.DrawToBitmap(bmp, this.Bounds);
+                this.DrawToBitmap(bmp, new Rectangle(0, 0, this.Width, this.Height));
 
 
                 Graphics gr = Graphics.FromImage(bmp);
