@@ -105,7 +105,7 @@ namespace Gartarel {
 
         public override string ToString() {
             return sentTime.ToString("t", Culture.CurrentCulture) + " " + Culture.GetString("MESSAGE_FROM")
-                +" " + sendingUser.ToString() + ": " + messageContent;
+                +" " + sendingUser + ": " + messageContent;
         }
 
         public String MessageContent {
