@@ -900,6 +900,7 @@ namespace Gartarel.Components
 				// moving before it makes the hit date the start and the anchor the end.
 				if (hitDate >= this.lastSelected && hitDate >= this.mouseDownHitDate)
 				{
+					this.firstSelected = this.mouseDownHitDate;
 					this.lastSelected = hitDate;
 				}
 				else if (hitDate <= this.lastSelected && hitDate <= this.mouseDownHitDate)
