@@ -190,6 +190,10 @@ namespace Gartarel.Components
 				e.Graphics.FillRectangle(System.Drawing.Brushes.WhiteSmoke,rctSecond);
 
 			}
+			if (e.Index < 0)
+			{
+				return;
+			}
 			string startText = this.Items[e.Index].ToString();
 			bool nullOrNegative = false;
 			string rightText = this.GetDurationText(e.Index,ref nullOrNegative);
