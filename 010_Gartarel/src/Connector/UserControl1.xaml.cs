@@ -380,6 +380,7 @@ namespace Gartarel.Connector
         public void checkContacts()
         {
             IEnumerable<FolderContactItem> oldContacts = BLL.App.Instance.GetContactsReadable();
+            this.ContactExists.Clear();
             List<TestObject> data_ = new List<TestObject>();
             List<TestObject> data = new List<TestObject>();
             List<List<String>> allCorrect = new List<List<string>>();
@@ -406,7 +407,7 @@ namespace Gartarel.Connector
                     bool firstname = false;
                     bool xingId = false;
 
-                    if (old.TwitterId != null)
+                    if (!string.IsNullOrEmpty(old.TwitterId))
                     {
                         xingId = old.TwitterId.Contains(cur["id"].ToString());
                     }
