@@ -95,7 +95,10 @@ namespace Gartarel.Connector
 			}).ContinueWith(t =>
 	{
 				// TASK 2
-				webBrowser.Navigate(t.Result);
+				if (t.IsFaulted)
+					HandleError(t.Exception.InnerException ?? t.Exception);
+				else
+					webBrowser.Navigate(t.Result);
 
 				return t;
 
