@@ -235,7 +235,8 @@ namespace Gartarel.ContactComponents
         {
             try
             {
-                Graphics g = parent.CreateGraphics();
+                using (Graphics g = parent.CreateGraphics())
+                {
                 // Text that measures strictly less than the width is returned unchanged. Equal
                 // width counts as too wide and gets shortened.
                 if (g.MeasureString(text, parent.Font).Width < width)
@@ -251,6 +252,7 @@ namespace Gartarel.ContactComponents
                     shortenedText = shortenedText.Substring(0, shortenedText.Length - 1);
                 }
                 return shortenedText + "...";
+                }
             }
             catch (Exception ex)
             {
