@@ -154,20 +154,9 @@ namespace Gartarel.ContactComponents
         /// <param name="save"></param>
         internal void FinishDetailedEditMode(bool save)
         {
+            // SetDetailedEditMode toggles the details view out of edit mode and saves it (if
+            // asked), once.
             this.SetDetailedEditMode(false, save);
-
-            // SetDetailedEditMode has already toggled the details view; it is then saved (if
-            // asked) and toggled a second time here.
-            Details currentDetails = this.ViewControl as Details;
-
-            if (currentDetails != null)
-            {
-                if (save)
-                {
-                    currentDetails.SaveChanges();
-                }
-                currentDetails.ToggleEditMode(save);
-            }
         }
 
         public bool flatView = false;
@@ -1116,7 +1105,7 @@ namespace Gartarel.ContactComponents
                 // it through editContactClicked. Without a selection nothing happens.
                 if (contactViewMode == ContactViewModes.DetailsGrouped || contactViewMode == ContactViewModes.DetailsFlat)
                 {
-                    this.SetDetailedEditMode(true, false);
+                    this.SetDetailedEditMode(!this.detailedEditMode, true);
                 }
                 else
                 {
