@@ -19,14 +19,48 @@ namespace Gartarel.ContactComponents
         {
             InitializeComponent();
             this.AutoScroll = true;
-            // Every resize rebuilds all inputs through UpdateView, so unsaved entries are replaced
-            // by the contact's stored values.
+            // Every resize rebuilds all inputs through UpdateView, and the entered values are put
+            // back into the new inputs afterwards.
             this.Resize += CustomFieldControl_Resize;
         }
 
         void CustomFieldControl_Resize(object sender, EventArgs e)
         {
+            Dictionary<string, object> entered = Controls.Count > 0 ? CustomValues : null;
             UpdateView();
+            if (entered != null)
+            {
+                RestoreValues(entered);
+            }
+        }
+
+        private void RestoreValues(Dictionary<string, object> values)
+        {
+            foreach (Control child in Controls)
+            {
+                string id = child.Tag as string;
+                if (id == null || !values.ContainsKey(id) || values[id] == null)
+                {
+                    continue;
+                }
+                object val = values[id];
+                if (child is NumericUpDown)
+                {
+                    ((NumericUpDown)child).Value = (decimal)val;
+                }
+                else if (child is CheckBox)
+                {
+                    ((CheckBox)child).Checked = (bool)val;
+                }
+                else if (child is DateTimePicker)
+                {
+                    ((DateTimePicker)child).Value = (DateTime)val;
+                }
+                else if (child is TextBox)
+                {
+                    child.Text = (string)val;
+                }
+            }
         }
 
 
@@ -177,8 +211,26 @@ namespace Gartarel.ContactComponents
             int top = 10;
 
             // The old controls are cleared before layout is suspended. They are removed from the
-            // control but not disposed here.
+            // control and disposed here, together with label fonts of their own.
+            List<Control> oldControls = new List<Control>();
+            List<System.Drawing.Font> oldFonts = new List<System.Drawing.Font>();
+            foreach (Control child in Controls)
+            {
+                oldControls.Add(child);
+                if (child is Label && child.Font != Font)
+                {
+                    oldFonts.Add(child.Font);
+                }
+            }
             Controls.Clear();
+            foreach (Control child in oldControls)
+            {
+                child.Dispose();
+            }
+            foreach (System.Drawing.Font oldFont in oldFonts)
+            {
+                oldFont.Dispose();
+            }
             SuspendLayout();
 
             foreach (CustomContactField cf in list)
