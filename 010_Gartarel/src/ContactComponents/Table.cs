@@ -184,6 +184,8 @@ namespace Gartarel.ContactComponents
                     oldTopScrollIndex = this.listViewTable.TopItem.Index;
                 }
                 this.listViewTable.BeginUpdate();
+                try
+                {
                 // Groups are cleared along with the items so that switching modes leaves no stale
                 // groups.
                 this.listViewTable.Groups.Clear();
@@ -202,7 +204,11 @@ namespace Gartarel.ContactComponents
                         UpdateTableByCompany();
                         break;
                 }
-                this.listViewTable.EndUpdate();
+                }
+                finally
+                {
+                    this.listViewTable.EndUpdate();
+                }
                 if ( parentFolder.FirstSelectedContact != null)
                 {
                     // Find matches on item Name, which is set to the contact's ItemId. Only the
