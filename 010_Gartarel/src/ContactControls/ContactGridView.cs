@@ -274,6 +274,7 @@ namespace ContactControls
                     if (grCol == null)
                     {
                         grCol = this.cardViewContacts.Columns.Add();
+                        AddCustomColumn(cust, grCol);
                     }                    
 
                     if (newCustomFieldFound)
