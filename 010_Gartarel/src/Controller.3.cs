@@ -502,7 +502,7 @@ namespace Gartarel
                 {
                     return;
                 }
-                EvbeBex.ModelClasses.ModelContent changes = EvbeBex.ModelClasses.Model.Instance.CreateLocalUser(editor.Login, editor.Password, editor.RealName, editor.Email, editor.ReadEnabledIds, editor.WriteEnabledIds, editor.ReadEnableAllUsers, editor.WriteEnableAllUsers, editor.CalendarTimeSpans, EvbeBex.Utilities.GetRandomColor());
+                EvbeBex.ModelClasses.ModelContent changes = EvbeBex.ModelClasses.Model.Instance.CreateLocalUser(editor.Login, editor.Password, editor.RealName, editor.Email, editor.ReadEnabledIds, editor.WriteEnabledIds, editor.ReadEnableAllUsers, editor.WriteEnableAllUsers, editor.CalendarTimeSpans, editor.BaseColor);
                 UpdateNetwork(changes);
             }
             catch (System.Exception ex)
