@@ -36,7 +36,7 @@ namespace Gartarel
 				{
 					#region import
 					case "appointmentToolStripMenuItem":
-						this.InitTodoView(Controller.ApplicationSession.ActingUser, null, true);
+						this.DisplayNewAppointment(new List<User>(new User[] { Controller.ApplicationSession.ActingUser }), null);
 						break;
 					case "taskToolStripMenuItem":
 						this.InitTodoView(Controller.ApplicationSession.ActingUser, null, true);
