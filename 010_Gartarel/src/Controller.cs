@@ -72,8 +72,8 @@ namespace Gartarel
 		/// <summary>
 		/// Runs the startup phases in a fixed order and records each one in currentStartupPhase
 		/// before it starts. Configuration must come first because later phases read dataBasedir,
-		/// ConfigLocal and ConfigGlobal. Any exception is logged and swallowed. ProgrammInitOk only
-		/// turns false on the explicit early returns, so a caught exception leaves it true.
+		/// ConfigLocal and ConfigGlobal. Any exception is logged and swallowed. ProgrammInitOk
+		/// turns false on the explicit early returns and on a caught exception.
 		/// </summary>
 		public Controller()
 		{
@@ -170,6 +170,7 @@ namespace Gartarel
 		        Debug.WriteEventLogLine("Gartarel started successfully.", EventLogEntryType.Information);
 		    } catch (Exception e) {
 		        Debug.WriteLogLine(e);
+		        ProgrammInitOk = false;
 		    }
 		}
 
