@@ -138,6 +138,7 @@ namespace Gartarel.Dialogs
                     pictureBoxSingleUserSyncConnectOk2.Visible = false;
                     pictureBoxSingleUserSyncConnectOk3.Visible = false;
                     labelSingleUserSyncConnectWaitMsg.Text = Resources.Strings.SETUP_WAIT_FOR_ACCOUNTS;
+                    networkingStartedAt = DateTime.MaxValue;
                     StartHourGlasses();
                     DisplayFirewallHelp();
                     // The connect attempt runs on a background thread so the form stays responsive
