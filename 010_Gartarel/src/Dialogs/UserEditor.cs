@@ -437,7 +437,8 @@ namespace Gartarel.Dialogs
             //Remove old time span
             CalendarTimeSpan calendarTimeSpan
                 = (CalendarTimeSpan)listViewTimes.SelectedItems[0].Tag;
-            listViewTimes.Items.Remove(listViewTimes.SelectedItems[0]);
+            ListViewItem oldItem = listViewTimes.SelectedItems[0];
+            listViewTimes.Items.Remove(oldItem);
 
             DateTime from = dateTimePickerFrom.Value;
             DateTime until = dateTimePickerUntil.Value;
@@ -476,6 +477,13 @@ namespace Gartarel.Dialogs
                 item.BackColor = color;
                 item.Tag = calendarTimeSpan;
                 listViewTimes.Items.Add(item);
+            }
+            else
+            {
+                listViewTimes.Items.Add(oldItem);
+                DevComponents.DotNetBar.MessageBoxEx.Show(
+                    Gartarel.Resources.Strings.USERDLG_ERROR_INTERSECTION
+                    , "Gartarel", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
         private void AddTimeSpan()
