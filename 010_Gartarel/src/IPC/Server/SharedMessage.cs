@@ -15,6 +15,15 @@ namespace Gartarel.IPC.Server
         /// </summary>
         public event OnMessageReceivedDelegate OnMessageReceived;
 
+        /// <summary>
+        /// Keeps the remoted object alive for the lifetime of the server.
+        /// </summary>
+        /// <returns>null for an infinite lease</returns>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
         #region ISharedMessage Members
 
         /// <summary>
