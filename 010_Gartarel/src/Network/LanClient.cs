@@ -28,6 +28,7 @@ namespace Gartarel.Network
 		private LanSession serverSession;
 		private System.Threading.Timer newsGettingTimer;
 		private EvbeBex.ModelClasses.Model model;
+		private readonly object newsSessionLock = new object ();
 		
 		public LanClient (Model model)
 		{
@@ -59,7 +60,7 @@ namespace Gartarel.Network
 						IPHostEntry hostEntry = System.Net.Dns.GetHostEntry (Controller.ConfigGlobal.LanClientConnectToHostName);
 						if (hostEntry.AddressList.Length > 0) {
 							resultingServerIp = hostEntry.AddressList [0].ToString ();
-							resultingServerPort = Controller.ConfigGlobal.LanServerListenPort;
+							resultingServerPort = Controller.ConfigGlobal.LanClientConnectToHostPort;
 							return true;
 						} else {
 							if (clientStatus != ClientStatus.ErrorServerUnreachable) {
@@ -365,7 +366,6 @@ namespace Gartarel.Network
 				Thread sessionThread = new Thread (HandleGetNewsSession);
 				sessionThread.Name = "LanClientGetNewsSessionThread";
 				sessionThread.IsBackground = true;
-				serverSession = new LanSession (null, "", sessionThread);
 				sessionThread.Start ();
 			} catch (System.Exception ex) {
 				EvbeBex.Debug.WriteLogLine (ex);
@@ -378,11 +378,12 @@ namespace Gartarel.Network
 				//dont do get news session for static servers
 				return;
 			}
+			LanSession newsSession = new LanSession (null, "", Thread.CurrentThread);
 			
 			try {
 				
 				//open Connection
-				lock (Thread.CurrentThread) {
+				lock (newsSessionLock) {
 					string staticServerIP = "";
 					int staticServerPort = 0;
 					if (!GetServerInfo (ref staticServerIP, ref staticServerPort)) {
@@ -423,14 +424,14 @@ namespace Gartarel.Network
 					if (Controller.LocalEnvironment != null && Controller.LocalEnvironment.ElectedLanServer != null) {
 						Controller.LocalEnvironment.ElectedLanServer.Reachable = true;
 					}
-					serverSession.remoteClient = client;
-					serverSession.remoteIP = staticServerIP;
+					newsSession.remoteClient = client;
+					newsSession.remoteIP = staticServerIP;
 
 					//Erste Message: Holt neue Daten vom Server (ContentInfo)
 					NetMessage message = new NetMessage (NetMessage.MessageType.GetNews);
 					byte[] ba = message.ToByteArray ();
-					serverSession.remoteClient.GetStream ().Write (ba, 0, ba.Length);
-					NetMessage returnMessage = NetMessage.FromStream (serverSession.remoteClient.GetStream ());
+					newsSession.remoteClient.GetStream ().Write (ba, 0, ba.Length);
+					NetMessage returnMessage = NetMessage.FromStream (newsSession.remoteClient.GetStream ());
 					ModelContent modelContent = (ModelContent)returnMessage.PayLoadObject;
 					if (modelContent != null) {
 						if ((modelContent.users != null && modelContent.users.Count > 0)
@@ -445,8 +446,8 @@ namespace Gartarel.Network
 					//Zweite Message: Holt ChatMessages
 					NetMessage message2 = new NetMessage (NetMessage.MessageType.GetChatMessages);
 					ba = message2.ToByteArray ();
-					serverSession.remoteClient.GetStream ().Write (ba, 0, ba.Length);
-					NetMessage returnMessage2 = NetMessage.FromStream (serverSession.remoteClient.GetStream ());
+					newsSession.remoteClient.GetStream ().Write (ba, 0, ba.Length);
+					NetMessage returnMessage2 = NetMessage.FromStream (newsSession.remoteClient.GetStream ());
 					List<ChatMessage> chatMsgs = (List<ChatMessage>)returnMessage2.PayLoadObject;
 					if (chatMsgs != null) {
 						model.InsertChatMessages (chatMsgs);
@@ -462,11 +463,11 @@ namespace Gartarel.Network
 				}
 				EvbeBex.Debug.WriteLogLine (ex, false);
 			} finally {
-				if (serverSession.remoteClient != null) {
-					if (serverSession.remoteClient.Client != null) {
-						serverSession.remoteClient.Client.Close ();
+				if (newsSession.remoteClient != null) {
+					if (newsSession.remoteClient.Client != null) {
+						newsSession.remoteClient.Client.Close ();
 					}
-					serverSession.remoteClient.Close ();
+					newsSession.remoteClient.Close ();
 				}
 			}
 		}
