@@ -341,6 +341,7 @@ namespace Gartarel.Network
             try
             {
                 runningSessions.Remove(session);
+                session.remoteClient.Close();
             }
             catch (Exception e)
             {
