@@ -611,7 +611,7 @@ namespace Gartarel.Network
         {
             try
             {
-                if (userId == Controller.ApplicationSession.ActingUser.ItemId)
+                if (Controller.ApplicationSession.ActingUser != null && userId == Controller.ApplicationSession.ActingUser.ItemId)
                     return true;
                 foreach (Host host in this.knownHosts)
                 {
