@@ -72,13 +72,12 @@ namespace Gartarel.Network
 
                 if (!netStream.CanRead)
                     return null;
-                while (!netStream.DataAvailable) Thread.Sleep(100);
-
-                netStream.Read(lenBytes, 0, lenBytes.Length);
-                netStream.Read(senderBytes, 0, senderBytes.Length);
-                netStream.Read(timeBytes, 0, timeBytes.Length);
-                netStream.Read(typeBytes, 0, typeBytes.Length);
-                netStream.Read(passwordBytes, 0, passwordBytes.Length);
+                if (!ReadFully(netStream, lenBytes)
+                    || !ReadFully(netStream, senderBytes)
+                    || !ReadFully(netStream, timeBytes)
+                    || !ReadFully(netStream, typeBytes)
+                    || !ReadFully(netStream, passwordBytes))
+                    return null;
 
                 MessageType msgType = GetMsgType(typeBytes);
                 string senderIP = GetMsgSender(senderBytes);
@@ -124,6 +123,19 @@ namespace Gartarel.Network
                 Debug.WriteLogLine(e);
                 return null;
             }
+        }
+
+        private static bool ReadFully(NetworkStream netStream, byte[] buffer)
+        {
+            int offset = 0;
+            while (offset < buffer.Length)
+            {
+                int read = netStream.Read(buffer, offset, buffer.Length - offset);
+                if (read <= 0)
+                    return false;
+                offset += read;
+            }
+            return true;
         }
 
         public byte[] ToByteArray()
