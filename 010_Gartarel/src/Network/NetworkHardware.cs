@@ -69,17 +69,19 @@ namespace Gartarel.Network
                                     PropertyData data = adrObject.Properties["IPAddress"];
                                     if (data.Value != null)
                                     {
-                                        // Every address in the list overwrites the previous one,
-                                        // so the card keeps the last entry; when IPv6 is listed
-                                        // after IPv4, that is the IPv6 address. A string that does
+                                        // The card keeps the first IPv4 address in the list, or
+                                        // the first address when none is IPv4. A string that does
                                         // not parse throws and stops the whole scan.
                                         foreach (string string_ip in (string[])data.Value)
                                         {
                                             if (!string.IsNullOrEmpty(string_ip))
                                             {
                                                 IPAddress ipA = IPAddress.Parse(string_ip);
-                                                card.ipAddress = ipA;
-                                                Debug.WriteLogLine("NetworkHardware::NetworkHardware(), Assigned address " + ipA.ToString());
+                                                if (card.ipAddress == null || (card.ipAddress.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork && ipA.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork))
+                                                {
+                                                    card.ipAddress = ipA;
+                                                    Debug.WriteLogLine("NetworkHardware::NetworkHardware(), Assigned address " + ipA.ToString());
+                                                }
                                             }
                                         }
                                     }
