@@ -317,9 +317,9 @@ namespace Gartarel.Printing
 
 						printingItemIndex = 0;
 
-						// Unlike BeginPrint, this overload passes no date or priority range, so
-						// later users' tasks are not cut by those settings.
-						printingItems = user.GetTodosSorted(printProperties.urgentTodos, printProperties.normalTodos, printProperties.doneTodos, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
+						// Reloads with the same date and priority range as BeginPrint, so every
+						// user's tasks are cut by those settings.
+						printingItems = user.GetTodosSorted(printProperties.urgentTodos, printProperties.normalTodos, printProperties.doneTodos, printProperties.start, printProperties.end, printProperties.startPrio, printProperties.endPrio, Controller.ApplicationSession.ActingUser, Model.Instance.TodoViewFilter);
 
 						if (printingItems.Count > 0)
 						{
@@ -917,7 +917,7 @@ namespace Gartarel.Printing
 
 				// The height is measured before drawing, so an entry is never split across pages.
 				// An entry taller than a whole page would still overflow.
-				if (yPos + GetAppointmentHeight(appo, showDayHeader, gfx, rectangle, e) > rectangle.Bottom)
+				if (yPos + GetAppointmentHeight(appo, showDayHeader, gfx, rectangle, e) > rectangle.Bottom && yPos > rectangle.Top + userNameRectangle.Height + 2)
 				{
 					e.HasMorePages = true;
 					printingItemIndex--;
@@ -1083,7 +1083,7 @@ namespace Gartarel.Printing
 
 				int todoHeight = GetTodoHeight(todo, showDayHeader, gfx, rectangle, e);
 
-				if (yPos + todoHeight > rectangle.Bottom)
+				if (yPos + todoHeight > rectangle.Bottom && yPos > rectangle.Top + userNameRectangle.Height + 2)
 				{
 					e.HasMorePages = true;
 					// Steps back over the item that did not fit, so the next page starts with it.
@@ -1242,7 +1242,7 @@ namespace Gartarel.Printing
 				// The height is measured before drawing, so a contact block is never split.
 				// GetContactHeight also counts the header height, so the test is stricter than the
 				// real space left.
-				if (yPos + GetContactHeight(contact, gfx, rectangle, e) > rectangle.Bottom)
+				if (yPos + GetContactHeight(contact, gfx, rectangle, e) > rectangle.Bottom && yPos > rectangle.Top + userNameRectangle.Height + 2)
 				{
 					e.HasMorePages = true;
 					printingItemIndex--;
