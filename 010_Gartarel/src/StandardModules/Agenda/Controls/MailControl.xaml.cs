@@ -73,6 +73,15 @@ namespace Gartarel.StandardModules.Agenda.Controls
                             }
                         }));
                     }
+                    else
+                    {
+                        DetailMailViewModel mailVM = (DetailMailViewModel)this.DataContext;
+                        if (mailVM != null)
+                        {
+                            LoadHtml(mailVM.HtmlContent);
+                            mailVM.ContentLoaded = true;
+                        }
+                    }
                 }
             }
             catch (Exception ex)
