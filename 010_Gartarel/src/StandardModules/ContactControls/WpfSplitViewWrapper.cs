@@ -367,6 +367,9 @@ namespace StandardModules.ContactControls
 
             foreach (PhoneNumberViewModel pnVM in csd.Contact.PhoneNumbers)
             {
+                // A row with a blank number or with no type is not stored.
+                if ((pnVM.Number ?? "").Trim() == "" || pnVM.NumberType == null)
+                    continue;
                 PhoneNumber pn = ObjectFactory.CreatePhoneNumber();
                 pn.Number = pnVM.Number;
                 pn.PhoneNumberType = numTypesWpf2BLL[pnVM.NumberType];
