@@ -933,6 +933,14 @@ namespace StandardModules
         private void showNote(FolderNoteItem note)
         {
             // Folder icons are rebuilt on every call, so the panel is emptied first.
+            foreach (Control oldControl in flowLayoutPanel1.Controls.Cast<Control>().ToList())
+            {
+                PictureEdit oldImg = oldControl as PictureEdit;
+                ToolTipController oldController = oldImg != null ? oldImg.ToolTipController : null;
+                oldControl.Dispose();
+                if (oldController != null)
+                    oldController.Dispose();
+            }
             flowLayoutPanel1.Controls.Clear();
             if (note == null)
             {
@@ -1220,7 +1228,7 @@ namespace StandardModules
             Rectangle recectSubject = new Rectangle(pntSubject, szSubject);
             // Leading spaces and line breaks are stripped so that a note starting with blank lines
             // still shows text in its one-line preview.
-            string subject = note.Description.TrimStart(new char[] { ' ', '\r', '\n' });
+            string subject = (note.Description ?? "").TrimStart(new char[] { ' ', '\r', '\n' });
             // Cuts the subject to charsToShow - 3 characters and appends "...", so the visible
             // length stays at charsToShow. With charsToShow = 44, a 60-character description
             // becomes 41 characters plus "...".
