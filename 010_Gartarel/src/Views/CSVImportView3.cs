@@ -204,7 +204,7 @@ namespace Gartarel.Views
                 char scape = '"';
                 if (comboBoxEditScape.Text.Length > 0) scape = comboBoxEditScape.Text[0];
 
-                char comment = '"';
+                char comment = '\0';
                 if (comboBoxEditComment.Text.Length > 0) comment = comboBoxEditComment.Text[0];
 
                 csvFields = new BindingList<CSVField>();
