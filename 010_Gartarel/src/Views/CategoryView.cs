@@ -136,7 +136,7 @@ namespace Gartarel.Views
             {
                 // Asks for confirmation when this query finds a match, defaulting to No. Declining
                 // leaves the list untouched.
-                if (App.Instance.GetCategories(cat.IsContactCategory).Where(pCat => cat.Parent == pCat).Any())
+                if (App.Instance.GetCategories(cat.IsContactCategory).Where(pCat => pCat.Parent != null && pCat.Parent.OID == cat.OID).Any())
                 {
                     if (DevExpress.XtraEditors.XtraMessageBox.Show(this, Resources.Strings.MSG_DEL_CAT_TEXT,
                         Resources.Strings.MSG_DEL_CAT_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation,
@@ -162,7 +162,7 @@ namespace Gartarel.Views
         private void TreeListCategoriesApptNeu_AfterDragNode(object sender, AfterDragNodeEventArgs e)
         {
             var newParentNode = e.Node.ParentNode;
-            // A node dropped at top level has no parent node, so its Parent is left unchanged.
+            // A node dropped at top level has no parent node, so its Parent is cleared.
             if (newParentNode != null)
             {
                 var newParent = treeListCategoriesAppt.GetDataRecordByNode(newParentNode) as Category;
@@ -170,6 +170,11 @@ namespace Gartarel.Views
                 // Setting Parent on the bound clone is what lets the comparer report the move as a
                 // change.
                 currentCategory.Parent = newParent;
+            }
+            else
+            {
+                var currentCategory = treeListCategoriesAppt.GetDataRecordByNode(e.Node) as Category;
+                currentCategory.Parent = null;
             }
         }
 
@@ -181,6 +186,11 @@ namespace Gartarel.Views
                 var newParent = treeListCatCon.GetDataRecordByNode(newParentNode) as Category;
                 var currentCategory = treeListCatCon.GetDataRecordByNode(e.Node) as Category;
                 currentCategory.Parent = newParent;
+            }
+            else
+            {
+                var currentCategory = treeListCatCon.GetDataRecordByNode(e.Node) as Category;
+                currentCategory.Parent = null;
             }
         }
 
