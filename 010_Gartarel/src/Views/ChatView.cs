@@ -264,7 +264,7 @@ namespace Gartarel.Views
                         sb.Append(" >> ");
                         sb.Append(m.body);
                     }
-                    else if (m.userIds.Contains(actingUser.ItemId))
+                    else if ((";" + m.userIds).Contains(";" + actingUser.ItemId + ";"))
                     {
                         User sender = EvbeBex.ModelClasses.Model.Instance.GetUserForId(m.senderId);                        
                         sb.Append(" << ");
