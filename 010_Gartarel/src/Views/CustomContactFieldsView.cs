@@ -201,9 +201,18 @@ namespace Gartarel.Views
 			{
 				if (FieldAdded != null)
 				{
-					// The new field's DisplayIndex is the current row count, so with three fields
-					// listed it gets 3.
-					CustomContactField field = new CustomContactField(InfoItem.CreateId(), dlg.FieldName, dlg.Type, listViewFields.Items.Count, dlg.Description, dlg.Rows, dlg.Decimals);
+					// The new field's DisplayIndex is one past the highest listed index, so with
+					// fields at 0, 1 and 2 listed it gets 3.
+					int displayIndex = 0;
+					foreach (ListViewItem item in listViewFields.Items)
+					{
+						CustomContactField existing = item.Tag as CustomContactField;
+						if (existing != null && existing.DisplayIndex >= displayIndex)
+						{
+							displayIndex = existing.DisplayIndex + 1;
+						}
+					}
+					CustomContactField field = new CustomContactField(InfoItem.CreateId(), dlg.FieldName, dlg.Type, displayIndex, dlg.Description, dlg.Rows, dlg.Decimals);
 					FieldAdded(field);
 					this.UpdateView();
 				}
@@ -250,8 +259,9 @@ namespace Gartarel.Views
 						// Swaps display positions with the neighbour. For example, selected 2 and
 						// below 3 become 3 and 2. Both fields are reported so the owner stores
 						// both.
-						fieldbelow.DisplayIndex--;
-						selectedField.DisplayIndex++;
+						var belowIndex = fieldbelow.DisplayIndex;
+						fieldbelow.DisplayIndex = selectedField.DisplayIndex;
+						selectedField.DisplayIndex = belowIndex;
 						FieldEdited(fieldbelow);
 						FieldEdited(selectedField);
 						this.UpdateView();
@@ -271,8 +281,9 @@ namespace Gartarel.Views
 				CustomContactField fieldabove = GetFieldAboveSeleted();
 				if (fieldabove != null)
 				{
-					fieldabove.DisplayIndex++;
-					selectedField.DisplayIndex--;
+					var aboveIndex = fieldabove.DisplayIndex;
+					fieldabove.DisplayIndex = selectedField.DisplayIndex;
+					selectedField.DisplayIndex = aboveIndex;
 					FieldEdited(fieldabove);
 					FieldEdited(selectedField);
 					this.UpdateView();
