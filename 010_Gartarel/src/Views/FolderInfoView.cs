@@ -338,7 +338,7 @@ namespace Gartarel.Views
 				{
 					// Only folders with the same owner and the same concrete type count, and the
 					// folder itself is skipped. Owners and folders are compared by OID.
-					if (folder.Owner != null && folder.Owner.OID == sourceFolder.Owner.OID && folder.GetType() == sourceFolder.GetType() && folder.OID != sourceFolder.OID)
+					if (folder.Owner != null && sourceFolder.Owner != null && folder.Owner.OID == sourceFolder.Owner.OID && folder.GetType() == sourceFolder.GetType() && folder.OID != sourceFolder.OID)
 					{
 						// is an folder from the same owner and of the same type
 
@@ -387,6 +387,11 @@ namespace Gartarel.Views
 
 				App.Instance.LoadFolderAccessMatrix();
 			});
+			x.ContinueWith(t =>
+			{
+				Tracer.Instance.WriteLine(t.Exception.ToString(), Tracer.MessageTypes.Error, "Cannot save folder data.");
+				MessageBox.Show("The folder data could not be saved.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}, TaskContinuationOptions.OnlyOnFaulted);
 		}
 
 		private void simpleButton1_Click(object sender, EventArgs e)
@@ -408,12 +413,10 @@ namespace Gartarel.Views
 					double factor = fullSizeImg.Height / newHeight;
 
 					this.sourceFolder.Touch("Picture");
-					this.sourceFolder.Picture = fullSizeImg.GetThumbnailImage((int)(fullSizeImg.Width / factor), (int)newHeight, null, default(IntPtr));
-
-					// The picture edit is rebound to the folder's Picture so it shows the new
-					// thumbnail. OK later copies pictureEdit1.Image back into the folder.
+					// The picture edit shows the new thumbnail. OK later copies
+					// pictureEdit1.Image back into the folder.
 					pictureEdit1.DataBindings.Clear();
-					pictureEdit1.DataBindings.Add("Image", sourceFolder, "Picture");
+					pictureEdit1.Image = fullSizeImg.GetThumbnailImage((int)(fullSizeImg.Width / factor), (int)newHeight, null, default(IntPtr));
 				}
 				catch (Exception hu)
 				{
@@ -424,10 +427,9 @@ namespace Gartarel.Views
 
 		private void simpleButtonClear_Click(object sender, EventArgs e)
 		{
-			// The binding is cleared first, so the control and the folder are each set to null
-			// directly.
+			// The binding is cleared first, so the control is set to null directly. OK later
+			// copies it into the folder.
 			pictureEdit1.DataBindings.Clear();
-			this.sourceFolder.Picture = null;
 			pictureEdit1.Image = null;
 		}
 
@@ -520,7 +522,7 @@ namespace Gartarel.Views
 
 		private void listBoxControl_SelectedIndexChanged(object sender, EventArgs e)
 		{
-
+			UpdateCheckBoxes();
 		}
 	}
 }
