@@ -448,7 +448,7 @@ namespace Gartarel.Views
                             // Only contact fields advance the index past their value; inserted
                             // auto salutations are rescanned, so a "{" inside them would be
                             // treated as another placeholder.
-                            i += contactData.Value.ToString().Length;
+                            i += contactData.Value.ToString().Length - 1;
                         }
                     }
                 }
@@ -660,16 +660,15 @@ namespace Gartarel.Views
                 }
 
                 MailMergeEmailInfo emailInfoDialog = new MailMergeEmailInfo();
-                // Word is quit only when the dialog is confirmed; cancelling it leaves the
-                // instance started above running.
+                // Word is quit after the dialog closes, whether it is confirmed or cancelled.
                 if (emailInfoDialog.ShowDialog() == DialogResult.OK)
                 {
                     string tempResult = System.IO.Path.GetTempPath() + "gartarelMailMergeRecipients.csv";
 
                     word.MergeDokumentToEmail(TemplateFileName, tempResult, this.CheckedRecipients,
                         emailInfoDialog.EmailFormat, emailInfoDialog.Subject, emailInfoDialog.RecipientField);
-                    word.QuitWord();
                 }
+                word.QuitWord();
             }
             catch (System.Exception e)
             {
@@ -970,11 +969,11 @@ namespace Gartarel.Views
         {
             try
             {
-                // Enabling preview keeps sending disabled; only a change to
-                // linkLabelGotoRecipients below enables it.
+                // Enabling preview while linkLabelGotoRecipients is enabled enables
+                // sending as well.
                 if (linkLabelPreviewMailing.Enabled && linkLabelGotoRecipients.Enabled)
                 {
-                    linkLabelSendAsMailNow.Enabled = false;
+                    linkLabelSendAsMailNow.Enabled = true;
 
                     if (this.TemplateSourceType == TemplateSourceTypes.MS_Word)
                     {
