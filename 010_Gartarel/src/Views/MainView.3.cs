@@ -246,15 +246,17 @@ namespace Gartarel.Views
                                 targetEnd = targetEnd.AddMinutes(appt.End.Minute);
                             }
                             else {
-                                // In the remaining case both ends fall on the selection's start
+                                // In the remaining case the start falls on the selection's start
                                 // date. A copy that crosses midnight, such as 22:00 to 01:00,
-                                // therefore ends before it starts.
+                                // ends on the following day.
                                 targetStart = selectedInterval.Start.Date;
                                 targetStart = targetStart.AddHours(appt.Start.Hour);
                                 targetStart = targetStart.AddMinutes(appt.Start.Minute);
                                 targetEnd = selectedInterval.Start.Date;
                                 targetEnd = targetEnd.AddHours(appt.End.Hour);
                                 targetEnd = targetEnd.AddMinutes(appt.End.Minute);
+                                if (targetEnd < targetStart)
+                                    targetEnd = targetEnd.AddDays(1);
                             }
 
                             appt.Start = targetStart;
