@@ -472,14 +472,21 @@ namespace Gartarel.Views
                 submenu.Enabled = appContainsFolderWithNoWriteAccess == false;
                 submenuFolders.Enabled = appContainsFolderWithNoWriteAccess == false;
 
-                e.Menu.GetMenuItemById(SchedulerMenuItemId.OpenAppointment).Enabled = appContainsFolderWithNoWriteAccess == false;
+                DXMenuItem openItem = e.Menu.GetMenuItemById(SchedulerMenuItemId.OpenAppointment);
+                if (openItem != null)
+                    openItem.Enabled = appContainsFolderWithNoWriteAccess == false;
 
-                // Reads the first selection without checking for an empty selection; the default
-                // menu is the one shown over appointments.
-                Appointment appointment0 = schedulerControl1.SelectedAppointments[0];
-                if (appointment0.IsRecurring || appointment0.IsOccurrence)
+                // Reads the first selection only when one exists; the menu over an empty cell
+                // has no selected appointment.
+                if (schedulerControl1.SelectedAppointments.Count > 0)
                 {
-                    e.Menu.GetMenuItemById(DevExpress.XtraScheduler.SchedulerMenuItemId.EditSeries).Enabled = appContainsFolderWithNoWriteAccess == false;
+                    Appointment appointment0 = schedulerControl1.SelectedAppointments[0];
+                    if (appointment0.IsRecurring || appointment0.IsOccurrence)
+                    {
+                        DXMenuItem editSeriesItem = e.Menu.GetMenuItemById(DevExpress.XtraScheduler.SchedulerMenuItemId.EditSeries);
+                        if (editSeriesItem != null)
+                            editSeriesItem.Enabled = appContainsFolderWithNoWriteAccess == false;
+                    }
                 }
             }
         }
