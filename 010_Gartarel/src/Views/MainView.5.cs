@@ -279,7 +279,7 @@ namespace Gartarel.Views
                         }
                         this.iPhoneSyncSchlotze.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
 
-                        this.WaitForServerSync();
+                        new Thread(() => { try { this.WaitForServerSync(); } catch (Exception exc) { Tracer.Instance.WriteLine(exc.ToString()); } }) { IsBackground = true }.Start();
                     }
                 }
             } catch (Exception exc) {
@@ -469,7 +469,7 @@ namespace Gartarel.Views
             this.CloseiGartarel3Alert_Help();
             #endregion
             #region b) raise alert depending on result
-            string result = e.Result + "";
+            string result = e.Error == null ? e.Result + "" : "";
 
             if (result != "")
             {
