@@ -901,25 +901,40 @@ namespace Gartarel.Views
                             // then throw into the catch, skipping the rest of the restore.
                             System.Reflection.MethodInfo mi = dockManager1.GetType().GetMethod("SetRedraw", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                             dockManager1.BeginUpdate();
-                            // Redraw is switched off between BeginUpdate and EndUpdate so the
-                            // panels do not repaint one by one while the XML layout is applied.
-                            mi.Invoke(dockManager1, new object[] { this, false });
-                            string dockPanelRssText = dockPanelRss.Text;
-                            // The RSS panel caption is cleared before the restore and put back
-                            // after it, so the caption held in the form wins over whatever text
-                            // the layout file stored.
-                            dockPanelRss.Text = "";
-                            dockManager1.RestoreLayoutFromXml(layoutPath);
-                            dockPanelRss.Text = dockPanelRssText;
-                            mi.Invoke(dockManager1, new object[] { this, true });
-                            // Any panel with this fixed id that the restored layout brings back is
-                            // removed again right after the restore.
-                            DockPanel panelRemove = dockManager1.Panels[new Guid("96200b55-226a-4a6a-9d9b-149741da3143")];
-                            if (panelRemove != null)
+                            try
                             {
-                                dockManager1.RemovePanel(panelRemove);
+                                try
+                                {
+                                    // Redraw is switched off between BeginUpdate and EndUpdate so the
+                                    // panels do not repaint one by one while the XML layout is applied.
+                                    mi.Invoke(dockManager1, new object[] { this, false });
+                                    string dockPanelRssText = dockPanelRss.Text;
+                                    // The RSS panel caption is cleared before the restore and put back
+                                    // after it, so the caption held in the form wins over whatever text
+                                    // the layout file stored.
+                                    dockPanelRss.Text = "";
+                                    dockManager1.RestoreLayoutFromXml(layoutPath);
+                                    dockPanelRss.Text = dockPanelRssText;
+                                }
+                                finally
+                                {
+                                    if (mi != null)
+                                    {
+                                        mi.Invoke(dockManager1, new object[] { this, true });
+                                    }
+                                }
+                                // Any panel with this fixed id that the restored layout brings back is
+                                // removed again right after the restore.
+                                DockPanel panelRemove = dockManager1.Panels[new Guid("96200b55-226a-4a6a-9d9b-149741da3143")];
+                                if (panelRemove != null)
+                                {
+                                    dockManager1.RemovePanel(panelRemove);
+                                }
                             }
-                            dockManager1.EndUpdate();
+                            finally
+                            {
+                                dockManager1.EndUpdate();
+                            }
                         }
                     }
                 }
