@@ -168,6 +168,7 @@ namespace Gartarel.Views
             catch (Exception ex)
             {
                 // Logged and not rethrown, so one failing entry does not end the whole run.
+                e.Cancel = true;
                 Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
             }
         }
