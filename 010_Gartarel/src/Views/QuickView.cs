@@ -112,7 +112,11 @@ namespace Gartarel.Views
                         this.panelContent.SuspendLayout();
                         // Clearing removes the old rows from the panel before they are rebuilt
                         // from the current data.
+                        Control[] oldControls = new Control[this.panelContent.Controls.Count];
+                        this.panelContent.Controls.CopyTo(oldControls, 0);
                         this.panelContent.Controls.Clear();
+                        foreach (Control oldControl in oldControls)
+                            oldControl.Dispose();
                         QuickViewItem control = new QuickViewItem(QuickViewItem.ItemTypes.Header, Resources.Strings.HEADER_APPOS);
                         control.Size = new Size(this.panelContent.Width, this.Font.Height + 12);
                         control.Location = new Point(0, currentYPosition);
