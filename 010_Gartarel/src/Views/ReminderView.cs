@@ -213,6 +213,7 @@ namespace Gartarel.Views
                         if (task != null)
                         {
                             task.CurrentUserReminder = null;
+                            App.Instance.SaveObject(task);
                         }
                     }
                 }
