@@ -183,7 +183,7 @@ namespace Gartarel.Views
             {
                 dateHeadersSecond.VisibleWeekDays = WeekDays.EveryDay;
                 ruler.TimeCells.VisibleTime.Start = new TimeSpan(0, 0, 0);
-                ruler.TimeCells.VisibleTime.End = new TimeSpan(23, 0, 0);
+                ruler.TimeCells.VisibleTime.End = new TimeSpan(24, 0, 0);
             }
 
             //setting dimensions
