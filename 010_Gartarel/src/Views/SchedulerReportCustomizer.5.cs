@@ -114,6 +114,7 @@ namespace Gartarel.Views
                                 // one pass.
                                 foreach (Appointment sameapptday in appointments.GetAppointments(new TimeInterval(new DateTime(appt.Start.Year, appt.Start.Month, appt.Start.Day, 00, 00, 00), new DateTime(appt.Start.Year, appt.Start.Month, appt.Start.Day, 23, 59, 59))))
                                 {
+                                    if (apptList.Contains(sameapptday)) continue;
                                     if (sameapptday.Start.Date > LastApptDay)
                                     {
                                         GroupedbyDay = false;
@@ -872,7 +873,7 @@ namespace Gartarel.Views
                     bool GroupedbyDay = false;
                     appointments = GetAppointmentsFromResource(rpt);
                     // Whole days in the range, with no 7-day minimum. A single-day range gives 0,
-                    // so the slice loops below do not run.
+                    // so the slice loops below run once.
                     double totaldays = (int)rpt.SchedulerAdapter.TimeInterval.End.Date.Subtract(rpt.SchedulerAdapter.TimeInterval.Start.Date).TotalDays;
                     DateTime LastApptDay = rpt.SchedulerAdapter.TimeInterval.Start.Date;
                     dX = 0;
@@ -886,9 +887,9 @@ namespace Gartarel.Views
 
 
                         List<Appointment> apptList = new List<Appointment>();
-                        // i stays below totaldays, so a range of exactly 30 days produces one
-                        // slice.
-                        for (int i = 0; i < totaldays; i += subtractMonthDays)
+                        // i runs up to totaldays, so the slice holding the last day is always
+                        // included.
+                        for (int i = 0; i <= totaldays; i += subtractMonthDays)
                         {
                             // Each slice begins i days after the start date and lasts 30 days from
                             // midnight.
@@ -1017,7 +1018,7 @@ namespace Gartarel.Views
                     else
                     {
                         int subtractMonthDays = 30;
-                        for (int i = 0; i < totaldays; i += subtractMonthDays)
+                        for (int i = 0; i <= totaldays; i += subtractMonthDays)
                         {
                             // Ungrouped month mode prints each 30-day slice in collection order,
                             // with no owner headings.
@@ -1143,6 +1144,7 @@ namespace Gartarel.Views
                             // day is emitted only once.
                             foreach (Appointment sameapptday in appointments.GetAppointments(new TimeInterval(new DateTime(appt.Start.Year, appt.Start.Month, appt.Start.Day, 00, 00, 00), new DateTime(appt.Start.Year, appt.Start.Month, appt.Start.Day, 23, 59, 59))))
                             {
+                                if (apptList.Contains(sameapptday)) continue;
                                 // A new date adds a 50-unit gap before its heading.
                                 if (sameapptday.Start.Date > LastApptDay)
                                 {
