@@ -185,6 +185,11 @@ namespace Gartarel.Views
         {
             try
             {
+                // An emptied date takes the other date of the period, so the period stays whole.
+                if (!(DATESTART_DAY.EditValue is DateTime))
+                    DATESTART_DAY.EditValue = DATEEND_DAY.EditValue;
+                if (!(DATEEND_DAY.EditValue is DateTime))
+                    DATEEND_DAY.EditValue = DATESTART_DAY.EditValue;
                 this.CreateDayView();
                 printControl1.PrintingSystem = this.rpt.PrintingSystem;
                 rpt.PrintingSystem.AfterMarginsChange += new DevExpress.XtraPrinting.MarginsChangeEventHandler(PrintingSystem_AfterMarginsChange);
@@ -413,11 +418,11 @@ namespace Gartarel.Views
                     DevExpress.XtraEditors.DateEdit edit = (DevExpress.XtraEditors.DateEdit)sender;
                     // A date earlier than the start moves the start back to it. A date later than
                     // the end is pulled back to the end.
-                    if ((DateTime)edit.EditValue < (DateTime)DATESTART_DAY.EditValue)
+                    if (edit.EditValue is DateTime && DATESTART_DAY.EditValue is DateTime && (DateTime)edit.EditValue < (DateTime)DATESTART_DAY.EditValue)
                     {
                         DATESTART_DAY.EditValue = edit.EditValue;
                     }
-                    else if ((DateTime)edit.EditValue > (DateTime)DATEEND_DAY.EditValue)
+                    else if (edit.EditValue is DateTime && DATEEND_DAY.EditValue is DateTime && (DateTime)edit.EditValue > (DateTime)DATEEND_DAY.EditValue)
                     {
                         edit.EditValue = DATEEND_DAY.EditValue;
                     }
