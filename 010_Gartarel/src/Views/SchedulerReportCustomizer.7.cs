@@ -167,7 +167,7 @@ namespace Gartarel.Views
             if ((sender.GetType()) == typeof(DevExpress.XtraEditors.DateEdit))
             {
                 DevExpress.XtraEditors.DateEdit DD_DETAILTO = (DevExpress.XtraEditors.DateEdit)sender;
-                if ((DateTime)DD_DETAILTO.EditValue < (DateTime)DATESTART_DETAIL.EditValue)
+                if (DD_DETAILTO.EditValue is DateTime && DATESTART_DETAIL.EditValue is DateTime && (DateTime)DD_DETAILTO.EditValue < (DateTime)DATESTART_DETAIL.EditValue)
                 {
                     DATESTART_DETAIL.EditValue = DD_DETAILTO.EditValue;
                 }
