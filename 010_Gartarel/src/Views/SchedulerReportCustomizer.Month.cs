@@ -152,9 +152,9 @@ namespace Gartarel.Views
             {
                 // With date grouping the resource headers run down the left edge, so the day
                 // headers and cells shift right by rowHeader.Width.
-                rowHeader.Location = new Point(0, interval.Height + headers.Height);
-                headers.Location = new Point(rowHeader.Width, interval.Height + columnHeader.Height);
-                timeCells.Location = new Point(rowHeader.Width, interval.Height + headers.Height + columnHeader.Height);
+                rowHeader.Location = new Point(0, interval.Height);
+                headers.Location = new Point(rowHeader.Width, interval.Height);
+                timeCells.Location = new Point(rowHeader.Width, interval.Height + headers.Height);
                 // The top corner of the resource column is as tall as the day headers, so the
                 // resource labels line up with the first row of cells.
                 rowHeader.Corners.Top = headers.Height;
