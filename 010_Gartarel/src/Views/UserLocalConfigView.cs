@@ -230,7 +230,7 @@ namespace Gartarel.Views
 			foreach (ContactFolder folder in folders)
 				if (folder.ResourceDisplayName == s) return folder.OidString;
 
-			return App.Instance.GetPublicApptFolder().OidString;
+			return string.Empty;
 		}
 
 		private void FillComboBoxEditStartEnd_12H()
