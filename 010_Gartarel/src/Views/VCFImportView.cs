@@ -286,7 +286,7 @@ namespace Gartarel.Views
                     DataRowView dr = CG_CONTACTS.MainView.GetRow(i) as DataRowView;
                     // Only rows with CHECKFOLDER set receive the chosen folder. Other rows keep
                     // their own choice.
-                    if (dr["CHECKFOLDER"] != System.DBNull.Value && Convert.ToBoolean(dr["CHECKFOLDER"]) == true)
+                    if (iFolder >= 0 && dr["CHECKFOLDER"] != System.DBNull.Value && Convert.ToBoolean(dr["CHECKFOLDER"]) == true)
                     {
                         cv.SetRowCellValue(i, cv.Columns["FOLDER"], iFolder);
                     }
