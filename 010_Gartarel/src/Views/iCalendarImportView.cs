@@ -13,6 +13,8 @@ namespace Gartarel.Views {
 
         SchedulerStorage schedulerStorage;
         MainView mainView;
+        string importFilePath;
+        ApptFolder importFolder;
 
         public iCalendarImportView(SchedulerStorage schedulerStorage, MainView mainView) {
             this.schedulerStorage = schedulerStorage;
@@ -62,9 +64,9 @@ namespace Gartarel.Views {
             comboBoxEdit1.Enabled = true;
             textEditICalFile.Enabled = true;
 
-            // Import is enabled only when both the path box and the combo's SelectedText are
-            // non-empty.
-            if (!String.IsNullOrEmpty(textEditICalFile.Text) && !String.IsNullOrEmpty(comboBoxEdit1.SelectedText)) {
+            // Import is enabled only when the path box is non-empty and a folder is selected in
+            // the combo.
+            if (!String.IsNullOrEmpty(textEditICalFile.Text) && comboBoxEdit1.SelectedItem != null) {
                 simpleButtonImport.Enabled = true;
             } else {
                 simpleButtonImport.Enabled = false;
@@ -86,6 +88,8 @@ namespace Gartarel.Views {
                 textEditICalFile.Enabled = false;
                 // Lets the form repaint the new control state before the import starts.
                 Application.DoEvents();
+                importFilePath = textEditICalFile.Text;
+                importFolder = (ApptFolder)comboBoxEdit1.SelectedItem;
                 backgroundWorker1.RunWorkerAsync();
                 
             } catch (iCalendarInvalidFileFormatException) {
@@ -110,11 +114,13 @@ namespace Gartarel.Views {
             SetImportButtonEnabled();
         }
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e) {
-            using (Stream fs = File.Open(textEditICalFile.Text, FileMode.Open)) {
+            using (Stream fs = File.Open(importFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
                 iCalendarImporter iCalImporter = new iCalendarImporter(schedulerStorage);
                 iCalImporter.AppointmentImporting += new AppointmentImportingEventHandler(importer_AppointmentImporting);
                 iCalImporter.AppointmentImported += new AppointmentImportedEventHandler(importer_AppointmentImported);
-                iCalImporter.Import(fs);
+                // The storage belongs to the main window's scheduler, so the appointments are
+                // added on the UI thread.
+                this.Invoke((MethodInvoker)delegate { iCalImporter.Import(fs); });
             }
         }
 
@@ -125,9 +131,8 @@ namespace Gartarel.Views {
             // Every imported appointment goes to the chosen folder and is marked non-private,
             // whatever the file says. The cast holds because the combo is filled only with
             // ApptFolder items on load.
-            e.Appointment.ResourceId = ((ApptFolder)comboBoxEdit1.SelectedItem).OID;
+            e.Appointment.ResourceId = importFolder.OID;
             e.Appointment.CustomFields["IsPrivate"] = false;
-            Application.DoEvents();
         }
 
         /// <summary>
