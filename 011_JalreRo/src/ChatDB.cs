@@ -68,16 +68,16 @@ namespace JalreRo
         {
             FbConnection connection = null;
             DataSet dataset = new DataSet();
-            // Both bounds are cut to midnight and BETWEEN includes both ends. For example, 3 May
-            // 14:00 to 5 May 09:00 queries 3 May 00:00 through 5 May 00:00.
+            // Both bounds are cut to midnight and the whole end day is included. For example, 3 May
+            // 14:00 to 5 May 09:00 queries 3 May 00:00 up to but not including 6 May 00:00.
             DateTime dtstart = startdate.Date;
-            DateTime dtend = enddate.Date;
+            DateTime dtend = enddate.Date.AddDays(1);
 
             try
             {
                 connection = new FbConnection(m_strConnectionstr);
                 connection.Open();
-                string strSql = "Select * From InstantMessages WHERE FROMDATE Between @startdate AND @enddate ORDER BY FROMDATE ASC";
+                string strSql = "Select * From InstantMessages WHERE FROMDATE >= @startdate AND FROMDATE < @enddate ORDER BY FROMDATE ASC";
 
                 FbDataAdapter cmd = new FbDataAdapter(strSql, connection);
                 cmd.SelectCommand.Parameters.Add("@startdate", dtstart);
