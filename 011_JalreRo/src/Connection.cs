@@ -68,7 +68,7 @@ namespace JalreRo
                 {
                     //check for same-named users to connect
                     int same = 0; //count of same users - 1
-                    foreach (KeyValuePair<TcpClient, string> item in ChatServer.dicUsers)
+                    foreach (KeyValuePair<TcpClient, string> item in new List<KeyValuePair<TcpClient, string>>(ChatServer.dicUsers))
                     {
                         if (item.Value.Contains(msg.Sender))
                         {
@@ -81,14 +81,13 @@ namespace JalreRo
                                     return;
                                 }
                                 else
-                                    if (item.Value.Length <= msg.Sender.Length)
-                                        if (item.Value.Length == msg.Sender.Length)
+                                    if (item.Value == msg.Sender || item.Value.StartsWith(msg.Sender + " #"))
                                             same += 1;
                             }
                             else //same user was not connected -> delete
                             {
+                                ChatServer.RemoveUser(item.Key, item.Value);
                                 CloseConnection(item.Key);
-                                return;
                             }
                         }
                     }
