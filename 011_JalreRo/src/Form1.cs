@@ -33,8 +33,11 @@ namespace JalreRo
 
         private void CB_START_Click(object sender, System.EventArgs e)
         {
-            // Parse throws FormatException on "?" or on any text that is not an address.
-            IPAddress ip = IPAddress.Parse(TXT_IP.Text);
+            // TryParse fails on "?" or on any text that is not an address; the listener takes
+            // every address of the machine anyway, so the server then starts on all of them.
+            IPAddress ip;
+            if (!IPAddress.TryParse(TXT_IP.Text, out ip))
+                ip = IPAddress.Any;
             // Clients must connect on the fixed port 8083.
             ChatServer Tcp_S = new ChatServer(ip, 8083);
             Tcp_S.StartListening();
