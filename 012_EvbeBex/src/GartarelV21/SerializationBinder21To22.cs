@@ -31,9 +31,9 @@ namespace EvbeBex.GartarelV21
                 if (typeName == "Gartarel.ModelClasses.Todo") return typeof(ModelClasses.Todo);
                 if (typeName == "Gartarel.ModelClasses.Appointment") return typeof(ModelClasses.Appointment);
                 // Nested types are listed separately from their enclosing class.
-                if (typeName == "Gartarel.ModelClasses.Appointment.BusyStatus") return typeof(ModelClasses.Appointment.BusyStatus);
+                if (typeName == "Gartarel.ModelClasses.Appointment+BusyStatus") return typeof(ModelClasses.Appointment.BusyStatus);
                 if (typeName == "Gartarel.ModelClasses.Contact") return typeof(ModelClasses.Contact);
-                if (typeName == "Gartarel.ModelClasses.Contact.GenderBender") return typeof(ModelClasses.Contact.GenderBender);
+                if (typeName == "Gartarel.ModelClasses.Contact+GenderBender") return typeof(ModelClasses.Contact.GenderBender);
                 if (typeName == "Gartarel.ModelClasses.RecurrancePattern") return typeof(ModelClasses.RecurrancePattern);
                 if (typeName == "Gartarel.ModelClasses.IntervallType") return typeof(ModelClasses.IntervallType);
                 if (typeName == "Gartarel.ModelClasses.Category") return typeof(ModelClasses.Category);
