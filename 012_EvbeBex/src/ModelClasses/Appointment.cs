@@ -124,9 +124,9 @@ namespace EvbeBex.ModelClasses
 
             string toHash = sb.ToString();
             {
-                // ASCII encoding maps every non-ASCII character to '?', so two texts that differ
-                // only in such characters produce the same hash.
-                byte[] toHashBytes = System.Text.Encoding.ASCII.GetBytes(toHash);
+                // UTF-8 encoding keeps non-ASCII characters distinct, so texts that differ only in
+                // such characters produce different hashes.
+                byte[] toHashBytes = System.Text.Encoding.UTF8.GetBytes(toHash);
                 this.contentHash.array = Utilities.MD5Hasher.ComputeHash(toHashBytes);
                 this.timestamp = System.DateTime.Now;
                 if (actingUser != null)
@@ -913,6 +913,11 @@ namespace EvbeBex.ModelClasses
 					recPat.Type = IntervallType.NDays;
 					recPat.Intervall = (int)rule.Interval;
 				}
+				else if (rule.Freq == FrequencyType.Weekly && string.IsNullOrEmpty(rule.ByDay))
+				{
+					recPat.Type = IntervallType.NDays;
+					recPat.Intervall = (int)rule.Interval * 7;
+				}
 				else if (rule.Freq == FrequencyType.Monthly)
 				{
 					recPat.Type = IntervallType.NMonths;
@@ -1133,7 +1138,7 @@ namespace EvbeBex.ModelClasses
 
 		/// <summary>
 		/// Appointments come first in order of start; all-day events are compared by date only.
-		/// Equal starts never return 0, so the order between equal items is left to the sort.
+		/// Equal starts return 0.
 		/// </summary>
 		public int CompareTo(object obj)
 		{
@@ -1142,9 +1147,11 @@ namespace EvbeBex.ModelClasses
 			if (this.IsAllDayEvent && compAppo.IsAllDayEvent)
 			{
 				DateTime compStart = compAppo.Start;
-				// Two all-day events on the same date both report -1 against each other.
+				// Two all-day events on the same date compare as equal.
 				if (compStart.Date < this.Start.Date)
 					return 1;
+				else if (compStart.Date == this.Start.Date)
+					return 0;
 				else
 					return -1;
 			}
@@ -1152,6 +1159,8 @@ namespace EvbeBex.ModelClasses
 			{
 				if (compAppo.Start < this.Start.Date)
 					return 1;
+				else if (compAppo.Start == this.Start.Date)
+					return 0;
 				else
 					return -1;
 			}
@@ -1159,6 +1168,8 @@ namespace EvbeBex.ModelClasses
 			{
 				if (compAppo.Start.Date < this.Start)
 					return 1;
+				else if (compAppo.Start.Date == this.Start)
+					return 0;
 				else
 					return -1;
 			}
@@ -1166,6 +1177,8 @@ namespace EvbeBex.ModelClasses
 			{
 				if (compAppo.Start < this.Start)
 					return 1;
+				else if (compAppo.Start == this.Start)
+					return 0;
 				else
 					return -1;
 			}
@@ -1177,10 +1190,12 @@ namespace EvbeBex.ModelClasses
 		{
 			try
 			{
-				// This is a shallow copy, so the contact id array, the recurrence pattern and the
-				// content hash object are all shared with the source.
+				// This is a shallow copy, so the contact id array and the recurrence pattern are
+				// shared with the source; the content hash gets its own object.
 				Appointment result = (Appointment)this.MemberwiseClone();
 				result.itemId = newId;
+				result.contentHash = new HashObject();
+				result.contentHash.array = this.contentHash.array;
 				return result;
 			}
 			catch (Exception ex)
