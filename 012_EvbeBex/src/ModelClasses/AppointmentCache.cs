@@ -32,9 +32,10 @@ namespace EvbeBex.ModelClasses
 		{
 			try
 			{
-				// Every build starts from an empty table, so dates outside the new range are
-				// dropped even when only expanding.
-				userCache = new Hashtable();
+				// A full rebuild starts from an empty table; expanding keeps the dates
+				// already cached.
+				if (rebuildKnownCache)
+					userCache = new Hashtable();
 				foreach (Appointment templateAppo in user.recurringAppointments.Values)
 				{
 					try
