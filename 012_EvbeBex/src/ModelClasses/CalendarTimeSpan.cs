@@ -80,6 +80,11 @@ namespace EvbeBex.ModelClasses
                     return true;
                 }
 
+                if (otherSpan.from.TimeOfDay <= this.from.TimeOfDay && otherSpan.until.TimeOfDay >= this.until.TimeOfDay)
+                {
+                    return true;
+                }
+
                 return false;
             }
             catch (Exception e)
