@@ -160,7 +160,7 @@ namespace EvbeBex.ModelClasses
 			}
 
 			// This also refreshes timestamp on every call, whether or not the content changed.
-			contentHash.array = Utilities.MD5Hasher.ComputeHash(Encoding.ASCII.GetBytes(fieldContentForHash.ToString()));
+			contentHash.array = Utilities.MD5Hasher.ComputeHash(Encoding.UTF8.GetBytes(fieldContentForHash.ToString()));
 			this.timestamp = DateTime.Now;
 
 			// With a null user the last modifier stays as it was.
@@ -1102,6 +1102,8 @@ namespace EvbeBex.ModelClasses
 					return this.LastName.CompareTo(timeRecord.LastName);
 				else if (this.LastName != null && timeRecord.LastName == null)
 					return 1;
+				else if (this.LastName == null && timeRecord.LastName == null)
+					return 0;
 				return -1;
 			}
 			catch (Exception ex)
