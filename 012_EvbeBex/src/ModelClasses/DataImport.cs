@@ -441,9 +441,13 @@ namespace EvbeBex.ModelClasses
                 Debug.WriteLogLine(ex, false);
                 return null;
             }
-            // At end of stream the list may hold fewer than fieldsToRead fields, and a final field
-            // with no trailing separator or newline is dropped. Callers treat a short array as the
-            // end of the data. An empty file gives an empty array rather than null.
+            // At end of stream a final field with no trailing separator or newline is still added,
+            // and the list may hold fewer than fieldsToRead fields. Callers treat a short array as
+            // the end of the data. When no field is read at all, null is returned.
+            if (returnList.Count < fieldsToRead && (sb.Length > 0 || returnList.Count > 0))
+                returnList.Add(sb.ToString().Trim());
+            if (returnList.Count == 0)
+                return null;
             return returnList.ToArray();
         }
 
@@ -1077,8 +1081,8 @@ namespace EvbeBex.ModelClasses
                 Debug.WriteLogLine("  Contacts imported: " + contactcount);
 
                 // Logoff and releasing the reference followed by a collection let Outlook's COM
-                // objects be freed before the method returns. The error path repeats this but
-                // reports no Error state to the caller.
+                // objects be freed before the method returns. The error path repeats this and
+                // reports Error to the caller.
                 ns.Logoff();
                 appo = null;
                 GC.Collect();
@@ -1091,6 +1095,8 @@ namespace EvbeBex.ModelClasses
             catch (Exception ex)
             {
                 Debug.WriteLogLine(ex);
+                if (statusUpdateDelegate != null)
+                    statusUpdateDelegate(ImportStates.Error, 0);
 
                 if (ns != null)
                     ns.Logoff();
@@ -1136,12 +1142,10 @@ namespace EvbeBex.ModelClasses
                 OlRecurrenceType outlookRType = outlookRecurrence.RecurrenceType;
                 switch (outlookRType)
                 {
-                    // Daily and plain monthly patterns are forced to an interval of 1, so the
-                    // Outlook interval is ignored for them. A weekly pattern's interval is also
-                    // dropped.
+                    // Daily, monthly and weekly patterns take the Outlook interval.
                     case OlRecurrenceType.olRecursDaily:
                         intervallType = IntervallType.NDays;
-                        intervall = 1;
+                        intervall = outlookRecurrence.Interval;
                         break;
                     case OlRecurrenceType.olRecursMonthNth:
                         intervallType = IntervallType.NMonths;
@@ -1149,11 +1153,11 @@ namespace EvbeBex.ModelClasses
                         break;
                     case OlRecurrenceType.olRecursMonthly:
                         intervallType = IntervallType.NMonths;
-                        intervall = 1;
+                        intervall = outlookRecurrence.Interval;
                         break;
                     case OlRecurrenceType.olRecursWeekly:
                         intervallType = IntervallType.SomeWeekdays;
-                        intervall = 1;
+                        intervall = outlookRecurrence.Interval;
 
                         OlDaysOfWeek outWeekDays = outlookRecurrence.DayOfWeekMask;
                         List<DayOfWeek> daysOfWeekList = new List<DayOfWeek>();
