@@ -1131,7 +1131,7 @@ namespace EvbeBex.ModelClasses
 					
 					user.DeleteTodo( todo.ItemId, ActingUser );
 
-					user.BuildAppointmentsContentHash( false, ActingUser );
+					user.BuildTodosContentHash( false, ActingUser );
 					user.BuildContentHash( false, ActingUser );
 				}
 
