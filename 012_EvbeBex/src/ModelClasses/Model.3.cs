@@ -33,7 +33,7 @@ namespace EvbeBex.ModelClasses
 						{
 							((Todo)infoItem).Done = true;
 							infoItem.BuildContentHash(false, this.ActingUser);
-							modelChangedEventArgs.AddTodo(userForId, todo, this.ActingUser);
+							modelChangedEventArgs.AddTodo(userForId, (Todo)infoItem, this.ActingUser);
 						}
 						// The user's hashes are rebuilt even when this user has no copy, so every
 						// listed user gets a fresh aggregate.
@@ -1192,6 +1192,7 @@ namespace EvbeBex.ModelClasses
 				todo1.Archived = remoteTodo.Archived;
 				todo1.Deadline = remoteTodo.Deadline;
 				todo1.Done = remoteTodo.Done;
+				todo1.Priority = remoteTodo.Priority;
 				todo1.CreatedByUserId = remoteTodo.CreatedByUserId;
 				todo1.BuildContentHash(false, this.ActingUser);
 				// TimeStamp and LastModifiedByUserId are assigned after BuildContentHash. This way
