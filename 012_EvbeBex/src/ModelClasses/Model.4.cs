@@ -210,7 +210,7 @@ namespace EvbeBex.ModelClasses
 				if (daysOfWeek <= 7)
 					mainViewEnd = mainViewStart.AddDays(6);
 				else
-					mainViewEnd = mainViewStart.AddDays(daysOfWeek);
+					mainViewEnd = mainViewStart.AddDays(daysOfWeek - 1);
 
 				if ((invokeModelChanged) && (modelChangedDelegate != null))
 				{
