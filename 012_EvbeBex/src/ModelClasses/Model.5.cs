@@ -115,10 +115,13 @@ namespace EvbeBex.ModelClasses
         {
             try
             {
-                if (!newsPots.Contains(ip))
+                lock (this)
                 {
-                    NewsPot newNewsPot = new NewsPot(ip, this);
-                    newsPots.Add(ip, newNewsPot);
+                    if (!newsPots.Contains(ip))
+                    {
+                        NewsPot newNewsPot = new NewsPot(ip, this);
+                        newsPots.Add(ip, newNewsPot);
+                    }
                 }
             }
             catch (Exception exc)
@@ -515,8 +518,8 @@ namespace EvbeBex.ModelClasses
         {
             try
             {
-                ModelContent.ReadFromFile(archivePath, oldPassword);
-                Utilities.SaveDataToDisk(archivePath, archive, newPassword);
+                ModelContent archiveContent = ModelContent.ReadFromFile(archivePath, oldPassword);
+                Utilities.SaveDataToDisk(archivePath, archiveContent, newPassword);
             }
             catch (Exception exc)
             {
