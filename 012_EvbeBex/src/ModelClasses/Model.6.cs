@@ -286,11 +286,15 @@ namespace EvbeBex.ModelClasses
 
         /// <summary>
         /// Returns the first text node inside the current element. An empty element yields null
-        /// because its end tag comes first. For a self-closing element, the following end tag is
-        /// that of the enclosing element, so the caller's loop may see one end tag fewer.
+        /// because its end tag comes first. A self-closing element also yields null, and the
+        /// reader is left on it.
         /// </summary>
         private string ReadElementContent(XmlTextReader tr)
         {
+            if (tr.IsEmptyElement)
+            {
+                return null;
+            }
             while (tr.Read())
             {
                 switch (tr.NodeType)
