@@ -157,7 +157,7 @@ namespace EvbeBex.ModelClasses
             // Matching ignores case by lowering both phrase and text. A null phrase throws, and
             // the method then returns null.
             string s = phrase.ToLower();
-            foreach (User user in userList)
+            foreach (User user in (ICollection)userList ?? this.users.Values)
             {
                content.AddUser(user, this.ActingUser);
 
