@@ -176,6 +176,7 @@ namespace EvbeBex.ModelClasses
 			catch (Exception ex)
 			{
 				Debug.WriteLogLine(ex);
+				throw;
 			}
 		}
 
