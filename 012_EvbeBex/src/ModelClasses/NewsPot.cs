@@ -68,9 +68,10 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				// ReleaseWriterLock runs even when AcquireWriterLock timed out, in which case it
-				// throws from finally and the exception leaves the method.
-				potLock.ReleaseWriterLock();
+				// ReleaseWriterLock runs only when the lock was actually obtained, so a timed-out
+				// AcquireWriterLock leaves the method quietly.
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -93,7 +94,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -116,7 +118,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -139,7 +142,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -178,7 +182,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -213,7 +218,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -248,7 +254,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -344,7 +351,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -369,7 +377,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -410,7 +419,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 
@@ -481,7 +491,8 @@ namespace EvbeBex.ModelClasses
 			}
 			finally
 			{
-				potLock.ReleaseWriterLock();
+				if (potLock.IsWriterLockHeld)
+					potLock.ReleaseWriterLock();
 			}
 		}
 	}
