@@ -94,18 +94,18 @@ namespace EvbeBex.ModelClasses {
                                 ret = ret.AddDays(intervall);
                             }
                             return ret;
-                        // Same day-based stepping as NDays, with intervall taken as days.
+                        // Each occurrence advances by intervall months.
                         case IntervallType.NMonths:
                             ret = start;
                             for (int i = 0; i < occurrences; i++) {
-                                ret = ret.AddDays(intervall);
+                                ret = ret.AddMonths(intervall);
                             }
                             return ret;
-                        // Same day-based stepping as NDays, with intervall taken as days.
+                        // Each occurrence advances by intervall years.
                         case IntervallType.NYears:
                             ret = start;
                             for (int i = 0; i < occurrences; i++) {
-                                ret = ret.AddDays(intervall);
+                                ret = ret.AddYears(intervall);
                             }
                             return ret;
                         case IntervallType.SomeWeekdays:
@@ -266,9 +266,8 @@ namespace EvbeBex.ModelClasses {
                     } else if (rpd.Type == typeof(string)) {
                         parsedValue = vals[i];
                     } else if (rpd.Type == typeof(DayOfWeek[])) {
-                        // An empty slot splits into one empty part, which parses to a single
-                        // Sunday (0) rather than an empty array.
-                        string[] parts = vals[i].Split('-');
+                        // An empty slot splits into no parts, which gives an empty array.
+                        string[] parts = vals[i].Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
                         parsedValue = new DayOfWeek[parts.Length];
                         int j = 0;
                         foreach (string s in parts) {
