@@ -81,10 +81,8 @@ namespace EvbeBex.ModelClasses
       {
         if (this.isPrivate)
         {
-          string userIds = model.GetUserIdsCsvForTodo(this, false);
-          // Contains is a substring test on the CSV, so an id that is part of a longer listed id
-          // also matches.
-          if (actingUser != null  &&  userIds.Contains(actingUser.ItemId))
+          // The acting user's id is compared in full with the ids of the users holding this todo.
+          if (actingUser != null  &&  Array.IndexOf(model.GetUsersForItemId(this.ItemId, false, true, false), actingUser.ItemId) >= 0)
           {
             return false;
           }
@@ -336,7 +334,7 @@ namespace EvbeBex.ModelClasses
     }
 
     /// <summary>
-    /// Values are quoted but embedded quotes are not doubled; dates and booleans use the current
+    /// Values are quoted and embedded quotes in text fields are doubled; dates and booleans use the current
     /// culture format.
     /// </summary>
     public string MemberValuesCSV
@@ -348,11 +346,11 @@ namespace EvbeBex.ModelClasses
         sb.Append("\"").Append(deleted).Append("\",");
         sb.Append("\"").Append(timestamp).Append("\",");
         sb.Append("\"").Append(done).Append("\",");
-        sb.Append("\"").Append(body).Append("\",");
+        sb.Append("\"").Append(body.Replace("\"", "\"\"")).Append("\",");
         sb.Append("\"").Append(priority).Append("\",");
         sb.Append("\"").Append(deadline).Append("\",");
-        sb.Append("\"").Append(subject).Append("\",");
-        sb.Append("\"").Append(location).Append("\",");
+        sb.Append("\"").Append(subject.Replace("\"", "\"\"")).Append("\",");
+        sb.Append("\"").Append(location.Replace("\"", "\"\"")).Append("\",");
         sb.Append("\"").Append(doRemind).Append("\",");
         sb.Append("\"").Append(remindTime).Append("\",");
         sb.Append("\"").Append(isPrivate).Append("\",");
@@ -385,9 +383,13 @@ namespace EvbeBex.ModelClasses
         {
           return 1;
         }
-        else
+        else if (otherTodo.Deadline > this.Deadline)
         {
           return -1;
+        }
+        else
+        {
+          return 0;
         }
       }
     }
