@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Runtime.Serialization;
@@ -71,9 +72,13 @@ namespace EvbeBex.ModelClasses {
 				((InfoItem)this[infoItem.ItemId]).Deleted = false;
 				return;
 			}
-			// The item is appended at the end, not inserted in sorted position, so the content
-			// hash depends on insertion order.
-			Add(infoItem.ItemId, infoItem);
+			// The item is inserted in sorted position, so the content hash does not depend on
+			// insertion order.
+			if (Count == 0) {
+				Add(infoItem.ItemId, infoItem);
+			} else {
+				AddInfoItemBetweenIndices(0, Count - 1, infoItem);
+			}
 			if (rebuildContentHash) {
 				BuildContentHash(false, actingUser);
 			}
@@ -125,9 +130,9 @@ namespace EvbeBex.ModelClasses {
 					sb.Append(Encoding.ASCII.GetString(infoItem.ContentHash.array));
 				}
 			}
-			// prevContentHash and contentHash then refer to the same HashObject, so overwriting
-			// its array also changes what PrevContentHash returns.
+			// prevContentHash keeps the previous HashObject and contentHash gets a new one.
 			this.prevContentHash = this.contentHash;
+			this.contentHash = new HashObject();
 			this.contentHash.array = Utilities.MD5Hasher.ComputeHash(Encoding.ASCII.GetBytes(sb.ToString()));
 		}
 
@@ -209,9 +214,16 @@ namespace EvbeBex.ModelClasses {
 		/// <returns>cloned object</returns>
 		public object Clone() {
 			try {
-				// The copy shares contentHash, prevContentHash, the delegate and the internal
-				// entry storage with the original.
-				object returnValue = this.MemberwiseClone();
+				// The copy shares contentHash, prevContentHash and the delegate with the original;
+				// the entries are copied into new storage.
+				InfoItemCollection returnValue = new InfoItemCollection(this.name);
+				foreach (DictionaryEntry entry in this) {
+					returnValue.Add(entry.Key, entry.Value);
+				}
+				returnValue.contentHash = this.contentHash;
+				returnValue.prevContentHash = this.prevContentHash;
+				returnValue.contentChangedDelegate = this.contentChangedDelegate;
+				returnValue.baseTime = this.baseTime;
 				return returnValue;
 			} catch (Exception ex) {
 				Debug.WriteLogLine(ex);
