@@ -32,11 +32,11 @@ namespace AlvaNix.IPC
             connected = false;
             try
             {
-                // Create an IPC server channel that the Everyone group is authorized to connect to
+                // Create an IPC server channel that the local Administrators group is authorized to connect to
                 IDictionary props = new Hashtable();
                 props.Add("impersonationLevel", "None");
-                SecurityIdentifier everyoneSID = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-                NTAccount account = (NTAccount)everyoneSID.Translate(typeof(NTAccount));
+                SecurityIdentifier adminSID = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
+                NTAccount account = (NTAccount)adminSID.Translate(typeof(NTAccount));
                 props.Add("authorizedGroup", account.Value);
                 props["portName"] = "MessageServer";
                 BinaryServerFormatterSinkProvider fp = new BinaryServerFormatterSinkProvider();
