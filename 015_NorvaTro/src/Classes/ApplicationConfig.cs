@@ -59,7 +59,7 @@ namespace NorvaTro.Classes
                 {
                     try
                     {
-                        decimal dbVersion = Convert.ToDecimal(ApplicationConfig.GartarelVersion, CultureInfo.InvariantCulture);
+                        decimal dbVersion = Convert.ToDecimal(string.Join(".", ApplicationConfig.GartarelVersion.Split('.').Take(2).ToArray()), CultureInfo.InvariantCulture);
 
                         if (dbVersion < 9.2m)
                         {
