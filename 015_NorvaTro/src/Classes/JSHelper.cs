@@ -18,7 +18,7 @@ namespace NorvaTro.Classes
         public static long Timestamp(DateTime t)
         {
             // Global javascript time origin
-            DateTime dtJava = new DateTime(1970, 1, 1);
+            DateTime dtJava = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
             // Source timzone
             DateTime src = t;
@@ -42,7 +42,7 @@ namespace NorvaTro.Classes
         public static long TimestampRecurrence(DateTime t)
         {
             // Global javascript time origin
-            DateTime dtJava = new DateTime(1970, 1, 1);
+            DateTime dtJava = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
             // Source timzone
             DateTime src = t;
