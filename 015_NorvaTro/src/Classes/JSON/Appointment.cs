@@ -37,9 +37,8 @@ namespace NorvaTro.Classes.JSON
         {
             try
             {
-                // A null folder array throws here and the whole fingerprint becomes empty, so all
-                // such appointments hash alike.
-                String xs = id + subject + description + location + start + end + allday + ((recurrencePattern == null) ? "--0--" : recurrencePattern.ToString()) + String.Join("-f-", folder) + folder.Length + isPrivate + deleted;
+                // A null folder array gets a placeholder so the rest of the fingerprint still counts.
+                String xs = id + subject + description + location + start + end + allday + ((recurrencePattern == null) ? "--0--" : recurrencePattern.ToString()) + ((folder == null) ? "--0--" : String.Join("-f-", folder) + folder.Length) + isPrivate + deleted;
                 return xs;
             }
             catch (Exception)
