@@ -231,7 +231,7 @@ namespace NorvaTro.Classes
                     days = days.Substring(0, days.Length - 1);
                 }
 
-                icalRule = string.Format("FREQ=DAILY;BYDAY={0};", days);
+                icalRule = string.Format("FREQ=DAILY;BYDAY={0};INTERVAL={1};", days, FindValueInt("Periodicity", 1, devRule));
             }
             else
             {
@@ -476,6 +476,10 @@ namespace NorvaTro.Classes
                 icalRule += string.Format("BYMONTH={0};BYDAY={1};BYSETPOS={2};", month, byDay, weekdayOfMonth);
             }
 
+            //periodicity
+            int periodicity = FindValueInt("Periodicity", 1, devRule);
+            icalRule += "INTERVAL=" + periodicity + ";";
+
             //end condition
             int range = FindValueInt("Range", 0, devRule);
             if (range == 1)
@@ -594,6 +598,7 @@ namespace NorvaTro.Classes
                         foreach (int dayOfMonth in r.ByMonthDay)
                         {
                             pat += dayOfMonth + ",";
+                            break;
                         }
                         // Drops the trailing comma after the last day number.
                         pat = pat.Substring(0, pat.Length - 1);
@@ -621,7 +626,7 @@ namespace NorvaTro.Classes
                 case RecurFrequency.Yearly:
                     if (r.ByMonthDay.Any() == true)
                     {
-                        pat += "DayNumber=\"" + r.ByMonthDay.First() + "\" WeekOfMonth=\"0\" Month=\"" + r.ByMonth.First() + "\" ";
+                        pat += "DayNumber=\"" + r.ByMonthDay.First() + "\" WeekOfMonth=\"0\" Month=\"" + (r.ByMonth.Count > 0 ? r.ByMonth.First() : r.StartDateTime.Month) + "\" ";
                     }
                     else if (r.ByMonth.Count > 0 && r.BySetPos.Count > 0)
                     {
