@@ -220,7 +220,7 @@ namespace NorvaTro.Classes
                         }
                         else
                         {
-                            drFolderRecurItem["RecurPattern"] = null;
+                            drFolderRecurItem["RecurPattern"] = DBNull.Value;
                             drFolderRecurItem["IsRecurrening"] = 0;
                             drFolderRecurItem["AppointmentType"] = 0;
                         }
