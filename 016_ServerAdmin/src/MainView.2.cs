@@ -523,7 +523,7 @@ namespace ServerAdmin
                     textEditBackupFolder.Text = folderBrowserDialogBackup.SelectedPath;
                     saveFileDialogDestinationBackup.InitialDirectory = textEditBackupFolder.Text;
                     saveFileDialogDestinationBackup.FileName = textEditDestinationDatabase.Text;
-                    newDirectory = textEditBackupFolder.Text;
+                    newDirectory = System.IO.Path.GetDirectoryName(textEditDestinationDatabase.Text);
                 }
                 catch (Exception ex)
                 {
@@ -674,6 +674,10 @@ namespace ServerAdmin
 
                         DevExpress.XtraEditors.XtraMessageBox.Show(Strings.RESTORE_SUCC);
                     }
+                    else
+                    {
+                        BLL.Utilities.Install.RestartAlvaNix();
+                    }
                 }
 
                 //fdb restore
@@ -769,6 +773,9 @@ namespace ServerAdmin
 
                         DevExpress.XtraEditors.XtraMessageBox.Show(Strings.RESTORE_SUCC);
                     }
+
+                    //service starten
+                    BLL.Utilities.Install.RestartAlvaNix();
                 }
             }
             catch (Exception exception)
