@@ -747,7 +747,7 @@ namespace ServerAdmin
         {
 
             string IpAddress = "localhost";
-            IPHostEntry HostEntry = Dns.GetHostEntry("localhost");
+            IPHostEntry HostEntry = Dns.GetHostEntry(Dns.GetHostName());
 
             foreach (IPAddress ip in HostEntry.AddressList)
             {
