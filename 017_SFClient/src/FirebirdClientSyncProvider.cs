@@ -100,8 +100,7 @@ namespace SFClient
         #region Public functions
         /// <summary>
         /// Any failure during construction is logged together with the connection string and then
-        /// swallowed. The provider may then be left with no connection or only some of its
-        /// adapters.
+        /// rethrown.
         /// </summary>
         public FirebirdClientSyncProvider(string connStr)
         {
@@ -201,9 +200,9 @@ namespace SFClient
             }
             catch (Exception ex)
             {
-                // The constructor does not rethrow, so callers cannot tell from it whether
-                // construction succeeded.
+                // The error is logged and then rethrown to the caller.
                 Tracer.Instance.WriteLine("FirebirdClientSyncProvider()/OpenConnection: " + ex.ToString() + "\r\nConnectionString: " + connStr, Tracer.MessageTypes.Error);
+                throw;
             }
         }
         #endregion  
@@ -371,8 +370,8 @@ namespace SFClient
                 finally
                 {
                     if ((reader != null) && !reader.IsClosed) { reader.Close(); }
-                    reader.Dispose();
-                    selectCommand.Dispose();
+                    if (reader != null) { reader.Dispose(); }
+                    if (selectCommand != null) { selectCommand.Dispose(); }
                     EndTransaction(true, null);
                 }
             }
@@ -401,6 +400,7 @@ namespace SFClient
             try
             {
                 BeginTransaction(null);
+                selectCommand.Transaction = _transaction;
                 anchor = selectCommand.ExecuteScalar();
                 commit = true;
             }
@@ -437,6 +437,7 @@ namespace SFClient
             try
             {
                 BeginTransaction(null);
+                selectCommand.Transaction = _transaction;
                 anchor = selectCommand.ExecuteScalar();
                 commit = true;
             }
@@ -473,6 +474,7 @@ namespace SFClient
             {
                 BeginTransaction(null);
 
+                updateCommand.Transaction = (FbTransaction)_transaction;
                 int rowCount = updateCommand.ExecuteNonQuery();
                 // This method never inserts. Every synced table must already have a row in Anchor,
                 // or the update throws.
@@ -508,6 +510,7 @@ namespace SFClient
             try
             {
                 BeginTransaction(null);
+                updateCommand.Transaction = (FbTransaction)_transaction;
                 int rowCount = updateCommand.ExecuteNonQuery();
                 // Like SetTableReceivedAnchor, this requires that the table's Anchor row already
                 // exists.
