@@ -273,7 +273,9 @@ namespace SFService {
             if (e.Conflict.ConflictType != ConflictType.ErrorsOccurred) {
                 // If the client update is newer than the server update,
                 //   set the Action property value to RetryWithForceWrite.
-                if (e.Conflict.ClientChange != null && e.Conflict.ServerChange != null && (((DateTime)e.Conflict.ClientChange.Rows[0]["OSFLASTMODIFIED"]) > ((DateTime)e.Conflict.ServerChange.Rows[0]["OSFLASTMODIFIED"]))) {
+                object clientModified = LastModified(e.Conflict.ClientChange);
+                object serverModified = LastModified(e.Conflict.ServerChange);
+                if (clientModified is DateTime && serverModified is DateTime && ((DateTime)clientModified > (DateTime)serverModified)) {
                     e.Action = ApplyAction.RetryWithForceWrite;
                 } else {
                     // Otherwise, the server update wins. Set the Action
@@ -292,6 +294,14 @@ namespace SFService {
             if (e.Connection.State == ConnectionState.Broken || e.Connection.State == ConnectionState.Closed) {
                 e.Transaction.Rollback();
             }
+        }
+
+        /// <summary>
+        /// Returns the last-modified value of the first row, or DBNull when there is no readable row.
+        /// </summary>
+        private static object LastModified(DataTable table) {
+            if (table == null || table.Rows.Count == 0 || table.Rows[0].RowState == DataRowState.Deleted) return DBNull.Value;
+            return table.Rows[0]["OSFLASTMODIFIED"];
         }
     }
 }
