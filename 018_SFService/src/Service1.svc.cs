@@ -38,7 +38,7 @@ namespace SFService {
             }
             catch (Exception e) {
                 Tracer.Instance.WriteLine("SyncContext ApplyChanges: \r\n" + e);
-                return result;
+                throw;
             }            
         }
 
