@@ -50,9 +50,9 @@ namespace SyncService.Classes
                             string[] lines = configContent.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                             foreach (string line in lines)
                             {
-                                // Every matching line is parsed and the last one wins, including a
-                                // line that is commented out in the file.
-                                if (line.Contains("RemoteServicePort"))
+                                // Every matching line is parsed and the last one wins; lines that
+                                // are commented out in the file are skipped.
+                                if (!line.TrimStart().StartsWith("#") && line.Contains("RemoteServicePort"))
                                 {
                                     string[] parts = line.Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
                                     // A missing value or non-numeric text throws here, and the
