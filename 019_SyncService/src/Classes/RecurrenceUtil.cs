@@ -241,9 +241,9 @@ namespace SyncService.Classes
             {
                 DateTime end = RecurrenceUtil.FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dtUntil = end.Date;
-                // The date-only End makes the hour always "00", e.g. 03/15/2012 gives
-                // UNTIL=20120315T000000Z.
-                ical_rec += "UNTIL=" + dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T" + dtUntil.Hour.ToString("d2")+ "0000Z;";
+                // UNTIL is the last second of the End day, e.g. 03/15/2012 gives
+                // UNTIL=20120315T235959Z.
+                ical_rec += "UNTIL=" + dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T235959Z;";
             }
             return ical_rec;
         }
@@ -354,7 +354,7 @@ namespace SyncService.Classes
             {
                 DateTime end = RecurrenceUtil.FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dtUntil = end.Date;
-                ical_rec += "UNTIL="+dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T"+ dtUntil.Hour.ToString("d2") + "0000Z;";
+                ical_rec += "UNTIL="+dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T235959Z;";
             }
             return ical_rec;
         }
@@ -367,12 +367,12 @@ namespace SyncService.Classes
             int weekofmonth = RecurrenceUtil.FindValueInt("WeekOfMonth", 1, devRule);
             if (weekofmonth == 0)
             {
-                int dayNumber = RecurrenceUtil.FindValueInt("DayNumber", 1, devRule);
+                string dayNumber = RecurrenceUtil.FindValueString("DayNumber", "1", devRule);
                 DateTime d = RecurrenceUtil.FindValueDateTimeTTMMYYYY("Start", DateTime.MinValue, devRule);
                 DateTime D = d.Date;
                 // BYMONTHDAY is emitted only when it differs from the start day; otherwise the
                 // start date implies it.
-                if (D.Day != dayNumber)
+                if (D.Day.ToString() != dayNumber)
                 {
                     ical_rec += "BYMONTHDAY=" + dayNumber + ";";
                 }
@@ -437,7 +437,7 @@ namespace SyncService.Classes
             {
                 DateTime end = RecurrenceUtil.FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dtUntil = end.Date;
-                ical_rec += "UNTIL="+dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T"+ dtUntil.Hour.ToString("d2") + "0000Z;";
+                ical_rec += "UNTIL="+dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T235959Z;";
             }
             return ical_rec;
         }
@@ -505,6 +505,8 @@ namespace SyncService.Classes
                 // the start.
                 ical_rec += String.Format("BYMONTH={0};BYDAY={1};BYSETPOS={2};", month,byDay,weekofmonth);
             }
+            int periodicity = RecurrenceUtil.FindValueInt("Periodicity", 1, devRule);
+            ical_rec += "INTERVAL=" + periodicity + ";";
 
             int range = RecurrenceUtil.FindValueInt("Range", 0, devRule);
             if (range == 1) //occurance
@@ -516,7 +518,7 @@ namespace SyncService.Classes
             {
                 DateTime end = RecurrenceUtil.FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dtUntil = end.Date;
-                ical_rec += "UNTIL="+dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T" + dtUntil.Hour.ToString("d2") + "0000Z;";
+                ical_rec += "UNTIL="+dtUntil.Year + dtUntil.Month.ToString("d2") + dtUntil.Day.ToString("d2") + "T235959Z;";
             }
             return ical_rec;
         }
@@ -623,8 +625,9 @@ namespace SyncService.Classes
                         foreach (int d in r.ByMonthDay)
                         {
                             l_strRule += d + ",";
+                            break;
                         }
-                        // Removes the trailing comma, so BYMONTHDAY=1,15 gives DayNumber="1,15".
+                        // Only the first day is kept, so BYMONTHDAY=1,15 gives DayNumber="1".
                         l_strRule = l_strRule.Substring(0, l_strRule.Length - 1);
                         l_strRule += "\" WeekOfMonth=\"0\" ";
                     }
@@ -661,6 +664,10 @@ namespace SyncService.Classes
                     else if (r.ByMonth.Count > 0 && r.BySetPos.Count > 0)
                     {
                         l_strRule += "WeekOfMonth=\"" + r.BySetPos.First() + "\" " + getWeekDays(r) + " Month=\"" + r.ByMonth.First() + "\" ";
+                    }
+                    else if (r.ByMonth.Count > 0 && r.ByDay.Count > 0 && r.ByDay.First().Instance > 0)
+                    {
+                        l_strRule += "WeekOfMonth=\"" + r.ByDay.First().Instance + "\" " + getWeekDays(r) + " Month=\"" + r.ByMonth.First() + "\" ";
                     }
                     else
                     {
@@ -715,25 +722,25 @@ namespace SyncService.Classes
                 switch (d.DayOfWeek)
                 {
                     case System.DayOfWeek.Sunday:
-                        weekDays += 1;
+                        weekDays |= 1;
                         break;
                     case System.DayOfWeek.Monday:
-                        weekDays += 2;
+                        weekDays |= 2;
                         break;
                     case System.DayOfWeek.Tuesday:
-                        weekDays += 4;
+                        weekDays |= 4;
                         break;
                     case System.DayOfWeek.Wednesday:
-                        weekDays += 8;
+                        weekDays |= 8;
                         break;
                     case System.DayOfWeek.Thursday:
-                        weekDays += 16;
+                        weekDays |= 16;
                         break;
                     case System.DayOfWeek.Friday:
-                        weekDays += 32;
+                        weekDays |= 32;
                         break;
                     case System.DayOfWeek.Saturday:
-                        weekDays += 64;
+                        weekDays |= 64;
                         break;
                 }
             }
