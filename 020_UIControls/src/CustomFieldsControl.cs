@@ -56,7 +56,13 @@ namespace UIControls
         /// </summary>
         public void UpdateFields(IEnumerable<CustomValue> customVals)
 		{
+			Control[] oldControls = new Control[this.Controls.Count];
+			this.Controls.CopyTo(oldControls, 0);
 			this.Controls.Clear();
+			foreach (Control oldControl in oldControls)
+			{
+				oldControl.Dispose();
+			}
 			IEnumerable<CustomField> customFields = App.Instance.GetCustomFields(folderType);
 			int row = 0;
 			// Row unit for multi-line text. With a 13 px font it is 23 px, so a 3-row memo is 69
