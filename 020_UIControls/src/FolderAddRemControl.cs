@@ -94,6 +94,7 @@ namespace UIControls
 		private void HandleNewClick()
 		{
 			this.comboBoxEdit1.Properties.Items.Clear();
+			this.comboBoxEdit1.EditValue = null;
             foreach (Folder f in App.Instance.GetContactFoldersWithCreateAndWriteRight())
 			{
 				bool flag = true;
