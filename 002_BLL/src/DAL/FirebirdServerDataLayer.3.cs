@@ -85,7 +85,7 @@ namespace DAL
 
                 FbCommand comm = new FbCommand(com, conn);
                 comm.Parameters.AddWithValue("@owner", BLL.App.Instance.GetActingUser().OidString);
-                int result = (int)comm.ExecuteScalar();
+                int result = Convert.ToInt32(comm.ExecuteScalar());
 
                 return result;
             }
