@@ -162,5 +162,12 @@ namespace BLL.Tests
                 Assert.Equal("22222222-2222-2222-2222-222222222222", deletes.ExecuteScalar());
             }
         }
+
+        [Fact]
+        public void A_CSV_line_ending_in_the_delimiter_keeps_its_empty_last_field()
+        {
+            Assert.Equal(new[] { "Name", "\"Phone;Fax\"", "" }, new DataImport().SplitWithQualifier("Name;\"Phone;Fax\";", ";", "\"", true));
+        }
+
     }
 }
