@@ -169,5 +169,25 @@ namespace BLL.Tests
             Assert.Equal(new[] { "Name", "\"Phone;Fax\"", "" }, new DataImport().SplitWithQualifier("Name;\"Phone;Fax\";", ";", "\"", true));
         }
 
+        [Fact]
+        public void A_decimal_custom_value_written_with_a_decimal_comma_is_not_read_as_thousands()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                CustomField field = ObjectFactory.CreateCustomField();
+                field.FieldType = typeof(decimal);
+                CustomValue value = ObjectFactory.CreateCustomValue(field);
+                value.Value = 2.5m;
+                Assert.Equal(2.5m, value.Value);
+                value.InternalValue = "1,5";
+                Assert.Equal("1,5", value.Value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
