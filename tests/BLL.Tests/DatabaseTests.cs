@@ -155,6 +155,26 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public async Task WideningTheRangeOfAnOpenCalendarLoadsTheAppointmentsOnBothSides()
+        {
+            ApptFolder folder = db.NewFolder<ApptFolder>(FolderTypes.AppointmentFolder, "Range calendar");
+            foreach (int day in new[] { -5, 0, 5 })
+            {
+                FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
+                appt.Subject = "Day " + day;
+                appt.Start = DateTime.Today.AddDays(day).AddHours(9);
+                appt.End = DateTime.Today.AddDays(day).AddHours(10);
+                appt.DesiredFolderIds = folder.OidString;
+                await App.Instance.AddAppointment(appt);
+            }
+
+            db.Reopen("alice", "secret");
+            Assert.Equal("Day 0", App.Instance.GetAppointments(DateTime.Today, DateTime.Today.AddDays(1), new[] { folder.OidString }).Single().Subject);
+            Assert.Equal(new[] { "Day -5", "Day 0", "Day 5" }.OrderBy(s => s),
+                App.Instance.GetAppointments(DateTime.Today.AddDays(-10), DateTime.Today.AddDays(10), new[] { folder.OidString }).Select(a => a.Subject).OrderBy(s => s));
+        }
+
+        [Fact]
         public async Task ContactInFolder()
         {
             ContactFolder folder = db.NewFolder<ContactFolder>(FolderTypes.ContactFolder, "Contacts");
