@@ -145,10 +145,7 @@ namespace EvbeBex.ModelClasses
 				if (this.isPrivate)
 				{
 					/// check if acting user is part of the owner ids
-					string userIdsCsv = model.GetUserIdsCsvForAppo(this, false);
-					// This is a substring test on the CSV of owner ids, so an id contained inside
-					// a longer id also counts as a match.
-					if (actingUser != null && userIdsCsv.Contains(actingUser.ItemId))
+					if (actingUser != null && Array.IndexOf(model.GetUsersForItemId(this.OriginalOccurrenceId, true, false, false), actingUser.ItemId) >= 0)
 						return false;
 					else
 						return true;
