@@ -65,9 +65,7 @@ namespace EvbeBex.ModelClasses
       sb.Append (location);
       sb.Append (priority);
       sb.Append (subject);
-      // ASCII encoding maps non-ASCII characters to '?', so such edits in subject or body may
-      // leave the hash unchanged.
-      contentHash.array = Utilities.MD5Hasher.ComputeHash (Encoding.ASCII.GetBytes (sb.ToString()));
+      contentHash.array = Utilities.MD5Hasher.ComputeHash (Encoding.UTF8.GetBytes (sb.ToString()));
       timestamp = DateTime.Now;
       if (actingUser != null)
       {
