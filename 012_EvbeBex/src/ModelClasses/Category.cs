@@ -67,9 +67,7 @@ namespace EvbeBex.ModelClasses
 			sb.Append(name);
 			sb.Append(order);
 
-			// ASCII encoding maps non-ASCII characters in the name to '?', so names differing only
-			// in such characters hash alike.
-			contentHash.array = Utilities.MD5Hasher.ComputeHash(Encoding.ASCII.GetBytes(sb.ToString()));
+			contentHash.array = Utilities.MD5Hasher.ComputeHash(Encoding.UTF8.GetBytes(sb.ToString()));
 			// Rebuilding the hash also marks the category as modified now, by actingUser when
 			// given.
 			timestamp = DateTime.Now;
