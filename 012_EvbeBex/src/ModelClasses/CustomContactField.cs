@@ -58,9 +58,7 @@ namespace EvbeBex.ModelClasses
         sb.Append (description);
         sb.Append (rows);
         sb.Append (decimals);
-        // ASCII encoding turns non-ASCII characters into '?', so two names differing only in such
-        // characters hash alike.
-        contentHash.array = Utilities.MD5Hasher.ComputeHash (Encoding.ASCII.GetBytes (sb.ToString()));
+        contentHash.array = Utilities.MD5Hasher.ComputeHash (Encoding.UTF8.GetBytes (sb.ToString()));
         timestamp = DateTime.Now;
 
         // With no acting user, the last modifier stays as it was.
