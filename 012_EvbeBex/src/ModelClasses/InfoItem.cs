@@ -125,7 +125,8 @@ namespace EvbeBex.ModelClasses
 		}
 
 		/// <summary>
-		/// Wraps non-empty values in double quotes for CSV; null or empty yields an empty string.
+		/// Wraps non-empty values in double quotes for CSV, embedded quotes doubled; null or empty
+		/// yields an empty string.
 		/// </summary>
 		protected static string MaskField(object content)
 		{
@@ -133,7 +134,7 @@ namespace EvbeBex.ModelClasses
 			{
 				if (!string.IsNullOrEmpty("" + content))
 				{
-					return "\"" + content + "\"";
+					return "\"" + ("" + content).Replace("\"", "\"\"") + "\"";
 				}
 				return "";
 			}
