@@ -157,6 +157,10 @@ namespace EvbeBex.ModelClasses
           {
             return -1;
           }
+          else if (cf.DisplayIndex == this.DisplayIndex)
+          {
+            return 0;
+          }
           else
           {
             return 1;
