@@ -97,13 +97,16 @@ namespace EvbeBex.ModelClasses
         {
             try
             {
-                if (newsPots.Contains(ip))
+                lock (this)
                 {
-                    // remove and create a new newspot
-                    newsPots.Remove(ip);
+                    if (newsPots.Contains(ip))
+                    {
+                        // remove and create a new newspot
+                        newsPots.Remove(ip);
+                    }
+                    NewsPot newNewsPot = new NewsPot(ip, this);
+                    newsPots.Add(ip, newNewsPot);
                 }
-                NewsPot newNewsPot = new NewsPot(ip, this);
-                newsPots.Add(ip, newNewsPot);
             }
             catch (Exception exc)
             {
