@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using EvbeBex.ModelClasses;
 using Xunit;
 
@@ -60,6 +61,31 @@ namespace EvbeBex.Tests
             Assert.Equal(IntervallType.SomeWeekdays, appo.Recurrance.Type);
             Assert.Equal(new[] { DayOfWeek.Monday, DayOfWeek.Wednesday }, appo.Recurrance.ActiveDaysOfWeek);
             Assert.Equal(10, appo.Recurrance.Occurrences);
+        }
+
+        [Fact]
+        public void ACsvFileWhoseLastRowEndsWithoutALineBreakImportsEveryRow()
+        {
+            string file = NewFile("todos.csv");
+            File.WriteAllText(file, "Subject,Location\nBuy milk,Shop\nCall Anna,Office");
+            User alice = new User("u1", "alice", "secret", "Alice", "", "", "", true, true, "", null, System.Drawing.Color.Red);
+            DataImportCsvSettings settings = new DataImportCsvSettings("todos");
+            settings.fileName = file;
+            settings.importType = InfoItem.InfoItemTypes.Todo;
+            settings.separator = ",";
+            settings.qualifier = "\"";
+            settings.firstRowContainsColumnNames = true;
+            settings.columnMappings.Add("subject", "Subject [0]");
+            settings.columnMappings.Add("location", "Location [1]");
+            DataImport import = new DataImport();
+            import.dataImportCsvSetting = settings;
+            import.actingUser = alice;
+
+            import.LoadFromCsv();
+
+            User imported = (User)import.importContent.users["u1"];
+            Assert.Equal(new[] { "Buy milk", "Call Anna" }, imported.todos.Values.Cast<Todo>().Select(t => t.RawSubject).OrderBy(s => s).ToArray());
+            Assert.Equal(new[] { "Office", "Shop" }, imported.todos.Values.Cast<Todo>().Select(t => t.RawLocation).OrderBy(s => s).ToArray());
         }
     }
 }
