@@ -38,5 +38,19 @@ namespace EvbeBex.Tests
             }
             Assert.Null(withOtherPassword);
         }
+
+        [Fact]
+        public void AfterAChangeThePreviousContentHashDiffersFromTheNewOne()
+        {
+            InfoItemCollection categories = new InfoItemCollection("customAppointmentCategories");
+            Category visit = new Category("cat1", "Customer visit", Color.Red, null, 0);
+            visit.BuildContentHash(false, null);
+            categories.AddInfoItemSort(visit, true, null);
+            Category holiday = new Category("cat2", "Holiday", Color.Green, null, 1);
+            holiday.BuildContentHash(false, null);
+            categories.AddInfoItemSort(holiday, true, null);
+
+            Assert.False(categories.PrevContentHash.Equals(categories.ContentHash));
+        }
     }
 }
