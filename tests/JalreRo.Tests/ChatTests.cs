@@ -121,5 +121,23 @@ namespace JalreRo.Tests
             second.Logoff();
             first.Logoff();
         }
+
+        [Fact]
+        public void AThirdLoginWithTheSameNameGetsItsOwnNumber()
+        {
+            string name = "dora" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ChatClient first = LogIn(name);
+            WaitFor(() => first.Users.Contains(name));
+            ChatClient second = LogIn(name);
+            WaitFor(() => second.UserName == name + " #1");
+            ChatClient third = LogIn(name);
+
+            WaitFor(() => third.UserName == name + " #2");
+            WaitFor(() => first.Users.Contains(name + " #2"));
+
+            third.Logoff();
+            second.Logoff();
+            first.Logoff();
+        }
     }
 }
