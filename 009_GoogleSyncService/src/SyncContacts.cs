@@ -25,13 +25,12 @@ namespace GoogleSyncService
     public class SyncContacts
     {
         // Translation dictionaries for google column names to syncres column names and other way around
-        private static Dictionary<string, string> colNamesRemote2Sync;
+        private Dictionary<string, string> colNamesRemote2Sync;
         /// <summary>
-        /// These dictionaries are static but refilled by every constructor, so concurrent instances
-        /// share and overwrite them. Their values become the R* and L* columns of the compare
-        /// table.
+        /// These dictionaries are filled by every constructor for its own instance. Their values
+        /// become the R* and L* columns of the compare table.
         /// </summary>
-        private static Dictionary<string, string> colNamesLocal2Sync;
+        private Dictionary<string, string> colNamesLocal2Sync;
 
         private LocalDB localDB;
 
@@ -1291,7 +1290,7 @@ namespace GoogleSyncService
             return dtCompare;
         }
 
-        private static void AppendRemoteColumns(DataTable dtCompare)
+        private void AppendRemoteColumns(DataTable dtCompare)
         {
             foreach (string colName in colNamesRemote2Sync.Values)
             {
