@@ -30,10 +30,10 @@ namespace SyncService.Classes
 		string userId;
 		string fCharLastName;
 
-		private static Dictionary<string, string> colNamesRemote2Sync = null;
-		private static Dictionary<string, string> colNamesLocal2Sync = null;
-		private static Dictionary<string, string> convertibleColTypesRemote = null;
-		private static Dictionary<string, string> convertibleColTypesLocal = null;
+		private Dictionary<string, string> colNamesRemote2Sync = null;
+		private Dictionary<string, string> colNamesLocal2Sync = null;
+		private Dictionary<string, string> convertibleColTypesRemote = null;
+		private Dictionary<string, string> convertibleColTypesLocal = null;
 		private static string[] splitterValue = new[] { "{--}" };
 		private static string[] splitterProperty = new[] { "{__}" };
 		private static string[] splitterInnerItem = new[] { "{<-->}" };
@@ -790,7 +790,7 @@ namespace SyncService.Classes
 			return dtCompare;
 		}
 
-		private static void SetRemoteValue(DataRow row, string name, string value)
+		private void SetRemoteValue(DataRow row, string name, string value)
 		{
 			if (convertibleColTypesRemote.ContainsKey(name))
 			{
