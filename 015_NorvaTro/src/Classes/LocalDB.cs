@@ -171,7 +171,7 @@ namespace NorvaTro.Classes
                 fbcon = new FbConnection(this.connsstr);
                 fbcon.Open();
 
-                string sql = "SELECT * FROM SYNCRES_" + SqlIdentifier(type) + " WHERE CONFIRMED IS NULL";
+                string sql = "SELECT * FROM SYNCRES_" + SqlIdentifier(type) + " WHERE 1 = 0";
 
                 using (FbDataAdapter da = new FbDataAdapter(sql, fbcon))
                 {
