@@ -75,9 +75,9 @@ namespace SyncService.Classes
                 fbcon = new FbConnection(connsstr);
                 fbcon.Open();
 
-                // Fill brings in the unconfirmed rows already stored, merged into Tables[0] before
-                // the update. The command builder also derives its commands from this SELECT.
-                string sql = "SELECT * FROM SYNCRES_" + type + " WHERE CONFIRMED IS NULL";
+                // The WHERE clause is never true, so Fill loads no stored rows into Tables[0] before
+                // the update. The command builder derives its commands from this SELECT.
+                string sql = "SELECT * FROM SYNCRES_" + type + " WHERE 1 = 0";
                 using (FbDataAdapter dapt = new FbDataAdapter(sql, fbcon))
                 {
                     dapt.Fill(dsSyncRes, dsSyncRes.Tables[0].TableName);
