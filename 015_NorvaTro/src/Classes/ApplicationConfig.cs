@@ -80,12 +80,11 @@ namespace NorvaTro.Classes
                                 // through as one line and the whole text is searched for the key.
                                 String[] serverIniLines = serverIni.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                                 foreach (string line in serverIniLines)
-                                    if (line.Contains("RemoteServicePort"))
+                                    if (!line.TrimStart().StartsWith("#") && line.Contains("RemoteServicePort"))
                                     {
                                         String[] parts = line.Split(new string[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
-                                        // A matching line that is commented out or has no value
-                                        // after '=' either sets a port or throws; the last
-                                        // matching line wins.
+                                        // Commented-out lines are skipped; a matching line with no
+                                        // value after '=' throws; the last matching line wins.
                                         dbServerPort = Int32.Parse(parts[1].Trim());
                                     }
                             }
