@@ -36,9 +36,9 @@ namespace SyncService.Classes
                             String[] lines = content.Split(new String[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                             foreach (String line in lines)
                             {
-                                // Contains also matches commented-out lines, and every matching
-                                // line overwrites the port, so the last match wins.
-                                if (line.Contains("RemoteServicePort"))
+                                // Commented-out lines are skipped, and every matching line
+                                // overwrites the port, so the last match wins.
+                                if (!line.TrimStart().StartsWith("#") && line.Contains("RemoteServicePort"))
                                 {
                                     // A line with no value after "=" leaves a single element.
                                     // Index 1 then throws, and the catch falls back to the
