@@ -183,8 +183,6 @@ namespace SyncService.Classes
         private static string ConvertRule2ical_daily(string devRule)
         {
             string ical_rec;
-            // When WeekDays is present, BYDAY replaces INTERVAL, so Periodicity is ignored on this
-            // path.
             int weekDays = RecurrenceUtil.FindValueInt("WeekDays", -1, devRule);
             if (weekDays != -1)
             {
@@ -221,7 +219,7 @@ namespace SyncService.Classes
                 {
                     byDay = byDay.Substring(0, byDay.Length - 1);
                 }
-                ical_rec = String.Format("FREQ=DAILY;BYDAY={0};",byDay);
+                ical_rec = String.Format("FREQ=DAILY;BYDAY={0};INTERVAL={1};",byDay,RecurrenceUtil.FindValueInt("Periodicity", 1, devRule));
             }
             else
             {
