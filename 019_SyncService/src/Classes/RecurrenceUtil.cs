@@ -655,9 +655,8 @@ namespace SyncService.Classes
                 case RecurFrequency.Yearly:
                     if (r.ByMonthDay.Count() > 0)
                     {
-                        // Assumes BYMONTH is present whenever BYMONTHDAY is; First() on an empty
-                        // ByMonth throws.
-                        l_strRule += "DayNumber=\"" + r.ByMonthDay.First() + "\" WeekOfMonth=\"0\" Month=\"" + r.ByMonth.First() + "\" ";
+                        // Without BYMONTH the month of the series start is taken.
+                        l_strRule += "DayNumber=\"" + r.ByMonthDay.First() + "\" WeekOfMonth=\"0\" Month=\"" + (r.ByMonth.Count > 0 ? r.ByMonth.First() : r.StartDateTime.Month) + "\" ";
                     }
                     else if (r.ByMonth.Count > 0 && r.BySetPos.Count > 0)
                     {
