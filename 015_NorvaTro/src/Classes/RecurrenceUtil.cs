@@ -252,9 +252,8 @@ namespace NorvaTro.Classes
             {
                 DateTime enddate = FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dateEnd = enddate.Date;
-                // Because of .Date the hour is always 00, so this always gives yyyyMMddT000000Z in
-                // UTC, with no time-zone conversion.
-                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T" + dateEnd.Hour.ToString("d2") + "0000Z;";//Zulu=GMT
+                // UNTIL is the last second of the End day, yyyyMMddT235959Z.
+                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T235959Z;";//Zulu=GMT
             }
 
             return icalRule;
@@ -338,7 +337,7 @@ namespace NorvaTro.Classes
             {
                 DateTime enddate = FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dateEnd = enddate.Date;
-                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T" + dateEnd.Hour.ToString("d2") + "0000Z;";//Zulu=GMT
+                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T235959Z;";//Zulu=GMT
             }
 
             return icalRule;
@@ -414,7 +413,7 @@ namespace NorvaTro.Classes
             {
                 DateTime enddate = FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dateEnd = enddate.Date;
-                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T" + dateEnd.Hour.ToString("d2") + "0000Z;";//Zulu=GMT
+                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T235959Z;";//Zulu=GMT
             }
 
             return icalRule;
@@ -491,7 +490,7 @@ namespace NorvaTro.Classes
             {
                 DateTime enddate = FindValueDateTimeTTMMYYYY("End", DateTime.MinValue, devRule);
                 DateTime dateEnd = enddate.Date;
-                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T" + dateEnd.Hour.ToString("d2") + "0000Z;";//Zulu=GMT
+                icalRule += "UNTIL=" + dateEnd.Year + dateEnd.Month.ToString("d2") + dateEnd.Day.ToString("d2") + "T235959Z;";//Zulu=GMT
             }
 
             return icalRule;
