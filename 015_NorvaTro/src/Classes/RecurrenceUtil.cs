@@ -689,25 +689,25 @@ namespace NorvaTro.Classes
                 switch (day)
                 {
                     case DayOfWeek.Sunday:
-                        weekDays += 1;
+                        weekDays |= 1;
                         break;
                     case DayOfWeek.Monday:
-                        weekDays += 2;
+                        weekDays |= 2;
                         break;
                     case DayOfWeek.Tuesday:
-                        weekDays += 4;
+                        weekDays |= 4;
                         break;
                     case DayOfWeek.Wednesday:
-                        weekDays += 8;
+                        weekDays |= 8;
                         break;
                     case DayOfWeek.Thursday:
-                        weekDays += 16;
+                        weekDays |= 16;
                         break;
                     case DayOfWeek.Friday:
-                        weekDays += 32;
+                        weekDays |= 32;
                         break;
                     case DayOfWeek.Saturday:
-                        weekDays += 64;
+                        weekDays |= 64;
                         break;
                 }
             }
