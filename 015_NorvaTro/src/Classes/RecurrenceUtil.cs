@@ -631,6 +631,10 @@ namespace NorvaTro.Classes
                     {
                         pat += "WeekOfMonth=\"" + r.BySetPos.First() + "\" " + getWeekDays(r) + " Month=\"" + r.ByMonth.First() + "\" ";
                     }
+                    else if (r.ByMonth.Count > 0 && r.ByDay.Count > 0 && r.ByDay.First().Instance > 0)
+                    {
+                        pat += "WeekOfMonth=\"" + r.ByDay.First().Instance + "\" " + getWeekDays(r) + " Month=\"" + r.ByMonth.First() + "\" ";
+                    }
                     else
                     {
                         pat += string.Format("DayNumber=\"{0}\" WeekOfMonth=\"0\" Month=\"{1}\" ", r.StartDateTime.Day, r.StartDateTime.Month);
