@@ -831,13 +831,13 @@ namespace SyncService.Classes
         }
 
         /// <summary>
-        /// Returns null if the task has no "id" property. It reads the still URL-encoded pair.
+        /// Returns null if the task has no "id" property. It reads the URL-decoded pair.
         /// </summary>
         private static string GetRemoteId(string[] noteProps)
         {
             foreach (string line in noteProps)
             {
-                string[] currNotePair = line.Split(splitterProperty, StringSplitOptions.None);
+                string[] currNotePair = HttpUtility.UrlDecode(line).Split(splitterProperty, StringSplitOptions.None);
                 if (currNotePair[0] == "id")
                 {
                     return currNotePair[1];
