@@ -817,7 +817,7 @@ namespace SyncService.Classes
 		{
 			foreach (string property in apptProps)
 			{
-				string[] nameVal = property.Split(splitterProperty, StringSplitOptions.None);
+				string[] nameVal = HttpUtility.UrlDecode(property).Split(splitterProperty, StringSplitOptions.None);
 				if (nameVal[0] == "id")
 				{
 					return nameVal[1];
