@@ -295,7 +295,7 @@ namespace SyncService.Classes
                         rFolderRecur["AllDay"] = row["RALLDAY"];
                         rFolderRecur["Start"] = valueConverter.ConvertToLocalFormat(row["RSTART"], "DateTime");
                         rFolderRecur["End"] = valueConverter.ConvertToLocalFormat(row["REND"], "DateTime");
-                        rFolderRecur["RecurPattern"] = null;
+                        rFolderRecur["RecurPattern"] = DBNull.Value;
                         rFolderRecur["IsRecurrening"] = 0;
                         rFolderRecur["Location"] = row["RLOCATION"];
                         rFolderRecur["Status"] = 2;
@@ -382,7 +382,7 @@ namespace SyncService.Classes
                         {
                             drFolderRecurs[0]["Start"] = valueConverter.ConvertToLocalFormat(row["RSTART"], "DateTime");
                             drFolderRecurs[0]["End"] = valueConverter.ConvertToLocalFormat(row["REND"], "DateTime");
-                            drFolderRecurs[0]["RecurPattern"] = null;
+                            drFolderRecurs[0]["RecurPattern"] = DBNull.Value;
                             drFolderRecurs[0]["IsRecurrening"] = 0;
                             drFolderRecurs[0]["AllDay"] = row["RALLDAY"];
                             drFolderRecurs[0]["Location"] = row["RLOCATION"];
