@@ -739,7 +739,7 @@ namespace SyncService.Classes
                     if (rowsFolderRecurItem.Length > 0)
                     {
                         // The device has no recurrence, so an update clears it on the desktop.
-                        rowsFolderRecurItem[0]["RecurPattern"] = null;
+                        rowsFolderRecurItem[0]["RecurPattern"] = DBNull.Value;
                         rowsFolderRecurItem[0]["IsRecurrening"] = 0;
                     }
 
