@@ -727,7 +727,7 @@ namespace GoogleSyncService
 
                     drowrecur["Start"] = (DateTime)drow["RSTART"];
                     drowrecur["End"] = (DateTime)drow["REND"];
-                    drowrecur["RecurPattern"] = null;
+                    drowrecur["RecurPattern"] = DBNull.Value;
                     drowrecur["IsRecurrening"] = 0;
                     drowrecur["Location"] = drow["RLOCATION"];
                     drowrecur["Status"] = LongIDMapping.ofDefault;
@@ -812,7 +812,7 @@ namespace GoogleSyncService
                     {
                         rowsrecur[0]["Start"] = (DateTime)drow["RSTART"];
                         rowsrecur[0]["End"] = (DateTime)drow["REND"];
-                        rowsrecur[0]["RecurPattern"] = null;
+                        rowsrecur[0]["RecurPattern"] = DBNull.Value;
                         rowsrecur[0]["IsRecurrening"] = 0;
                         String mAllDay;
                         if ((bool)drow["RALLDAY"])
