@@ -299,7 +299,7 @@ namespace NorvaTro.Classes
                             drFolderRecurItem[0]["End"] = obj.GartarelAppt.End.GetDeviceValue();
                             if ((int) obj.IOSAppt.recType.GetSyncValue() != 1)
                             {
-                                drFolderRecurItem[0]["RecurPattern"] = null;
+                                drFolderRecurItem[0]["RecurPattern"] = DBNull.Value;
                                 drFolderRecurItem[0]["IsRecurrening"] = 0;
                                 drFolderRecurItem[0]["AppointmentType"] = 0;
                             }
