@@ -277,7 +277,7 @@ namespace SyncService.Classes
 					}
 					else
 					{
-						row["RecurPattern"] = null;
+						row["RecurPattern"] = DBNull.Value;
 						row["IsRecurrening"] = 0;
 						row["AppointmentType"] = 0;
 					}
@@ -375,7 +375,7 @@ namespace SyncService.Classes
 
 						if ((int)x.IOSAppt.recType.GetSyncValue() != 1)
 						{
-							folderrecurs[0]["RecurPattern"] = null;
+							folderrecurs[0]["RecurPattern"] = DBNull.Value;
 							folderrecurs[0]["IsRecurrening"] = 0;
 							folderrecurs[0]["AppointmentType"] = 0;
 						}
