@@ -123,6 +123,24 @@ namespace SyncServiceClasses.Tests
         }
 
         [Fact]
+        public void DeviceIdThatNeedsEncodingIsKnownOnTheNextSync()
+        {
+            string folderId = Guid.NewGuid().ToString();
+            Insert("SyncronizableItem", "OID", folderId, "ObjectType", 2);
+            Insert("Folder", "OID", folderId, "Name", "ApptFolder2 " + server.Login, "Owner", server.UserId);
+            Insert("ApptFolder", "OID", folderId);
+            DateTime day = DateTime.Today.AddDays(2);
+            string appt = Record("id", "bb appt/2", "sd", Unix(day.AddHours(8)), "ed", Unix(day.AddHours(9)), "ttl", "Walk", "nts", "", "ad", "0", "loc", "Park");
+
+            Post("SYNC_APPTS", "folderId", folderId, "apptCount", "1", "SCOPEFROM", "-1", "SCOPETO", "7", "appt_0", appt);
+            string again = Post("SYNC_APPTS", "folderId", folderId, "apptCount", "1", "SCOPEFROM", "-1", "SCOPETO", "7", "appt_0", appt);
+
+            Assert.Contains("<ACTION>empty</ACTION>", again);
+            Assert.Equal(1, SyncServer.Query("SELECT FI.OID FROM \"FolderItem\" FI JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" L ON L.\"Items\" = FI.OID " +
+                "WHERE L.\"Folders\" = @f AND FI.\"Subject\" = 'Walk'", "@f", folderId).Rows.Count);
+        }
+
+        [Fact]
         public void ContactsSyncBothWays()
         {
             string lid = AddItem(14, "FolderContactItemItems_E07C250E", server.ContactFolderId, null, "met at the fair",
