@@ -127,6 +127,13 @@ namespace NorvaTro.Tests
         }
 
         [Fact]
+        public void DailyRuleOnChosenWeekDaysKeepsItsPeriodicity()
+        {
+            string devRule = "<RecurrenceInfo Start=\"01/05/2026 09:00:00\" WeekDays=\"127\" Id=\"" + Guid.NewGuid() + "\" Periodicity=\"3\" Range=\"0\" Type=\"0\" />";
+            Assert.Contains("INTERVAL=3", (string)NorvaTro.NG.GartarelRecurPatternValue.FromDeviceValue("RecurPattern", devRule).SyncValue);
+        }
+
+        [Fact]
         public void ContactsSyncBothWays()
         {
             string lid = Guid.NewGuid().ToString();
