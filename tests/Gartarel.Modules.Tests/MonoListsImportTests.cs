@@ -112,6 +112,38 @@ namespace Gartarel.Modules.Tests
         }
 
         [Fact]
+        public void CategoryDraggedOutOfItsParentIsStoredAtTheTop()
+        {
+            Category parent = ObjectFactory.CreateCategory();
+            parent.Name = "Clients";
+            parent.FolderType = FolderTypes.Appointments;
+            App.Instance.AddCategorie(parent).Wait();
+            Category child = ObjectFactory.CreateCategory();
+            child.Name = "Key clients";
+            child.FolderType = FolderTypes.Appointments;
+            child.Parent = parent;
+            App.Instance.AddCategorie(child).Wait();
+            fx.Relogin();
+            using (CategoryView view = new CategoryView(false))
+            {
+                view.Show();
+                DevExpress.XtraTreeList.TreeList tree = Field<DevExpress.XtraTreeList.TreeList>(view, "treeListCategoriesAppt");
+                // As the tree does on a drop at the top: the node moves to the root, then AfterDragNode.
+                DevExpress.XtraTreeList.Nodes.TreeListNode node = tree.FindNodeByFieldValue("Name", "Key clients");
+                DevExpress.XtraTreeList.Nodes.TreeListNode oldParent = node.ParentNode;
+                Assert.NotNull(oldParent);
+                node.Remove();
+                ((TreeView)tree).Nodes.Add(node);
+                view.GetType().GetMethod("TreeListCategoriesApptNeu_AfterDragNode", Any).Invoke(view, new object[] { tree, new DevExpress.XtraTreeList.AfterDragNodeEventArgs(node, oldParent) });
+                view.GetType().GetMethod("simpleButtonOk_Click", Any).Invoke(view, new object[] { view, EventArgs.Empty });
+            }
+            // The editor saves a changed category without waiting for the write.
+            System.Threading.Thread.Sleep(2000);
+            fx.Relogin();
+            Assert.Null(App.Instance.GetCategories(false).Single(c => c.Name == "Key clients").Parent);
+        }
+
+        [Fact]
         public void OlderDataFolderImportsIntoTheUsersWindowWithoutASecondUser()
         {
             // An older data folder of alice: her own database with a folder and a contact.
