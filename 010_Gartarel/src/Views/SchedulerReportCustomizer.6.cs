@@ -242,6 +242,11 @@ namespace Gartarel.Views
 
             try
             {
+                // An emptied date takes the other date of the period, so the period stays whole.
+                if (!(DATESTART_WEEK.EditValue is DateTime))
+                    DATESTART_WEEK.EditValue = DATEEND_WEEK.EditValue;
+                if (!(DATEEND_WEEK.EditValue is DateTime))
+                    DATEEND_WEEK.EditValue = DATESTART_WEEK.EditValue;
 
                 if (RG_ARRANGEDAYS.SelectedIndex == 0)
                 {
@@ -270,6 +275,11 @@ namespace Gartarel.Views
 
             try
             {
+                // An emptied date takes the other date of the period, so the period stays whole.
+                if (!(DATESTART_MONTH.EditValue is DateTime))
+                    DATESTART_MONTH.EditValue = DATEEND_MONTH.EditValue;
+                if (!(DATEEND_MONTH.EditValue is DateTime))
+                    DATEEND_MONTH.EditValue = DATESTART_MONTH.EditValue;
                 CreateMonthView();
                 printControl1.PrintingSystem = this.rpt.PrintingSystem;
                 rpt.PrintingSystem.AfterMarginsChange += new DevExpress.XtraPrinting.MarginsChangeEventHandler(PrintingSystem_AfterMarginsChange);
@@ -311,6 +321,11 @@ namespace Gartarel.Views
 
             try
             {
+                // An emptied date takes the other date of the period, so the period stays whole.
+                if (!(DATESTART_DETAIL.EditValue is DateTime))
+                    DATESTART_DETAIL.EditValue = DATEEND_DETAIL.EditValue;
+                if (!(DATEEND_DETAIL.EditValue is DateTime))
+                    DATEEND_DETAIL.EditValue = DATESTART_DETAIL.EditValue;
                 CreateDetailView();
                 printControl1.PrintingSystem = this.rpt.PrintingSystem;
                 rpt.PrintingSystem.AfterMarginsChange += new DevExpress.XtraPrinting.MarginsChangeEventHandler(PrintingSystem_AfterMarginsChange);
@@ -683,11 +698,11 @@ namespace Gartarel.Views
                     DevExpress.XtraEditors.DateEdit edit = (DevExpress.XtraEditors.DateEdit)sender;
                     // Same clamping as on the day tab: an earlier date moves DATESTART_WEEK back,
                     // and a later date is limited to DATEEND_WEEK.
-                    if ((DateTime)edit.EditValue < (DateTime)DATESTART_WEEK.EditValue)
+                    if (edit.EditValue is DateTime && DATESTART_WEEK.EditValue is DateTime && (DateTime)edit.EditValue < (DateTime)DATESTART_WEEK.EditValue)
                     {
                         DATESTART_WEEK.EditValue = edit.EditValue;
                     }
-                    else if ((DateTime)edit.EditValue > (DateTime)DATEEND_WEEK.EditValue)
+                    else if (edit.EditValue is DateTime && DATEEND_WEEK.EditValue is DateTime && (DateTime)edit.EditValue > (DateTime)DATEEND_WEEK.EditValue)
                     {
                         edit.EditValue = DATEEND_WEEK.EditValue;
                     }
@@ -946,11 +961,11 @@ namespace Gartarel.Views
                     DevExpress.XtraEditors.DateEdit edit = (DevExpress.XtraEditors.DateEdit)sender;
                     // Month dates are clamped the same way. There is no time branch, because the
                     // month tab has no time editors handled here.
-                    if ((DateTime)edit.EditValue < (DateTime)DATESTART_MONTH.EditValue)
+                    if (edit.EditValue is DateTime && DATESTART_MONTH.EditValue is DateTime && (DateTime)edit.EditValue < (DateTime)DATESTART_MONTH.EditValue)
                     {
                         DATESTART_MONTH.EditValue = edit.EditValue;
                     }
-                    else if ((DateTime)edit.EditValue > (DateTime)DATEEND_MONTH.EditValue)
+                    else if (edit.EditValue is DateTime && DATEEND_MONTH.EditValue is DateTime && (DateTime)edit.EditValue > (DateTime)DATEEND_MONTH.EditValue)
                     {
                         edit.EditValue = DATEEND_MONTH.EditValue;
                     }
