@@ -204,5 +204,23 @@ namespace Gartarel.Views.Tests
                 Assert.Equal("Call Carla", ((System.ComponentModel.BindingList<TaskReminder>)Field<DevExpress.XtraGrid.GridControl>(reminder, "gridControlTasks").DataSource).Single().Subject);
             }
         }
+
+        [Fact]
+        public void PrintWindowTakesAnEmptiedDateOfThePeriod()
+        {
+            using (MainView main = new MainView())
+            using (SchedulerReportCustomizer customizer = new SchedulerReportCustomizer(Field<DevExpress.XtraScheduler.SchedulerControl>(main, "schedulerControl1")))
+            {
+                customizer.Show();
+                DateEdit start = Field<DateEdit>(customizer, "DATESTART_DAY");
+                DateEdit end = Field<DateEdit>(customizer, "DATEEND_DAY");
+                DateTime day = (DateTime)end.EditValue;
+                // The user empties the start date; the period then runs from the end date.
+                start.EditValue = null;
+                Assert.Equal(day, start.EditValue);
+                end.EditValue = day.AddDays(2);
+                Assert.Equal(day, start.EditValue);
+            }
+        }
     }
 }
