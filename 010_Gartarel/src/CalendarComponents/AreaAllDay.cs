@@ -120,6 +120,7 @@ namespace Gartarel.CalendarComponents
 				}
 				if (!externalOnly)
 				{
+					if (bitmap != null) bitmap.Dispose();
 					bitmap = bmp;
 					Invalidate();
 				}
