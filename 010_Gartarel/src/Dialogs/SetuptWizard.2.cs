@@ -199,6 +199,7 @@ namespace Gartarel.Dialogs
                     pictureBoxTeamPeerConnectOk2.Visible = false;
                     pictureBoxTeamPeerConnectOk3.Visible = false;
                     labelTeamPeerConnectWaitMsg.Text = Resources.Strings.SETUP_WAIT_FOR_ACCOUNTS;
+                    networkingStartedAt = DateTime.MaxValue;
                     StartHourGlasses();
                     DisplayFirewallHelp();
                     Thread tryConnectToPeerServerTeamThreadL = new Thread(new ThreadStart(TryConnectToPeerServerTeam));
@@ -278,6 +279,7 @@ namespace Gartarel.Dialogs
                     pictureBoxTeamClientConnectOk2.Visible = false;
                     pictureBoxTeamClientConnectOk3.Visible = false;
                     labelTeamClientConnectWaitMsg.Text = Resources.Strings.SETUP_WAIT_FOR_ACCOUNTS;
+                    networkingStartedAt = DateTime.MaxValue;
                     StartHourGlasses();
                     DisplayFirewallHelp();
                     Thread tryConnectToPeerServerTeamThread = new Thread(new ThreadStart(TryConnectToStaticServerTeam));
