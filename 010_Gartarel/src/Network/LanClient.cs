@@ -25,10 +25,9 @@ namespace Gartarel.Network
         public ClientStatus clientStatus = ClientStatus.Uninitialized;
         public ClientStatusChangedDelegate clientStatusChanged;
         
-		private LanSession serverSession;
 		private System.Threading.Timer newsGettingTimer;
 		private EvbeBex.ModelClasses.Model model;
-		private readonly object newsSessionLock = new object ();
+		private readonly object sessionLock = new object ();
 		
 		public LanClient (Model model)
 		{
@@ -96,7 +95,6 @@ namespace Gartarel.Network
 				Thread sessionThread = new Thread (HandleUpdateSession);
 				sessionThread.Name = "LanClientUpdateSessionThread";
 				sessionThread.IsBackground = true;
-				serverSession = new LanSession (null, "", sessionThread);
 				sessionThread.Start (contentChanges);
 			} catch (System.Exception ex) {
 				EvbeBex.Debug.WriteLogLine (ex);
@@ -114,7 +112,8 @@ namespace Gartarel.Network
 				ModelContent changes = (ModelContent)changesObj;
 				
 				//open Connection
-				lock (Thread.CurrentThread) {
+				lock (sessionLock) {
+					LanSession session = new LanSession (null, "", Thread.CurrentThread);
 					string staticServerIP = "";
 					int staticServerPort = 0;
 					if (!GetServerInfo (ref staticServerIP, ref staticServerPort)) {
@@ -125,8 +124,8 @@ namespace Gartarel.Network
 					TcpClient client = new TcpClient ();
 					client.ExclusiveAddressUse = false;
 					client.Connect (staticServerIP, staticServerPort);
-					serverSession.remoteClient = client;
-					serverSession.remoteIP = staticServerIP;
+					session.remoteClient = client;
+					session.remoteIP = staticServerIP;
 					if (clientStatus != ClientStatus.SuccesConnectedToServer) {
 						clientStatus = ClientStatus.SuccesConnectedToServer;
 						if (clientStatusChanged != null) {
@@ -137,11 +136,11 @@ namespace Gartarel.Network
 					NetMessage message = new NetMessage (NetMessage.MessageType.UpdatePost);
 					message.PayLoadObject = changes;
 					byte[] ba = message.ToByteArray ();
-					serverSession.remoteClient.GetStream ().Write (ba, 0, ba.Length);
+					session.remoteClient.GetStream ().Write (ba, 0, ba.Length);
 
 					// close connection
-					serverSession.remoteClient.Client.Close ();
-					serverSession.remoteClient.Close ();
+					session.remoteClient.Client.Close ();
+					session.remoteClient.Close ();
 				}
 
 			} catch (System.Exception ex) {
@@ -161,7 +160,6 @@ namespace Gartarel.Network
 				Thread sessionThread = new Thread (HandleChatMessageSession);
 				sessionThread.Name = "LanClientChatMessageSessionThread";
 				sessionThread.IsBackground = true;
-				serverSession = new LanSession (null, "", sessionThread);
 				sessionThread.Start (sendMsg);
 			} catch (System.Exception ex) {
 				EvbeBex.Debug.WriteLogLine (ex);
@@ -179,7 +177,8 @@ namespace Gartarel.Network
 				ChatMessage msg = (ChatMessage)msgObj;
 				
 				//open Connection
-				lock (Thread.CurrentThread) {
+				lock (sessionLock) {
+					LanSession session = new LanSession (null, "", Thread.CurrentThread);
 					string staticServerIP = "";
 					int staticServerPort = 0;
 					if (!GetServerInfo (ref staticServerIP, ref staticServerPort)) {
@@ -191,8 +190,8 @@ namespace Gartarel.Network
 					client.ExclusiveAddressUse = false;
 					client.Connect (staticServerIP, staticServerPort);
 					EvbeBex.Debug.WriteLogLine ("success.");
-					serverSession.remoteClient = client;
-					serverSession.remoteIP = staticServerIP;
+					session.remoteClient = client;
+					session.remoteIP = staticServerIP;
 					if (clientStatus != ClientStatus.SuccesConnectedToServer) {
 						clientStatus = ClientStatus.SuccesConnectedToServer;
 						if (clientStatusChanged != null) {
@@ -203,11 +202,11 @@ namespace Gartarel.Network
 					NetMessage message = new NetMessage (NetMessage.MessageType.ChatMessagePost);
 					message.PayLoadObject = msg;
 					byte[] ba = message.ToByteArray ();
-					serverSession.remoteClient.GetStream ().Write (ba, 0, ba.Length);
+					session.remoteClient.GetStream ().Write (ba, 0, ba.Length);
 
 					// close connection
-					serverSession.remoteClient.Client.Close ();
-					serverSession.remoteClient.Close ();
+					session.remoteClient.Client.Close ();
+					session.remoteClient.Close ();
 				}
 
 			} catch (System.Exception ex) {
@@ -227,7 +226,6 @@ namespace Gartarel.Network
 				Thread sessionThread = new Thread (HandleStartupSession);
 				sessionThread.Name = "LanClientStartupSessionThread";
 				sessionThread.IsBackground = true;
-				serverSession = new LanSession (null, "", sessionThread);
 				sessionThread.Start ();
 			} catch (System.Exception ex) {
 				EvbeBex.Debug.WriteLogLine (ex);
@@ -264,7 +262,8 @@ namespace Gartarel.Network
 				}
 				
 				//open Connection
-				lock (Thread.CurrentThread) {
+				lock (sessionLock) {
+					LanSession session = new LanSession (null, "", Thread.CurrentThread);
 					string serverIPAdr = "";
 					int serverPort = 0;
 					if (!GetServerInfo (ref serverIPAdr, ref serverPort)) {
@@ -300,8 +299,8 @@ namespace Gartarel.Network
 						EvbeBex.Debug.WriteLogLine ("HandleStartupSession(), quit Keine Verbindung möglich");
 						return;
 					}
-					serverSession.remoteClient = client;
-					serverSession.remoteIP = serverIPAdr;
+					session.remoteClient = client;
+					session.remoteIP = serverIPAdr;
 
 					NetMessage message = new NetMessage (NetMessage.MessageType.ClientStarted);
 					message.PayLoadObject = model.GetModelContentInfo ();
@@ -314,9 +313,9 @@ namespace Gartarel.Network
 					ba = newMessage.ToByteArray ();
 					client.GetStream ().Write (ba, 0, ba.Length);
 
-					if (serverSession.remoteClient != null) {
-						serverSession.remoteClient.Client.Close ();
-						serverSession.remoteClient.Close ();
+					if (session.remoteClient != null) {
+						session.remoteClient.Client.Close ();
+						session.remoteClient.Close ();
 					}
 
 					Controller.LocalEnvironment.StartupSessionCompleted = true;
@@ -383,7 +382,7 @@ namespace Gartarel.Network
 			try {
 				
 				//open Connection
-				lock (newsSessionLock) {
+				lock (sessionLock) {
 					string staticServerIP = "";
 					int staticServerPort = 0;
 					if (!GetServerInfo (ref staticServerIP, ref staticServerPort)) {
