@@ -192,6 +192,7 @@ namespace Gartarel.ContactComponents
             t1 = 10;
             int maxNameLabelWidth = 0;
 
+            using (System.Drawing.Graphics graphics = CreateGraphics())
             foreach (CustomContactField cf in list)
             {
                 String fieldName = cf.Name + ":";
@@ -199,7 +200,7 @@ namespace Gartarel.ContactComponents
                 // The widest "Name:" text sets the label column. For example, widths 40, 72 and 55
                 // give t2 = 10 + 72 = 82 and t3 = 92.
                 int labelWidth
-                    = (int)CreateGraphics().MeasureString(fieldName, Font).Width;
+                    = (int)graphics.MeasureString(fieldName, Font).Width;
 
                 maxNameLabelWidth = Math.Max(maxNameLabelWidth, labelWidth);
             }
