@@ -553,6 +553,11 @@ namespace EmailModule.EmailDB.BLL
         {
             int newId;
 
+            if (createFolder && System.IO.Directory.Exists(System.IO.Path.Combine(mailDataRoot, mailAddress)))
+            {
+                throw new EmailModule.EmailDB.ExceptionHandling.PublicException(20010, new Object[] { this.mailAddress });
+            }
+
             if (this.accountId == 0)
             {
                 newId = dac.InsertMailAccount(this);
