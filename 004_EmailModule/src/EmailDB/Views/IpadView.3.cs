@@ -489,7 +489,8 @@ namespace EmailModule.EmailDB.Views
             {
                 mailView1.viewHtmlPage();
                 // A row pushed while MailHandler runs is picked up by its loop.
-                EmailApp.Instance.rowStack.Push(row);
+                lock (EmailApp.Instance.rowStack)
+                    EmailApp.Instance.rowStack.Push(row);
                 if (!MailHandler.IsBusy)
                     MailHandler.RunWorkerAsync(row);
             }
@@ -565,7 +566,8 @@ namespace EmailModule.EmailDB.Views
             try
             {
                 // The row stack is emptied before the folder changes and the data is reloaded.
-                EmailApp.Instance.rowStack.Clear();
+                lock (EmailApp.Instance.rowStack)
+                    EmailApp.Instance.rowStack.Clear();
                 // Clearing the local folder type lets the chosen folder id alone decide the query.
                 localFolderType = EmailModule.EmailDB.DAL.DataAccess.LocalFolderType.none;
                 this.currentFolderId = (int)(e.Item.Tag);

@@ -1012,6 +1012,11 @@ namespace EmailModule.EmailDB.Views
             {
                 Tracer.Instance.WriteLine("EmailModule::IpadView::MailHandler_Completed: " + ex.ToString());
             }
+            lock (EmailApp.Instance.rowStack)
+            {
+                if (EmailApp.Instance.rowStack.Count > 0 && !MailHandler.IsBusy)
+                    MailHandler.RunWorkerAsync();
+            }
         }
 
         private void IpadView_ShowMessageRequested(object sender, MailMessageEventArgs e)
@@ -1088,9 +1093,17 @@ namespace EmailModule.EmailDB.Views
 
             ImapMessageSaverItem item = new ImapMessageSaverItem((string)row["EMAILIDSERVER"], (string)row["FILENAME"], folder.FolderName, account, emailId);
             item.FolderId = folder.FolderID;
-            imapMessagesToDownload.Push(item);
-            if (!ImapMessageSaver.IsBusy)
+            bool startSaver;
+            lock (imapMessagesToDownload)
             {
+                imapMessagesToDownload.Push(item);
+                startSaver = !imapSaverRunning;
+                imapSaverRunning = true;
+            }
+            if (startSaver)
+            {
+                while (ImapMessageSaver.IsBusy)
+                    Thread.Sleep(10);
                 ImapMessageSaver.RunWorkerAsync();
             }
             isAttMail = true;

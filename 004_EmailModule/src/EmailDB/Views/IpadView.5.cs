@@ -877,9 +877,17 @@ namespace EmailModule.EmailDB.Views
 
 			try
 			{
-				if (imapMessagesToDownload.Count > 0)
+				ImapMessageSaverItem first = null;
+				lock (imapMessagesToDownload)
 				{
-					ImapMessageSaverItem item = imapMessagesToDownload.Peek();
+					if (imapMessagesToDownload.Count > 0)
+						first = imapMessagesToDownload.Peek();
+					else
+						imapSaverRunning = false;
+				}
+				if (first != null)
+				{
+					ImapMessageSaverItem item = first;
 					using (Imap imap = ImapPool.Instance.GetConnection(item.Account))
 					{
 						imap.SelectFolder(item.FolderName);
@@ -894,9 +902,18 @@ namespace EmailModule.EmailDB.Views
 				// Pop takes the most recently queued item first. SelectFolder runs only when the
 				// account or folder differs from the last one selected. Any exception ends the
 				// whole loop, and the items not yet popped stay on the stack.
-				while (imapMessagesToDownload.Count > 0)
+				while (true)
 				{
-					ImapMessageSaverItem item = imapMessagesToDownload.Pop();
+					ImapMessageSaverItem item;
+					lock (imapMessagesToDownload)
+					{
+						if (imapMessagesToDownload.Count == 0)
+						{
+							imapSaverRunning = false;
+							break;
+						}
+						item = imapMessagesToDownload.Pop();
+					}
 					string targetFilename = Path.Combine(EmailApp.Instance.MailDataRoot, item.Account.MailAddress);
 					targetFilename = Path.Combine(targetFilename, item.Filename);
                 using (Imap imap = ImapPool.Instance.GetConnection(item.Account))
@@ -936,6 +953,8 @@ namespace EmailModule.EmailDB.Views
 			catch (Exception ex)
 			{
 				Tracer.Instance.WriteLine("EmailModule::IpadView::ImapMessageSaver_DoWork::EX: " + ex.ToString(), Tracer.MessageTypes.ERROR);
+				lock (imapMessagesToDownload)
+					imapSaverRunning = false;
 			}
         }
 

@@ -67,6 +67,7 @@ namespace EmailModule.EmailDB.Views {
         private DataSet ds;
         private EmailMemo report;
         private Stack<ImapMessageSaverItem> imapMessagesToDownload;
+        private bool imapSaverRunning;
         private IContainer components;
         private NavBarControl navBarAccounts;
         private MailView mailView1;
