@@ -574,7 +574,8 @@ namespace EmailModule.EmailDB.Views {
 				// when the handler is idle. A row that arrives while the handler is busy stays on
 				// the stack and is not handed to a worker here.
 				if (row != null)
-					EmailApp.Instance.rowStack.Push(row);
+					lock (EmailApp.Instance.rowStack)
+						EmailApp.Instance.rowStack.Push(row);
 
 				bool isHandlerBusy = MailHandler.IsBusy;
 				if (!isHandlerBusy) {
@@ -961,6 +962,10 @@ namespace EmailModule.EmailDB.Views {
 			catch (Exception x) {
 				Tracer.Instance.WriteLine("EmailModule::TreeView::MailHandler_Completed: " + x.ToString(), Tracer.MessageTypes.Exception);
 			}
+			lock (EmailApp.Instance.rowStack) {
+				if (EmailApp.Instance.rowStack.Count > 0 && !MailHandler.IsBusy)
+					MailHandler.RunWorkerAsync();
+			}
 		}
 
 		/// <summary>
@@ -978,10 +983,17 @@ namespace EmailModule.EmailDB.Views {
 
 			ImapMessageSaverItem item = new ImapMessageSaverItem((string)row["EMAILIDSERVER"], (string)row["FILENAME"], folder.FolderName, account, (int)row["EMAILID"]);
 			item.FolderId = folder.FolderID;
-			lock (imapMessagesToDownload)
+			bool startSaver;
+			lock (imapMessagesToDownload) {
 				imapMessagesToDownload.Push(item);
-			if (!ImapMessageSaver.IsBusy)
+				startSaver = !imapSaverRunning;
+				imapSaverRunning = true;
+			}
+			if (startSaver) {
+				while (ImapMessageSaver.IsBusy)
+					System.Threading.Thread.Sleep(10);
 				ImapMessageSaver.RunWorkerAsync();
+			}
 			waitForAttachments = true;
 			return partialMessage;
 		}
@@ -992,10 +1004,15 @@ namespace EmailModule.EmailDB.Views {
 		/// </summary>
 		private void ImapMessageSaver_DoWork(object sender, DoWorkEventArgs e) {
 			try {
-				while (imapMessagesToDownload.Count > 0 && !ImapMessageSaver.CancellationPending) {
+				while (true) {
 					ImapMessageSaverItem item;
-					lock (imapMessagesToDownload)
+					lock (imapMessagesToDownload) {
+						if (imapMessagesToDownload.Count == 0 || ImapMessageSaver.CancellationPending) {
+							imapSaverRunning = false;
+							break;
+						}
 						item = imapMessagesToDownload.Pop();
+					}
 					string targetFile = Path.Combine(Path.Combine(EmailApp.Instance.MailDataRoot, item.Account.MailAddress), item.Filename);
 					Rebex.Mail.MailMessage message;
 					using (Rebex.Net.Imap imap = ImapPool.Instance.GetConnection(item.Account)) {
@@ -1013,6 +1030,8 @@ namespace EmailModule.EmailDB.Views {
 			}
 			catch (Exception x) {
 				Tracer.Instance.WriteLine("EmailModule::TreeView::ImapMessageSaver_DoWork: " + x.ToString(), Tracer.MessageTypes.Exception);
+				lock (imapMessagesToDownload)
+					imapSaverRunning = false;
 			}
 		}
 

@@ -365,6 +365,7 @@ namespace EmailModule.EmailDB.Views
         /// A stack, so IMAP messages queued for download are taken last in, first out.
         /// </summary>
         private Stack<ImapMessageSaverItem> imapMessagesToDownload;
+        private bool imapSaverRunning;
 
         /// <summary>
         /// Reference to the Report object, that will be used for printing
