@@ -102,16 +102,19 @@ namespace EmailModule.EmailDB.Views {
                     SolidBrush selectionBackGroundBrush = new SolidBrush(selectedBackgroundColor);
 
                     e.Graphics.FillRectangle(selectionBackGroundBrush, e.Bounds);
+                    selectionBackGroundBrush.Dispose();
 
                     e.Graphics.DrawString(subject, subjectFont, PaintingMaster.brushFocusedText, scRect);
                     e.Graphics.DrawString(preview, PaintingMaster.fontPreview, PaintingMaster.brushFocusedText, prevRect);
 
                 } else {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                    e.Graphics.FillRectangle(Brushes.White, e.Bounds);
 
                     e.Graphics.DrawString(subject, subjectFont, textBrush, scRect);
                     e.Graphics.DrawString(preview, PaintingMaster.fontPreview, textBrush, prevRect);
                 }
+                if (textBrush != PaintingMaster.brushRegularText)
+                    textBrush.Dispose();
 
                 if (hasMarker) {
                     e.Graphics.DrawImage(markerImg, markerRect);
@@ -134,6 +137,7 @@ namespace EmailModule.EmailDB.Views {
                         Rectangle accountRect = new Rectangle(accountLocation, accountSize);
 
                         e.Graphics.FillRectangle(accountBrush, accountRect);
+                        accountBrush.Dispose();
                     }
                 }
             }
@@ -229,7 +233,8 @@ namespace EmailModule.EmailDB.Views {
                     Math.Max(e.Bounds.Width - PaintingMaster.indentFrom - timeWidth - 8, 0), PaintingMaster.heightFrom);
                 string from = PaintingMaster.clipString(row["ADDRESS_SHORT"].ToString(), fromFont, e.Graphics, fromRect);
 
-                e.Graphics.FillRectangle(selected ? new SolidBrush(Color.FromArgb(222, 224, 229)) : PaintingMaster.brushRegularBackground, e.Bounds);
+                using (SolidBrush selectedBrush = new SolidBrush(Color.FromArgb(222, 224, 229)))
+                    e.Graphics.FillRectangle(selected ? selectedBrush : PaintingMaster.brushRegularBackground, e.Bounds);
                 e.Graphics.DrawString(from, fromFont, PaintingMaster.brushRegularText, fromRect);
                 e.Graphics.DrawString(time, PaintingMaster.fontDate, PaintingMaster.brushRegularDateText,
                     new Point(e.Bounds.Right - timeWidth - 4, e.Bounds.Y + PaintingMaster.topIndent));
