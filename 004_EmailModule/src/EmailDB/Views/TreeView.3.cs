@@ -183,6 +183,7 @@ namespace EmailModule.EmailDB.Views {
 					Pen greyPen = new Pen(Color.FromArgb(223, 223, 223), 2);
 					aInfo.Paint.FillRectangle(e.Graphics, e.Appearance.GetBackBrush(e.Cache), e.Bounds);
 					aInfo.Paint.DrawLine(e.Graphics, greyPen, groupPoint, lineEndPoint);
+					greyPen.Dispose();
 
 					// The date group row shows a readable label built from the DATEGROUPING value
 					// instead of the raw value.
@@ -217,11 +218,12 @@ namespace EmailModule.EmailDB.Views {
 					Color backColor = (view.PaintAppearance.FocusedRow.BackColor);
 					SolidBrush backBrush = new SolidBrush(backColor);
 					e.Graphics.FillRectangle(backBrush, e.Bounds);
+					backBrush.Dispose();
 					e.Graphics.DrawString(subject, subjectFont, PaintingMaster.brushFocusedText, subjectRect);
 				}
 				else {
 					SolidBrush subjectBrush = PaintingMaster.brushRegularText;
-					e.Graphics.FillRectangle(new SolidBrush(Color.White),e.Bounds);
+					e.Graphics.FillRectangle(Brushes.White,e.Bounds);
 					e.Graphics.DrawString(subject, subjectFont, subjectBrush, subjectRect);
 				}
 
@@ -238,6 +240,7 @@ namespace EmailModule.EmailDB.Views {
 						Size sizeColorBar = new Size(3, e.Bounds.Height + 2);
 						Rectangle rectColorBar = new Rectangle(pointColorBar, sizeColorBar);
 						e.Graphics.FillRectangle(brushColorBar, rectColorBar);
+						brushColorBar.Dispose();
 					}
 				}
 			}
@@ -297,6 +300,7 @@ namespace EmailModule.EmailDB.Views {
 						// category.
 						brushColor.Color = Color.FromArgb(categoryval);
 						e.Graphics.FillRectangle(brushColor, smallRect);
+						brushColor.Dispose();
 					}
 
 				}
@@ -319,6 +323,7 @@ namespace EmailModule.EmailDB.Views {
 							Size sizeColorBar = new Size(3, e.Bounds.Height + 2);
 							Rectangle rectColorBar = new Rectangle(pointColorBar, sizeColorBar);
 							e.Graphics.FillRectangle(brushColorBar, rectColorBar);
+							brushColorBar.Dispose();
 						}
 					}
 				}
