@@ -149,5 +149,27 @@ namespace EmailModule.Tests
                 Assert.Equal("This is a test", text.Text);
             }
         }
+
+        /// <summary>
+        /// A rule on the sender with "is not" or "contains not" leaves the mails of that sender
+        /// (shown with a name, as received mails are) and takes the mails of others.
+        /// </summary>
+        [Fact]
+        public void RuleWithSenderIsNotLeavesThatSendersMail()
+        {
+            Email fromBob = new Email { From = new EmailAddressField(), Subject = "hello" };
+            fromBob.From.Contacts.Add(new EmailContact("bob@example.org", "Bob Smith"));
+            Email fromAnn = new Email { From = new EmailAddressField(), Subject = "hello" };
+            fromAnn.From.Contacts.Add(new EmailContact("ann@example.org", "Ann Lee"));
+            MailRule rule = new MailRule { Match = MailRule.Matching.All, Conditions = new List<MailRuleCondition>(), Actions = new List<MailRuleAction>() };
+            rule.Conditions.Add(new MailRuleCondition { Field = MailRuleCondition.Fields.From, Operator = MailRuleCondition.Operators.IsNot, Value = "bob@example.org" });
+            Assert.False(Rules.RulesHandling.checkRule(fromBob, rule));
+            Assert.True(Rules.RulesHandling.checkRule(fromAnn, rule));
+
+            rule.Conditions[0].Operator = MailRuleCondition.Operators.ContainsNot;
+            rule.Conditions[0].Value = "bob";
+            Assert.False(Rules.RulesHandling.checkRule(fromBob, rule));
+            Assert.True(Rules.RulesHandling.checkRule(fromAnn, rule));
+        }
     }
 }
