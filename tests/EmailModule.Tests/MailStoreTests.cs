@@ -49,5 +49,20 @@ namespace EmailModule.Tests
             DataSet miss = store.GetMails(inbox, 50, new SearchOptions(false, false, true, false, "holiday"), true, true);
             Assert.Empty(miss.Tables["EMAIL"].Rows);
         }
+
+        /// <summary>
+        /// A second account with an address whose mail folder already exists is refused before it
+        /// is stored: the account list keeps only the first one.
+        /// </summary>
+        [Fact]
+        public void AccountWithTakenFolderIsNotStored()
+        {
+            DataAccess store = MailTestSetup.NewStore();
+            MailAccount first = new MailAccount { AccountName = "first", MailAddress = "bob@example.org" };
+            first.Create(store, true);
+            MailAccount second = new MailAccount { AccountName = "second", MailAddress = "bob@example.org" };
+            Assert.ThrowsAny<Exception>(() => second.Create(store, true));
+            Assert.Equal(new[] { "first" }, store.GetAccounts().Rows.Cast<DataRow>().Select(r => (string)r["ACCOUNTNAME"]).ToArray());
+        }
     }
 }
