@@ -170,6 +170,12 @@ namespace EmailModule.Tests
             rule.Conditions[0].Value = "bob";
             Assert.False(Rules.RulesHandling.checkRule(fromBob, rule));
             Assert.True(Rules.RulesHandling.checkRule(fromAnn, rule));
+
+            // A stored mail's sender, as "apply the rule to the existing messages" reads it.
+            Email storedFromBob = new Email { From = new EmailAddressField("Bob Smith <bob@example.org>"), Subject = "hello" };
+            rule.Conditions[0].Operator = MailRuleCondition.Operators.IsNot;
+            rule.Conditions[0].Value = "bob@example.org";
+            Assert.False(Rules.RulesHandling.checkRule(storedFromBob, rule));
         }
     }
 }
