@@ -322,7 +322,7 @@ namespace DAL
                     + " INNER JOIN \"SyncronizableItem\" S ON S.OID = FI.OID AND S.\"GCRecord\" IS NOT NULL "
                     + " INNER JOIN \"{0}\" FA ON FA.OID=FI.OID"
                     + " WHERE S.sflastmodified >= '{1}' AND S.sflastmodified <= '{2}'",
-                    strTable, p_start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo), p_end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo), strSubject);
+                    strTable, p_start.ToString(sqlDateTimeFormat, germanDateInfo), p_end.ToString(sqlDateTimeFormat, germanDateInfo), strSubject);
                 FbDataAdapter adp = new FbDataAdapter(strSql, fbcon);
                 DataSet ds = new DataSet();
                 adp.Fill(ds);

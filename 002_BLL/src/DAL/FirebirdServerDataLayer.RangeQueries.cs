@@ -274,7 +274,7 @@ namespace DAL
                     now = (DateTime)cmd.ExecuteScalar();
 
                     // nur die Changes sollen geholt werden
-                    readerChanged = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' AND (A.SYNC_SOURCE <> " + this.iDHash + ") AND B.\"GCRecord\" IS NULL AND A.\"SFLASTEDITDATE\" <> DATEADD(SECOND, 1,A.\"SFCREATIONDATE\"));", db).SelectCommand.ExecuteReader();
+                    readerChanged = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' AND (A.SYNC_SOURCE <> " + this.iDHash + ") AND B.\"GCRecord\" IS NULL AND A.\"SFLASTEDITDATE\" <> DATEADD(SECOND, 1,A.\"SFCREATIONDATE\"));", db).SelectCommand.ExecuteReader();
 
                     while (readerChanged.Read())
                     {
@@ -293,7 +293,7 @@ namespace DAL
                     readerChanged.Dispose();
 
                     // nur die Elemente, die erstellt wurden, werden geholt
-                    readerAdded = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFCREATIONDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' AND (A.SYNC_SOURCE <> " + this.iDHash + ") AND B.\"GCRecord\" IS NULL);", db).SelectCommand.ExecuteReader();
+                    readerAdded = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFCREATIONDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' AND (A.SYNC_SOURCE <> " + this.iDHash + ") AND B.\"GCRecord\" IS NULL);", db).SelectCommand.ExecuteReader();
 
                     while (readerAdded.Read())
                     {
@@ -310,7 +310,7 @@ namespace DAL
                     readerAdded.Dispose();
 
                     // nur die Elemente, die gelöscht wurden, werden geholt
-                    readerDeleted = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + column3 + "\" AS D ON A.OID = D.\"ITEMS\" INNER JOIN \"Folder\" AS E ON D.\"FOLDERS\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' AND (A.SYNC_SOURCE <> " + this.iDHash + ") AND B.\"GCRecord\" IS NOT NULL);", db).SelectCommand.ExecuteReader();
+                    readerDeleted = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + column3 + "\" AS D ON A.OID = D.\"ITEMS\" INNER JOIN \"Folder\" AS E ON D.\"FOLDERS\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' AND (A.SYNC_SOURCE <> " + this.iDHash + ") AND B.\"GCRecord\" IS NOT NULL);", db).SelectCommand.ExecuteReader();
 
                     while (readerDeleted.Read())
                     {
@@ -327,7 +327,7 @@ namespace DAL
                     readerDeleted.Dispose();
 
                     // nur die Changes sollen geholt werden
-                    readerChanged = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' AND (A.SYNC_SOURCE = " + this.iDHash + ") AND B.\"GCRecord\" IS NULL AND A.\"SFCREATIONDATE\" <= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' );", db).SelectCommand.ExecuteReader();
+                    readerChanged = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' AND (A.SYNC_SOURCE = " + this.iDHash + ") AND B.\"GCRecord\" IS NULL AND A.\"SFCREATIONDATE\" <= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' );", db).SelectCommand.ExecuteReader();
 
                     while (readerChanged.Read())
                     {
@@ -343,7 +343,7 @@ namespace DAL
 
                     readerChanged.Dispose();
 
-                    readerAdded = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFCREATIONDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' AND (A.SYNC_SOURCE = " + this.iDHash + ") AND B.\"GCRecord\" IS NULL );", db).SelectCommand.ExecuteReader();
+                    readerAdded = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFCREATIONDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' AND (A.SYNC_SOURCE = " + this.iDHash + ") AND B.\"GCRecord\" IS NULL );", db).SelectCommand.ExecuteReader();
 
                     while (readerAdded.Read())
                     {
@@ -361,7 +361,7 @@ namespace DAL
 
                     // Local deletions are joined through the live link table, unlike the remote
                     // ones.
-                    readerDeleted = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' AND (A.SYNC_SOURCE = " + this.iDHash + ") AND B.\"GCRecord\" IS NOT NULL );", db).SelectCommand.ExecuteReader();
+                    readerDeleted = new FbDataAdapter("SELECT * " + "FROM \"" + tablename + "\" AS A INNER JOIN \"SyncronizableItem\" AS B ON A.OID = B.OID INNER JOIN \"FolderItem\" AS C ON A.OID = C.OID " + "INNER JOIN \"" + index + "\" AS D ON A.OID = D.\"Items\" INNER JOIN \"Folder\" AS E ON D.\"Folders\" = E.OID " + "WHERE (A.\"SFLASTEDITDATE\" >= '" + summary.LastRowCount.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' AND (A.SYNC_SOURCE = " + this.iDHash + ") AND B.\"GCRecord\" IS NOT NULL );", db).SelectCommand.ExecuteReader();
 
                     while (readerDeleted.Read())
                     {
@@ -378,7 +378,7 @@ namespace DAL
 
                     // Moves this mode's mark to the timestamp read at the start of this table's
                     // pass.
-                    string update = "UPDATE SYNCSTATS SET " + column + " = '" + now.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "' WHERE TABLENAME = '" + tablename + "';";
+                    string update = "UPDATE SYNCSTATS SET " + column + " = '" + now.ToString(this.sqlDateTimeFormat, germanDateInfo) + "' WHERE TABLENAME = '" + tablename + "';";
 
                     cmd = new FbCommand(update, db);
 

@@ -294,7 +294,7 @@ namespace DAL
                 conn.Open();
                 // Only non-recurring items (IsRecurrening = 0) whose Start falls within
                 // start..end, inclusive at both ends.
-                String sqlStr = @"SELECT ""FolderItem"".""Description"" AS Description , ""FolderItem"".""Subject"" AS Subject, ""FolderRecurItem"".""Status"" AS Status , ""FolderRecurItem"".""Location""  AS Location, ""FolderRecurItem"".""Start"" AS ""Start"" , ""FolderRecurItem"".OID AS ""OID"", ""FolderRecurItem"".""End"" AS ""End"", ""FolderRecurItem"".""AllDay"" AS ""AllDay"", ""FolderRecurItem"".""RecurPattern"" AS ""RecurPattern"" FROM ""FolderApptItem"" INNER JOIN ""FolderRecurItem"" ON (""FolderApptItem"".OID = ""FolderRecurItem"".OID) INNER JOIN ""FolderItem"" ON (""FolderApptItem"".OID = ""FolderItem"".OID) INNER JOIN ""SyncronizableItem"" ON (""FolderApptItem"".OID = ""SyncronizableItem"".OID) INNER JOIN ""FolderApptItemItems_Ap_DFF0F5F4"" ON (""SyncronizableItem"".OID = ""FolderApptItemItems_Ap_DFF0F5F4"".""Items"") INNER JOIN ""Folder"" ON ( ""FolderApptItemItems_Ap_DFF0F5F4"".""Folders"" = ""Folder"".OID) WHERE ""SyncronizableItem"".""GCRecord"" IS NULL AND (""FolderRecurItem"".""Start"" >= '" + start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + @"'  AND ""FolderRecurItem"".""Start"" <= '" + end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + @"') AND ""FolderRecurItem"".""IsRecurrening"" = 0 AND (""Folder"".""Owner"" is null OR ""Folder"".""Owner"" = @ownerId)";
+                String sqlStr = @"SELECT ""FolderItem"".""Description"" AS Description , ""FolderItem"".""Subject"" AS Subject, ""FolderRecurItem"".""Status"" AS Status , ""FolderRecurItem"".""Location""  AS Location, ""FolderRecurItem"".""Start"" AS ""Start"" , ""FolderRecurItem"".OID AS ""OID"", ""FolderRecurItem"".""End"" AS ""End"", ""FolderRecurItem"".""AllDay"" AS ""AllDay"", ""FolderRecurItem"".""RecurPattern"" AS ""RecurPattern"" FROM ""FolderApptItem"" INNER JOIN ""FolderRecurItem"" ON (""FolderApptItem"".OID = ""FolderRecurItem"".OID) INNER JOIN ""FolderItem"" ON (""FolderApptItem"".OID = ""FolderItem"".OID) INNER JOIN ""SyncronizableItem"" ON (""FolderApptItem"".OID = ""SyncronizableItem"".OID) INNER JOIN ""FolderApptItemItems_Ap_DFF0F5F4"" ON (""SyncronizableItem"".OID = ""FolderApptItemItems_Ap_DFF0F5F4"".""Items"") INNER JOIN ""Folder"" ON ( ""FolderApptItemItems_Ap_DFF0F5F4"".""Folders"" = ""Folder"".OID) WHERE ""SyncronizableItem"".""GCRecord"" IS NULL AND (""FolderRecurItem"".""Start"" >= '" + start.ToString(sqlDateTimeFormat, germanDateInfo) + @"'  AND ""FolderRecurItem"".""Start"" <= '" + end.ToString(sqlDateTimeFormat, germanDateInfo) + @"') AND ""FolderRecurItem"".""IsRecurrening"" = 0 AND (""Folder"".""Owner"" is null OR ""Folder"".""Owner"" = @ownerId)";
                 FbDataAdapter da = new FbDataAdapter(sqlStr, conn);
                 da.SelectCommand.Parameters.AddWithValue("@ownerId", ownerId ?? "");
                 DataSet ds = new DataSet();
@@ -471,19 +471,19 @@ namespace DAL
 
                             WHERE ""SyncronizableItem"".""GCRecord"" IS NULL                            
                             AND ""FolderRecurItem"".""IsRecurrening"" = 0";
-                // The dates are inlined as text in sqlDateTimeFormat with annoSoltariaDateInfo,
+                // The dates are inlined as text in sqlDateTimeFormat with germanDateInfo,
                 // not bound as parameters. Both bounds are inclusive.
                 if(contactFilter != null) {
                     sqlStrSingle = sqlStrSingle + string.Format(@"
                             AND (""FolderRecurItem"".""Start"" >= '{0}'  AND ""FolderRecurItem"".""Start"" <= '{1}')
                             AND F.OID IN({2})
                             AND A2C.""Contacts"" = @contact
-                            ", start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo), end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo), folderFilter);
+                            ", start.ToString(sqlDateTimeFormat, germanDateInfo), end.ToString(sqlDateTimeFormat, germanDateInfo), folderFilter);
                 } else {
                     sqlStrSingle = sqlStrSingle + string.Format(@"
                             AND (""FolderRecurItem"".""Start"" >= '{0}'  AND ""FolderRecurItem"".""Start"" <= '{1}')
                             AND F.OID IN({2})
-                            ", start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo), end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo), folderFilter);
+                            ", start.ToString(sqlDateTimeFormat, germanDateInfo), end.ToString(sqlDateTimeFormat, germanDateInfo), folderFilter);
                 }
 
                 daSeries = new FbDataAdapter(sqlStrSingle, conn);

@@ -31,7 +31,7 @@ namespace DAL
     {
         #region - Properties & Constructors -
 
-        private System.Globalization.CultureInfo annoSoltariaDateInfo;
+        private System.Globalization.CultureInfo germanDateInfo;
 
         /// <summary>
         /// These are static, so every instance shares the strings of the most recently constructed
@@ -147,7 +147,7 @@ namespace DAL
             rootPassword = DefaulRootPass;
             userPassword = DefaulUserPass;
 
-            this.annoSoltariaDateInfo = new System.Globalization.CultureInfo("de-DE");
+            this.germanDateInfo = new System.Globalization.CultureInfo("de-DE");
 
             // Construction fails unless a login session with both connection strings exists, so a
             // session must be set up before this data layer is created.
