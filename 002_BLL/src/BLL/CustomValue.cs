@@ -64,7 +64,7 @@ namespace BLL
                     {
                         if (cf.FieldType == typeof(string))
                         {
-                            return internalValue.ToString();
+                            return internalValue;
                         }
                         else if (cf.FieldType == typeof(decimal))
                         {
@@ -96,7 +96,7 @@ namespace BLL
                 // therefore return a string, so callers must check the type.
                 if (internalValue != null)
                 {
-                    return internalValue.ToString();
+                    return internalValue;
                 }
                 else
                 {
