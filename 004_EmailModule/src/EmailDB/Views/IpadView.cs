@@ -36,7 +36,7 @@ namespace EmailModule.EmailDB.Views {
         private Dictionary<int, Imap> imaps;
         internal DataTable dtSource;
         private bool onlyUnread;
-        // Inbox, as the toolbar's inbox check starts checked (IpadView.6).
+        // Inbox, as the toolbar's inbox check starts checked (IpadView.Designer.cs).
         private EmailModule.EmailDB.DAL.DataAccess.LocalFolderType localFolderType = EmailModule.EmailDB.DAL.DataAccess.LocalFolderType.inbox;
         private RibbonBarManager theRibbon;
         private PopupMenu popupMenuEmail;
