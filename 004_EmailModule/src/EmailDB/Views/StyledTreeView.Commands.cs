@@ -24,8 +24,9 @@ using MailRes = EmailModule.Res.MailRes;
 
 namespace EmailModule.EmailDB.Views
 {
-    // The IEmailModuleView commands of the styled tree view, on its helpers in StyledTreeView.3/.4
-    // (the same commands as TreeView.4).
+    // The IEmailModuleView commands of the styled tree view, on its helpers in
+    // StyledTreeView.MailActions.cs and StyledTreeView.ViewMembers.cs (the same commands as
+    // TreeView.MailActions.cs).
     public partial class StyledTreeView
     {
         public void NewMail_Click(bool newMergeMail)
