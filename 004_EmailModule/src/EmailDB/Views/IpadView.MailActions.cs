@@ -1141,9 +1141,9 @@ namespace EmailModule.EmailDB.Views
                     // worker only fills the shared ds field.
                     worker.ReportProgress(0); // report progress for 500 rows - DataTable.Merge updates the gridview in parts
                 }
-                if (this.ba != null)
+                if (this.moreMailsAvailable != null)
                 {
-                    this.ba.Invoke(this, new EventArgs());//update the mailview with the addditional messages
+                    this.moreMailsAvailable.Invoke(this, new EventArgs());//update the mailview with the addditional messages
                 }
                 this.currentBatchCount += 1; // the starter for the next query
             }

@@ -867,8 +867,9 @@ namespace EmailModule.EmailDB.Views
 
         /// <summary>
         /// Drains imapMessagesToDownload, saving each message under
-        /// MailDataRoot\&lt;MailAddress&gt;\&lt;Filename&gt; and raising bb for it. The first item
-        /// is only peeked, so its folder is selected and recorded before the loop pops anything.
+        /// MailDataRoot\&lt;MailAddress&gt;\&lt;Filename&gt; and raising AttachmentsLoaded for it. The
+        /// first item is only peeked, so its folder is selected and recorded before the loop pops
+        /// anything.
         /// </summary>
         private void ImapMessageSaver_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -936,9 +937,9 @@ namespace EmailModule.EmailDB.Views
 
 						// Listeners get the parsed message together with the local EmailId and
 						// FolderId, so they can match it to a grid row.
-						if (bb != null)
+						if (attachmentsLoaded != null)
 						{
-							bb(this, args);
+							attachmentsLoaded(this, args);
 						}
 						
 						// This is checked after each saved message, so a cancel never interrupts a

@@ -121,20 +121,20 @@ namespace EmailModule.EmailDB.Views {
         public event EventHandler<MenuLayoutChangedArgs> MenuLayoutChanged;
 
         /// <summary>
-        /// ba and bb are the handler lists of MoreMailsAvailable and AttachmentsLoaded; the
+        /// The handler lists of MoreMailsAvailable and AttachmentsLoaded; the
         /// background workers raise them through these fields.
         /// </summary>
-        private EventHandler ba;
-        private EventHandler<MailMessageEventArgs> bb;
+        private EventHandler moreMailsAvailable;
+        private EventHandler<MailMessageEventArgs> attachmentsLoaded;
 
         public event EventHandler MoreMailsAvailable {
-            add { ba += value; }
-            remove { ba -= value; }
+            add { moreMailsAvailable += value; }
+            remove { moreMailsAvailable -= value; }
         }
 
         public event EventHandler<MailMessageEventArgs> AttachmentsLoaded {
-            add { bb += value; }
-            remove { bb -= value; }
+            add { attachmentsLoaded += value; }
+            remove { attachmentsLoaded -= value; }
         }
 
         public event EventHandler<MailMessageEventArgs> ShowMessageRequested;

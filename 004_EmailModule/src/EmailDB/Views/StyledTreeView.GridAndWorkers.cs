@@ -630,8 +630,8 @@ namespace EmailModule.EmailDB.Views {
                 MailMessage message = loadPopMailMessage(row, account);
                 MailMessageEventArgs eventarg = new MailMessageEventArgs(message);
                 eventarg.FolderId = (int)row["FOLDERID"];
-                if (bg != null) {
-                    bg(this, eventarg);
+                if (showMessageRequested != null) {
+                    showMessageRequested(this, eventarg);
                 }
             }
         }
@@ -727,8 +727,8 @@ namespace EmailModule.EmailDB.Views {
 
                         // Fires once for each saved message, carrying its EmailId and FolderId so
                         // the attachments can be matched to the mail on display.
-                        if (bh != null) {
-                            bh(this, eArgs);
+                        if (attachmentsLoaded != null) {
+                            attachmentsLoaded(this, eArgs);
                         }
                     }
 
@@ -1097,8 +1097,8 @@ namespace EmailModule.EmailDB.Views {
                 // reported only when the batch has rows.
                 worker.ReportProgress(0);
             }
-            if (bf != null) {
-                bf(this, new EventArgs());
+            if (moreMailsAvailable != null) {
+                moreMailsAvailable(this, new EventArgs());
             }
 
             // Incremented only after a successful fetch, which moves the scroll threshold in

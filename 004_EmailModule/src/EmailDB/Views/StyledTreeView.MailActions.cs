@@ -172,9 +172,9 @@ namespace EmailModule.EmailDB.Views
         {
             try
             {
-                if (bi != null)
+                if (createContact != null)
                 {
-                    bi(this, e);
+                    createContact(this, e);
                 }
             }
             catch (Exception ex)

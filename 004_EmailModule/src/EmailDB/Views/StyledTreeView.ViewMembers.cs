@@ -398,8 +398,8 @@ namespace EmailModule.EmailDB.Views
         {
             // Forwards the child's request with a null sender, and only when there is a
             // subscriber.
-            if (be != null)
-                be.Invoke(null, EventArgs.Empty);
+            if (unreadDictionaryRefreshNeeded != null)
+                unreadDictionaryRefreshNeeded.Invoke(null, EventArgs.Empty);
         }
         #endregion
         #region SEARCH FIELD
@@ -578,8 +578,8 @@ namespace EmailModule.EmailDB.Views
 
         private void FireUnreadRefreshNeeded()
         {
-            if (be != null)
-                be(this, EventArgs.Empty);
+            if (unreadDictionaryRefreshNeeded != null)
+                unreadDictionaryRefreshNeeded(this, EventArgs.Empty);
         }
 
         private void StyledTreeView_UnreadDictionaryRefreshNeeded(object sender, EventArgs e)

@@ -77,40 +77,40 @@ namespace EmailModule.EmailDB.Views
 
         // Interfaceevents (the code raises them through these fields)
 
-        private EventHandler be;
-        private EventHandler bf;
-        private EventHandler<MailMessageEventArgs> bg;
-        private EventHandler<MailMessageEventArgs> bh;
-        private EventHandler<StringDataEventArgs> bi;
+        private EventHandler unreadDictionaryRefreshNeeded;
+        private EventHandler moreMailsAvailable;
+        private EventHandler<MailMessageEventArgs> showMessageRequested;
+        private EventHandler<MailMessageEventArgs> attachmentsLoaded;
+        private EventHandler<StringDataEventArgs> createContact;
 
         public event EventHandler UnreadDictionaryRefreshNeeded
         {
-            add { be += value; }
-            remove { be -= value; }
+            add { unreadDictionaryRefreshNeeded += value; }
+            remove { unreadDictionaryRefreshNeeded -= value; }
         }
         
         public event EventHandler MoreMailsAvailable
         {
-            add { bf += value; }
-            remove { bf -= value; }
+            add { moreMailsAvailable += value; }
+            remove { moreMailsAvailable -= value; }
         }
         
         public event EventHandler<MailMessageEventArgs> ShowMessageRequested
         {
-            add { bg += value; }
-            remove { bg -= value; }
+            add { showMessageRequested += value; }
+            remove { showMessageRequested -= value; }
         }
         
         public event EventHandler<MailMessageEventArgs> AttachmentsLoaded
         {
-            add { bh += value; }
-            remove { bh -= value; }
+            add { attachmentsLoaded += value; }
+            remove { attachmentsLoaded -= value; }
         }
 
         public event EventHandler<StringDataEventArgs> CreateContact
         {
-            add { bi += value; }
-            remove { bi -= value; }
+            add { createContact += value; }
+            remove { createContact -= value; }
         }
 
         /// <summary>
