@@ -46,7 +46,7 @@ namespace EmailModule
         public event EventHandler OnNotifierClicked;
 		
 		private static EmailApp instance;
-		private static object initLocke = new object();
+		private static object initLock = new object();
 		private static int waitCounter = 0;
 
 		private EmailDB.DAL.DataAccess dataAccess;
@@ -96,7 +96,7 @@ namespace EmailModule
 				// Creation runs under the lock so concurrent first callers build one instance. If
 				// any step throws, the getter logs and returns null, and the half-built object
 				// is discarded from the static field, so the next call retries the setup.
-				lock (initLocke)
+				lock (initLock)
                 {
                     try
                     {

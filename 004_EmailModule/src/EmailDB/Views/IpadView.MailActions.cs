@@ -372,8 +372,8 @@ namespace EmailModule.EmailDB.Views
 					}
                     using (Imap inbox = Networking.ImapPool.Instance.GetConnection(getCurrentAccount(mail.AccountId)))
                     {
-                        MailFolder bobsBox = DataHandling.getFolderById(mail.FolderId);
-                        inbox.SelectFolder(bobsBox.FolderName);
+                        MailFolder mailFolder = DataHandling.getFolderById(mail.FolderId);
+                        inbox.SelectFolder(mailFolder.FolderName);
                         inbox.SetMessageFlags(mSet, ImapFlagAction.Add, ImapMessageFlags.Seen);
                     }
                     // The method returns true once the server call finishes, independent of the
