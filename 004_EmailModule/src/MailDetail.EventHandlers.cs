@@ -70,7 +70,7 @@ namespace EmailModule
             {
                 // Account 9999 is never offered as a sender, so it can only become the chosen
                 // index through the default flag of another account.
-                if (ma.AccountId == 9999)
+                if (ma.AccountId == Constants.ImportedAccountId)
                 {
                     continue;
                 }
@@ -105,7 +105,7 @@ namespace EmailModule
                 string path;
                 // Account 9999 is left out of the sender list above, and its mails are read from
                 // the import folder instead of a per-address folder under the mail data root.
-                if (preSelectAccount.AccountId == 9999)
+                if (preSelectAccount.AccountId == Constants.ImportedAccountId)
                 {
                     path = EmailApp.Instance.MailDataImport;
                 }

@@ -32,7 +32,7 @@ namespace EmailModule.EmailDB
 				rule.IsActive = true;
 
 				// Create for all accounts
-				if (FocusedEmail.AccountId == 9999)
+				if (FocusedEmail.AccountId == Constants.ImportedAccountId)
 				{
 					foreach (MailAccount account in EmailApp.Instance.PopAccounts)
 					{
@@ -862,7 +862,7 @@ namespace EmailModule.EmailDB
 		/// </summary>
 		internal static MailAccount GetCurrentAccount(int accountId)
 		{
-			if (accountId == -1111) return Constants.DummyAccount;
+			if (accountId == Constants.AllAccountsId) return Constants.DummyAccount;
 			MailAccount ma = DataHandling.getAccountById(accountId);
 			if (ma == null) return Constants.DummyAccount;
 			return ma;

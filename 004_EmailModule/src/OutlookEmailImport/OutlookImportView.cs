@@ -80,7 +80,7 @@ namespace OutlookEmailImport
       }
       // 9999 is the entry for not assigning an account; DoImportFolder checks for this same value,
       // so both must change together.
-      comboObjects.Add(new ComboObject(9999, EmailModule.Res.Strings.IMPORT_DONT_ASSIGN));
+      comboObjects.Add(new ComboObject(EmailModule.EmailDB.BLL.Constants.ImportedAccountId, EmailModule.Res.Strings.IMPORT_DONT_ASSIGN));
       this.comboAccount.DataSource = comboObjects;
     }
 
@@ -239,7 +239,7 @@ namespace OutlookEmailImport
       string emailSaveLocation = "";
       // With no account assigned, mail is saved to the import data folder instead of a folder
       // named after the account address.
-      if (this.targetAccountId == 9999)
+      if (this.targetAccountId == EmailModule.EmailDB.BLL.Constants.ImportedAccountId)
       {
         EmailModule.EmailDB.BLL.DataHandling.getImportedAccountId();
         emailSaveLocation = EmailApp.Instance.MailDataImport;

@@ -581,7 +581,7 @@ namespace EmailModule.EmailDB.BLL
                     // Virtual folders belong to no real account. They use AccountID -1111 and
                     // negative folder ids (-100, -99, -98) so they cannot collide with stored
                     // rows.
-                    quick.AccountID = -1111;
+                    quick.AccountID = Constants.AllAccountsId;
                     quick.FolderName = "vquick";
                     quick.DisplayName = Strings.VIRTUALFOLDER_ROOT;
                     quick.IsImap = false;
@@ -597,7 +597,7 @@ namespace EmailModule.EmailDB.BLL
                     folders.Insert(0, quick);
                     
                     MailFolder unread = new MailFolder();
-                    unread.AccountID = -1111;
+                    unread.AccountID = Constants.AllAccountsId;
                     unread.FolderName = "vunread";
                     unread.DisplayName = Strings.VIRTUALFOLDER_UNREAD;
                     unread.IsImap = false;
@@ -609,7 +609,7 @@ namespace EmailModule.EmailDB.BLL
                     folders.Insert(1, unread);
 
                     MailFolder inbox = new MailFolder();
-                    inbox.AccountID = -1111;
+                    inbox.AccountID = Constants.AllAccountsId;
                     inbox.FolderName = "vinbox";
                     inbox.DisplayName = Strings.VIRTUALFOLDER_INBOX;
                     inbox.IsImap = false;
@@ -920,7 +920,7 @@ namespace EmailModule.EmailDB.BLL
             account.IsImap = false;
             // The fixed AccountId 9999 is set before Create. The id returned by Create is what
             // callers receive.
-            account.AccountId = 9999;
+            account.AccountId = Constants.ImportedAccountId;
             
             return account.Create(EmailApp.Instance.DataAccess,false);
             

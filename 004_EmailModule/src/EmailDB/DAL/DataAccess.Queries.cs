@@ -232,7 +232,7 @@ namespace EmailModule.EmailDB.DAL
                 string queryString = @"SELECT * FROM MAILACCOUNT WHERE ACCOUNTID = @accountid;";
 
                 FbCommand dbcmd = new FbCommand(queryString, dbcon);
-                dbcmd.Parameters.Add("@accountid", 9999);
+                dbcmd.Parameters.Add("@accountid", EmailModule.EmailDB.BLL.Constants.ImportedAccountId);
 
                 FbDataAdapter fb = new FbDataAdapter(dbcmd);
                 fb.Fill(dt);

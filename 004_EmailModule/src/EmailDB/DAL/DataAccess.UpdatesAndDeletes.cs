@@ -215,7 +215,7 @@ namespace EmailModule.EmailDB.DAL {
 
         // Every mail of the given account is moved to account id 9999 instead of being deleted, so
         // the mails stay in the database after the account is gone.
-        command.Parameters.Add("@newAccountId", 9999);
+        command.Parameters.Add("@newAccountId", Constants.ImportedAccountId);
         command.Parameters.Add("@accountId", accountId);
 
         command.ExecuteNonQuery();

@@ -20,7 +20,7 @@ namespace EmailModule.EmailDB.Utility
 
                 if (!fullFoldernameDictionary.ContainsKey(accountId))
                 {
-                    if (accountId == 9999)
+                    if (accountId == Constants.ImportedAccountId)
                     {
                         string foldername = EmailApp.Instance.MailDataImport;
                         fullFoldernameDictionary.Add(accountId, foldername);
@@ -83,7 +83,7 @@ namespace EmailModule.EmailDB.Utility
 
                 if (!fullFoldernameDictionary.ContainsKey(dtAccountId))
                 {
-                    if (dtAccountId == 9999)
+                    if (dtAccountId == Constants.ImportedAccountId)
                     {
                         string foldername = EmailApp.Instance.MailDataImport;
                         fullFoldernameDictionary.Add(dtAccountId, foldername);

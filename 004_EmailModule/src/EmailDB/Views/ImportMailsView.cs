@@ -69,7 +69,7 @@ namespace EmailModule.EmailDB.Views
                 }
             }
             //add imported
-            displayList.Add(new ComboObject(9999, Strings.IMPORT_DONT_ASSIGN));
+            displayList.Add(new ComboObject(EmailModule.EmailDB.BLL.Constants.ImportedAccountId, Strings.IMPORT_DONT_ASSIGN));
             comboAccount.DataSource = displayList;
         }
 
@@ -154,7 +154,7 @@ namespace EmailModule.EmailDB.Views
             }
             MailAccount targetAccount = DataHandling.getAccountById(targetAccountId);
             string targetAccountFolder = "";
-            if (targetAccountId == 9999)
+            if (targetAccountId == EmailModule.EmailDB.BLL.Constants.ImportedAccountId)
             {
                 DataHandling.getImportedAccountId();
                 targetAccountFolder = EmailApp.Instance.MailDataImport;

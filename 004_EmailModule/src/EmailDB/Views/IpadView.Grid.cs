@@ -146,7 +146,7 @@ namespace EmailModule.EmailDB.Views
                 container.Size = new Size(navBarAccounts.Width - 10, 200);
                 navBarAccounts.Controls.Add(container);
                 NavBarGroup group = new NavBarGroup(EmailModule.Res.Strings.NAVBAR_ALLACCS);
-                group.Tag = -1111;
+                group.Tag = Constants.AllAccountsId;
                 group.GroupStyle = NavBarGroupStyle.ControlContainer;
                 group.ControlContainer = container;
                 navBarAccounts.Groups.Add(group);
@@ -174,9 +174,9 @@ namespace EmailModule.EmailDB.Views
 
                 // Neither -1111 nor 9999 is looked up as an account, so these groups query with no
                 // specific folder (-1).
-                if (selected == -1111)
+                if (selected == Constants.AllAccountsId)
                     currentFolderId = -1;
-                else if (selected == 9999)
+                else if (selected == Constants.ImportedAccountId)
                     currentFolderId = -1;
                 else
                 {
@@ -536,7 +536,7 @@ namespace EmailModule.EmailDB.Views
             popFolders.ItemLinks.Clear();
 
             List<ComboObject> folders;
-            if (accountId == -1111 || accountId == 9999)
+            if (accountId == Constants.AllAccountsId || accountId == Constants.ImportedAccountId)
                 folders = EmailModule.EmailDB.BLL.DataHandling.getOtherFolder();
             else
                 folders = EmailModule.EmailDB.BLL.DataHandling.getOtherFolder(accountId);

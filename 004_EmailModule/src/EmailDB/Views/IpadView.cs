@@ -184,7 +184,7 @@ namespace EmailModule.EmailDB.Views {
                 int accountId = ((int) selectedGroup.Tag);
 
                 // A group tagged -1111 maps to the dummy account without a database lookup.
-                if (accountId == -1111) return Constants.DummyAccount;
+                if (accountId == Constants.AllAccountsId) return Constants.DummyAccount;
 
                 MailAccount selectedAccount = DataHandling.getAccountById(accountId);
                 return selectedAccount;
@@ -196,7 +196,7 @@ namespace EmailModule.EmailDB.Views {
         /// depend on the active group.
         /// </summary>
         private MailAccount getCurrentAccount(int accountId) {
-            if (accountId == -1111) return Constants.DummyAccount;
+            if (accountId == Constants.AllAccountsId) return Constants.DummyAccount;
 
             MailAccount selectedAccount = DataHandling.getAccountById(accountId);
             return selectedAccount;

@@ -638,7 +638,7 @@ namespace EmailModule.EmailDB.Views {
 
         private MailAccount getCurrentAccount(int accountId) {
             // Account id -1111 maps to the dummy account and is never looked up in the data layer.
-            if (accountId == -1111) {
+            if (accountId == Constants.AllAccountsId) {
                 return Constants.DummyAccount;
             }
             else {

@@ -363,7 +363,7 @@ namespace EmailModule.EmailDB.Views
 
             // Account id -1111 stands for no single account, so a new mail is written from the
             // default account.
-            if (theAccount.AccountId == -1111)
+            if (theAccount.AccountId == Constants.AllAccountsId)
             {
                 theAccount = DataHandling.getDefaultAccount();
             }

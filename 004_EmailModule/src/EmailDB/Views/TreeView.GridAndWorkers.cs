@@ -601,7 +601,7 @@ namespace EmailModule.EmailDB.Views {
 
 		private MailAccount getCurrentAccount(int accountId) {
 			// The id -1111 maps to a fixed dummy account instead of a database lookup.
-			if (accountId == -1111)
+			if (accountId == Constants.AllAccountsId)
 				return Constants.DummyAccount;
 
 			MailAccount account = DataHandling.getAccountById(accountId);

@@ -1179,7 +1179,7 @@ namespace EmailModule.EmailDB.Views
             MailAccount account = CurrentAccount;
             // The dummy account stands for no single account; a new mail is written from the
             // default account then.
-            if (account.AccountId == -1111)
+            if (account.AccountId == EmailModule.EmailDB.BLL.Constants.AllAccountsId)
                 account = DataHandling.getDefaultAccount();
             MailDetail m = new MailDetail(account, newMergeMail);
             m.SentMail += new EventHandler<SentMailEventArgs>(newMail_SentMail);
@@ -1216,7 +1216,7 @@ namespace EmailModule.EmailDB.Views
         private void ShowMailForm(string to, string cc, string bcc, string subject, string body, bool topMost)
         {
             MailAccount account = CurrentAccount;
-            if (account.AccountId == -1111)
+            if (account.AccountId == EmailModule.EmailDB.BLL.Constants.AllAccountsId)
                 account = DataHandling.getDefaultAccount();
             MailDetail m = new MailDetail(account, false);
             m.PreDefReceiver = to;
