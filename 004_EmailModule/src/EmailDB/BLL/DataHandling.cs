@@ -588,7 +588,7 @@ namespace EmailModule.EmailDB.BLL
                     quick.IsIncoming = true;
                     quick.IsStatic = true;
                     quick.ParentFolderID = -1;
-                    quick.SetVirtualFolderId(-100);
+                    quick.SetVirtualFolderId(Constants.vRootFolderId);
                     // The "01" prefix on TreeSort is meant to sort the virtual root ahead of the
                     // other entries in the tree.
                     quick.TreeSort = "01" + quick.DisplayName;
@@ -604,8 +604,8 @@ namespace EmailModule.EmailDB.BLL
                     unread.IsIncoming = true;
                     unread.IsStatic = true;
                     // ParentFolderID -100 hangs this entry under the virtual root created above.
-                    unread.ParentFolderID = -100;
-                    unread.SetVirtualFolderId(-99);
+                    unread.ParentFolderID = Constants.vRootFolderId;
+                    unread.SetVirtualFolderId(Constants.vUnreadFolderId);
                     folders.Insert(1, unread);
 
                     MailFolder inbox = new MailFolder();
@@ -616,8 +616,8 @@ namespace EmailModule.EmailDB.BLL
                     inbox.IsIncoming = true;
                     inbox.IsStatic = true;
                     // Like "vunread", this is a child of the virtual root with id -100.
-                    inbox.ParentFolderID = -100;
-                    inbox.SetVirtualFolderId(-98);
+                    inbox.ParentFolderID = Constants.vRootFolderId;
+                    inbox.SetVirtualFolderId(Constants.vInboxFolderId);
                     folders.Insert(2, inbox);
             }
             return folders;

@@ -398,7 +398,7 @@ namespace EmailModule.EmailDB.Views {
 
             // Outgoing folders and folder -99 offer no move targets. The submenu is left empty
             // because it was cleared above.
-            if (currentFolderType == MailFolder.MailFolderType.outgoing || currentFolderId == -99) {
+            if (currentFolderType == MailFolder.MailFolderType.outgoing || currentFolderId == Constants.vUnreadFolderId) {
                 return;
             }
 
@@ -417,7 +417,7 @@ namespace EmailModule.EmailDB.Views {
                 MailFolder.MailFolderType folderType = folderTypedict[folder.FolderID];
 
                 if (virtualFolder) {
-                    if (CurrentFolderId == -98 && folderType != MailFolder.MailFolderType.none && folderType != MailFolder.MailFolderType.outgoing && folderType != MailFolder.MailFolderType.imap && folderType != MailFolder.MailFolderType.virt) {
+                    if (CurrentFolderId == Constants.vInboxFolderId && folderType != MailFolder.MailFolderType.none && folderType != MailFolder.MailFolderType.outgoing && folderType != MailFolder.MailFolderType.imap && folderType != MailFolder.MailFolderType.virt) {
 
                         addMovingTargetFolder(folder);
                     }
@@ -566,7 +566,7 @@ namespace EmailModule.EmailDB.Views {
         private bool isMoveTarget(int targetFolderId) {
             MailFolder.MailFolderType currentType, targetType;
             // Outgoing folders and folder -99 offer no move targets, as in LoadFolders.
-            if (targetFolderId == CurrentFolderId || CurrentFolderId == -99
+            if (targetFolderId == CurrentFolderId || CurrentFolderId == Constants.vUnreadFolderId
                 || !folderTypedict.TryGetValue(CurrentFolderId, out currentType) || currentType == MailFolder.MailFolderType.outgoing
                 || !folderTypedict.TryGetValue(targetFolderId, out targetType)) {
                 return false;
@@ -577,7 +577,7 @@ namespace EmailModule.EmailDB.Views {
                 && targetType != MailFolder.MailFolderType.imap && targetType != MailFolder.MailFolderType.virt;
 
             if (currentFolder == null) {
-                return CurrentFolderId == -98 && localTarget;
+                return CurrentFolderId == Constants.vInboxFolderId && localTarget;
             }
             if (currentFolder.IsImap) {
                 return targetFolder != null && !targetFolder.FolderName.Contains("@") && currentFolder.AccountID == targetFolder.AccountID;
@@ -788,7 +788,7 @@ namespace EmailModule.EmailDB.Views {
                 else {
                     // Uses the same folder rule as MailHandler_RunWorkerCompleted. It keeps a late
                     // download from showing a mail after the user has changed folder.
-                    if (CurrentFolderId == e.FolderId || CurrentFolderId == -98 || CurrentFolderId == -99) {
+                    if (CurrentFolderId == e.FolderId || CurrentFolderId == Constants.vInboxFolderId || CurrentFolderId == Constants.vUnreadFolderId) {
                         mailView.ViewMail(e.Msg, e.EmailId);
                     }
                     else {
@@ -1001,7 +1001,7 @@ namespace EmailModule.EmailDB.Views {
                 // Folders -98 and -99 show the mail whatever its folder id is. In any other folder
                 // the mail is shown only if the user is still in the folder it came from;
                 // otherwise the view is cleared.
-                if (CurrentFolderId == res.FolderId || CurrentFolderId == -98 || CurrentFolderId == -99) {
+                if (CurrentFolderId == res.FolderId || CurrentFolderId == Constants.vInboxFolderId || CurrentFolderId == Constants.vUnreadFolderId) {
 
                     if (res.WaitForAttachments) {
                         if (res.Msg == null) {

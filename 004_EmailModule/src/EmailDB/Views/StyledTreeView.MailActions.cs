@@ -286,7 +286,7 @@ namespace EmailModule.EmailDB.Views
                     CommonViewFunctions.MovePopMailsToFolder(sourceFolderId, targetFolderId,
                         true, SelectedRows);
                 }
-                else if (CurrentFolderId == -98)
+                else if (CurrentFolderId == Constants.vInboxFolderId)
                 {
                     hideRows = false;
                     CommonViewFunctions.MoveVirtualMailsToFolder(targetFolderId,

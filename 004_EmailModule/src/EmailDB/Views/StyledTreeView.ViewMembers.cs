@@ -665,7 +665,7 @@ namespace EmailModule.EmailDB.Views
                     return;
                 }
                 // The notifier reports new mail, so the virtual inbox of all accounts is shown.
-                TreeListNode node = treeListFolders.FindNodeByKeyID(-98);
+                TreeListNode node = treeListFolders.FindNodeByKeyID(Constants.vInboxFolderId);
                 if (node != null)
                 {
                     treeListFolders.SetFocusedNode(node);
@@ -686,7 +686,7 @@ namespace EmailModule.EmailDB.Views
                     this.Invoke(new EventHandler<BLLEmailListEventArgs>(Instance_NewMailsLoaded), sender, e);
                     return;
                 }
-                bool shown = CurrentFolderId == -98 || CurrentFolderId == -99;
+                bool shown = CurrentFolderId == Constants.vInboxFolderId || CurrentFolderId == Constants.vUnreadFolderId;
                 foreach (Email mail in e.Emails)
                 {
                     shown |= mail.FolderId == CurrentFolderId;

@@ -45,7 +45,7 @@ namespace EmailModule.EmailDB.Views {
 					// No folder row exists for CurrentFolderId. Only the -98 view may drag out,
 					// and only to the folder types that a local folder also accepts. Every other
 					// folder-less view refuses the drop.
-					if (CurrentFolderId == -98) {
+					if (CurrentFolderId == Constants.vInboxFolderId) {
 						if (
 							   thisMailFolder == MailFolder.MailFolderType.none
 							|| thisMailFolder == MailFolder.MailFolderType.outgoing
@@ -781,7 +781,7 @@ namespace EmailModule.EmailDB.Views {
 
 			int currentFolderId = CurrentFolderId;
 			MailFolder.MailFolderType currentFolderType = folderTypedict[currentFolderId];
-			if (currentFolderType == MailFolder.MailFolderType.outgoing || currentFolderId == -99)
+			if (currentFolderType == MailFolder.MailFolderType.outgoing || currentFolderId == Constants.vUnreadFolderId)
 				return;
 
 			MailFolder currentFolder = DataHandling.getFolderById(currentFolderId);
@@ -794,7 +794,7 @@ namespace EmailModule.EmailDB.Views {
 
 				bool allowed;
 				if (currentFolder == null)
-					allowed = currentFolderId == -98 && localTarget;
+					allowed = currentFolderId == Constants.vInboxFolderId && localTarget;
 				else if (currentFolder.IsImap)
 					allowed = folderType == MailFolder.MailFolderType.imap && folder.AccountID == currentFolder.AccountID && !folder.DisplayName.Contains("@");
 				else

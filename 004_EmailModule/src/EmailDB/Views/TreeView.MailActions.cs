@@ -685,7 +685,7 @@ namespace EmailModule.EmailDB.Views
                 MailFolder.MailFolderType sourceFolderType = folderTypedict[CurrentFolderId];
                 if ( sourceFolderType == MailFolder.MailFolderType.trash) // Moving out of trash
                     CommonViewFunctions.MovePopMailsToFolder(sourceFolderId, targetFolderId, true, SelectedRows);
-                else if (CurrentFolderId == -98)
+                else if (CurrentFolderId == EmailModule.EmailDB.BLL.Constants.vInboxFolderId)
                 {
                     // The search view lists mails from many folders, so its rows are reloaded
                     // rather than removed.
