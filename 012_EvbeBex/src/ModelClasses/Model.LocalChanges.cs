@@ -18,14 +18,13 @@ namespace EvbeBex.ModelClasses
 			{
 				modelChangedEventArgs = new ModelContent();
 				string[] uidsForItemId = this.GetUsersForItemId(todo.ItemId, false, true, false);
-				if (uidsForItemId == null || (int)uidsForItemId.Length == 0)
+				if (uidsForItemId == null || uidsForItemId.Length == 0)
 				{
 					return null;
 				}
-				string[] strArrays = uidsForItemId;
-				for (int i = 0; i < (int)strArrays.Length; i++)
+				for (int i = 0; i < uidsForItemId.Length; i++)
 				{
-					User userForId = this.GetUserForId(strArrays[i]);
+					User userForId = this.GetUserForId(uidsForItemId[i]);
 					if (userForId != null)
 					{
 						InfoItem infoItem = userForId.GetTodoForId(todo.ItemId, true);
@@ -979,10 +978,9 @@ namespace EvbeBex.ModelClasses
 		private List<User> FindIntersectionsEntries(string[] oldParticipatingUsers, string[] participatingUsers)
 		{
 			List<User> users = new List<User>();
-			string[] strArrays = oldParticipatingUsers;
-			for (int i = 0; i < (int)strArrays.Length; i++)
+			for (int i = 0; i < oldParticipatingUsers.Length; i++)
 			{
-				string str = strArrays[i];
+				string str = oldParticipatingUsers[i];
 				if (Utilities.StringArrayContains(participatingUsers, str))
 				{
 					User userForId = this.GetUserForId(str);
@@ -999,10 +997,9 @@ namespace EvbeBex.ModelClasses
 		private List<User> FindAddedEntries(string[] oldParticipatingUsers, string[] participatingUsers)
 		{
 			List<User> users = new List<User>();
-			string[] strArrays = participatingUsers;
-			for (int i = 0; i < (int)strArrays.Length; i++)
+			for (int i = 0; i < participatingUsers.Length; i++)
 			{
-				string str = strArrays[i];
+				string str = participatingUsers[i];
 				if (!Utilities.StringArrayContains(oldParticipatingUsers, str))
 				{
 					User userForId = this.GetUserForId(str);
@@ -1019,10 +1016,9 @@ namespace EvbeBex.ModelClasses
 		private List<User> FindRemovedEntries(string[] oldParticipatingUser, string[] participatingUsers)
 		{
 			List<User> users = new List<User>();
-			string[] strArrays = oldParticipatingUser;
-			for (int i = 0; i < (int)strArrays.Length; i++)
+			for (int i = 0; i < oldParticipatingUser.Length; i++)
 			{
-				string str = strArrays[i];
+				string str = oldParticipatingUser[i];
 				if (!Utilities.StringArrayContains(participatingUsers, str))
 				{
 					User userForId = this.GetUserForId(str);

@@ -119,7 +119,7 @@ namespace EvbeBex.ModelClasses {
                             // weekdays gives 2 weeks, start + 14 days.
                             int weeks = occurrences / activeWeekDays.Length;
                             for (int i = 0; i < weeks; i++) {
-                                ret = ret.AddDays((int)(7));
+                                ret = ret.AddDays(7);
                             }
                             return ret;
                         default:
