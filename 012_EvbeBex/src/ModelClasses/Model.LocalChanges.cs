@@ -47,9 +47,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -129,9 +128,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -164,9 +162,8 @@ namespace EvbeBex.ModelClasses
 				}
 				modelChangedEventArg = modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				modelChangedEventArg = modelChangedEventArgs;
 			}
@@ -191,9 +188,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -219,9 +215,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -262,9 +257,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -301,9 +295,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -374,9 +367,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -408,9 +400,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -440,9 +431,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -471,9 +461,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -499,9 +488,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -567,9 +555,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -595,9 +582,8 @@ namespace EvbeBex.ModelClasses
 					this.modelChangedDelegate();
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 			}
 			return modelChangedEventArgs;
@@ -623,9 +609,8 @@ namespace EvbeBex.ModelClasses
 					this.modelChangedDelegate();
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 			}
 			return modelChangedEventArgs;
@@ -646,9 +631,8 @@ namespace EvbeBex.ModelClasses
 					this.modelChangedDelegate();
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 			}
 			return modelChangedEventArgs;
@@ -683,9 +667,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -716,9 +699,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -753,9 +735,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -787,9 +768,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -815,9 +795,8 @@ namespace EvbeBex.ModelClasses
 					this.modelChangedDelegate();
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -844,9 +823,8 @@ namespace EvbeBex.ModelClasses
 					this.modelChangedDelegate();
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -876,9 +854,8 @@ namespace EvbeBex.ModelClasses
 					this.modelChangedDelegate();
 				}
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -925,9 +902,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -963,9 +939,8 @@ namespace EvbeBex.ModelClasses
 				}
 				return modelChangedEventArgs;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				return null;
 			}
@@ -1049,9 +1024,8 @@ namespace EvbeBex.ModelClasses
 				}
 				user = null;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				user = null;
 			}
@@ -1107,9 +1081,8 @@ namespace EvbeBex.ModelClasses
 				}
 				strArrays = strArrays1;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				participants = new List<User>();
 				strArrays = new string[0];
@@ -1137,9 +1110,8 @@ namespace EvbeBex.ModelClasses
 				}
 				str = stringBuilders.ToString();
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				str = "";
 			}
@@ -1162,9 +1134,8 @@ namespace EvbeBex.ModelClasses
 				}
 				str = stringBuilders.ToString();
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				str = "";
 			}
@@ -1198,9 +1169,8 @@ namespace EvbeBex.ModelClasses
 				localUser.AddTodo(todo1, false, this.ActingUser);
 				todo = todo1;
 			}
-			catch (Exception exception1)
+			catch (Exception exception)
 			{
-				Exception exception = exception1;
 				Debug.WriteLogLine(exception);
 				todo = null;
 			}
