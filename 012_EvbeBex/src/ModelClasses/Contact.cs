@@ -1097,12 +1097,12 @@ namespace EvbeBex.ModelClasses
 		{
 			try
 			{
-				Contact timeRecord = (Contact)obj;
-				if (this.LastName != null && timeRecord.LastName != null)
-					return this.LastName.CompareTo(timeRecord.LastName);
-				else if (this.LastName != null && timeRecord.LastName == null)
+				Contact otherContact = (Contact)obj;
+				if (this.LastName != null && otherContact.LastName != null)
+					return this.LastName.CompareTo(otherContact.LastName);
+				else if (this.LastName != null && otherContact.LastName == null)
 					return 1;
-				else if (this.LastName == null && timeRecord.LastName == null)
+				else if (this.LastName == null && otherContact.LastName == null)
 					return 0;
 				return -1;
 			}

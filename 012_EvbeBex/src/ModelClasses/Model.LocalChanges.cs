@@ -60,13 +60,13 @@ namespace EvbeBex.ModelClasses
 			try
 			{
 				modelChangedEventArgs = new ModelContent();
-				string[] strArrays = this.GetUsersForItemId(todoId, false, true, true);
-				List<User> users = this.FindRemovedEntries(strArrays, participatingUsers);
-				List<User> user1 = this.FindAddedEntries(strArrays, participatingUsers);
+				string[] oldParticipatingUsers = this.GetUsersForItemId(todoId, false, true, true);
+				List<User> removedUsers = this.FindRemovedEntries(oldParticipatingUsers, participatingUsers);
+				List<User> addedUsers = this.FindAddedEntries(oldParticipatingUsers, participatingUsers);
 				// Users in both sets keep their existing copy, which is overwritten field by
 				// field. The lookup includes deleted copies, so setting deleted to false revives a
 				// deleted copy.
-				foreach (User user2 in this.FindIntersectionsEntries(strArrays, participatingUsers))
+				foreach (User user2 in this.FindIntersectionsEntries(oldParticipatingUsers, participatingUsers))
 				{
 					Todo todo = user2.GetTodoForId(todoId, true) as Todo;
 					todo.Done = done;
@@ -86,7 +86,7 @@ namespace EvbeBex.ModelClasses
 					user2.BuildContentHash(false, this.ActingUser);
 					modelChangedEventArgs.AddTodo(user2, todo, this.ActingUser);
 				}
-				foreach (User user3 in user1)
+				foreach (User user3 in addedUsers)
 				{
 					Todo todo1 = new Todo(todoId, false, this.ActingUser);
 					todo1.Done = done;
@@ -109,7 +109,7 @@ namespace EvbeBex.ModelClasses
 				}
 				// For users removed from the list, the copy is recorded in the change set before
 				// DeleteTodo. This lets the sync see which item was removed.
-				foreach (User user4 in users)
+				foreach (User user4 in removedUsers)
 				{
 					Todo todoForId = user4.GetTodoForId(todoId, true) as Todo;
 					// The copy may already be gone. DeleteTodo and the hash rebuilds still run for
@@ -1064,9 +1064,9 @@ namespace EvbeBex.ModelClasses
 				participants = new List<User>();
 				foreach (User value in this.users.Values)
 				{
-					InfoItem contactForId = null;
-					contactForId = (!searchInAppos ? (InfoItem)value.GetTodoForId(itemId, findDeleted) : value.GetAppointmentForId(itemId, findDeleted));
-					if (contactForId == null)
+					InfoItem itemForId = null;
+					itemForId = (!searchInAppos ? (InfoItem)value.GetTodoForId(itemId, findDeleted) : value.GetAppointmentForId(itemId, findDeleted));
+					if (itemForId == null)
 					{
 						continue;
 					}
