@@ -14,7 +14,7 @@ namespace JalreRo
         private IPAddress ipAddress;
         private int Port;
         private Thread thrListener;
-        private TcpListener tlsClient;
+        private TcpListener tcpListener;
         private bool ServRunning;
 
         public static Dictionary<TcpClient, string> dicUsers = new Dictionary<TcpClient, string>();
@@ -382,8 +382,8 @@ namespace JalreRo
 
         public void StartListening()
         {
-            tlsClient = new TcpListener(Port);
-            tlsClient.Start();
+            tcpListener = new TcpListener(Port);
+            tcpListener.Start();
             ServRunning = true;
             thrListener = new Thread(KeepListening);
             thrListener.IsBackground = true;
@@ -396,7 +396,7 @@ namespace JalreRo
             {
                 while (ServRunning == true)
                 {
-                    TcpClient tcpClient = tlsClient.AcceptTcpClient();
+                    TcpClient tcpClient = tcpListener.AcceptTcpClient();
                     tcpClient.ReceiveTimeout = 3000;
                     tcpClient.SendTimeout = 3000;
                     new Connection(tcpClient);
@@ -418,7 +418,7 @@ namespace JalreRo
                     dicConnections.Clear();
                     dicUsers.Clear();
 
-                    tlsClient.Stop();
+                    tcpListener.Stop();
 
                     Logger.WriteLine("SERVER GESTOPPT", "*************************************", "*************************************");
                     try

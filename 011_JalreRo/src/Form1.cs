@@ -39,8 +39,8 @@ namespace JalreRo
             if (!IPAddress.TryParse(TXT_IP.Text, out ip))
                 ip = IPAddress.Any;
             // Clients must connect on the fixed port 8083.
-            ChatServer Tcp_S = new ChatServer(ip, 8083);
-            Tcp_S.StartListening();
+            ChatServer chatServer = new ChatServer(ip, 8083);
+            chatServer.StartListening();
             // Disabled so that a second listener cannot be started from this window.
             CB_START.Enabled = false;
             TXT_IP.ReadOnly = true;
