@@ -166,11 +166,10 @@ namespace JalreRo
 
         private string GetConnectionString()
         {
-            string addvalue = "";
             string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             // The file name is built from the version with its dots removed, so "9.2" gives
             // PIMEROSERVER_92.FDB.
-            path = Path.Combine(path, "talbelio", "Gartarel", addvalue + "9.2", addvalue + "PIMEROSERVER_" + ("9.2".Replace(".", "") + ".FDB"));
+            path = Path.Combine(path, "talbelio", "Gartarel", "9.2", "PIMEROSERVER_" + ("9.2".Replace(".", "") + ".FDB"));
             // The port is looked up only while it is still 0.
             if (dbServerPort == 0)
             {
