@@ -420,7 +420,7 @@ namespace SyncService.Classes
 
             // Stays true until at least one action is written. If nothing was written, a single
             // "empty" TASK is sent so the answer is never an empty root.
-            bool bolulf = true;
+            bool nothingWritten = true;
 
             foreach (DataRow row in dtCompare.Rows)
             {
@@ -459,7 +459,7 @@ namespace SyncService.Classes
                     if (action != "")
                     {
                         BuildRemoteNodeTask(xml, action, row);
-                        bolulf = false;
+                        nothingWritten = false;
                     }
                     this.logger.WriteEndElement();
                 }
@@ -475,7 +475,7 @@ namespace SyncService.Classes
                 }
             }
 
-            if (bolulf)
+            if (nothingWritten)
             {
                 xml.WriteStartElement("TASK");
                 xml.WriteStartElement("ACTION");
