@@ -109,9 +109,9 @@ namespace SyncService.Classes
             xmld.LoadXml(strXML);
             // MakeLocalActions appends NOTE_SERVER children to this root, so the returned XML
             // holds both the device instructions and a report of the changes made locally.
-            XmlNode ruth = xmld.SelectSingleNode("/BBNOTESYNC");
+            XmlNode root = xmld.SelectSingleNode("/BBNOTESYNC");
             logger.WriteStartElement("makeLocalActions");
-            MakeLocalActions(dtSyncResults, dtlSynchronizable, dtlFolderItem, dtlFolderNoteItem, dtlNote2Folder, ruth);
+            MakeLocalActions(dtSyncResults, dtlSynchronizable, dtlFolderItem, dtlFolderNoteItem, dtlNote2Folder, root);
             logger.WriteEndElement();
             string output = xmld.OuterXml;
             return output;
@@ -440,7 +440,7 @@ namespace SyncService.Classes
             xml.WriteEndElement();
         }
 
-        private void MakeLocalActions(DataTable dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderNoteItem, DataTable dtlNote2Folder, XmlNode ruth)
+        private void MakeLocalActions(DataTable dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderNoteItem, DataTable dtlNote2Folder, XmlNode root)
         {
             // Throws if the object type table has no BLL.FolderNoteItem row.
             int noteType = (int)dtObjectTypes.Select("TypeName='BLL.FolderNoteItem'")[0]["OID"];
@@ -489,8 +489,8 @@ namespace SyncService.Classes
                     continue;
                 }
 
-                XmlElement serverItem = ruth.OwnerDocument.CreateElement("NOTE_SERVER");
-                ruth.AppendChild(serverItem);
+                XmlElement serverItem = root.OwnerDocument.CreateElement("NOTE_SERVER");
+                root.AppendChild(serverItem);
 
                 if (action == "new")
                 {
@@ -552,7 +552,7 @@ namespace SyncService.Classes
                     if (sync.RowState == DataRowState.Detached)
                         dtSyncRes.Rows.Add(sync);
 
-                    AppendActionNodes(ruth.OwnerDocument, serverItem, action, rid, null, null);
+                    AppendActionNodes(root.OwnerDocument, serverItem, action, rid, null, null);
                
                 }
                 else if (action == "update")
@@ -585,7 +585,7 @@ namespace SyncService.Classes
                         syncs[0]["CONFIRMED"] = 1;
                     }
 
-                    AppendActionNodes(ruth.OwnerDocument, serverItem, action, rid, null, null);
+                    AppendActionNodes(root.OwnerDocument, serverItem, action, rid, null, null);
                 }
                 else if (action == "delete")
                 {
@@ -606,7 +606,7 @@ namespace SyncService.Classes
                         syncs[0].Delete();
                     }
 
-                    AppendActionNodes(ruth.OwnerDocument, serverItem, action, rid, dr["LTITLE"].ToString(), dr["LNOTE"].ToString());
+                    AppendActionNodes(root.OwnerDocument, serverItem, action, rid, dr["LTITLE"].ToString(), dr["LNOTE"].ToString());
                 }
 
                 logger.WriteElementString("ACTION", action);
