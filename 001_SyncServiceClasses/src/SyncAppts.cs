@@ -175,9 +175,9 @@ namespace SyncService.Classes
             xml = BuildRemoteActions(dtCompare);
             logger.WriteEndElement();
             xd.LoadXml(xml);
-            XmlNode ruth = xd.SelectSingleNode("/BBAPPTSYNC");
+            XmlNode root = xd.SelectSingleNode("/BBAPPTSYNC");
             logger.WriteStartElement("makeLocalActions");
-            MakeLocalActions(dtCompare, dtlSynchronizable, dtlFolderItem, dtlFolderRecurItem, dtlFolderApptItem, dtlAppt2Folder, ruth);
+            MakeLocalActions(dtCompare, dtlSynchronizable, dtlFolderItem, dtlFolderRecurItem, dtlFolderApptItem, dtlAppt2Folder, root);
             logger.WriteEndElement();
 
             string result = xd.OuterXml;
@@ -214,7 +214,7 @@ namespace SyncService.Classes
         #region Compare
 
         void MakeLocalActions(DataTable dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderRecurItem,
-            DataTable dtlFolderApptItem, DataTable dtlAppt2Folder, XmlNode ruth)
+            DataTable dtlFolderApptItem, DataTable dtlAppt2Folder, XmlNode root)
         {
             
             int folderApptType = (int)dtObjectTypes.Select(@"TypeName='BLL.FolderApptItem'")[0]["OID"];
@@ -255,8 +255,8 @@ namespace SyncService.Classes
                     continue;
                 }
 
-                XmlElement serverItem = ruth.OwnerDocument.CreateElement("APPT_SERVER");
-                ruth.AppendChild(serverItem);
+                XmlElement serverItem = root.OwnerDocument.CreateElement("APPT_SERVER");
+                root.AppendChild(serverItem);
 
                 if (actionType == "new")
                 {
@@ -346,7 +346,7 @@ namespace SyncService.Classes
                             dtSyncRes.Rows.Add(rSyncRes);
                     }
 
-                    AppendActionNodes(ruth.OwnerDocument, serverItem, actionType, RId, null, null, null, null);
+                    AppendActionNodes(root.OwnerDocument, serverItem, actionType, RId, null, null, null, null);
                 }
                 else if (actionType == "update")
                 {
@@ -399,7 +399,7 @@ namespace SyncService.Classes
                             drSyncRess[0]["CONFIRMED"] = 1;
                         }
                     }
-                    AppendActionNodes(ruth.OwnerDocument, serverItem, actionType, RId, null, null, null, null);
+                    AppendActionNodes(root.OwnerDocument, serverItem, actionType, RId, null, null, null, null);
                 }
                 else if (actionType == "delete")
                 {
@@ -414,7 +414,7 @@ namespace SyncService.Classes
                     DataRow[] drSyncRess = dtSyncRes.Select("LID='" + LId + "'");
                     if (drSyncRess.Length > 0)
                         drSyncRess[0].Delete();
-                    AppendActionNodes(ruth.OwnerDocument, serverItem, actionType, RId, row["LSUBJECT"].ToString(), row["LDESC"].ToString(), valueConverter.ConvertToIOSFormat(row["LSTART"], "UNIX_TIMESTAMP"), valueConverter.ConvertToIOSFormat(row["LEND"], "UNIX_TIMESTAMP"));
+                    AppendActionNodes(root.OwnerDocument, serverItem, actionType, RId, row["LSUBJECT"].ToString(), row["LDESC"].ToString(), valueConverter.ConvertToIOSFormat(row["LSTART"], "UNIX_TIMESTAMP"), valueConverter.ConvertToIOSFormat(row["LEND"], "UNIX_TIMESTAMP"));
                 }
                 logger.WriteElementString("ACTION", actionType);
                 logger.WriteEndElement();

@@ -273,14 +273,14 @@ namespace SyncService.Classes
 
 							Actionsdoc.LoadXml(actions);
 
-							XmlNode ruth = Actionsdoc.SelectSingleNode("/BBCONTACTSYNC");
+							XmlNode root = Actionsdoc.SelectSingleNode("/BBCONTACTSYNC");
 
 							MakeLocalActions(dtCompare,
 											 dtlSynchronizable,
 											 dtlFolderItem,
 											 dtlFolderContactItem,
 											 dtlContact2Folder,
-											 dtlPhoneNumbers, ruth);
+											 dtlPhoneNumbers, root);
 
 							allActions = Actionsdoc.OuterXml;
 
@@ -321,7 +321,7 @@ namespace SyncService.Classes
 							XmlDocument Actionsdoc = new XmlDocument();
 
 							Actionsdoc.LoadXml(actions);
-							XmlNode ruth = Actionsdoc.SelectSingleNode("/BBCONTACTSYNC");
+							XmlNode root = Actionsdoc.SelectSingleNode("/BBCONTACTSYNC");
 
 							logger.WriteStartElement("makeLocalActions");
 							MakeLocalActions(dtCompare,
@@ -330,7 +330,7 @@ namespace SyncService.Classes
 											 dtlFolderContactItem,
 											 dtlContact2Folder,
 											 dtlPhoneNumbers,
-											 ruth);
+											 root);
 							logger.WriteEndElement();
 							allActions = Actionsdoc.OuterXml;
 							return allActions;
@@ -372,7 +372,7 @@ namespace SyncService.Classes
 			DataTable dtlFolderItem,
 			DataTable dtlFolderContactItem,
 			DataTable dtlContact2Folder,
-			DataTable dtlPhoneNumber, XmlNode ruth)
+			DataTable dtlPhoneNumber, XmlNode root)
 		{
 			int contactObjectType = (int)dtObjectTypes.Select("TypeName='BLL.FolderContactItem'")[0]["OID"];
 			int phoneNumberObjectType = (int)dtObjectTypes.Select("TypeName='BLL.PhoneNumber'")[0]["OID"];
@@ -436,8 +436,8 @@ namespace SyncService.Classes
 				XmlElement serverItem = null;
 				if (action != "")
 				{
-					serverItem = ruth.OwnerDocument.CreateElement("CONTACT_SERVER");
-					ruth.AppendChild(serverItem);
+					serverItem = root.OwnerDocument.CreateElement("CONTACT_SERVER");
+					root.AppendChild(serverItem);
 				}
 
 				if (action == "new")
@@ -533,7 +533,7 @@ namespace SyncService.Classes
 					//ANTWORT / manage
 
 
-					AppendActionNodes(ruth.OwnerDocument, serverItem, action, rId, null, null, null);
+					AppendActionNodes(root.OwnerDocument, serverItem, action, rId, null, null, null);
 				}
 				else if (action == "update")
 				{
@@ -604,7 +604,7 @@ namespace SyncService.Classes
 					}
 
 					//ANTWORT / manage
-					AppendActionNodes(ruth.OwnerDocument, serverItem, action, rId, null, null, null);
+					AppendActionNodes(root.OwnerDocument, serverItem, action, rId, null, null, null);
 				}
 				else if (action == "delete")
 				{
@@ -622,7 +622,7 @@ namespace SyncService.Classes
 					}
 
 					//answer
-					AppendActionNodes(ruth.OwnerDocument, serverItem, action, rId, dr["LFIRSTN"].ToString(), dr["LLASTN"].ToString(), dr["LCOMPANY"].ToString());
+					AppendActionNodes(root.OwnerDocument, serverItem, action, rId, dr["LFIRSTN"].ToString(), dr["LLASTN"].ToString(), dr["LCOMPANY"].ToString());
 				}
 			}
 			localDB.SaveContactTables(

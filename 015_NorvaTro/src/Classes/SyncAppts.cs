@@ -162,7 +162,7 @@ namespace NorvaTro.Classes
                                       DataTable dtlFolderRecurItem,
                                       DataTable dtlFolderApptItem,
                                       DataTable dtlAppt2Folder,
-                                      XmlNode ruth)
+                                      XmlNode root)
         {
             int typeAppt = (int) dtObjectTypes.Select("TypeName='BLL.FolderApptItem'")[0]["OID"];
 
@@ -179,8 +179,8 @@ namespace NorvaTro.Classes
 
                     #region struct XML add new items
 
-                    XmlElement serverItem = ruth.OwnerDocument.CreateElement("APPT_SERVER");
-                    ruth.AppendChild(serverItem);
+                    XmlElement serverItem = root.OwnerDocument.CreateElement("APPT_SERVER");
+                    root.AppendChild(serverItem);
 
                     if (action == "new")
                     {
@@ -257,7 +257,7 @@ namespace NorvaTro.Classes
                         resRow["FOLDEROID"] = syncFolder;
                         if (resRow.RowState == DataRowState.Detached) dtSyncRes.Rows.Add(resRow);
 
-                        AppendActionNodes(ruth.OwnerDocument,
+                        AppendActionNodes(root.OwnerDocument,
                                           serverItem,
                                           action,
                                           obj.RID,
@@ -314,7 +314,7 @@ namespace NorvaTro.Classes
                             drSyncRes[0]["CONFIRMED"] = 1;
                         }
 
-                        AppendActionNodes(ruth.OwnerDocument,
+                        AppendActionNodes(root.OwnerDocument,
                                           serverItem,
                                           action,
                                           obj.RID,
@@ -343,7 +343,7 @@ namespace NorvaTro.Classes
                         }
 
 
-                        AppendActionNodes(ruth.OwnerDocument,
+                        AppendActionNodes(root.OwnerDocument,
                                           serverItem,
                                           action,
                                           obj.RID,
@@ -374,10 +374,10 @@ namespace NorvaTro.Classes
         }
 
         /// <summary>
-        /// Diese Funktion bildet den StruktÃ¼rte "server" der gÃ¤ngigen iSync-Aktionen XML-Zeilen an ruth
+        /// Diese Funktion bildet den StruktÃ¼rte "server" der gÃ¤ngigen iSync-Aktionen XML-Zeilen an root
         /// </summary>
         /// <param name="doc"></param>
-        /// <param name="serverItem">ruth</param>
+        /// <param name="serverItem">root</param>
         /// <param name="p_strAction"></param>
         /// <param name="p_strRID"></param>
         /// <param name="p_strSubj"></param>

@@ -156,16 +156,16 @@ namespace SyncService.Classes
 			#region lokale Actions im Xml notieren
 
 			// XML vorbereiten und um die Aktionen für die lokale DB erweitern
-			XmlDocument ruth = new XmlDocument();
-			ruth.LoadXml(siActions);
-			XmlNode myRoot = ruth.SelectSingleNode("/IPHONEAPPTSYNC");
+			XmlDocument actionsDoc = new XmlDocument();
+			actionsDoc.LoadXml(siActions);
+			XmlNode myRoot = actionsDoc.SelectSingleNode("/IPHONEAPPTSYNC");
 
 			MakeLocalActions(dtCompare, dtlSynchronizable, dtlFolderItem, dtlFolderRecurItem, dtlFolderApptItem, dtlAppt2Folder, myRoot);
 
 			#endregion
 
 			#region an das iPhone zurück schicken
-			string buffer = ruth.OuterXml;
+			string buffer = actionsDoc.OuterXml;
 
 			#endregion
 
@@ -208,8 +208,8 @@ namespace SyncService.Classes
 		/// <param name="dtlFolderRecurItem"></param>
 		/// <param name="dtlFolderApptItem"></param>
 		/// <param name="dtlAppt2Folder"></param>
-		/// <param name="ruth"></param>
-		private void MakeLocalActions(SyncObjectCollection dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderRecurItem, DataTable dtlFolderApptItem, DataTable dtlAppt2Folder, XmlNode ruth)
+		/// <param name="actionsDoc"></param>
+		private void MakeLocalActions(SyncObjectCollection dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderRecurItem, DataTable dtlFolderApptItem, DataTable dtlAppt2Folder, XmlNode actionsDoc)
 		{
 			int objectType = (int)dtObjectTypes.Select("TypeName='BLL.FolderApptItem'")[0]["OID"];
 
@@ -224,8 +224,8 @@ namespace SyncService.Classes
 					x.AcceptIOSValues();
 				}
 
-				XmlElement row_entry = ruth.OwnerDocument.CreateElement("APPT_SERVER");
-				ruth.AppendChild(row_entry);
+				XmlElement row_entry = actionsDoc.OwnerDocument.CreateElement("APPT_SERVER");
+				actionsDoc.AppendChild(row_entry);
 
 				if (action == "new")
 				{
@@ -333,7 +333,7 @@ namespace SyncService.Classes
 
 					#region Xml für die Rückmeldung
 
-					AppendActionNodes(ruth.OwnerDocument, row_entry, action, x.RID, null, null, null, null);
+					AppendActionNodes(actionsDoc.OwnerDocument, row_entry, action, x.RID, null, null, null, null);
 
 					#endregion
 				}
@@ -397,7 +397,7 @@ namespace SyncService.Classes
 					#endregion
 					#region Xml für die Rückmeldung
 
-					AppendActionNodes(ruth.OwnerDocument, row_entry, action, x.RID, null, null, null, null);
+					AppendActionNodes(actionsDoc.OwnerDocument, row_entry, action, x.RID, null, null, null, null);
 
 					#endregion
 				}
@@ -418,7 +418,7 @@ namespace SyncService.Classes
 
 					#region Xml für die Rückmeldung
 
-					AppendActionNodes(ruth.OwnerDocument, row_entry, action, x.RID,
+					AppendActionNodes(actionsDoc.OwnerDocument, row_entry, action, x.RID,
 						x.GartarelAppt.Subject.GetSyncValue() + "",
 						x.GartarelAppt.Description.GetSyncValue() + "",
 						NorvaTro.NG.IOSDateValue.FromSyncValue("sd", null, x.GartarelAppt.Start.SyncValue).GetDeviceValue() + "",

@@ -154,9 +154,9 @@ namespace SyncService.Classes
 
 			XmlDocument actionsDoc = new XmlDocument();
 			actionsDoc.LoadXml(actions);
-			XmlNode ruth = actionsDoc.SelectSingleNode("/IPHONECONTACTSYNC");
+			XmlNode root = actionsDoc.SelectSingleNode("/IPHONECONTACTSYNC");
 
-			MakeLocalActions(dtCompare, dtlSynchronizable, dtlFolderItem, dtlFolderContactItem, dtlContact2Folder, dtlPhoneNumbers, ruth);
+			MakeLocalActions(dtCompare, dtlSynchronizable, dtlFolderItem, dtlFolderContactItem, dtlContact2Folder, dtlPhoneNumbers, root);
 
 			return actionsDoc.OuterXml;
 		}
@@ -186,7 +186,7 @@ namespace SyncService.Classes
 
 		#region private methods
 
-		private void MakeLocalActions(DataTable dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderContactItem, DataTable dtlContact2Folder, DataTable dtlPhoneNumber, XmlNode ruth)
+		private void MakeLocalActions(DataTable dtCompare, DataTable dtlSynchronizable, DataTable dtlFolderItem, DataTable dtlFolderContactItem, DataTable dtlContact2Folder, DataTable dtlPhoneNumber, XmlNode root)
 		{
 			int contactObjectType = (int)dtObjectTypes.Select("TypeName='BLL.FolderContactItem'")[0]["OID"];
 			int phoneNumberObjectType = (int)dtObjectTypes.Select("TypeName='BLL.PhoneNumber'")[0]["OID"];
@@ -216,8 +216,8 @@ namespace SyncService.Classes
 				XmlElement serverItem = null;
 				if (action != "")
 				{
-					serverItem = ruth.OwnerDocument.CreateElement("CONTACT_SERVER");
-					ruth.AppendChild(serverItem);
+					serverItem = root.OwnerDocument.CreateElement("CONTACT_SERVER");
+					root.AppendChild(serverItem);
 				}
 
 				if (action == "new")
@@ -279,7 +279,7 @@ namespace SyncService.Classes
 						dtSyncRes.Rows.Add(drSyncRes);
 					}
 
-					AppendActionNodes(ruth.OwnerDocument, serverItem, action, rId, null, null, null);
+					AppendActionNodes(root.OwnerDocument, serverItem, action, rId, null, null, null);
 				}
 				else if (action == "update")
 				{
@@ -317,7 +317,7 @@ namespace SyncService.Classes
 						syncResRows[0]["CONFIRMED"] = 1;
 					}
 
-					AppendActionNodes(ruth.OwnerDocument, serverItem, action, rId, null, null, null);
+					AppendActionNodes(root.OwnerDocument, serverItem, action, rId, null, null, null);
 				}
 				else if (action == "delete")
 				{
@@ -333,7 +333,7 @@ namespace SyncService.Classes
 						syncResRows[0].Delete();
 					}
 
-					AppendActionNodes(ruth.OwnerDocument, serverItem, action, rId, dr["LFIRSTN"].ToString(), dr["LLASTN"].ToString(), dr["LCOMPANY"].ToString());
+					AppendActionNodes(root.OwnerDocument, serverItem, action, rId, dr["LFIRSTN"].ToString(), dr["LLASTN"].ToString(), dr["LCOMPANY"].ToString());
 				}
 			}
 			localDB.SaveContactTables(
