@@ -297,11 +297,11 @@ namespace GoogleSyncService
                 Response.End();
             }
             catch (ThreadAbortException) { /* ignore thread interruption, comes from Response.End() in other function*/ }
-            catch(Google.GData.Client.GDataRequestException abcd)
+            catch(Google.GData.Client.GDataRequestException gdataException)
             {
                 if(gss.logger == null) gss.startLogger();
-                gss.logger.WriteException(abcd);
-                OutputHelper.WriteMessage(Response, Resources.Strings.GOOGLE_ERROR+"\r\n"+abcd.ResponseString+"\r\n");
+                gss.logger.WriteException(gdataException);
+                OutputHelper.WriteMessage(Response, Resources.Strings.GOOGLE_ERROR+"\r\n"+gdataException.ResponseString+"\r\n");
                 gss.endLogger();
             }
             catch (Exception ex) 
