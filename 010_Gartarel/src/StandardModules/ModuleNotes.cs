@@ -1225,7 +1225,7 @@ namespace StandardModules
             // Text für Anzeige
             Point pntSubject = new Point(e.Bounds.Left + 5, e.Bounds.Top - 3);
             Size szSubject = new Size(e.Bounds.Width - 10, 20);
-            Rectangle recectSubject = new Rectangle(pntSubject, szSubject);
+            Rectangle rectSubject = new Rectangle(pntSubject, szSubject);
             // Leading spaces and line breaks are stripped so that a note starting with blank lines
             // still shows text in its one-line preview.
             string subject = (note.Description ?? "").TrimStart(new char[] { ' ', '\r', '\n' });
@@ -1236,7 +1236,7 @@ namespace StandardModules
             {
                 subject = subject.Substring(0, charsToShow - 3) + "...";
             }
-            e.Graphics.DrawString(subject, fontSubject, brushSubjectText, recectSubject);
+            e.Graphics.DrawString(subject, fontSubject, brushSubjectText, rectSubject);
 
             // Marking the event handled stops the grid from painting its own preview text over the
             // custom drawing.

@@ -418,7 +418,7 @@ namespace Gartarel.Views
 					pictureEdit1.DataBindings.Clear();
 					pictureEdit1.Image = fullSizeImg.GetThumbnailImage((int)(fullSizeImg.Width / factor), (int)newHeight, null, default(IntPtr));
 				}
-				catch (Exception hu)
+				catch (Exception ex)
 				{
 					MessageBox.Show("Wrong picture format.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
