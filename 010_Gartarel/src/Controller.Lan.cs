@@ -9,8 +9,8 @@ namespace Gartarel
 {
 	/// <summary>
 	/// The LAN start of the older generation's Controller, which its setup wizard calls
-	/// (controller.InitLocalNetworking): InitLocalNetworking from Controller.2.cs and the LAN
-	/// handlers from Controller.8.cs, moved here while the nine Controller pieces stay out (without
+	/// (controller.InitLocalNetworking): InitLocalNetworking from Controller.Views.cs and the LAN
+	/// handlers from Controller.WindowAndTimerEvents.cs, moved here while the nine Controller pieces stay out (without
 	/// their refresh of the older main window, which stands nowhere; InstallationTypes.Local is
 	/// named SingleInstallation in ConfigurationGlobal).
 	/// </summary>

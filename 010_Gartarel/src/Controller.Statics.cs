@@ -8,8 +8,8 @@ namespace Gartarel
 	/// <summary>
 	/// The static members of the older generation's Controller that its screens read. The nine
 	/// Controller pieces (its own Main and main window) stay out of the build; these declarations
-	/// are moved here from Controller.cs and Controller.9.cs, the LAN statics and NetworkStatusText
-	/// from Controller.cs and Controller.8.cs.
+	/// are moved here from Controller.cs and Controller.Main.cs, the LAN statics and NetworkStatusText
+	/// from Controller.cs and Controller.WindowAndTimerEvents.cs.
 	/// </summary>
 	public partial class Controller
 	{
@@ -50,7 +50,7 @@ namespace Gartarel
 					isElectedLanServerReachable = LocalEnvironment.ElectedLanServer.Reachable;
 				}
 
-				// GUI: client status (Controller.8.cs names Uninitialized NeverStartedYet)
+				// GUI: client status (Controller.WindowAndTimerEvents.cs names Uninitialized NeverStartedYet)
 				int clientStatus = (int)LanClient.ClientStatus.Uninitialized;
 				if (lanClient != null)
 				{
