@@ -17,7 +17,7 @@ using static Gartarel.Tests.ImportSearchNotesTests;
 namespace Gartarel.Tests
 {
     /// <summary>
-    /// The main window from the program's start (issue 54): the Settings, Categories and Outlook export windows,
+    /// The main window from the program's start: the Settings, Categories and Outlook export windows,
     /// the contact and task editors, paste of contacts and notes, the notes editor after Delete and the grouping radios.
     /// </summary>
     [Collection("program")]
