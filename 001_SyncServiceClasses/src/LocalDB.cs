@@ -17,7 +17,7 @@ namespace SyncService.Classes
         /// Formatting uses a fixed culture so the date separators do not change with the server's
         /// regional settings. With "yyyy-MM-dd HH:mm" it gives, for example, 2021-03-04 09:05.
         /// </summary>
-        private CultureInfo annoSoltariaDateInfo = new CultureInfo("de-DE");
+        private CultureInfo germanDateInfo = new CultureInfo("de-DE");
 
         private string connsstr = "";
 
@@ -304,8 +304,8 @@ namespace SyncService.Classes
                 strSQL = "SELECT \"SyncronizableItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID)" +
                     " INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER" +
           " JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE" +
-          " (\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "' " +
-          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "') " +
+          " (\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, germanDateInfo) + "' " +
+          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, germanDateInfo) + "') " +
           "AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
           "AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
 
@@ -324,8 +324,8 @@ namespace SyncService.Classes
                 strSQL = "SELECT \"FolderItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) " +
                     "INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN " +
                     "\"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE " +
-                    "(\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "' "+
-          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "') " +
+                    "(\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, germanDateInfo) + "' "+
+          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, germanDateInfo) + "') " +
           "AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
           "AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
 
@@ -341,8 +341,8 @@ namespace SyncService.Classes
                 strSQL = "SELECT \"FolderRecurItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) " +
                     "INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN " +
                     "\"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE " +
-                    "(\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "' " +
-          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "') " +
+                    "(\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, germanDateInfo) + "' " +
+          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, germanDateInfo) + "') " +
           "AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
           "AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
 
@@ -359,8 +359,8 @@ namespace SyncService.Classes
                     "INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON " +
                     "(\"FolderApptItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON " +
                     "(\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE (\"FolderRecurItem\".\"Start\" >= '" +
-                    start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "' " +
-          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "') " +
+                    start.ToString(sqlDateTimeFormat, germanDateInfo) + "' " +
+          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, germanDateInfo) + "') " +
           "AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
           "AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
 
@@ -398,8 +398,8 @@ namespace SyncService.Classes
                     "INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) INNER JOIN " +
                     "\"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" " +
                     "ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE " +
-                    "(\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "' " +
-          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, annoSoltariaDateInfo) + "') " +
+                    "(\"FolderRecurItem\".\"Start\" >= '" + start.ToString(sqlDateTimeFormat, germanDateInfo) + "' " +
+          " AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(sqlDateTimeFormat, germanDateInfo) + "') " +
           "AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
           "AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
                 using (FbDataAdapter dAdapter = new FbDataAdapter(strSQL, objConn))

@@ -14,7 +14,7 @@ namespace NorvaTro.Classes
     {
         string connsstr = "";
 
-        readonly System.Globalization.CultureInfo annoSoltariaDateInfo = new System.Globalization.CultureInfo("de-DE");
+        readonly System.Globalization.CultureInfo germanDateInfo = new System.Globalization.CultureInfo("de-DE");
 
         string sqlDateTimeFormat = "yyyy-MM-dd HH:mm";
 
@@ -428,7 +428,7 @@ namespace NorvaTro.Classes
                 " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" FAII ON ( FRI.OID = FAII.\"Items\" ) " +
                 " INNER JOIN \"SyncronizableItem\" SI ON ( SI.OID = FRI.OID ) " +
                 " INNER JOIN \"FolderItem\" FI ON ( FI.OID = SI.OID) " +
-                " WHERE (FRI.\"Start\" >= '" + from.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "' AND FRI.\"End\" <= '" + to.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') " +
+                " WHERE (FRI.\"Start\" >= '" + from.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "' AND FRI.\"End\" <= '" + to.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') " +
                 " AND FRI.\"IsRecurrening\" = 0 " +
                 " AND SI.\"GCRecord\" is null " +
                 " AND FAII.\"Folders\" = '" + SqlEscape(folderId) + "'";
@@ -442,7 +442,7 @@ namespace NorvaTro.Classes
                 " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" FAII ON ( FRI.OID = FAII.\"Items\" ) " +
                 " INNER JOIN \"SyncronizableItem\" SI ON ( SI.OID = FRI.OID ) " +
                 " INNER JOIN \"FolderItem\" FI ON ( FI.OID = SI.OID) " +
-                " WHERE (FRI.\"Start\" >= '" + from.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "' AND FRI.\"End\" <= '" + to.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') " +
+                " WHERE (FRI.\"Start\" >= '" + from.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "' AND FRI.\"End\" <= '" + to.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') " +
                 " AND FRI.\"IsRecurrening\" = 0 " +
                 " AND SI.\"GCRecord\" is null ";
             return _SelectQuery(sql);
@@ -664,7 +664,7 @@ namespace NorvaTro.Classes
                                  " INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) " +
                                  " INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) " +
                                  " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") " +
-                                 " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
+                                 " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
                                  " AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
                                  " AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = '" + safeFolderId + "')";
 
@@ -681,7 +681,7 @@ namespace NorvaTro.Classes
                           " INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) " +
                           " INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) " +
                           " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") " +
-                          " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
+                          " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
                           " AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
                           " AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = '" + safeFolderId + "')";
 
@@ -698,7 +698,7 @@ namespace NorvaTro.Classes
                               " INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) " +
                               " INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) " +
                               " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") " +
-                              " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
+                              " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
                               " AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
                               " AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = '" + safeFolderId + "')";
 
@@ -716,7 +716,7 @@ namespace NorvaTro.Classes
                               " INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) " +
                               " INNER JOIN \"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) " +
                               " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") " +
-                              " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
+                              " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
                               " AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
                               " AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = '" + safeFolderId + "')";
 
@@ -752,7 +752,7 @@ namespace NorvaTro.Classes
                          " INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) " +
                          " INNER JOIN \"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) " +
                          " INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") " +
-                         " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
+                         " WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, this.germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + builder + ") )" +
                          " AND \"FolderRecurItem\".\"IsRecurrening\" = 0 " +
                          " AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = '" + safeFolderId + "')";
 

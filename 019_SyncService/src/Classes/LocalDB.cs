@@ -12,7 +12,7 @@ namespace SyncService.Classes
     public class LocalDB
     {
         private String connsstr;
-        private CultureInfo annoSoltariaDateInfo;
+        private CultureInfo germanDateInfo;
         String sqlDateTimeFormat = "yyyy-MM-dd HH:mm";
 
         public LocalDB(String connectionString)
@@ -20,7 +20,7 @@ namespace SyncService.Classes
         {
             // This culture is used only to format the date bounds in the appointment queries,
             // together with sqlDateTimeFormat.
-            this.annoSoltariaDateInfo = new CultureInfo("de-DE");
+            this.germanDateInfo = new CultureInfo("de-DE");
 
             connsstr = connectionString;
         }
@@ -224,7 +224,7 @@ namespace SyncService.Classes
                 // The date bounds are formatted to the minute, so seconds in start and end are
                 // dropped and both ends are inclusive. An end with 30 seconds still matches rows
                 // at that minute.
-                string strSql = "SELECT \"SyncronizableItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
+                string strSql = "SELECT \"SyncronizableItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
                 using (FbDataAdapter dapt = new FbDataAdapter(strSql, fbcon))
                 {
                     dapt.SelectCommand.Parameters.AddWithValue("@folderId", folderId);
@@ -239,7 +239,7 @@ namespace SyncService.Classes
                 // Every piece query repeats the same joins and WHERE clause. This keeps
                 // SyncronizableItem, FolderItem, FolderRecurItem and FolderApptItem covering the
                 // same set of OIDs. Change the filter in all of them together.
-                strSql = "SELECT \"FolderItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
+                strSql = "SELECT \"FolderItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
                 using (FbDataAdapter dapt = new FbDataAdapter(strSql, fbcon))
                 {
                     dapt.SelectCommand.Parameters.AddWithValue("@folderId", folderId);
@@ -249,7 +249,7 @@ namespace SyncService.Classes
                     dtlFolderItem = ds.Tables[0];
                     dtlFolderItem.TableName = "FolderItem";
                 }
-                strSql = "SELECT \"FolderRecurItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
+                strSql = "SELECT \"FolderRecurItem\".* FROM \"FolderRecurItem\" INNER JOIN \"FolderItem\" ON (\"FolderRecurItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderRecurItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
                 using (FbDataAdapter dapt = new FbDataAdapter(strSql, fbcon))
                 {
                     dapt.SelectCommand.Parameters.AddWithValue("@folderId", folderId);
@@ -259,7 +259,7 @@ namespace SyncService.Classes
                     dtlFolderRecurItem = ds.Tables[0];
                     dtlFolderRecurItem.TableName = "FolderRecurItem";
                 }
-                strSql = "SELECT \"FolderApptItem\".* FROM \"FolderApptItem\" INNER JOIN \"FolderRecurItem\" ON (\"FolderApptItem\".OID = \"FolderRecurItem\".OID) INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
+                strSql = "SELECT \"FolderApptItem\".* FROM \"FolderApptItem\" INNER JOIN \"FolderRecurItem\" ON (\"FolderApptItem\".OID = \"FolderRecurItem\".OID) INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
                 using (FbDataAdapter dapt = new FbDataAdapter(strSql, fbcon))
                 {
                     dapt.SelectCommand.Parameters.AddWithValue("@folderId", folderId);
@@ -282,7 +282,7 @@ namespace SyncService.Classes
                 }
                 // The summary is built on the same filter as the pieces above. Its OID column
                 // lines up with their rows.
-                strSql = "SELECT \"FolderItem\".\"Description\" AS \"Description\" , \"FolderItem\".\"Subject\" AS \"Subject\", \"FolderRecurItem\".\"Location\"  AS \"Location\", \"FolderRecurItem\".\"Status\", \"FolderRecurItem\".\"Start\" AS \"Start\" , \"FolderRecurItem\".OID AS \"OID\", \"FolderRecurItem\".\"End\" AS \"End\", \"SyncronizableItem\".\"GCRecord\", \"FolderRecurItem\".\"AllDay\" AS \"AllDay\" FROM \"FolderApptItem\" INNER JOIN \"FolderRecurItem\" ON (\"FolderApptItem\".OID = \"FolderRecurItem\".OID) INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, annoSoltariaDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
+                strSql = "SELECT \"FolderItem\".\"Description\" AS \"Description\" , \"FolderItem\".\"Subject\" AS \"Subject\", \"FolderRecurItem\".\"Location\"  AS \"Location\", \"FolderRecurItem\".\"Status\", \"FolderRecurItem\".\"Start\" AS \"Start\" , \"FolderRecurItem\".OID AS \"OID\", \"FolderRecurItem\".\"End\" AS \"End\", \"SyncronizableItem\".\"GCRecord\", \"FolderRecurItem\".\"AllDay\" AS \"AllDay\" FROM \"FolderApptItem\" INNER JOIN \"FolderRecurItem\" ON (\"FolderApptItem\".OID = \"FolderRecurItem\".OID) INNER JOIN \"FolderItem\" ON (\"FolderApptItem\".OID = \"FolderItem\".OID) INNER JOIN \"SyncronizableItem\" ON (\"FolderApptItem\".OID = \"SyncronizableItem\".OID) INNER JOIN \"FolderApptItemItems_Ap_DFF0F5F4\" ON (\"SyncronizableItem\".OID = \"FolderApptItemItems_Ap_DFF0F5F4\".\"Items\") WHERE ((\"FolderRecurItem\".\"Start\" >= '" + start.ToString(this.sqlDateTimeFormat, germanDateInfo) + "'  AND \"FolderRecurItem\".\"Start\" <= '" + end.ToString(this.sqlDateTimeFormat, germanDateInfo) + "') OR \"SyncronizableItem\".OID IN (" + IdListApptOIDs + ")) AND \"FolderRecurItem\".\"IsRecurrening\" = 0 AND (\"FolderApptItemItems_Ap_DFF0F5F4\".\"Folders\" = @folderId)";
                 using (FbDataAdapter dapt = new FbDataAdapter(strSql, fbcon))
                 {
                     dapt.SelectCommand.Parameters.AddWithValue("@folderId", folderId);
