@@ -1,5 +1,5 @@
 // Stand-in for mshtml (the Internet Explorer document object model): holds only the members this
-// project calls (010 MainView.5.cs, MailControl.xaml.cs, Connector/*; the base that 004's own
+// project calls (010 MainView.SyncAndAlerts.cs, MailControl.xaml.cs, Connector/*; the base that 004's own
 // mshtml/IHTMLDocument2.cs names). No IE document exists here, so the browsers' Document is never one of these.
 using System.Collections;
 
