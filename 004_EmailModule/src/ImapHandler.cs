@@ -342,12 +342,8 @@ namespace EmailModule
             }
             catch (Exception ex)
             {
-                ImapException ie = ex as ImapException;
-
                 BLL.Trace.Tracer.Instance.WriteLine("ModuleEmail::ImapHandler::moveMails::EX: " + ex.Message, BLL.Trace.Tracer.MessageTypes.Error);
-                // An IMAP-level failure counts as failure for the caller.
-                if (ie != null)
-                    return false;
+                // Any failure, an IMAP-level one too, counts as failure for the caller.
                 return false;
 
             }
