@@ -189,5 +189,23 @@ namespace BLL.Tests
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void A_week_starting_on_Saturday_ends_on_the_Friday()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var saturdayWeek = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            saturdayWeek.DateTimeFormat.FirstDayOfWeek = DayOfWeek.Saturday;
+            System.Threading.Thread.CurrentThread.CurrentCulture = saturdayWeek;
+            try
+            {
+                // Monday 2 June 2025: the week runs Saturday 31 May to Friday 6 June.
+                Assert.Equal(new DateTime(2025, 6, 6), BLL.LowLevelTools.Tools.GetWeekEndAfterDate(new DateTime(2025, 6, 2, 15, 0, 0)));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

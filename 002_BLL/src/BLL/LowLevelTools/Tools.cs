@@ -30,7 +30,7 @@ namespace BLL.LowLevelTools
                 DayOfWeek beginning = (DayOfWeek)((int)Thread.CurrentThread.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 6);
                 if ((int)beginning > (int)DayOfWeek.Saturday)
                 {
-                    beginning = DayOfWeek.Sunday;
+                    beginning = (DayOfWeek)((int)beginning - 7);
                 }
                 
                 while (retVal.DayOfWeek != beginning)
