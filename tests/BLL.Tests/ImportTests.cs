@@ -70,5 +70,21 @@ namespace BLL.Tests
             }
             targetLayer.DropDatabase(target);
         }
+
+        [Fact]
+        public void AFailedImportLeavesTheLoggingTriggersActive()
+        {
+            // A file that is no database: opening it fails after the triggers were switched off.
+            string notADatabase = Path.Combine(db.Dir, "NOTES.FDB");
+            File.WriteAllText(notADatabase, "not a database");
+            global::DAL.FirebirdServerDataLayer layer = new global::DAL.FirebirdServerDataLayer();
+            Assert.Contains("Exception", layer.ImportDatabase(db.Db, notADatabase));
+            using (FbConnection conn = new FbConnection(layer.GetRootConnectionString_UTF8(db.Db)))
+            {
+                conn.Open();
+                FbCommand cmd = new FbCommand("SELECT COUNT(*) FROM RDB$TRIGGERS WHERE RDB$TRIGGER_NAME STARTING WITH 'LOG_' AND RDB$TRIGGER_INACTIVE = 0", conn);
+                Assert.Equal(5, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
+        }
     }
 }

@@ -274,8 +274,8 @@ namespace DAL
                 //disable sync durin import
                 cmd = new FbCommand("ALTER TRIGGER LOG_FOLDERAPPTITEM INACTIVE", fbconServer);
                 // The logging triggers are switched off before the transaction starts, so imported
-                // rows are not recorded as sync changes. They are switched back on only after the
-                // commit.
+                // rows are not recorded as sync changes. They are switched back on after the
+                // commit, or, when the import fails or is cancelled, after the rollback (finally).
                 cmd.ExecuteNonQuery();
                 cmd = new FbCommand("ALTER TRIGGER LOG_FOLDERCONTACTITEM INACTIVE", fbconServer);
                 cmd.ExecuteNonQuery();
@@ -369,6 +369,17 @@ namespace DAL
             {
                 if (fbconServer != null)
                 {
+                    // A transaction still pending (Commit clears its Connection) means the import
+                    // failed or was cancelled: roll it back, then switch the logging triggers on.
+                    if (fbTransaction != null && fbTransaction.Connection != null)
+                    {
+                        fbTransaction.Rollback();
+                        new FbCommand("ALTER TRIGGER LOG_FOLDERAPPTITEM ACTIVE", fbconServer).ExecuteNonQuery();
+                        new FbCommand("ALTER TRIGGER LOG_FOLDERCONTACTITEM ACTIVE", fbconServer).ExecuteNonQuery();
+                        new FbCommand("ALTER TRIGGER LOG_FOLDERNOTEITEM ACTIVE", fbconServer).ExecuteNonQuery();
+                        new FbCommand("ALTER TRIGGER LOG_FOLDERTASKITEM ACTIVE", fbconServer).ExecuteNonQuery();
+                        new FbCommand("ALTER TRIGGER LOG_SYNCRONIZABLEITEM ACTIVE", fbconServer).ExecuteNonQuery();
+                    }
                     fbconServer.Close();
                 }
                 if (importConnection != null)
