@@ -1,8 +1,10 @@
 #region Using directives
 
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
@@ -404,30 +406,34 @@ namespace Gartarel.Network
         }
 
         /// <summary>
-        /// Restricts the types that may be created from a received payload
+        /// Restricts the types that may be created from a received payload to the model's own types (every
+        /// payload is a model class) and the framework types that these hold
         /// </summary>
         private sealed class PayLoadBinder : SerializationBinder
         {
-            private static readonly string[] allowedAssemblies = { "mscorlib", "System", "System.Drawing", "EvbeBex", "Gartarel" };
-            private static readonly string[] blockedPrefixes = { "System.Security.", "System.Runtime.Remoting.", "System.Reflection.", "System.Diagnostics.", "System.IO.", "System.Resources.", "System.DelegateSerializationHolder" };
+            // collections, colours and category images; the holder carries a System.Type (CustomContactField.Type)
+            private static readonly Type[] frameworkTypes = { typeof(ArrayList), typeof(DictionaryEntry), typeof(List<>), typeof(Dictionary<,>),
+                typeof(KeyValuePair<,>), EqualityComparer<string>.Default.GetType().GetGenericTypeDefinition(), typeof(Color), typeof(Bitmap),
+                typeof(object).Assembly.GetType("System.UnitySerializationHolder") };
 
             public override Type BindToType(string assemblyName, string typeName)
             {
-                string shortName = new AssemblyName(assemblyName).Name;
-                if (Array.IndexOf(allowedAssemblies, shortName) < 0)
-                    throw new SerializationException("Type not allowed: " + typeName);
-
-                foreach (string prefix in blockedPrefixes)
-                {
-                    if (typeName.StartsWith(prefix, StringComparison.Ordinal))
-                        throw new SerializationException("Type not allowed: " + typeName);
-                }
-
                 Type resolved = System.Type.GetType(typeName + ", " + assemblyName, false);
-                if (resolved != null && typeof(Delegate).IsAssignableFrom(resolved))
+                if (resolved == null || !IsAllowed(resolved))
                     throw new SerializationException("Type not allowed: " + typeName);
 
                 return resolved;
+            }
+
+            // arrays are judged by their element type, generic types by their arguments too
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !Array.TrueForAll(type.GetGenericArguments(), IsAllowed))
+                    return false;
+                return type.Assembly == typeof(EvbeBex.ModelClasses.Model).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string)
+                    || type == typeof(object) || Array.IndexOf(frameworkTypes, type.IsGenericType ? type.GetGenericTypeDefinition() : type) >= 0;
             }
         }
     }
