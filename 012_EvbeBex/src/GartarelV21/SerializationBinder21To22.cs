@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 
@@ -17,7 +21,8 @@ namespace EvbeBex.GartarelV21
     {
         /// <summary>
         /// Maps type names saved under the old Gartarel.ModelClasses namespace onto the current
-        /// EvbeBex types so older binary files still load.
+        /// EvbeBex types so older binary files still load. Any other type must be the model's own or
+        /// a framework type that the saved model classes hold.
         /// </summary>
         public override Type BindToType(string assemblyName, string typeName)
         {
@@ -44,13 +49,35 @@ namespace EvbeBex.GartarelV21
                 // if not simply use type
                 Assembly ass = Assembly.GetAssembly(typeof(ModelClasses.Model));
                 toDeserializeInto = Type.GetType(String.Format("{0}, {1}", typeName, ass.FullName));
+                // else a framework type under its own assembly
+                if (toDeserializeInto == null)
+                    toDeserializeInto = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
 
-                // Null here, or from the catch, leaves the formatter to fail on that type.
+                // Any other type fails the read here; a null would leave it to the formatter's own binding.
+                if (toDeserializeInto == null || !IsAllowed(toDeserializeInto))
+                    throw new SerializationException("Type not allowed: " + typeName);
                 return toDeserializeInto;
             } catch (Exception ex) {
                 Debug.WriteLogLine(ex);
-                return null;
+                throw;
             }
+        }
+
+        // collections, colours, rectangles and category images; the holder carries a System.Type (CustomContactField.Type)
+        private static readonly Type[] frameworkTypes = { typeof(ArrayList), typeof(DictionaryEntry), typeof(List<>), typeof(Dictionary<,>),
+            typeof(KeyValuePair<,>), EqualityComparer<string>.Default.GetType().GetGenericTypeDefinition(), typeof(OrderedDictionary),
+            typeof(Color), typeof(Rectangle), typeof(Bitmap), typeof(object).Assembly.GetType("System.UnitySerializationHolder") };
+
+        // the model's own types and the framework types that the saved model classes hold; arrays are judged by
+        // their element type, generic types by their arguments too
+        private static bool IsAllowed(Type type)
+        {
+            if (type.IsArray)
+                return IsAllowed(type.GetElementType());
+            if (type.IsGenericType && !Array.TrueForAll(type.GetGenericArguments(), IsAllowed))
+                return false;
+            return type.Assembly == typeof(ModelClasses.Model).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(string)
+                || type == typeof(object) || Array.IndexOf(frameworkTypes, type.IsGenericType ? type.GetGenericTypeDefinition() : type) >= 0;
         }
     }
 }
