@@ -942,7 +942,7 @@ namespace Gartarel.CalendarComponents
           **/
         public int DayEndHour
         {
-            get { return parentMap.DayStartHour; }
+            get { return parentMap.DayEndHour; }
         }
         /** <summary>Read access to the LineHeight</summary>
           * <returns>Height of one gridline in the navigable area</returns>
