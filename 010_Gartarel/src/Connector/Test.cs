@@ -294,7 +294,7 @@ namespace Gartarel.Connector
                 contact.HomeAddressStreet = data["private_address"]["street"].ToString();
                 contact.HomePhone = data["private_address"]["phone"].ToString();
                 contact.HomeFax = data["private_address"]["fax"].ToString();
-                contact.HomeAddressCountry = data["private_address"]["province"].ToString();
+                contact.HomeAddressState = data["private_address"]["province"].ToString();
                 contact.HomeMobilePhone = data["private_address"]["mobile_phone"].ToString();
                 // The private e-mail becomes Email2 only when it differs from the active e-mail,
                 // which is already in Email1.
@@ -308,7 +308,7 @@ namespace Gartarel.Connector
                 contact.BusinessAddressStreet = data["business_address"]["street"].ToString();
                 contact.BusinessPhone = data["business_address"]["phone"].ToString();
                 contact.BusinessFax = data["business_address"]["fax"].ToString();
-                contact.BusinessAddressCountry = data["business_address"]["province"].ToString();
+                contact.BusinessAddressState = data["business_address"]["province"].ToString();
                 contact.BusinessMobilePhone = data["business_address"]["mobile_phone"].ToString();
                 if (!data["active_email"].ToString().Equals(data["business_address"]["email"].ToString())) {
                     // The business e-mail goes to Email2 if the private one did not take it, and
@@ -590,7 +590,7 @@ namespace Gartarel.Connector
                     LocalContact.HomeAddressStreet = data["private_address"]["street"].ToString();
                     LocalContact.HomePhone = data["private_address"]["phone"].ToString();
                     LocalContact.HomeFax = data["private_address"]["fax"].ToString();
-                    LocalContact.HomeAddressCountry = data["private_address"]["province"].ToString();
+                    LocalContact.HomeAddressState = data["private_address"]["province"].ToString();
                     LocalContact.HomeMobilePhone = data["private_address"]["mobile_phone"].ToString();
                     updated = true;
                 }
@@ -608,7 +608,7 @@ namespace Gartarel.Connector
                     LocalContact.BusinessAddressStreet = data["business_address"]["street"].ToString();
                     LocalContact.BusinessPhone = data["business_address"]["phone"].ToString();
                     LocalContact.BusinessFax = data["business_address"]["fax"].ToString();
-                    LocalContact.BusinessAddressCountry = data["business_address"]["province"].ToString();
+                    LocalContact.BusinessAddressState = data["business_address"]["province"].ToString();
                     LocalContact.BusinessMobilePhone = data["business_address"]["mobile_phone"].ToString();
                     updated = true;
                 }

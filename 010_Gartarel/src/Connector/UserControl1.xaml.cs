@@ -907,7 +907,7 @@ namespace Gartarel.Connector
                 c.HomeAddressStreet = ((object)cur["private_address"]["street"]).ToString();
                 c.HomePhone = ((object)cur["private_address"]["phone"]).ToString();
                 c.HomeFax = ((object)cur["private_address"]["fax"]).ToString();
-                c.HomeAddressCountry = ((object)cur["private_address"]["province"]).ToString();
+                c.HomeAddressState = ((object)cur["private_address"]["province"]).ToString();
                 c.HomeMobilePhone = ((object)cur["private_address"]["mobile_phone"]).ToString();
 
                 if (!(((object)cur["active_email"]).ToString() == ((object)cur["private_address"]["email"]).ToString()))
@@ -921,7 +921,7 @@ namespace Gartarel.Connector
                 c.BusinessAddressStreet = ((object)cur["business_address"]["street"]).ToString();
                 c.BusinessPhone = ((object)cur["business_address"]["phone"]).ToString();
                 c.BusinessFax = ((object)cur["business_address"]["fax"]).ToString();
-                c.BusinessAddressCountry = ((object)cur["business_address"]["province"]).ToString();
+                c.BusinessAddressState = ((object)cur["business_address"]["province"]).ToString();
                 c.BusinessMobilePhone = ((object)cur["business_address"]["mobile_phone"]).ToString();
 
                 if (!(((object)cur["active_email"]).ToString() == ((object)cur["business_address"]["email"]).ToString()))
@@ -1284,7 +1284,7 @@ namespace Gartarel.Connector
                     savedContact.HomeAddressStreet = ((object)con_["private_address"]["street"]).ToString();
                     savedContact.HomePhone = ((object)con_["private_address"]["phone"]).ToString();
                     savedContact.HomeFax = ((object)con_["private_address"]["fax"]).ToString();
-                    savedContact.HomeAddressCountry = ((object)con_["private_address"]["province"]).ToString();
+                    savedContact.HomeAddressState = ((object)con_["private_address"]["province"]).ToString();
                     savedContact.HomeMobilePhone = ((object)con_["private_address"]["mobile_phone"]).ToString();
                     trigger = true;
                 }
@@ -1304,7 +1304,7 @@ namespace Gartarel.Connector
                     savedContact.BusinessAddressStreet = ((object)con_["business_address"]["street"]).ToString();
                     savedContact.BusinessPhone = ((object)con_["business_address"]["phone"]).ToString();
                     savedContact.BusinessFax = ((object)con_["business_address"]["fax"]).ToString();
-                    savedContact.BusinessAddressCountry = ((object)con_["business_address"]["province"]).ToString();
+                    savedContact.BusinessAddressState = ((object)con_["business_address"]["province"]).ToString();
                     savedContact.BusinessMobilePhone = ((object)con_["business_address"]["mobile_phone"]).ToString();
                     trigger = true;
                 }
@@ -1673,7 +1673,7 @@ namespace Gartarel.Connector
                         savedContact.HomeAddressStreet = ((object)con["private_address"]["street"]).ToString();
                         savedContact.HomePhone = ((object)con["private_address"]["phone"]).ToString();
                         savedContact.HomeFax = ((object)con["private_address"]["fax"]).ToString();
-                        savedContact.HomeAddressCountry = ((object)con["private_address"]["province"]).ToString();
+                        savedContact.HomeAddressState = ((object)con["private_address"]["province"]).ToString();
                         savedContact.HomeMobilePhone = ((object)con["private_address"]["mobile_phone"]).ToString();
                         trigger = true;
                     }
@@ -1693,7 +1693,7 @@ namespace Gartarel.Connector
                         savedContact.BusinessAddressStreet = ((object)con["business_address"]["street"]).ToString();
                         savedContact.BusinessPhone = ((object)con["business_address"]["phone"]).ToString();
                         savedContact.BusinessFax = ((object)con["business_address"]["fax"]).ToString();
-                        savedContact.BusinessAddressCountry = ((object)con["business_address"]["province"]).ToString();
+                        savedContact.BusinessAddressState = ((object)con["business_address"]["province"]).ToString();
                         savedContact.BusinessMobilePhone = ((object)con["business_address"]["mobile_phone"]).ToString();
                         trigger = true;
                     }
