@@ -520,6 +520,12 @@ namespace Gartarel.Connector
             nc.BusinessAddressStreet = contact["business_address"]["street"].ToString();
             nc.BusinessAddressState = contact["business_address"]["province"].ToString();
             if (contact["active_email"].ToString() != contact["business_address"]["email"].ToString()) nc.Email3Address = contact["business_address"]["email"].ToString();
+            nc.HomePhone = Phonefy(contact["private_address"]["phone"]);
+            nc.HomeFax = Phonefy(contact["private_address"]["fax"]);
+            nc.HomeMobilePhone = Phonefy(contact["private_address"]["mobile_phone"]);
+            nc.BusinessMobilePhone = Phonefy(contact["business_address"]["mobile_phone"]);
+            nc.BusinessPhone = Phonefy(contact["business_address"]["phone"]);
+            nc.BusinessFax = Phonefy(contact["business_address"]["fax"]);
             
             // The photo is fetched only for newly created contacts. Any failure is logged and the
             // contact is created without it.
@@ -590,13 +596,6 @@ namespace Gartarel.Connector
             }
 
             Application.DoEvents();
-
-            nc.HomePhone = Phonefy(contact["private_address"]["phone"]);
-            nc.HomeFax = Phonefy(contact["private_address"]["fax"]);
-            nc.HomeMobilePhone = Phonefy(contact["private_address"]["mobile_phone"]);
-            nc.BusinessMobilePhone = Phonefy(contact["business_address"]["mobile_phone"]);
-            nc.BusinessPhone = Phonefy(contact["business_address"]["phone"]);
-            nc.BusinessFax = Phonefy(contact["business_address"]["fax"]);
 
             // Each of the four extra fields is defined once for all contacts, as a one-row string
             // field, the first time it is missing. The value for nc is added in the same pass.
