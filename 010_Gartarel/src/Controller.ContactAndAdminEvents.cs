@@ -359,7 +359,7 @@ namespace Gartarel
 					// New categories start with indentation 0. The last argument is passed as the
 					// order.
 					ModelContent content = Model.Instance.CreateLocalContactCategory(dlg.CategoryName,
-						dlg.CategoryColor, dlg.Image, 0, Model.Instance.GetCustomAppointmentCategories(false).Count);
+						dlg.CategoryColor, dlg.Image, 0, Model.Instance.GetCustomContactCategories(false, true).Count);
 					
 					UpdateNetwork(content);
 				}
@@ -1099,7 +1099,7 @@ namespace Gartarel
 							dlg.CategoryColor, dlg.Image, 0, Model.Instance.GetCustomAppointmentCategories(false).Count);
 					else
 						content = Model.Instance.CreateLocalContactCategory(dlg.CategoryName,
-							dlg.CategoryColor, dlg.Image, 0, Model.Instance.GetCustomAppointmentCategories(false).Count);
+							dlg.CategoryColor, dlg.Image, 0, Model.Instance.GetCustomContactCategories(false, true).Count);
 
 					
 					UpdateNetwork(content);

@@ -48,11 +48,10 @@ namespace Gartarel
 					}
 					else
 					{
-						// Contact categories also pass the appointment category count as the order
-						// argument.
+						// The order argument is the current count of custom contact categories.
 						modelContent = Model.Instance.ChangeLocalContactCategory(category,
 							dlgEditCategory.CategoryName, dlgEditCategory.CategoryColor, dlgEditCategory.Image, category.Indentation,
-							Model.Instance.GetCustomAppointmentCategories(false).Count, false, false);
+							Model.Instance.GetCustomContactCategories(false, true).Count, false, false);
 					}
 					UpdateNetwork(modelContent);
 				}
