@@ -58,6 +58,44 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// A reply from the Styled view to an IMAP mail goes out even when the server refuses to
+        /// flag the original (its folder is gone from the server).
+        /// </summary>
+        [Fact]
+        public void ReplyToImapMailGoesOutWhenItsFlagsFail()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store);
+            string subject = "imap reply " + Guid.NewGuid().ToString("N");
+            Email original = StoreMail(store, account, "inbox", subject, "please answer");
+            store.MoveMailToFolder(new MailFolder { FolderName = "gone", DisplayName = "gone", AccountID = account.AccountId,
+                ParentFolderID = original.FolderId, IsImap = true, IsIncoming = true }.Create(store), original);
+            BLL.Config.UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            config.EmailSelectedView = BLL.Config.EmailModuleView.STYLED_TREE;
+            try
+            {
+                using (ModuleEmail module = LoadModule())
+                {
+                    module.ReplyMail(original.EmailId);
+                    using (MailDetail md = Application.OpenForms.OfType<MailDetail>().Single())
+                        Field<BarButtonItem>(md, "barButtonItemSend").PerformClick();
+                }
+            }
+            finally
+            {
+                config.EmailSelectedView = BLL.Config.EmailModuleView.IPAD;
+            }
+            string mbox = "";
+            for (int i = 0; i < 40 && !mbox.Contains("Subject: Re: " + subject); i++)
+            {
+                Thread.Sleep(500);
+                mbox = File.ReadAllText("/var/mail/mailtest");
+            }
+            Assert.Contains("Subject: Re: " + subject, mbox);
+        }
+
+        /// <summary>
         /// A forward, unlike a reply, takes the original's attachments into the compose window;
         /// they go out with the forwarded mail.
         /// </summary>

@@ -879,9 +879,6 @@ namespace EmailModule.EmailDB.Views
                         }
                     }
                 }
-
-				//send mail
-				EmailApp.Instance.MailSender.Send();
             }
             catch (Exception ex)
             {
@@ -889,6 +886,9 @@ namespace EmailModule.EmailDB.Views
             }
             finally
             {
+				// The mail is sent even when the status update above failed (an IMAP server that is
+				// unreachable or refuses the flags), so it does not stay in the outbox.
+				EmailApp.Instance.MailSender.Send();
 				// The scroll position is saved and restored around the refresh, so the list does
 				// not jump back to the top after sending.
 				int tRI = this.CurrentGridView.TopRowIndex;

@@ -566,9 +566,6 @@ namespace EmailModule.EmailDB.Views
                     }
 
                 }
-                // The outgoing queue is sent after the status update. Any error above is caught
-                // first, so the grid is still refreshed in the finally block.
-                EmailApp.Instance.MailSender.Send();
             }
             catch (Exception ex)
             {
@@ -576,6 +573,11 @@ namespace EmailModule.EmailDB.Views
             }
             finally
             {
+                // The outgoing queue is sent even when the status update above failed (an IMAP
+                // server that is unreachable or refuses the flags), so the mail does not stay in
+                // the outbox.
+                EmailApp.Instance.MailSender.Send();
+
                 // The scroll position is saved before the data source is reloaded and restored
                 // afterwards, so the list does not jump back to the top.
                 int topRow = this.gridViewMails.TopRowIndex;

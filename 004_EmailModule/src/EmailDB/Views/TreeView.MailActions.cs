@@ -100,10 +100,6 @@ namespace EmailModule.EmailDB.Views
                         MailCentral.Instance.SetStatus_DB(e.OriginalMailId, status, 0);
                     }
                 }
-                // Runs for every sent mail, including new mails with no original, so the sender is
-                // always triggered once the status work is done.
-                EmailApp.Instance.MailSender.Send();
-
             }
             catch (Exception ex)
             {
@@ -111,6 +107,10 @@ namespace EmailModule.EmailDB.Views
             }
             finally
             {
+                // Runs for every sent mail, including new mails with no original, so the sender is
+                // triggered even when the status work above failed (an IMAP server that is
+                // unreachable or refuses the flags).
+                EmailApp.Instance.MailSender.Send();
                 // The refresh rebuilds the grid rows. The top row index is saved before it and
                 // restored after it so the visible scroll position stays where it was. This runs
                 // even when the code above throws.
