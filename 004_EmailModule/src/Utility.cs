@@ -411,6 +411,33 @@ namespace EmailModule
         }
 
         /// <summary>
+        /// Removes from every tag the event-handler attributes (on&lt;name&gt;=...) and the
+        /// attributes whose value is a javascript: URL. The rest of each tag and the text between
+        /// the tags are kept as they are.
+        /// </summary>
+        /// <param name="html">HTML text</param>
+        /// <returns>Text without these attributes.</returns>
+        public static string StripScriptAttributes(string html)
+        {
+            // A tag runs from "<" and a letter to the first ">" outside quotes. In it, each
+            // attribute follows a blank or "/", with a quoted, unquoted or no value.
+            Regex reTag = new Regex("<[a-zA-Z](?:\"[^\"]*\"|'[^']*'|[^\"'>])*>");
+            Regex reAttribute = new Regex("[\\s/]+([^\\s/>=\"']+)(?:\\s*=\\s*(\"[^\"]*\"|'[^']*'|[^\\s>]*))?");
+
+            return reTag.Replace(html, tag => reAttribute.Replace(tag.Value, attribute =>
+            {
+                // The browser decodes entities in a value and skips blanks and control
+                // characters in a URL, so "java&#115;cript:" counts as well.
+                string value = HttpUtility.HtmlDecode(attribute.Groups[2].Value.Trim('"', '\''));
+                value = Regex.Replace(value, "[\\s\\x00-\\x1f]", string.Empty);
+                if (attribute.Groups[1].Value.StartsWith("on", StringComparison.OrdinalIgnoreCase)
+                    || value.StartsWith("javascript:", StringComparison.OrdinalIgnoreCase))
+                    return string.Empty;
+                return attribute.Value;
+            }));
+        }
+
+        /// <summary>
         /// Strips all HTML comments (&lt;!-- [ ... ] --&gt;) from the given text.
         /// </summary>
         /// <param name="html">HTML text containing comments</param>

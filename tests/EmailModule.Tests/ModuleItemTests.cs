@@ -171,6 +171,31 @@ namespace EmailModule.Tests
             Assert.Contains("the minutes", File.ReadAllText(Path.Combine(dir, "mail.html")));
         }
 
+        /// <summary>Save as HTML of an HTML mail keeps its markup but not the event-handler attributes of its tags.</summary>
+        [Fact]
+        public void SaveAsHtmlKeepsTheMarkupWithoutEventHandlers()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            StoreMail(store, NewAccount(store, false), "inbox", "newsletter", "<html><body onload=\"init()\"><p>the <b>minutes</b></p></body></html>", "text/html");
+            string file = Path.Combine(NewDir("saved"), "mail.html");
+            using (ModuleEmail module = LoadModule())
+            {
+                SaveFileDialog dialog = Field<SaveFileDialog>(Field<IpadView>(module, "ipadView"), "sfdSaveMail");
+                Answer(() =>
+                {
+                    if (!DialogPart<Form>(dialog, "form").Visible)
+                        return false;
+                    DialogPart<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                    DialogPart<Button>(dialog, "openSaveButton").PerformClick();
+                    return true;
+                }, Field<BarButtonItem>(module, "bbi_save_html").PerformClick);
+            }
+            string saved = File.ReadAllText(file);
+            Assert.Contains("<body><p>the <b>minutes</b></p></body>", saved);
+            Assert.DoesNotContain("onload", saved);
+        }
+
         /// <summary>
         /// After a switch to the tree view, a mail's read window hands its attachment and its
         /// sender's "Create contact" to the handlers subscribed to the module, as the main window

@@ -437,6 +437,7 @@ namespace EmailModule.EmailDB
 				{
 					content = global::EmailModule.Utility.StripBlock(msg.BodyHtml, "script");
 					content = global::EmailModule.Utility.StripBlock(content, "iframe");
+					content = global::EmailModule.Utility.StripScriptAttributes(content);
 					// This rewrite only works because the linked resources were saved above under
 					// their content id into the same folder as the HTML file.
 					content = content.Replace("cid:", @"./");
@@ -531,6 +532,7 @@ namespace EmailModule.EmailDB
 				{
 					content = global::EmailModule.Utility.StripBlock(msg.BodyHtml, "script");
 					content = global::EmailModule.Utility.StripBlock(content, "iframe");
+					content = global::EmailModule.Utility.StripScriptAttributes(content);
 					content = content.Replace("cid:", @"./");
 				}
 				else

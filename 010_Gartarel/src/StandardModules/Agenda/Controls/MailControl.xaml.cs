@@ -178,6 +178,7 @@ namespace Gartarel.StandardModules.Agenda.Controls
 
                 string htmlClean = Utility.StripBlock(html, "script");
                 htmlClean = Utility.StripBlock(htmlClean, "iframe");
+                htmlClean = Utility.StripScriptAttributes(htmlClean);
                 htmlClean = htmlClean.Replace("cid:", "./");
                 string htmlFilePath = Path.Combine(EmailApp.Instance.MailTemp, "currentMail.html");
                 File.WriteAllText(htmlFilePath, htmlClean, Encoding.UTF8);
