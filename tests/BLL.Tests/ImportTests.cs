@@ -72,6 +72,52 @@ namespace BLL.Tests
         }
 
         [Fact]
+        public async Task AnImportRowThatFailsLeavesTheServerRowOfItsOid()
+        {
+            ApptFolder folder = db.NewFolder<ApptFolder>(FolderTypes.AppointmentFolder, "Calendar");
+            FolderApptItem appt = ObjectFactory.CreateFolderApptItem();
+            appt.Subject = "Kept";
+            appt.Start = DateTime.Today.AddHours(14);
+            appt.End = DateTime.Today.AddHours(15);
+            appt.DesiredFolderIds = folder.OidString;
+            await App.Instance.AddAppointment(appt);
+            string target = Path.Combine(db.Dir, "KEEP.FDB");
+            global::DAL.FirebirdServerDataLayer targetLayer = new global::DAL.FirebirdServerDataLayer();
+            Assert.True(targetLayer.CreateDatabase(target, "bll_test", true));
+            targetLayer.ConvertStandAloneToServer(target);
+            Assert.DoesNotContain("Exception", targetLayer.ImportDatabase(target, db.Db));
+
+            // The second import's row of the appointment has no date at all, so that row fails.
+            string summary;
+            using (FbConnection source = new FbConnection(targetLayer.GetRootConnectionString_UTF8(db.Db)))
+            {
+                source.Open();
+                FbCommand read = new FbCommand("SELECT \"Created\", \"LastModified\" FROM \"SyncronizableItem\" WHERE OID = @oid", source);
+                read.Parameters.AddWithValue("@oid", appt.OidString);
+                object created, lastModified;
+                using (FbDataReader r = read.ExecuteReader()) { r.Read(); created = r[0]; lastModified = r[1]; }
+                FbCommand write = new FbCommand("UPDATE \"SyncronizableItem\" SET \"Created\" = @c, \"LastModified\" = @m WHERE OID = @oid", source);
+                write.Parameters.AddWithValue("@c", DBNull.Value);
+                write.Parameters.AddWithValue("@m", DBNull.Value);
+                write.Parameters.AddWithValue("@oid", appt.OidString);
+                write.ExecuteNonQuery();
+                summary = targetLayer.ImportDatabase(target, db.Db);
+                write.Parameters["@c"].Value = created;
+                write.Parameters["@m"].Value = lastModified;
+                write.ExecuteNonQuery();
+            }
+            Assert.DoesNotContain("Exception", summary);
+            using (FbConnection conn = new FbConnection(targetLayer.GetRootConnectionString_UTF8(target)))
+            {
+                conn.Open();
+                FbCommand cmd = new FbCommand("SELECT COUNT(*) FROM \"SyncronizableItem\" WHERE OID = @oid", conn);
+                cmd.Parameters.AddWithValue("@oid", appt.OidString);
+                Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
+            targetLayer.DropDatabase(target);
+        }
+
+        [Fact]
         public void AFailedImportLeavesTheLoggingTriggersActive()
         {
             // A file that is no database: opening it fails after the triggers were switched off.

@@ -821,13 +821,17 @@ namespace DAL
                                                   updateRow + DumpRow(importRow),
                                                   BLL.Trace.Tracer.MessageTypes.Warning);
 
-                        // Try to remove the bad row and continue with the import of the table
+                        // Try to leave out the bad row and continue with the import of the table
                         DataRow[] badRowDataRow = serverSet.Tables[0].Select("OID = '" + importRow["OID"] + "'");
-                        // A row that fails is removed from the server set and the deletion is
-                        // saved, so the rest of the table can continue.
+                        // A row that fails is left out, so the rest of the table can continue:
+                        // a row this import added is dropped from the server set, and a row
+                        // the server already held gets its own values back.
                         if (badRowDataRow.Length > 0)
                         {
-                            badRowDataRow[0].Delete();
+                            if (badRowDataRow[0].RowState == DataRowState.Added)
+                                badRowDataRow[0].Delete();
+                            else
+                                badRowDataRow[0].RejectChanges();
                             serverAdapter.Update(serverSet, tablename);
                             Tracer.Instance.WriteLine("Import Row Error (" + ex.Message + "). Leaving out row.",
                                                       Tracer.MessageTypes.Warning);
