@@ -223,7 +223,7 @@ namespace Gartarel
 			}
 			ChatMessage chatMessage = new ChatMessage(actingUser, model, recipients, this.textBoxMessage.Text);
 
-			ByteMessage messageToSend = chatMessage.ToMulticastMessage();
+			string messageToSend = chatMessage.ToMulticastMessage();
 
 			if (this.udpInterface != null)
 			{
