@@ -130,6 +130,10 @@ namespace Gartarel.Connector
             // contact that fits is collected and the first one collected is used.
             foreach (JToken data in ContactsData) {
                 foundMatching = false;
+                foundMatchingMail = false;
+                ContactMatchingMail.Clear();
+                ContactMatchingName.Clear();
+                ContactMatchingLastname.Clear();
 
                 foreach (FolderContactItem LocalContacts in LocalContactsList) {
                     // Contains is a substring test, not an equality test. A local value of

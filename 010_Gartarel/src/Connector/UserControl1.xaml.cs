@@ -397,6 +397,10 @@ namespace Gartarel.Connector
             foreach (JToken cur in ContactsData)
             {
                 xingIDexists = false;
+                IgnoreThis = false;
+                someCorrect.Clear();
+                someCorrect2.Clear();
+                someCorrect3.Clear();
                 int i = 1;
                 foreach (FolderContactItem old in oldContacts)
                 {
