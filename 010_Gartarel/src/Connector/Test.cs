@@ -136,15 +136,15 @@ namespace Gartarel.Connector
                 ContactMatchingLastname.Clear();
 
                 foreach (FolderContactItem LocalContacts in LocalContactsList) {
-                    // Contains is a substring test, not an equality test. A local value of
-                    // "12345678" matches a remote id of "1234".
-                    bool ContactMatchingTwitterID = LocalContacts.TwitterId.Contains(data["id"].ToString());
+                    // Whole values are compared, so a local value of "12345678" does not match a
+                    // remote id of "1234", and an empty remote e-mail or last name matches nothing.
+                    bool ContactMatchingTwitterID = LocalContacts.TwitterId.Equals(data["id"].ToString());
 
-                    bool ContactMatchingEMail1 = LocalContacts.Email1Address.Contains(data["active_email"].ToString());
-                    bool ContactMatchingEMail2 = LocalContacts.Email2Address.Contains(data["active_email"].ToString());
-                    bool ContactMatchingEMail3 = LocalContacts.Email3Address.Contains(data["active_email"].ToString());
-                    bool ContactMatchingName = LocalContacts.Lastname.Contains(data["last_name"].ToString());
-                    bool ContactMatchingNameFirstname = LocalContacts.Firstname.Contains(data["first_name"].ToString());
+                    bool ContactMatchingEMail1 = data["active_email"].ToString() != "" && LocalContacts.Email1Address.Equals(data["active_email"].ToString());
+                    bool ContactMatchingEMail2 = data["active_email"].ToString() != "" && LocalContacts.Email2Address.Equals(data["active_email"].ToString());
+                    bool ContactMatchingEMail3 = data["active_email"].ToString() != "" && LocalContacts.Email3Address.Equals(data["active_email"].ToString());
+                    bool ContactMatchingName = data["last_name"].ToString() != "" && LocalContacts.Lastname.Equals(data["last_name"].ToString());
+                    bool ContactMatchingNameFirstname = LocalContacts.Firstname.Equals(data["first_name"].ToString());
                   
                     if (ContactMatchingTwitterID == true) {
                         //found matching contact

@@ -413,29 +413,29 @@ namespace Gartarel.Connector
 
                     if (!string.IsNullOrEmpty(old.TwitterId))
                     {
-                        xingId = old.TwitterId.Contains(cur["id"].ToString());
+                        xingId = old.TwitterId.Equals(cur["id"].ToString());
                     }
                     else
                     {
                         if (old.Email1Address != null)
                         {
-                            email1 = old.Email1Address.Contains(cur["active_email"].ToString());
+                            email1 = cur["active_email"].ToString() != "" && old.Email1Address.Equals(cur["active_email"].ToString());
                         }
                         if (old.Email2Address != null)
                         {
-                            email2 = old.Email2Address.Contains(cur["active_email"].ToString());
+                            email2 = cur["active_email"].ToString() != "" && old.Email2Address.Equals(cur["active_email"].ToString());
                         }
                         if (old.Email3Address != null)
                         {
-                            email3 = old.Email3Address.Contains(cur["active_email"].ToString());
+                            email3 = cur["active_email"].ToString() != "" && old.Email3Address.Equals(cur["active_email"].ToString());
                         }
                         if (old.Lastname != null)
                         {
-                            lastname = old.Lastname.Contains(cur["last_name"].ToString());
+                            lastname = cur["last_name"].ToString() != "" && old.Lastname.Equals(cur["last_name"].ToString());
                         }
                         if (old.Firstname != null)
                         {
-                            firstname = old.Firstname.Contains(cur["first_name"].ToString());
+                            firstname = old.Firstname.Equals(cur["first_name"].ToString());
                         }
                     }
 
