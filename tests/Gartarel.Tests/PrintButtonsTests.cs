@@ -120,6 +120,35 @@ namespace Gartarel.Tests
             Assert.Contains("Planning", week);
         }
 
+        /// <summary>The bottoms of the time ruler and of the time cells of the print window's report.</summary>
+        private static int[] RulerAndCellsBottom(Form customizer)
+        {
+            DevExpress.XtraReports.UI.Band band = Field<DevExpress.XtraScheduler.Reporting.XtraSchedulerReport>(customizer, "rpt").Bands.GetBandByType(typeof(DevExpress.XtraReports.UI.DetailBand));
+            return new[] { band.Controls.OfType<DevExpress.XtraScheduler.Reporting.DayViewTimeRuler>().Single().Bottom,
+                band.Controls.OfType<DevExpress.XtraScheduler.Reporting.DayViewTimeCells>().Single().Bottom };
+        }
+
+        [Fact]
+        public void TheDayAndWeekStylesTimeRulerEndsWithTheTimeCells()
+        {
+            int[] day = null, week = null;
+            using (MainView main = new MainView())
+            {
+                WithOpenedWindow(main, "barButtonItemPrint", "SchedulerReportCustomizer", customizer =>
+                {
+                    DevExpress.XtraTab.XtraTabControl styles = Field<DevExpress.XtraTab.XtraTabControl>(customizer, "TABCONTROL_STYLES");
+                    styles.SelectedTabPageIndex = 0;
+                    day = RulerAndCellsBottom(customizer);
+                    styles.SelectedTabPageIndex = 1;
+                    // The week's days left to right, beside a time ruler.
+                    Field<DevExpress.XtraEditors.RadioGroup>(customizer, "RG_ARRANGEDAYS").SelectedIndex = 1;
+                    week = RulerAndCellsBottom(customizer);
+                });
+            }
+            Assert.Equal(day[1], day[0]);
+            Assert.Equal(week[1], week[0]);
+        }
+
         [Fact]
         public void PageSetupChangesTheCalendarsPageSettings()
         {

@@ -170,15 +170,13 @@ namespace Gartarel.Views
                     - resourceHeaders.Height
                     - calendar.Height - 1);
 
-                // The ruler spans the same height as the cells plus the 1 unit the cells give up,
-                // so it reaches the bottom of the printable area.
+                // The ruler starts beside the header rows, which its top corner covers, and spans
+                // them and the cells, so it ends with the grid and its hour marks meet the rows.
                 timeRuler.Size = new Size(timeRuler.Width,
                     rpt.PageSize.Height
                     - rpt.Margins.Bottom
                     - rpt.Margins.Top
-                    - dateHeaders.Height
-                    - resourceHeaders.Height
-                    - calendar.Height);
+                    - calendar.Height - 1);
                 // Header widths follow the cells so the columns line up with the grid beneath
                 // them.
                 dateHeaders.Size = new Size(dayCells.Width,
@@ -202,8 +200,7 @@ namespace Gartarel.Views
                     rpt.PageSize.Height
                     - rpt.Margins.Bottom
                     - rpt.Margins.Top
-                    - dateHeaders.Height
-                    - calendar.Height);
+                    - calendar.Height - 1);
                 dateHeaders.Size = new Size(dayCells.Width,
                     dateHeaders.Size.Height);
             }

@@ -187,7 +187,7 @@ namespace Gartarel.Views
             }
 
             //setting dimensions
-            ruler.Size = new Size(ruler.Width, rpt.PageSize.Height - rpt.Margins.Bottom - rpt.Margins.Top - dateHeaders.Height - calendarControl.Height - 1);
+            ruler.Size = new Size(ruler.Width, rpt.PageSize.Height - rpt.Margins.Bottom - rpt.Margins.Top - calendarControl.Height - 1);
             // Cells fill the printable width less the ruler and 2 spare units, and the printable
             // height less the calendar and both header rows and 1 unit.
             dayCells.Size = new Size(rpt.PageSize.Width - rpt.Margins.Left - rpt.Margins.Right - ruler.Width - 2, rpt.PageSize.Height - rpt.Margins.Bottom - rpt.Margins.Top - dateHeaders.Height - resourceHeaders.Height - calendarControl.Height - 1);
