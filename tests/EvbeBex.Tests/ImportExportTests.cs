@@ -64,6 +64,21 @@ namespace EvbeBex.Tests
         }
 
         [Fact]
+        public void AnXmlExportWithTodosListsTheTodosInTheTodoStore()
+        {
+            string file = NewFile("export.xml");
+            User alice = new User("u1", "alice", "secret", "Alice", "", "", "", true, true, "", null, System.Drawing.Color.Red);
+            alice.todos.AddInfoItemSort(new Todo("t1", true, alice), true, alice);
+            Model.Instance.ActingUser = alice;
+
+            Model.Instance.WriteXml(file, null, DataExport.ExportTypes.GartarelTodosXML, false);
+
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            Assert.Equal(new[] { "t1" }, doc.SelectNodes("/GartarelStore/TodoStore/Item/ID").Cast<System.Xml.XmlNode>().Select(n => n.InnerText).ToArray());
+        }
+
+        [Fact]
         public void ACsvFileWhoseLastRowEndsWithoutALineBreakImportsEveryRow()
         {
             string file = NewFile("todos.csv");

@@ -163,10 +163,10 @@ namespace EvbeBex.ModelClasses
                     xml.WriteStartElement("TodoStore");
                     foreach (User u in users.Values)
                     {
-                        InfoItemCollection todos = u.GetAppointments(DateTime.Today, DateTime.MaxValue, false, ActingUser, null);
+                        InfoItemCollection todos = u.GetTodos(true, true, true, ActingUser, null);
                         if (todos != null)
                         {
-                            foreach (Appointment t in todos.Values)
+                            foreach (Todo t in todos.Values)
                             {
                                 xml.WriteStartElement("Item");
                                 xml.WriteElementString("ID", t.ItemId);
