@@ -27,6 +27,9 @@ namespace EvbeBex.Tests
             contact.Email1Address = "anna@example.org";
             contact.BusinessAddressCity = "Bremen";
             contact.BusinessTelephoneNumber = "+49 421 123";
+            contact.BusinessMobileTelephoneNumber = "+49 170 111";
+            contact.PrivateMobileTelephoneNumber = "+49 171 222";
+            contact.PrivatePhoneNumber = "+49 421 333";
             contact.Birthday = new DateTime(1980, 5, 17);
 
             contact.ToVcf(file);
@@ -38,6 +41,9 @@ namespace EvbeBex.Tests
             Assert.Equal("anna@example.org", read.Email1Address);
             Assert.Equal("Bremen", read.BusinessAddressCity);
             Assert.Equal("+49 421 123", read.BusinessTelephoneNumber);
+            Assert.Equal("+49 170 111", read.BusinessMobileTelephoneNumber);
+            Assert.Equal("+49 171 222", read.PrivateMobileTelephoneNumber);
+            Assert.Equal("+49 421 333", read.PrivatePhoneNumber);
             Assert.Equal(new DateTime(1980, 5, 17), read.Birthday);
         }
 

@@ -1156,17 +1156,18 @@ namespace EvbeBex.ModelClasses
 						contact.carTelephoneNumber = telnum.Text;
 					else if (telnum.NumberType == TelNumberType.BusCellular)
 					{
-						contact.privateMobileTelephoneNumber = telnum.Text;
 						contact.businessMobileTelephoneNumber = telnum.Text;
 					}
 					else if (telnum.NumberType == TelNumberType.BusFax)
 						contact.businessFaxNumber = telnum.Text;
 					else if (telnum.NumberType == TelNumberType.HomeCellular)
-						contact.privateTelephoneNumber = telnum.Text;
+						contact.privateMobileTelephoneNumber = telnum.Text;
 					else if (telnum.NumberType == TelNumberType.Pager)
 						contact.pagerNumber = telnum.Text;
 					else if (telnum.NumberType == TelNumberType.BusVoice)
 						contact.businessTelephoneNumber = telnum.Text;
+					else if (telnum.NumberType == TelNumberType.None)
+						contact.privateTelephoneNumber = telnum.Text;
 
 					if (telnum.Preferred)
 						contact.primaryTelephoneNumber = telnum.Text;
@@ -1280,7 +1281,7 @@ namespace EvbeBex.ModelClasses
 				carTel.NumberType = TelNumberType.Car;
 				devBiz.Groupware.PDITelNumber priCell = new devBiz.Groupware.PDITelNumber();
 				priCell.Number = this.privateMobileTelephoneNumber;
-				priCell.NumberType = TelNumberType.BusCellular;
+				priCell.NumberType = TelNumberType.HomeCellular;
 				devBiz.Groupware.PDITelNumber busCell = new devBiz.Groupware.PDITelNumber();
 				busCell.Number = this.businessMobileTelephoneNumber;
 				busCell.NumberType = TelNumberType.BusCellular;
@@ -1289,7 +1290,7 @@ namespace EvbeBex.ModelClasses
 				busFax.NumberType = TelNumberType.BusFax;
 				devBiz.Groupware.PDITelNumber priTel = new devBiz.Groupware.PDITelNumber();
 				priTel.Number = this.privateTelephoneNumber;
-				priTel.NumberType = TelNumberType.HomeCellular;
+				priTel.NumberType = TelNumberType.None;
 				devBiz.Groupware.PDITelNumber pager = new devBiz.Groupware.PDITelNumber();
 				pager.Number = this.pagerNumber;
 				pager.NumberType = TelNumberType.Pager;
