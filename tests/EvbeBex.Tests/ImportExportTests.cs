@@ -70,6 +70,24 @@ namespace EvbeBex.Tests
         }
 
         [Fact]
+        public void AnAppointmentWrittenAsCsvIsReadBackWithCommasAndQuotesInItsTexts()
+        {
+            Appointment appo = new Appointment("a1", true, null);
+            appo.SetSubject("Review");
+            appo.SetLocation("Room 2, first floor");
+            appo.SetBody("Bring the \"Q3, Q4\" figures");
+            appo.Start = new DateTime(2024, 3, 4, 9, 0, 0);
+            appo.End = new DateTime(2024, 3, 4, 10, 0, 0);
+
+            Appointment read = Appointment.FromCsvString(appo.MemberValuesCSV(null, null), new[] { "," });
+
+            Assert.Equal("Review", read.RawSubject);
+            Assert.Equal("Room 2, first floor", read.RawLocation);
+            Assert.Equal("Bring the \"Q3, Q4\" figures", read.RawBody);
+            Assert.Equal(new DateTime(2024, 3, 4, 10, 0, 0), read.End);
+        }
+
+        [Fact]
         public void AnXmlExportWithTodosListsTheTodosInTheTodoStore()
         {
             string file = NewFile("export.xml");

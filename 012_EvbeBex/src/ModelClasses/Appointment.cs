@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Text;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using devBiz.Groupware;
 using System.Xml.Serialization;
 
@@ -770,7 +771,8 @@ namespace EvbeBex.ModelClasses
 				// Fields are matched to CSV values purely by position in the sorted field list, so
 				// the row must come from MemberValuesCSV with the same hideInvisibleFields
 				// setting; a row with fewer values than fields throws, is logged, and yields null.
-				string[] values = csVString.Split(seperator, StringSplitOptions.None);
+				// A separator counts only outside quotes, i.e. where an even number of quotes follows.
+				string[] values = Regex.Split(csVString, "(?:" + string.Join("|", Array.ConvertAll(seperator, Regex.Escape)) + ")(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
 				int arrCounter = 0;
 				foreach (AppointmentData appoData in appoDataList)
 				{
@@ -779,11 +781,12 @@ namespace EvbeBex.ModelClasses
 					// remove bordering "
 					int lastIndex = valToParse.LastIndexOf("\"");
 					// Quotes are stripped only when the value both starts with a quote and has a
-					// later one; a value holding a single quote is kept as it is.
+					// later one; a value holding a single quote is kept as it is. The quotes that
+					// MaskField doubled inside become single again.
 					if (lastIndex > 0 && valToParse.IndexOf("\"") == 0)
 					{
 						valToParse = valToParse.Remove(lastIndex);
-						valToParse = valToParse.Remove(0, 1);
+						valToParse = valToParse.Remove(0, 1).Replace("\"\"", "\"");
 					}
 					
 					if (appoData.Type == typeof(bool))
