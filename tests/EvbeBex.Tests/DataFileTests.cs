@@ -37,6 +37,8 @@ namespace EvbeBex.Tests
             {
             }
             Assert.Null(withOtherPassword);
+
+            Assert.ThrowsAny<IOException>(() => categories.WriteCollection(Path.Combine(dir, "missing", "categoriesa"), netPassword));
         }
 
         [Fact]

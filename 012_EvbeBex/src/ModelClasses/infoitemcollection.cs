@@ -237,12 +237,11 @@ namespace EvbeBex.ModelClasses {
 		/// <param name="path">the complete path to the file (including extension)</param>
 		public void WriteCollection(string path, string netPassword) {
 			try {
-				// Errors are logged and swallowed, so a failed write cannot be told from a
-				// successful one.
+				// Errors are logged and rethrown, so the caller learns that the write failed.
 				Utilities.SaveDataToDisk(path, this, netPassword);
 			} catch (Exception ex) {
 				Debug.WriteLogLine(ex);
-				return;
+				throw;
 			}
 		}
 
