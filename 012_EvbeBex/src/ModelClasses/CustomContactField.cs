@@ -145,8 +145,7 @@ namespace EvbeBex.ModelClasses
       #region IComparable Members
 
       /// <summary>
-      /// Orders by display index only and never returns 0; equal indexes or a non-field argument
-      /// give 1.
+      /// Orders by display index only; equal indexes give 0 and a non-field argument gives 1.
       /// </summary>
       public int CompareTo(object obj)
       {
