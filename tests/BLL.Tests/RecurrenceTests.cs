@@ -43,5 +43,30 @@ namespace BLL.Tests
             Assert.Equal(new[] { 1, 3, 4 }, instances.Rows.Cast<DataRow>().Select(r => (int)r["SeriesInstance"]));
             Assert.Equal(new[] { "Meeting 1", "Moved", "Meeting 4" }, instances.Rows.Cast<DataRow>().Select(r => (string)r["Subject"]));
         }
+
+        /// <summary>
+        /// A daily series at 09:00 that ends by date keeps its occurrence on the end day.
+        /// </summary>
+        [Fact]
+        public void DailySeriesEndingByDateKeepsTheOccurrenceOnTheEndDay()
+        {
+            DataTable series = new DataTable();
+            foreach (string column in new[] { "OID", "RecurPattern", "Subject", "Description", "Location", "AllDay" })
+                series.Columns.Add(column);
+            series.Columns.Add("Start", typeof(DateTime));
+            series.Columns.Add("End", typeof(DateTime));
+            series.Rows.Add(Guid.NewGuid(), "<RecurrenceInfo Start=\"01/04/2027 09:00:00\" End=\"01/06/2027 00:00:00\" Id=\"" + Guid.NewGuid()
+                + "\" Range=\"2\" Type=\"0\" />", "Standup", "", "", "0",
+                new DateTime(2027, 1, 4, 9, 0, 0), new DateTime(2027, 1, 4, 9, 15, 0));
+            DataTable exceptions = new DataTable();
+            foreach (string column in new[] { "ID", "INSTANCE" })
+                exceptions.Columns.Add(column);
+
+            DataTable instances = new RecurrenceHelper().GetInstanceTable(series, exceptions, series.Clone(),
+                new DateTime(2027, 1, 1), new DateTime(2027, 2, 1), null, null);
+
+            Assert.Equal(new[] { new DateTime(2027, 1, 4, 9, 0, 0), new DateTime(2027, 1, 5, 9, 0, 0), new DateTime(2027, 1, 6, 9, 0, 0) },
+                instances.Rows.Cast<DataRow>().Select(r => (DateTime)r["Start"]));
+        }
     }
 }

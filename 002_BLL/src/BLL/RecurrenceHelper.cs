@@ -415,16 +415,15 @@ namespace BLL
                                                              DateTime.
                                                                  MinValue,
                                                              devRule);
-                // The end is truncated to midnight local time, then converted to UTC. East of UTC
-                // this gives an UNTIL on the previous day, for example 2008-12-07 00:00 at UTC+1
-                // becomes 20081206T230000Z.
-                endDate = endDate.Date;
+                // The end is the last second of the End day in local time, converted to UTC, for
+                // example 2008-12-07 at UTC+1 becomes 20081207T225959Z.
+                endDate = endDate.Date.AddDays(1).AddSeconds(-1);
                 DateTime endDateUTC = endDate.ToUniversalTime();
                 ical +=
                     "UNTIL=" + endDateUTC.Year +
                     endDateUTC.Month.ToString("d2") +
                     endDateUTC.Day.ToString("d2") +
-                    "T" + endDateUTC.Hour.ToString("d2") + "0000Z;";
+                    "T" + endDateUTC.ToString("HHmmss") + "Z;";
             }
 
 
@@ -484,13 +483,13 @@ namespace BLL
                                                              DateTime.
                                                                  MinValue,
                                                              devRule);
-                endDate = endDate.Date;
+                endDate = endDate.Date.AddDays(1).AddSeconds(-1);
                 DateTime endDateUTC = endDate.ToUniversalTime();
                 ical +=
                     "UNTIL=" + endDateUTC.Year +
                     endDateUTC.Month.ToString("d2") +
                     endDateUTC.Day.ToString("d2") +
-                    "T" + endDateUTC.Hour.ToString("d2") + "0000Z;";
+                    "T" + endDateUTC.ToString("HHmmss") + "Z;";
             }
 
             return ical;
@@ -559,13 +558,13 @@ namespace BLL
                                                              DateTime.
                                                                  MinValue,
                                                              devRule);
-                endDate = endDate.Date;
+                endDate = endDate.Date.AddDays(1).AddSeconds(-1);
                 DateTime endDateUTC = endDate.ToUniversalTime();
                 ical +=
                     "UNTIL=" + endDateUTC.Year +
                     endDateUTC.Month.ToString("d2") +
                     endDateUTC.Day.ToString("d2") +
-                    "T" + endDateUTC.Hour.ToString("d2") + "0000Z;";
+                    "T" + endDateUTC.ToString("HHmmss") + "Z;";
             }
 
             return ical;
@@ -635,13 +634,13 @@ namespace BLL
                                                              DateTime.
                                                                  MinValue,
                                                              devRule);
-                endDate = endDate.Date;
+                endDate = endDate.Date.AddDays(1).AddSeconds(-1);
                 DateTime endDateUTC = endDate.ToUniversalTime();
                 ical +=
                     "UNTIL=" + endDateUTC.Year +
                     endDateUTC.Month.ToString("d2") +
                     endDateUTC.Day.ToString("d2") +
-                    "T" + endDateUTC.Hour.ToString("d2") + "0000Z;";
+                    "T" + endDateUTC.ToString("HHmmss") + "Z;";
             }
 
             return ical;
