@@ -235,14 +235,16 @@ namespace EmailModule
 							richEditControl1.Document.EndUpdateCharacters(cp3);
 						}
 					}
-
-					// EndUpdate is inside the try, so after an exception the document stays in
-					// update mode. Errors are only traced.
-					richEditControl1.Document.EndUpdate();
 				}
 				catch (Exception ex)
 				{
 					Tracer.Instance.WriteLine("MailDetail_deleteSig(): " + ex.Message, Tracer.MessageTypes.ERROR);
+				}
+				finally
+				{
+					// EndUpdate runs after an exception too, so the document leaves update mode.
+					// Errors are only traced.
+					richEditControl1.Document.EndUpdate();
 				}
 			}
 		}
