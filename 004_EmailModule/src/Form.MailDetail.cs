@@ -323,12 +323,14 @@ namespace EmailModule
 						richEditControl1.Document.EndUpdateCharacters(cp3);
 					}
 				}
-
-				richEditControl1.Document.EndUpdate();
 			}
 			catch (Exception ex)
 			{
 				Tracer.Instance.WriteLine("MailDetail_deleteSig(): " + ex.Message, Tracer.MessageTypes.ERROR);
+			}
+			finally
+			{
+				richEditControl1.Document.EndUpdate();
 			}
 		}
 		#endregion Signature
