@@ -371,7 +371,9 @@ namespace EmailModule
 
 				#region UriCreation
 
-				Regex pattern2 = new Regex(@"(((mailto\:|(news|(ht|f)tp(s?))\://){1}|www{1})[^\s<]+)");
+				// A whole anchor already in the markup is matched too, so its href and text are
+				// copied as they are.
+				Regex pattern2 = new Regex(@"(?is:<a\s.*?</a>)|(((mailto\:|(news|(ht|f)tp(s?))\://){1}|www{1})[^\s<]+)");
 				StringBuilder builder = new StringBuilder();
 				Match match = pattern2.Match(plainHtml);
 				int offset = 0;
@@ -393,8 +395,8 @@ namespace EmailModule
 					}
 
 					// URLs starting with the W3C address are copied unchanged, so DOCTYPE and
-					// namespace URLs in the markup are not turned into anchors.
-					if (!match.ToString().StartsWith(@"http://www.w3.org"))
+					// namespace URLs in the markup are not turned into anchors; so are existing anchors.
+					if (!match.ToString().StartsWith(@"http://www.w3.org") && !match.ToString().StartsWith("<"))
 					{
 						builder.Append(@"<a href=""" + href + @""">" + href + @"</a>");
 					}

@@ -186,6 +186,23 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// The HTML that goes out keeps the links the text already holds; only a bare address
+        /// becomes a link.
+        /// </summary>
+        [Fact]
+        public void HtmlKeepsItsLinksAndLinksBareAddresses()
+        {
+            LogIn();
+            MailAccount account = NewAccount(NewStore(), false);
+            using (MailDetail md = new MailDetail(account, false))
+            {
+                string html = (string)typeof(MailDetail).GetMethod("createCidUris", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(md, new object[] { "<p><a href=\"http://example.org/a\">the page</a> or www.example.org</p>" });
+                Assert.Equal("<p><a href=\"http://example.org/a\">the page</a> or <a href=\"http://www.example.org\">http://www.example.org</a></p>", html);
+            }
+        }
+
+        /// <summary>
         /// Opens the original in the compose window for the action, lets fill complete the mail,
         /// sends it and returns it as it arrived in the mailbox under the subject.
         /// </summary>
