@@ -683,89 +683,97 @@ namespace EmailModule.EmailDB.Views
             int currentRowHandle = saveCurrentRowHandle();
 
             gridViewMails.BeginDataUpdate();
-
-            // could contain imap or pop3 mails from different accounts and from diffrent folders
-            Dictionary<int, List<System.Data.DataRowView>> mailbox_access =
-                CommonViewFunctions.SortSelectedMailsByAccountRow(this.SelectedRows);
-
-            foreach (int accId in mailbox_access.Keys)
+            try
             {
-                MailAccount account = CommonViewFunctions.GetCurrentAccount(accId);
-                List<System.Data.DataRowView> mails2 = mailbox_access[accId];
-                // sort the mails in relation to the folders of the mails
-                Dictionary<int, List<System.Data.DataRowView>> mailDictFolders =
-                    CommonViewFunctions.SortSelectedMailsByFolderRow(mails2);
-                if (account.IsImap)
+
+                // could contain imap or pop3 mails from different accounts and from diffrent folders
+                Dictionary<int, List<System.Data.DataRowView>> mailbox_access =
+                    CommonViewFunctions.SortSelectedMailsByAccountRow(this.SelectedRows);
+
+                foreach (int accId in mailbox_access.Keys)
                 {
-
-                    // The trash folder is added first and every source folder after it, so the
-                    // worker reloads both the folders that lost mails and the trash that received
-                    // them.
-                    List<MailFolder> mfolders = new List<MailFolder>();
-                    int accountTrashId = DataHandling.getTrashIdOfAccount(account);
-
-
-                    MailFolder trashf = DataHandling.getFolderById(accountTrashId);
-                    mfolders.Add(trashf);
-
-                    foreach (int folderId in mailDictFolders.Keys)
+                    MailAccount account = CommonViewFunctions.GetCurrentAccount(accId);
+                    List<System.Data.DataRowView> mails2 = mailbox_access[accId];
+                    // sort the mails in relation to the folders of the mails
+                    Dictionary<int, List<System.Data.DataRowView>> mailDictFolders =
+                        CommonViewFunctions.SortSelectedMailsByFolderRow(mails2);
+                    if (account.IsImap)
                     {
-                        List<System.Data.DataRowView> mails = mailDictFolders[folderId];
-                        MailFolder folder = DataHandling.getFolderById(folderId);
-                        mfolders.Add(folder);
+
+                        // The trash folder is added first and every source folder after it, so the
+                        // worker reloads both the folders that lost mails and the trash that received
+                        // them.
+                        List<MailFolder> mfolders = new List<MailFolder>();
+                        int accountTrashId = DataHandling.getTrashIdOfAccount(account);
+
+
+                        MailFolder trashf = DataHandling.getFolderById(accountTrashId);
+                        mfolders.Add(trashf);
+
+                        foreach (int folderId in mailDictFolders.Keys)
+                        {
+                            List<System.Data.DataRowView> mails = mailDictFolders[folderId];
+                            MailFolder folder = DataHandling.getFolderById(folderId);
+                            mfolders.Add(folder);
 
                         
-                        // check if emptyTrash
-                        if (folderId == accountTrashId)
+                            // check if emptyTrash
+                            if (folderId == accountTrashId)
+                            {
+                                deleteImapMailsFinally(account, trashf, mails);
+                                continue;
+                            }
+
+                            //pass only ids to method                        
+                            List<int> localIdsToMove = new List<int>();
+                            List<string> serverIdsToMove = new List<string>();
+
+                            foreach (System.Data.DataRowView row in mails)
+                            {
+                                localIdsToMove.Add((int)row["EMAILID"]);
+                                serverIdsToMove.Add(row["EMAILIDSERVER"].ToString());
+                            }
+                            moveImapMailsToFolder(folderId, accountTrashId, account,
+                                serverIdsToMove, localIdsToMove
+                                );
+                        }
+                        ImapWorkerArgu arg = new ImapWorkerArgu(account, mfolders);
+                        // The reload starts only when the worker is idle; if a reload is already
+                        // running, this request is skipped, not queued.
+                        if (!this.ImapWorker.IsBusy)
                         {
-                            deleteImapMailsFinally(account, trashf, mails);
-                            continue;
+                            this.ImapWorker.RunWorkerAsync(arg);
                         }
 
-                        //pass only ids to method                        
-                        List<int> localIdsToMove = new List<int>();
-                        List<string> serverIdsToMove = new List<string>();
 
-                        foreach (System.Data.DataRowView row in mails)
-                        {
-                            localIdsToMove.Add((int)row["EMAILID"]);
-                            serverIdsToMove.Add(row["EMAILIDSERVER"].ToString());
-                        }
-                        moveImapMailsToFolder(folderId, accountTrashId, account,
-                            serverIdsToMove, localIdsToMove
-                            );
+
                     }
-                    ImapWorkerArgu arg = new ImapWorkerArgu(account, mfolders);
-                    // The reload starts only when the worker is idle; if a reload is already
-                    // running, this request is skipped, not queued.
-                    if (!this.ImapWorker.IsBusy)
+                    else
                     {
-                        this.ImapWorker.RunWorkerAsync(arg);
+                        foreach (int folderId in mailDictFolders.Keys)
+                        {
+                            List<System.Data.DataRowView> mails = mailDictFolders[folderId];
+                            CommonViewFunctions.DeletePopMails(folderId, mails);
+                        }
+
+
                     }
 
 
 
                 }
-                else
-                {
-                    foreach (int folderId in mailDictFolders.Keys)
-                    {
-                        List<System.Data.DataRowView> mails = mailDictFolders[folderId];
-                        CommonViewFunctions.DeletePopMails(folderId, mails);
-                    }
-
-
-                }
-
-
-
-            }
             
-            //finally update rows in grid
-            this.ignoreFocusedChangedEvent = true;
-            gridViewMails.DeleteSelectedRows();
-            gridViewMails.EndDataUpdate();
-            this.ignoreFocusedChangedEvent = false;
+                //finally update rows in grid
+                this.ignoreFocusedChangedEvent = true;
+                gridViewMails.DeleteSelectedRows();
+            }
+            finally
+            {
+                // The grid leaves its update and the focus events come back after a failed
+                // server move or delete too.
+                gridViewMails.EndDataUpdate();
+                this.ignoreFocusedChangedEvent = false;
+            }
             
             restoreRowHandle(currentRowHandle, true);
             this.RefreshList();
