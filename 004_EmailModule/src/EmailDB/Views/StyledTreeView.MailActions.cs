@@ -783,30 +783,38 @@ namespace EmailModule.EmailDB.Views
         private void deleteMails(Email mail)
         {
             this.Cursor = Cursors.WaitCursor;
-            gridViewMails.BeginDataUpdate();
-
-            MailFolder folder = DataHandling.getFolderById(mail.FolderId);
-
-            if (folder.IsImap)
+            try
             {
-                deleteImapMails(mail);
+                gridViewMails.BeginDataUpdate();
+                try
+                {
+                    MailFolder folder = DataHandling.getFolderById(mail.FolderId);
+
+                    if (folder.IsImap)
+                    {
+                        deleteImapMails(mail);
+                    }
+                    else
+                    {
+                        CommonViewFunctions.DeletePopMails(mail);
+                    }
+                }
+                finally
+                {
+                    gridViewMails.EndDataUpdate();
+                }
+                // The grid is reloaded only when the deleted mail belonged to the folder on screen.
+                if (this.CurrentFolderId == mail.FolderId)
+                {
+                    this.RefreshGridDataSource(true);
+                }
+                this.RefreshList();
             }
-            else
+            finally
             {
-                CommonViewFunctions.DeletePopMails(mail);
+                // The wait cursor goes after a failed server move or delete too.
+                this.Cursor = Cursors.Default;
             }
-
-            gridViewMails.EndDataUpdate();
-            // The grid is reloaded only when the deleted mail belonged to the folder on screen.
-            if (this.CurrentFolderId == mail.FolderId)
-            {
-                this.RefreshGridDataSource(true);
-            }
-            this.RefreshList();
-
-
-
-            this.Cursor = Cursors.Default;
         }
         private void deleteImapMails(Email mail)
         {

@@ -912,25 +912,36 @@ namespace EmailModule.EmailDB.Views
         private void deleteMails(Email mail)
         {
             this.Cursor = Cursors.WaitCursor;
-            this.CurrentGridView.BeginDataUpdate();
-
-            MailFolder folder = DataHandling.getFolderById(mail.FolderId);
-
-            if (folder.IsImap)
+            try
             {
-                deleteImapMails(mail);
-            }//end if
-            else
-            {
-                CommonViewFunctions.DeletePopMails(mail);
+                this.CurrentGridView.BeginDataUpdate();
+                try
+                {
+                    MailFolder folder = DataHandling.getFolderById(mail.FolderId);
+
+                    if (folder.IsImap)
+                    {
+                        deleteImapMails(mail);
+                    }//end if
+                    else
+                    {
+                        CommonViewFunctions.DeletePopMails(mail);
+                    }
+                }
+                finally
+                {
+                    this.CurrentGridView.EndDataUpdate();
+                }
+                // The grid is reloaded only when the mail's folder is the one on screen.
+                if (this.CurrentFolderId == mail.FolderId)
+                    RefreshDataSource(true);
+                RefreshList();
             }
-
-            this.CurrentGridView.EndDataUpdate();
-            // The grid is reloaded only when the mail's folder is the one on screen.
-            if (this.CurrentFolderId == mail.FolderId)
-                RefreshDataSource(true);
-            RefreshList();
-            this.Cursor = Cursors.Default;
+            finally
+            {
+                // The wait cursor goes after a failed server move or delete too.
+                this.Cursor = Cursors.Default;
+            }
         }
 
         private void deleteImapMails(Email mail)
