@@ -675,6 +675,49 @@ namespace EmailModule.Tests
             Assert.NotNull(FindMail(store, archive, subject));
         }
 
+        /// <summary>
+        /// A mail to an address, asked for while all accounts are shown, is written from the
+        /// default account in the list view and in the Styled view: the compose window takes its
+        /// HTML setting.
+        /// </summary>
+        [Fact]
+        public void MailToAnAddressInAllAccountsIsWrittenFromTheDefaultAccount()
+        {
+            LogIn();
+            DataAccess store = NewStore();
+            MailAccount account = NewAccount(store, false);
+            account.UseHtml = true;
+            account.IsDefault = true;
+            account.NewSigId = account.RplSigId = account.FwdSigId = -1;
+            account.Update(store);
+            account.UpdateIsDefault(store);
+            EmailApp.Instance.fillAccountList();
+            UserLocalConfig config = BLL.App.Instance.GetUserLocalConfig();
+            try
+            {
+                foreach (EmailModuleView shown in new[] { EmailModuleView.IPAD, EmailModuleView.STYLED_TREE })
+                {
+                    config.EmailSelectedView = shown;
+                    using (ModuleEmail module = LoadModule())
+                    {
+                        // The list view starts on the account's group; the Styled view on all accounts.
+                        if (shown == EmailModuleView.IPAD)
+                        {
+                            DevExpress.XtraNavBar.NavBarControl bar = Field<DevExpress.XtraNavBar.NavBarControl>(Field<IpadView>(module, "ipadView"), "navBarAccounts");
+                            bar.ActiveGroup = bar.Groups.Cast<DevExpress.XtraNavBar.NavBarGroup>().Single(g => (int)g.Tag == Constants.AllAccountsId);
+                        }
+                        module.CreateMail("carla@example.org");
+                        using (MailDetail md = Shown<MailDetail>())
+                            Assert.True(Field<BarCheckItem>(md, "barCheckItemHtml").Checked, shown.ToString());
+                    }
+                }
+            }
+            finally
+            {
+                config.EmailSelectedView = EmailModuleView.IPAD;
+            }
+        }
+
         /// <summary>The module's start: the process-wide parts built anew, then the module's own instance.</summary>
         /// <summary>The module in a form, showing the Folder view (the setting goes back to the list view after the test).</summary>
         private static void InFolderView(Action<ModuleEmail, EmailDB.Views.TreeView> test)

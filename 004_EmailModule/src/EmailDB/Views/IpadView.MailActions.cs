@@ -128,6 +128,10 @@ namespace EmailModule.EmailDB.Views
         internal void openMailDetail(string preDefReceiver)
         {
             MailAccount curAccount = CurrentAccount;
+            // The all accounts group stands for no single account, so the mail is written from
+            // the default account.
+            if (curAccount.AccountId == Constants.AllAccountsId)
+                curAccount = DataHandling.getDefaultAccount();
             MailDetail md = new MailDetail(curAccount,false);
             md.PreDefReceiver = preDefReceiver;
             md.SentMail += new EventHandler<SentMailEventArgs>(newMail_SentMail);
@@ -138,6 +142,8 @@ namespace EmailModule.EmailDB.Views
         internal void openMailDetail(string to, string cc, string bcc, string subject, string body, bool topMost)
         {
             MailAccount curAccount = CurrentAccount;
+            if (curAccount.AccountId == Constants.AllAccountsId)
+                curAccount = DataHandling.getDefaultAccount();
             MailDetail md = new MailDetail(curAccount, false);
             md.PreDefReceiver = to;
 			md.PreDefBCC = bcc;

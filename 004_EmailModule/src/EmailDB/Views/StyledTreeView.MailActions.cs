@@ -463,6 +463,11 @@ namespace EmailModule.EmailDB.Views
         {
 
             MailAccount account = this.CurrentAccount;
+            // As for a new mail, the all accounts id is written from the default account.
+            if (account.AccountId == Constants.AllAccountsId)
+            {
+                account = DataHandling.getDefaultAccount();
+            }
 
 
             MailDetail m = new MailDetail(account, false);
@@ -484,6 +489,10 @@ namespace EmailModule.EmailDB.Views
         {
 
             MailAccount account = this.CurrentAccount;
+            if (account.AccountId == Constants.AllAccountsId)
+            {
+                account = DataHandling.getDefaultAccount();
+            }
 
             MailDetail m = new MailDetail(account, false);
             m.PreDefReceiver = to;
