@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using EmailModule.EmailDB.BLL;
 using EmailModule.EmailDB.DAL;
+using EmailModule.EmailDB.Import;
 using Xunit;
 
 namespace EmailModule.Tests
@@ -63,6 +64,34 @@ namespace EmailModule.Tests
             MailAccount second = new MailAccount { AccountName = "second", MailAddress = "bob@example.org" };
             Assert.ThrowsAny<Exception>(() => second.Create(store, true));
             Assert.Equal(new[] { "first" }, store.GetAccounts().Rows.Cast<DataRow>().Select(r => (string)r["ACCOUNTNAME"]).ToArray());
+        }
+
+        /// <summary>
+        /// A folder of .eml files (as the updater hands over the old versions' mail) is imported
+        /// past a file that cannot be read: the other files of the folder still reach the import folder.
+        /// </summary>
+        [Fact]
+        public void EmlFolderImportGoesOnPastAnUnreadableFile()
+        {
+            DataAccess store = MailTestSetup.NewStore();
+            int folderId = DataHandling.getImportedFolderId();
+            int accountId = DataHandling.getImportedAccountId();
+            string dir = Path.Combine(EmailApp.Instance.MailTemp, "old");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "broken.eml"), "");
+            string subject = "old mail " + Guid.NewGuid().ToString("N");
+            // The import takes the files in their listing order: mails are added until one comes after the broken file.
+            int count = 0;
+            do
+            {
+                File.WriteAllText(Path.Combine(dir, "mail" + count++ + ".eml"), "From: alice@example.org\r\nTo: bob@example.org\r\nSubject: " +
+                    subject + "\r\nDate: " + DateTime.UtcNow.ToString("r") + "\r\n\r\nhello\r\n");
+            } while (Directory.GetFiles(dir).Last().EndsWith("broken.eml"));
+
+            ImportEmlFiles.importCompleteFolder(dir, folderId, accountId);
+
+            DataSet hit = store.GetMails(folderId, 500, new SearchOptions(false, false, true, false, subject), true, true);
+            Assert.Equal(count, hit.Tables["EMAIL"].Rows.Count);
         }
     }
 }

@@ -54,8 +54,8 @@ namespace EmailModule.EmailDB.Import
         }
 
         /// <summary>
-        /// Any exception is only traced, so a failing file ends the import of the rest of this
-        /// folder, while sibling and later folders still run.
+        /// A file that fails is traced as an error and skipped, and the rest of this folder is still
+        /// imported; a folder that cannot be listed is traced likewise, while its subfolders still run.
         /// </summary>
         private static void readMailsOfFolder(int accountId, int importedfolderId, string pathRelative)
         {
@@ -77,6 +77,8 @@ namespace EmailModule.EmailDB.Import
                     //check fileformat
                     if (emlFileNames[i].EndsWith(".eml"))
                     {
+                        try
+                        {
                         //Filename of .eml file
                         eml_filename = Path.GetFileName(emlFileNames[i]);
                         int nameSuffix = 1;
@@ -101,7 +103,11 @@ namespace EmailModule.EmailDB.Import
 
                         //copy file
                         File.Copy(emlFileNames[i], filename);
-
+                        }
+                        catch (Exception ex)
+                        {
+                            Trace.Tracer.WriteLine("EmailModule::ImportEmlFiles::ReadMailsOfFolder::EX: " + emlFileNames[i] + ": " + ex.ToString(), Trace.Tracer.MessageTypes.Error);
+                        }
 
                     }
                 }
@@ -109,7 +115,7 @@ namespace EmailModule.EmailDB.Import
             catch (Exception ex)
             {
                 //wenn Fehler auftreten, dass angeben
-                Trace.Tracer.WriteLine("EmailModule::ImportEmlFiles::ReadMailsOfFolder::EX: " + ex.ToString(), Trace.Tracer.MessageTypes.Info);
+                Trace.Tracer.WriteLine("EmailModule::ImportEmlFiles::ReadMailsOfFolder::EX: " + ex.ToString(), Trace.Tracer.MessageTypes.Error);
             }
         }
     }
