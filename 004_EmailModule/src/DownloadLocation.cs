@@ -106,12 +106,19 @@ namespace EmailModule
                             {
                                 client.SelectFolder(ImapFolderPath);
 
-                                // One failing message ends the pass; the remaining requests in
-                                // this batch are dropped, not retried.
+                                // A failing message is traced and skipped, and the rest of this
+                                // batch is still fetched; nothing is retried.
                                 foreach (DownloadRequest dr in reqs)
                                 {
+                                    try
+                                    {
                                     Rebex.Mail.MailMessage mailM = client.GetMailMessage(dr.MailServerId);
                                     mailM.Save(dr.StoragePath);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Tracer.Instance.WriteLine(ex.ToString(), Tracer.MessageTypes.Error);
+                                    }
                                 }
                             }
                             catch (Exception ex)

@@ -184,6 +184,39 @@ namespace EmailModule.Tests
         }
 
         /// <summary>
+        /// A batch of downloads from an IMAP folder goes on past a mail that is no longer on the
+        /// server: the next mail of the batch is still saved.
+        /// </summary>
+        [Fact]
+        public void DownloadBatchSavesTheMailAfterOneThatIsGone()
+        {
+            DataAccess store = NewStore();
+            string subject = PutIntoMailbox("mdl batch");
+            MailAccount account = NewAccount(store);
+            string uid = null;
+            using (ImapEx imap = ImapPool.Instance.GetConnection(account))
+            {
+                for (int i = 0; i < 20 && uid == null; i++)
+                {
+                    imap.SelectFolder("INBOX");
+                    uid = imap.GetMessageList(ImapListFields.Uid | ImapListFields.Envelope).Cast<ImapMessageInfo>().Where(m => m.Subject == subject).Select(m => m.UniqueId).FirstOrDefault();
+                    if (uid == null) Thread.Sleep(500);
+                }
+            }
+            Assert.NotNull(uid);
+            string dir = NewDir("download");
+            // Made off the test's synchronization context, which would wait for the never-ending worker.
+            DownloadLocation location = System.Threading.Tasks.Task.Run(() => new DownloadLocation() { IsImap = true, AccountId = account.AccountId, ImapFolderPath = "INBOX" }).Result;
+            // Both requests are handed over at once, so the location fetches them in one pass.
+            location.Requests = new Queue<DownloadRequest>(new[] {
+                new DownloadRequest { MailServerId = (long.Parse(uid) + 100000).ToString(), StoragePath = Path.Combine(dir, "gone.eml") },
+                new DownloadRequest { MailServerId = uid, StoragePath = Path.Combine(dir, "kept.eml") } });
+            for (int i = 0; i < 60 && !File.Exists(Path.Combine(dir, "kept.eml")); i++)
+                Thread.Sleep(1000);
+            Assert.True(File.Exists(Path.Combine(dir, "kept.eml")));
+        }
+
+        /// <summary>
         /// A wrong password fails the wizard's inbox page with the module's POP3 account error.
         /// </summary>
         [Fact]
