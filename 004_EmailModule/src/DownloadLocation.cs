@@ -112,8 +112,8 @@ namespace EmailModule
                                 {
                                     try
                                     {
-                                    Rebex.Mail.MailMessage mailM = client.GetMailMessage(dr.MailServerId);
-                                    mailM.Save(dr.StoragePath);
+                                        Rebex.Mail.MailMessage mailM = client.GetMailMessage(dr.MailServerId);
+                                        mailM.Save(dr.StoragePath);
                                     }
                                     catch (Exception ex)
                                     {

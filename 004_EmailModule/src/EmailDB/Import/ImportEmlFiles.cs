@@ -79,30 +79,30 @@ namespace EmailModule.EmailDB.Import
                     {
                         try
                         {
-                        //Filename of .eml file
-                        eml_filename = Path.GetFileName(emlFileNames[i]);
-                        int nameSuffix = 1;
-                        while (File.Exists(Path.Combine(Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME), eml_filename)))
-                        {
-                            eml_filename = Path.GetFileNameWithoutExtension(emlFileNames[i]) + "_" + nameSuffix++ + ".eml";
-                        }
+                            //Filename of .eml file
+                            eml_filename = Path.GetFileName(emlFileNames[i]);
+                            int nameSuffix = 1;
+                            while (File.Exists(Path.Combine(Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME), eml_filename)))
+                            {
+                                eml_filename = Path.GetFileNameWithoutExtension(emlFileNames[i]) + "_" + nameSuffix++ + ".eml";
+                            }
 
-                        //create email from smlfile and save in file system and db
-                        Email email = new Email();
-                        email.ReadFromfile(emlFileNames[i], eml_filename, accountId, importedfolderId);
-                        email.Unread = false;
-                        // The database record is created before the file copy, so a failed copy
-                        // leaves a record without its file in the import folder.
-                        email.Create(EmailApp.Instance.DataAccess, false);
+                            //create email from smlfile and save in file system and db
+                            Email email = new Email();
+                            email.ReadFromfile(emlFileNames[i], eml_filename, accountId, importedfolderId);
+                            email.Unread = false;
+                            // The database record is created before the file copy, so a failed copy
+                            // leaves a record without its file in the import folder.
+                            email.Create(EmailApp.Instance.DataAccess, false);
 
-                        //Where to put
-                        filename = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
-                        // The target uses the source file name, with a numbered suffix when that name
-                        // is already taken in the import folder, because File.Copy does not overwrite.
-                        filename = Path.Combine(filename, eml_filename);
+                            //Where to put
+                            filename = Path.Combine(EmailApp.Instance.MailDataLocalFolders, Res.Strings.IMPORT_FOLDER_NAME);
+                            // The target uses the source file name, with a numbered suffix when that name
+                            // is already taken in the import folder, because File.Copy does not overwrite.
+                            filename = Path.Combine(filename, eml_filename);
 
-                        //copy file
-                        File.Copy(emlFileNames[i], filename);
+                            //copy file
+                            File.Copy(emlFileNames[i], filename);
                         }
                         catch (Exception ex)
                         {
