@@ -161,6 +161,8 @@ namespace EmailModule.EmailDB.Views
 		private void openMailDetail(bool newMergeMail)
 		{
 			MailAccount curAccount = CurrentAccount;
+			if (curAccount.AccountId == Constants.AllAccountsId)
+				curAccount = DataHandling.getDefaultAccount();
 			MailDetail md = new MailDetail(curAccount, newMergeMail);
 			md.SentMail += new EventHandler<SentMailEventArgs>(newMail_SentMail);
 			md.DraftCreated += new EventHandler<IntDataEventArgs>(newMail_DraftCreated);
